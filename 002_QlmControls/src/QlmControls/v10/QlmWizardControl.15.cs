@@ -1,0 +1,351 @@
+using System.ComponentModel;
+using System.Drawing;
+
+namespace QlmControls.v10
+{
+    public partial class QlmWizardControl : System.Windows.Forms.UserControl, ISupportInitialize
+    {
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Foreground color of all control fields such as labels and buttons.")]
+        [DefaultValue(typeof(Color), "255,220,232,245")]
+        public Color QlmForeColorControls
+        {
+            // The value is read back from a single welcome-page label, so it reflects the setter
+            // only while the welcome page exists. Without that page, the default colour is
+            // returned instead of the last value set.
+            get => (welcomePage == null) ? DefaultColorProvider.GetDefaultForeColor() : ColorReader.GetForeColor(welcomePage.noUpdateLabel);
+            set
+            {
+                try
+                {
+                    // The welcome page may be absent, so its labels are skipped. All other pages
+                    // are assumed to exist, and a missing one ends the update early through the
+                    // empty catch.
+                    if (welcomePage != null)
+                    {
+                        ColorWriter.SetForeColor(welcomePage.introLabel, value);
+                        ColorWriter.SetForeColor(welcomePage.noUpdateLabel, value);
+                        ColorWriter.SetForeColor(welcomePage.updateLabel, value);
+                        ColorWriter.SetForeColor(welcomePage.statusLabel, value);
+                        ColorWriter.SetForeColor(welcomePage.detailLabel, value);
+                        ColorWriter.SetForeColor(welcomePage.hintLabel, value);
+                    }
+
+                    ColorWriter.SetForeColor(activationMethodPage.labelDescription, value);
+
+                    ColorWriter.SetForeColor(onlineActivationPage.introLabel, value);
+                    ColorWriter.SetForeColor(onlineActivationPage.instructionLabel, value);
+
+                    ColorWriter.SetForeColor(offlineActivationPage.introLabel, value);
+                    ColorWriter.SetForeColor(offlineActivationPage.footerLabel, value);
+                    ColorWriter.SetForeColor(offlineActivationPage.hintLabel, value);
+                    ColorWriter.SetForeColor(offlineActivationPage.noteLabel, value);
+
+                    ColorWriter.SetForeColor(deactivationPage.messageLabel, value);
+                    ColorWriter.SetForeColor(deactivationPage.hintLabel, value);
+
+                    ColorWriter.SetForeColor(registerUserPage.HeaderLabel, value);
+                    ColorWriter.SetForeColor(registerUserPage.OrganizationLabel, value);
+                    ColorWriter.SetForeColor(registerUserPage.EmailLabel, value);
+                    ColorWriter.SetForeColor(registerUserPage.PhoneLabel, value);
+                    ColorWriter.SetForeColor(registerUserPage.CountryLabel, value);
+                    ColorWriter.SetForeColor(registerUserPage.NameLabel, value);
+
+                    ColorWriter.SetForeColor(floatingLicensePage.DescriptionLabel, value);
+                    ColorWriter.SetForeColor(floatingLicensePage.IntroLabel, value);
+                    ColorWriter.SetForeColor(floatingLicensePage.DetailLabel, value);
+                    ColorWriter.SetForeColor(floatingLicensePage.ServerLabel, value);
+
+                    // The links on the offline page use the same colour as plain text.
+                    // QlmHoverForeColor later sets these same links again, so whichever property
+                    // is set last decides their colour.
+                    LinkColorSetter.SetLinkColor(offlineActivationPage.helpLink, value);
+                    LinkColorSetter.SetLinkColor(offlineActivationPage.purchaseLink, value);
+
+                    // The refresh runs only when every assignment above has succeeded.
+                    ControlRefresher2.Refresh(this);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Border radius of all buttons across every wizard page. Buttons have different default/base radii depending on their shape (e.g. circular activation-method buttons vs. rounded action buttons), so the value set here is scaled proportionally to each button's default radius in order to preserve its intended shape.")]
+        [DefaultValue(10)]
+        public int QlmButtonBorderRadius
+        {
+            get
+            {
+                return buttonBorderRadius;
+            }
+            set
+            {
+                // The field is stored before anything is applied, so the getter returns the new
+                // value even if applying it to a page throws part-way.
+                buttonBorderRadius = value;
+                try
+                {
+                    // The third argument is each button's base radius. The value 25 keeps
+                    // rectangular action buttons at the requested radius, 60 enlarges it for the
+                    // round activation-method buttons, and 16 reduces it for the smaller buttons.
+                    RadiusApplier.Apply(FinishButton, value, 25);
+                    RadiusApplier.Apply(CancelButton, value, 25);
+                    RadiusApplier.Apply(NextButton, value, 25);
+                    RadiusApplier.Apply(BackButton, value, 25);
+
+                    // The welcome page is the only page checked for null here. If any other page
+                    // is null, the exception is swallowed, the remaining buttons keep their old
+                    // radius, and the control is not refreshed.
+                    if (welcomePage != null)
+                    {
+                        RadiusApplier.Apply(welcomePage.nextButton, value, 60);
+                        RadiusApplier.Apply(welcomePage.finishButton, value, 60);
+                    }
+                    RadiusApplier.Apply(activationMethodPage.buttonOnline, value, 60);
+                    RadiusApplier.Apply(activationMethodPage.buttonOffline, value, 60);
+                    RadiusApplier.Apply(onlineActivationPage.activateButton, value, 25);
+                    RadiusApplier.Apply(onlineActivationPage.requestButton, value, 25);
+                    RadiusApplier.Apply(offlineActivationPage.nextButton, value, 25);
+                    RadiusApplier.Apply(offlineActivationPage.actionButton, value, 16);
+                    RadiusApplier.Apply(floatingLicensePage.ChooseDatabaseButton, value, 16);
+                    RadiusApplier.Apply(floatingLicensePage.TestConnectionButton, value, 25);
+                    RadiusApplier.Apply(deactivationPage.secondaryButton, value, 25);
+                    RadiusApplier.Apply(deactivationPage.primaryButton, value, 25);
+                    RadiusApplier.Apply(registerUserPage.SupportButton, value, 25);
+                    RadiusApplier.Apply(registerUserPage.TrialButton, value, 25);
+                    RadiusApplier.Apply(privacyPolicyPage.acceptButton, value, 25);
+                    RadiusApplier.Apply(privacyPolicyPage.policyButton, value, 25);
+                    RadiusApplier.Apply(eulaPage.ActionButton, value, 25);
+
+                    // The control is refreshed once, after every button is updated, so the whole
+                    // wizard is redrawn with the new shape in one pass.
+                    ControlRefresher2.Refresh(this);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// Scales a requested radius to a button whose natural radius is baseRadius, with 25 as the
+        /// reference. For example, radius 10 with base 60 gives scale 2.4 and 24, and with base 16
+        /// gives 6.4, rounded to about 6. A null button is skipped.
+        /// </summary>
+        private static void SetButtonCornerRadius(QlmButton button, int radius, int baseRadius)
+        {
+            if (button == null)
+            {
+                return;
+            }
+            // The divisor 25 matches the base used for ordinary action buttons, so for those
+            // buttons the requested radius passes through unchanged.
+            double scale = baseRadius / 25d;
+            int scaledRadius = (int)MathRounder.Round(radius * scale);
+            // A negative requested radius yields a negative scaled value, so it is clamped to zero
+            // here.
+            ButtonRadiusRenderer.SetBorderRadius(button, MathMaxHelper.Max(0, scaledRadius));
+        }
+
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Border radius of all text fields across every wizard page (e.g. activation key, computer ID/key, registration fields).")]
+        [DefaultValue(10)]
+        public int QlmTextFieldBorderRadius
+        {
+            get
+            {
+                // The text-field radius is kept in pendingLicenseCheck, and this getter returns it
+                // unchanged.
+                return pendingLicenseCheck;
+            }
+            set
+            {
+                // The value is stored before it is applied, so it persists even if a page is
+                // missing and the loop of assignments stops early.
+                pendingLicenseCheck = value;
+                try
+                {
+                    // This applies the same radius to every text field, without the per-shape
+                    // scaling that buttons use.
+                    TextBoxBorderRadiusSetter.SetBorderRadius(registerUserPage.PasswordBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(registerUserPage.ConfirmPasswordBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(registerUserPage.EmailBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(registerUserPage.UserNameBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(onlineActivationPage.activationKeyBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(offlineActivationPage.keyTextBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(deactivationPage.inputTextBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(offlineActivationPage.resultTextBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(offlineActivationPage.codeTextBox, value);
+                    TextBoxBorderRadiusSetter.SetBorderRadius(floatingLicensePage.PathTextBox, value);
+
+                    ControlRefresher2.Refresh(this);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// This property is hidden from the property grid and is not serialized by the designer, so
+        /// it is set only at run time. Both accessors delegate entirely to external helpers.
+        /// </summary>
+        [DefaultValue(typeof(Color), "255,173,216,255")]
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color QlmHoverColorButtons
+        {
+            get { return HoverColorGetter.GetHoverColor(this); }
+            set { HoverColorSetter.SetHoverColor(this, value); }
+        }
+        /// <summary>
+        /// This property is not browsable, but unlike QlmHoverColorButtons it is still serialized
+        /// by the designer.
+        /// </summary>
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Hover color of all buttons and progress bar.")]
+        [DefaultValue(typeof(Color), "255,173,216,255")]
+        [Browsable(false)]
+        public Color QlmHoverBackColorButtons
+        {
+            get { return HoverBackColorGetter.GetHoverBackColor(this); }
+            set { HoverBackColorSetter.SetHoverBackColor(this, value); }
+        }
+
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Hover color of all controls.")]
+        [DefaultValue(typeof(Color), "255,173,216,255")]
+        public Color QlmHoverColor
+        {
+            // The reported hover colour is the Finish button's, so the getter reflects the setter
+            // only when that button was updated.
+            get { return ControlHoverColorGetter.GetHoverColor(FinishButton); }
+            set
+            {
+                try
+                {
+                    ButtonHoverBackColorSetter.SetHoverBackColor(FinishButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(CancelButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(NextButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(BackButton, value);
+
+                    if (welcomePage != null)
+                    {
+                        ButtonHoverBackColorSetter.SetHoverBackColor(welcomePage.nextButton, value);
+                        ButtonHoverBackColorSetter.SetHoverBackColor(welcomePage.finishButton, value);
+                        // On the welcome page the hover colour also becomes the progress bar's
+                        // background and the colour of the background picture, not just a hover
+                        // state.
+                        BackgroundSetter.SetBackColor(welcomePage.progressBar, value);
+                        ProgressBarColorSetter.SetColor(welcomePage.backgroundPicture, value);
+                    }
+                    ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOnline, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOffline, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(onlineActivationPage.activateButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(onlineActivationPage.requestButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(offlineActivationPage.nextButton, value);
+                    // The offline action button gets the colour as its normal back colour, so it
+                    // shows this colour permanently rather than only on hover.
+                    ButtonBackColorSetter.SetBackColor(offlineActivationPage.actionButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.ChooseDatabaseButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.TestConnectionButton, value);
+                    // The drop-downs take the hover colour through the link-field setter rather
+                    // than the text-field setter.
+                    LinkFieldColorSetter.SetHoverColor(floatingLicensePage.DatabaseTypeDropDown, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.secondaryButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.primaryButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(registerUserPage.SupportButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(registerUserPage.TrialButton, value);
+
+                    TextFieldColorSetter.SetHoverColor(registerUserPage.PasswordBox, value);
+                    TextFieldColorSetter.SetHoverColor(registerUserPage.ConfirmPasswordBox, value);
+                    TextFieldColorSetter.SetHoverColor(registerUserPage.EmailBox, value);
+                    TextFieldColorSetter.SetHoverColor(registerUserPage.UserNameBox, value);
+                    LinkFieldColorSetter.SetHoverColor(registerUserPage.CountryDropDown, value);
+                    TextFieldColorSetter.SetHoverColor(onlineActivationPage.activationKeyBox, value);
+                    TextFieldColorSetter.SetHoverColor(offlineActivationPage.keyTextBox, value);
+                    TextFieldColorSetter.SetHoverColor(deactivationPage.inputTextBox, value);
+                    TextFieldColorSetter.SetHoverColor(offlineActivationPage.resultTextBox, value);
+                    TextFieldColorSetter.SetHoverColor(offlineActivationPage.codeTextBox, value);
+                    TextFieldColorSetter.SetHoverColor(floatingLicensePage.PathTextBox, value);
+
+                    // The privacy-policy and EULA buttons are updated after the text fields. An
+                    // exception in any earlier step leaves them with their previous hover colour.
+                    ButtonHoverBackColorSetter.SetHoverBackColor(privacyPolicyPage.acceptButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(privacyPolicyPage.policyButton, value);
+                    ButtonHoverBackColorSetter.SetHoverBackColor(eulaPage.ActionButton, value);
+
+                    ControlRefresher2.Refresh(this);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Hover foreground color of all buttons.")]
+        [DefaultValue(typeof(Color), "White")]
+        [Browsable(false)]
+        public Color QlmHoverForeColorButtons
+        {
+            get { return HoverForeColorButtonsGetter.GetHoverForeColorButtons(this); }
+            set { HoverForeColorButtonsSetter.SetHoverForeColorButtons(this, value); }
+        }
+
+        [Category("1. QLM License Wizard - GUI Properties")]
+        [Description("Hover foreground color of all control.")]
+        [DefaultValue(typeof(Color), "White")]
+        public Color QlmHoverForeColor
+        {
+            // Like QlmHoverColor, this reads back only the Finish button's hover foreground.
+            get { return ControlHoverForeColorGetter.GetHoverForeColor(FinishButton); }
+            set
+            {
+                try
+                {
+                    ButtonHoverForeColorSetter.SetHoverForeColor(FinishButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(CancelButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(NextButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(BackButton, value);
+
+                    if (welcomePage != null)
+                    {
+                        ButtonHoverForeColorSetter.SetHoverForeColor(welcomePage.nextButton, value);
+                        ButtonHoverForeColorSetter.SetHoverForeColor(welcomePage.finishButton, value);
+                    }
+                    ButtonHoverForeColorSetter.SetHoverForeColor(activationMethodPage.buttonOnline, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(activationMethodPage.buttonOffline, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(onlineActivationPage.activateButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(onlineActivationPage.requestButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(offlineActivationPage.nextButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(deactivationPage.secondaryButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(deactivationPage.primaryButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(floatingLicensePage.ChooseDatabaseButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(floatingLicensePage.TestConnectionButton, value);
+
+                    // The help and purchase links and the EULA link take the hover foreground as
+                    // their link colour. This overrides whatever QlmForeColorControls set on the
+                    // same links.
+                    LinkLabelColorSetter.SetLinkColor(offlineActivationPage.helpLink, value);
+                    LinkLabelColorSetter.SetLinkColor(offlineActivationPage.purchaseLink, value);
+                    LinkLabelColorSetter.SetLinkColor(linkEULA, value);
+
+                    ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.SupportButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.TrialButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(privacyPolicyPage.acceptButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(privacyPolicyPage.policyButton, value);
+                    ButtonHoverForeColorSetter.SetHoverForeColor(eulaPage.ActionButton, value);
+
+                    // As in the other setters, this refresh runs only if no step above has thrown.
+                    ControlRefresher2.Refresh(this);
+                }
+                catch
+                {
+                }
+            }
+        }
+    }
+}

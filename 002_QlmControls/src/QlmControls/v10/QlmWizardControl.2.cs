@@ -1,0 +1,644 @@
+using System;
+using System.ComponentModel;
+using System.Collections;
+using System.Web;
+using System.Xml.Serialization;
+using System.Text;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Security.Cryptography.X509Certificates;
+using System.Collections.Generic;
+using System.Reflection;
+using QlmLicenseLib;
+
+
+namespace QlmControls.v10
+{
+    public partial class QlmWizardControl : System.Windows.Forms.UserControl, System.ComponentModel.ISupportInitialize
+    {
+        /// <summary>
+        /// Sets every default before the hosting call and the final setup call below, which run on
+        /// the configured state. The second constructor repeats this list, so any new or changed
+        /// default has to go in both.
+        /// </summary>
+        public QlmWizardControl(bool delayInitialization) : base()
+        {
+            //setting default values
+            proxyUser = string.Empty;
+            proxyDomain = string.Empty;
+            proxyHost = string.Empty;
+            proxyPwd = anq.msd();
+            proxyPort = 80;
+            qlmUserData = string.Empty;
+            activationKey = string.Empty;
+            computerKey = string.Empty;
+            customerEmail = string.Empty;
+            productID = 1;
+            majorVersion = 1;
+            productName = StringResolver.jxd(2317);
+            webServiceUrl = StringResolver.jxd(2304);
+            customerSiteUrl = StringResolver.jxd(2472);
+            redirectorUrl = "";
+            storeKeysCommonDataFolder = string.Empty;
+            storeKeysCommonDataFilename = string.Empty;
+            buttonBorderRadius = 25;
+            exeWrapperFilenameExtension = StringResolver.jxd(202);
+            computerName = string.Empty;
+            computerDescription = string.Empty;
+            floatingLicenseFilename = StringResolver.jxd(280);
+            borderColorButton = LabelAlignmentProvider.kha();
+            formBackColor = DefaultFontProvider.kvg();
+            applicationVersion = "";
+            licenseBindingPerFeature = "";
+            qlmVersion = StringResolver.jxd(264);
+            publicKey = StringResolver.jxd(257);
+            rsaPublicKey = StringResolver.jxd(368);
+            validateCertificate = true;
+            checkForUpdatesVerifyTrust = true;
+            checkForUpdatesPinnedPublisher = string.Empty;
+            encryptLicenseKeysInStore = true;
+            unicodeEncryptionEncoding = true;
+            formatLicenseKey = true;
+            formatLicenseKeyGroupSize = 5;
+            formatLicenseKeyMaxGroupSize = 5;
+            formCurvature = 12;
+            enableAnalytics = true;
+            storeKeysTo = EStoreKeysTo.StoreKeysToCommonFiler;
+            storeKeysOption = EStoreKeysOptions.StoreKeysActivationAndComputerKeys;
+            simulatedDate = DateTime.MinValue;
+            evaluationPerUser = true;
+            evaluationLicenseKey = string.Empty;
+            overrideKeyStoreRegistry = string.Empty;
+            enableMultiByte = true;
+            maxServerSideValidationFrequency = 720;
+            licenseFilePath = string.Empty;
+            productPropertiesPath = string.Empty;
+            cloudFloatingLicenseFeature = string.Empty;
+            onPremiseFloatingLicenseFeature = string.Empty;
+            captureComputerName = true;
+            enableSoapExtension = true;
+            enableClientLanguageDetection = true;
+            buyNowCaption = StringResolver.jxd(1146);
+            buyNowInAppCloseCaption = StringResolver.jxd(1234);
+            tryButtonCaption = StringResolver.jxd(1507);
+            scanQRCodeCaption = djq.skh();
+            buyNowUrl = StringResolver.jxd(7213);
+            howToGetComputerKeyUrl = StringResolver.jxd(7199);
+            howToGetComputerKeyCaption = StringResolver.jxd(7242);
+            // A negative offline limit is the starting value for both the normal and the trial
+            // offline limits.
+            maxDaysOffline = -1;
+            maxDaysOfflineDuringTrial = -1;
+            offlinePeriodExceededAction = EOfflinePeriodExceededAction.ShowMessageIfOffline;
+            expiryDateRoundHoursUp = true;
+            deleteActivationKeyWhenDeactivating = true;
+            trialKeyDuration = 30;
+            trialKeyEmailTemplate = StringResolver.jxd(7337);
+            eulaUrl = StringResolver.jxd(7327);
+            eula = "";
+            eulaCaption = StringResolver.jxd(7383);
+            privacyPolicy = "";
+            privacyPolicyCaption = StringResolver.jxd(7374);
+            bundleFile = string.Empty;
+            floatingLicenseDbPath = string.Empty;
+            floatingDbFormat = FloatingDbFormat.FloatingDbXml;
+            showWizardVersion = true;
+            showTryButton = EShowButton.Trial;
+            showBuyNowButton = EShowButton.Trial;
+            showMinimizeButton = true;
+            showDeactivate = true;
+            showProxyButton = true;
+            showCheckForUpdates = true;
+            showOfflineActivationKey = true;
+            enableActivationKeyValidation = true;
+            exitProcessAfterInstall = true;
+            buyNowInAppRetrieveActivationKey = true;
+            buyNowInAppWindowSize = new Size(768, 1280);
+            showWelcomePage = true;
+            showActivationMethodPage = true;
+            showOnlineActivationPage = true;
+            showOfflineActivationPage = true;
+            showDeactivationPage = true;
+            showEulaLink = true;
+            messageRemainingDays = StringResolver.jxd(7487);
+            messageExpired = "";
+            messageTrial = string.Empty;
+            persistenceKey = StringResolver.jxd(7533);
+            referenceCount = dko.smd();
+            communicationEncryptionKey = StringResolver.jxd(7605);
+            floatingDbPassword = StringResolver.jxd(7562);
+            floatingLicenseMaxOfflineDuration = 24;
+            computerID = string.Empty;
+            licenseDefinitionDirty = true;
+            floatingLicenseCheckBoxCaption = StringResolver.jxd(7556);
+            hardwareInfo = dkp.smf();
+            cachedKey = string.Empty;
+            hardwareIndex = -1;
+            isHardwareValid = true;
+            featuresDefinition = string.Empty;
+            enforcedProperties = string.Empty;
+            productKeyIndex = -1;
+            ErrorBitmap48 = dkq.smh();
+            WarningBitmap48 = dkr.smj();
+            SuccessBitmap48 = dks.sml();
+            ErrorBitmap24 = dkt.smn();
+            WarningBitmap24 = dku.smp();
+            SuccessBitmap24 = dkv.smr();
+            allowedActivationMethods = 3;
+            allowOfflineTrialActivation = true;
+            activationLog = string.Empty;
+            activationKeyMessage = string.Empty;
+            inc = string.Empty;
+            closeFormOnFinish = true;
+            borderColorHighlight = qm.kym();
+            authToken = string.Empty;
+            lastStatusMessage = "";
+            creationDateUtc = DateTime.MinValue;
+            licenseStatus = 1;
+            // The page index fields are set to fixed values here. PostInitialize navigates by
+            // these fields, so renumbering them changes which page each branch there opens.
+            StartPageIndex = -1;
+            BundlePageIndex = 1;
+            ActivationMethodPageIndex = 2;
+            OnlineActivationPageIndex = 3;
+            RegisterUserPageIndex = 4;
+            FloatingLicensePageIndex = 5;
+            DeactivationPageIndex = 6;
+            inv = 7;
+            StatusError = 8;
+            CodeDefault = 99;
+            CodeAlternate = 100;
+            allPages = dkw.smt();
+            pageHistory = dkw.smt();
+            headerImage = dhj.sft();
+            sideImage = dhn.sgb();
+            dkx.smv();
+
+            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(7671), BoolConverter2.kpk(ref delayInitialization)));
+            this.delayInitialization = delayInitialization;
+            dky.smx(this);
+        }
+
+		/// <summary>
+		/// Does the same as the constructor above and also stores verbose in isDeactivationShown.
+		/// </summary>
+		public QlmWizardControl(bool delayInitialization, bool verbose) : base()
+		{
+		    //setting default values
+		    proxyUser = string.Empty;
+		    proxyDomain = string.Empty;
+		    proxyHost = string.Empty;
+		    proxyPwd = anq.msd();
+		    proxyPort = 80;
+		    qlmUserData = string.Empty;
+		    activationKey = string.Empty;
+		    computerKey = string.Empty;
+		    customerEmail = string.Empty;
+		    productID = 1;
+		    majorVersion = 1;
+		    productName = StringResolver.jxd(4785);
+		    webServiceUrl = StringResolver.jxd(4764);
+		    customerSiteUrl = StringResolver.jxd(4829);
+		    redirectorUrl = "";
+		    storeKeysCommonDataFolder = string.Empty;
+		    storeKeysCommonDataFilename = string.Empty;
+		    buttonBorderRadius = 25;
+		    exeWrapperFilenameExtension = StringResolver.jxd(4909);
+		    computerName = string.Empty;
+		    computerDescription = string.Empty;
+		    floatingLicenseFilename = StringResolver.jxd(4890);
+		    borderColorButton = LabelAlignmentProvider.kha();
+		    formBackColor = DefaultFontProvider.kvg();
+		    applicationVersion = "";
+		    licenseBindingPerFeature = "";
+		    qlmVersion = StringResolver.jxd(4874);
+		    publicKey = StringResolver.jxd(4867);
+		    rsaPublicKey = StringResolver.jxd(4978);
+		    validateCertificate = true;
+		    checkForUpdatesVerifyTrust = true;
+		    checkForUpdatesPinnedPublisher = string.Empty;
+		    encryptLicenseKeysInStore = true;
+		    unicodeEncryptionEncoding = true;
+		    formatLicenseKey = true;
+		    formatLicenseKeyGroupSize = 5;
+		    formatLicenseKeyMaxGroupSize = 5;
+		    formCurvature = 12;
+		    enableAnalytics = true;
+		    storeKeysTo = EStoreKeysTo.StoreKeysToCommonFiler;
+		    storeKeysOption = EStoreKeysOptions.StoreKeysActivationAndComputerKeys;
+		    simulatedDate = DateTime.MinValue;
+		    evaluationPerUser = true;
+		    evaluationLicenseKey = string.Empty;
+		    overrideKeyStoreRegistry = string.Empty;
+		    enableMultiByte = true;
+		    maxServerSideValidationFrequency = 720;
+		    licenseFilePath = string.Empty;
+		    productPropertiesPath = string.Empty;
+		    cloudFloatingLicenseFeature = string.Empty;
+		    onPremiseFloatingLicenseFeature = string.Empty;
+		    captureComputerName = true;
+		    enableSoapExtension = true;
+		    enableClientLanguageDetection = true;
+		    buyNowCaption = StringResolver.jxd(4217);
+		    buyNowInAppCloseCaption = StringResolver.jxd(4209);
+		    tryButtonCaption = StringResolver.jxd(4214);
+		    scanQRCodeCaption = djq.skh();
+		    buyNowUrl = StringResolver.jxd(5332);
+		    howToGetComputerKeyUrl = StringResolver.jxd(5318);
+		    howToGetComputerKeyCaption = StringResolver.jxd(8234);
+		    maxDaysOffline = -1;
+		    maxDaysOfflineDuringTrial = -1;
+		    offlinePeriodExceededAction = EOfflinePeriodExceededAction.ShowMessageIfOffline;
+		    expiryDateRoundHoursUp = true;
+		    deleteActivationKeyWhenDeactivating = true;
+		    trialKeyDuration = 30;
+		    trialKeyEmailTemplate = StringResolver.jxd(8201);
+		    eulaUrl = StringResolver.jxd(8319);
+		    eula = "";
+		    eulaCaption = StringResolver.jxd(8375);
+		    privacyPolicy = "";
+		    privacyPolicyCaption = StringResolver.jxd(8362);
+		    bundleFile = string.Empty;
+		    floatingLicenseDbPath = string.Empty;
+		    floatingDbFormat = FloatingDbFormat.FloatingDbXml;
+		    showWizardVersion = true;
+		    showTryButton = EShowButton.Trial;
+		    showBuyNowButton = EShowButton.Trial;
+		    showMinimizeButton = true;
+		    showDeactivate = true;
+		    showProxyButton = true;
+		    showCheckForUpdates = true;
+		    showOfflineActivationKey = true;
+		    enableActivationKeyValidation = true;
+		    exitProcessAfterInstall = true;
+		    buyNowInAppRetrieveActivationKey = true;
+		    buyNowInAppWindowSize = new Size(768, 1280);
+		    showWelcomePage = true;
+		    showActivationMethodPage = true;
+		    showOnlineActivationPage = true;
+		    showOfflineActivationPage = true;
+		    showDeactivationPage = true;
+		    showEulaLink = true;
+		    messageRemainingDays = StringResolver.jxd(8347);
+		    messageExpired = "";
+		    messageTrial = string.Empty;
+		    persistenceKey = StringResolver.jxd(14923);
+		    referenceCount = dko.smd();
+		    communicationEncryptionKey = StringResolver.jxd(14995);
+		    floatingDbPassword = StringResolver.jxd(15080);
+		    floatingLicenseMaxOfflineDuration = 24;
+		    computerID = string.Empty;
+		    licenseDefinitionDirty = true;
+		    floatingLicenseCheckBoxCaption = StringResolver.jxd(15074);
+		    hardwareInfo = dkp.smf();
+		    cachedKey = string.Empty;
+		    hardwareIndex = -1;
+		    isHardwareValid = true;
+		    featuresDefinition = string.Empty;
+		    enforcedProperties = string.Empty;
+		    productKeyIndex = -1;
+		    ErrorBitmap48 = dkq.smh();
+		    WarningBitmap48 = dkr.smj();
+		    SuccessBitmap48 = dks.sml();
+		    ErrorBitmap24 = dkt.smn();
+		    WarningBitmap24 = dku.smp();
+		    SuccessBitmap24 = dkv.smr();
+		    allowedActivationMethods = 3;
+		    allowOfflineTrialActivation = true;
+		    activationLog = string.Empty;
+		    activationKeyMessage = string.Empty;
+		    inc = string.Empty;
+		    closeFormOnFinish = true;
+		    borderColorHighlight = qm.kym();
+		    authToken = string.Empty;
+		    lastStatusMessage = "";
+		    creationDateUtc = DateTime.MinValue;
+		    licenseStatus = 1;
+		    StartPageIndex = -1;
+		    BundlePageIndex = 1;
+		    ActivationMethodPageIndex = 2;
+		    OnlineActivationPageIndex = 3;
+		    RegisterUserPageIndex = 4;
+		    FloatingLicensePageIndex = 5;
+		    DeactivationPageIndex = 6;
+		    inv = 7;
+		    StatusError = 8;
+		    CodeDefault = 99;
+		    CodeAlternate = 100;
+		    allPages = dkw.smt();
+		    pageHistory = dkw.smt();
+		    headerImage = dhj.sft();
+		    sideImage = dhn.sgb();
+		    dkx.smv();
+
+            // Here delayInitialization is stored before the hosting call. The first constructor
+            // stores it after that call.
+            this.delayInitialization = delayInitialization;
+            isDeactivationShown = verbose;
+            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(15061), BoolConverter2.kpk(ref delayInitialization)));
+            dky.smx(this);
+		}
+
+		/// <summary>
+		/// Hidden from designer serialization, so the designer never writes this array into
+		/// generated code. The getter and setter share one array reference and do not copy it, so
+		/// changes made by a caller show through.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public string[] CommandLineArgs
+		{
+		    get
+		    {
+		        return pageNames;
+		    }
+		    set
+		    {
+		        pageNames = value;
+		    }
+		}
+
+		/// <summary>
+		/// Any failure while styling the buttons or hooking the drag handlers is logged and
+		/// swallowed. The bundle file notification below still runs either way.
+		/// </summary>
+		void WireUpControls()
+        {
+            try {
+                dla.snb(this);
+                cwm.rjz(backButton, ContentAlignment.MiddleCenter);
+                ButtonBackColorApplier.rda(backButton, LabelAlignmentProvider.kha());
+                cwm.rjz(tryButton, ContentAlignment.MiddleCenter);
+                ButtonBackColorApplier.rda(tryButton, LabelAlignmentProvider.kha());
+                // These three handlers form one drag cycle: press starts it, move repositions the
+                // window, and release ends it.
+                dlb.snd(this, new MouseEventHandler(OnDragStart));
+                dlc.snf(this, new MouseEventHandler(OnDragMove));
+                dld.snh(this, new MouseEventHandler(OnDragEnd));
+            }
+            catch (Exception ex) {
+                LogWriter.knw(ExceptionFormatter.kmi(ex));
+            }
+            BundleFileChangeNotifier.snj(this);
+        }
+
+        /// <summary>
+        /// isFormClosing acts as the drag-in-progress flag, and it must be set before any move
+        /// event is handled. panelLocation holds the press point, which is subtracted on every move
+        /// so the window keeps its offset under the cursor.
+        /// </summary>
+        void OnDragStart(object sender, MouseEventArgs e)
+        {
+            isFormClosing = true;
+            panelLocation = csf.rbm(e);
+        }
+
+        void OnDragMove(object sender, MouseEventArgs e)
+        {
+            Type formType = default(Type);
+            Point position = default(Point);
+
+            // Move events outside a press-move-release cycle are ignored.
+            if (isFormClosing) {
+                position = csg.rbo(this, csf.rbm(e));
+                formType = TypeHandleResolver.ktq(typeof(System.Windows.Forms.Form).TypeHandle);
+                // When the parent passes the Form type check, the parent form is moved and the
+                // method returns. Otherwise the control itself is repositioned.
+                if (FormAccessor.qmq(this) is object && dlf.snl(formType, TypeResolver.mch(FormAccessor.qmq(this)))) {
+                    LocationSetter.kik(FormAccessor.qmq(this), new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
+                    return;
+                }
+                dlg.snn(this, new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
+            }
+        }
+
+        /// <summary>
+        /// Clearing the flag here is what stops later mouse moves from dragging the window.
+        /// </summary>
+        void OnDragEnd(object sender, MouseEventArgs e)
+        {
+            isFormClosing = false;
+        }
+
+        /// <summary>
+        /// Returns true only after a successful read, and only then are all three ref values
+        /// overwritten. On every false return the caller's values are left as passed in.
+        /// </summary>
+        public bool InitFromLicenseFile(string licenseFilePath, ref string activationKey, ref string computerKey, ref string customerEmail)
+        {
+            string errorMessage = default(string);
+
+            if (FileChecker.kji(licenseFilePath)) {
+                return false;
+            }
+
+            // If the check on the path fails, the path is combined with a location derived from
+            // the executing assembly before reading.
+            if (FileChecker.kji(FilePathProvider.kuo(licenseFilePath))) {
+                licenseFilePath = PathCombiner.kmc(FilePathProvider.kuo(lq.kpe(Assembly.GetExecutingAssembly())), licenseFilePath);
+            }
+
+            if (EmptyChecker.kqm(licenseFilePath)) {
+                string licenseContents = tq.lek(licenseFilePath, EncodingProvider.kme());
+
+                // If this check on the read contents fails, errorMessage is filled and the method
+                // returns false without touching the keys.
+                if (dli.snr(ConnectionUrlProvider.snp(this), licenseContents, jz.klw(ConnectionUrlProvider.snp(this)), ref errorMessage)) {
+                    QlmLicenseLib.ILicenseInfo licenseInfo = iu.kjo();
+
+                    // Loads the license contents against this control's computerID, then reads the
+                    // keys from the resulting info object.
+                    dlj.snt(licenseInfo, licenseContents, computerID);
+                    activationKey = SingletonHolder549.pms(licenseInfo);
+                    computerKey = ju.klm(licenseInfo);
+                    customerEmail = dlk.snv(licenseInfo);
+
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Launches the clicked element's attribute value through the shell, then passes false on
+        /// the event args so the embedded browser does not follow the link itself.
+        /// </summary>
+        private static void OnHtmlLinkClicked(object sender, HtmlElementEventArgs e)
+        {
+            HtmlElement element = sender as HtmlElement;
+            if (element is object) {
+                ShellLauncher.lvh(ddf.rxj(element, StringResolver.jxd(15184)), "", false, ProcessWindowStyle.Normal, true);
+                ddg.rxl(e, false);
+            }
+        }
+
+        /// <summary>
+        /// Does nothing for a null browser or one that fails the state check. When the browser's
+        /// document is null, the HTML is assigned to the browser directly and no link handlers are
+        /// attached.
+        /// </summary>
+        public static void SetBrowserDocument(WebBrowser browser, string htmlContent)
+        {
+            if (browser is null || dll.snx(browser)) {
+                return;
+            }
+
+            if (dda.rwz(dcz.rwx(browser), null)) {
+                ddb.rxb(browser, htmlContent);
+            }
+            else {
+                // Writes into the existing document, then attaches the click handler to every
+                // element in the collection. Links in HTML set through the first branch therefore
+                // get no handler.
+                ddc.rxd(dcz.rwx(browser), true);
+                ddd.rxf(dcz.rwx(browser), htmlContent);
+                IEnumerator links = ddi.rxp(ddh.rxn(dcz.rwx(browser), StringResolver.jxd(15171)));
+                // The enumerator is disposed in finally, so a handler that fails to attach still
+                // releases it.
+                try {
+                    while (EnumeratorAdvancer.lmf(links)) {
+                        ddj.rxr((HtmlElement)xj.llt(links), new HtmlElementEventHandler(OnHtmlLinkClicked));
+                    }
+                }
+                finally {
+                    IDisposable disposable = links as IDisposable;
+                    if (disposable is not null) {
+                        ComponentDisposer.kmq(disposable);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Binds every non-null page to this control. The page enumerator is disposed even if
+        /// binding fails.
+        /// </summary>
+        public void Initialize()
+        {
+            List<QlmWizardPage>.Enumerator pages = PageListEnumeratorProvider.snz(allPages);
+            try {
+                while (PageEnumeratorMoveNext.sof(ref pages)) {
+                    QlmWizardPage pane = PageEnumeratorCurrent.sob(ref pages);
+                    if (pane is object) {
+                        PageHostBinder.sod(pane, this);
+                    }
+                }
+            }
+            finally {
+                pages.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Runs the full post-initialization with no pages excluded; a null skip list means every
+        /// page gets processed.
+        /// </summary>
+        public void PostInitialize()
+        {
+            dlq.soh(this, null);
+        }
+
+        /// <summary>
+        /// Prepares each page and then picks exactly one start page. The checks below run in a
+        /// fixed order and the first match wins, so reordering them changes which page a user sees
+        /// first. If none match, no start page is selected here.
+        /// </summary>
+        public void PostInitialize(List<QlmWizardPage> pagesToSkip)
+        {
+            // With no pages registered, delayed initialization is turned off and the bundle file
+            // notification is re-run before anything else.
+            if (PageListCounter.soj(allPages) == 0) {
+                delayInitialization = false;
+                BundleFileChangeNotifier.snj(this);
+            }
+
+            tx.lez(this);
+
+            List<QlmWizardPage>.Enumerator pages = PageListEnumeratorProvider.snz(allPages);
+            try {
+                while (PageEnumeratorMoveNext.sof(ref pages)) {
+                    QlmWizardPage pane = PageEnumeratorCurrent.sob(ref pages);
+                    // A null skip list processes every page. Otherwise only pages absent from the
+                    // list are processed, and null entries in allPages are always skipped.
+                    if (pagesToSkip is null || (!dls.sol(pagesToSkip, pane))) {
+                        if (pane is object) {
+                            dlt.son(pane);
+                        }
+                    }
+                }
+            }
+            finally {
+                pages.Dispose();
+            }
+
+            // Applies the stored status as an ELicenseStatus. The constructors start it at 1, so a
+            // changed default changes the initial state passed here.
+            dlu.sop(this, (QlmLicenseLib.ELicenseStatus)licenseStatus);
+
+            dlw.sot(this, dlv.sor(this));
+
+            // With the method-choice page hidden, the user cannot pick online or offline, so the
+            // activation method page takes its online flag from whether the online page is shown.
+            if (!showActivationMethodPage) {
+                activationMethodPage.performOnlineActivation = showOnlineActivationPage;
+            }
+
+            // Both checks on the same host value must pass before StartPageIndex is used. That
+            // path returns early and skips every show* flag below.
+            if (!FileChecker.kji(ControlHost.sov(this))) {
+                if (EmptyChecker.kqm(ControlHost.sov(this))) {
+                    dly.sox(this, StartPageIndex);
+                    return;
+                }
+            }
+
+            if (showWelcomePage) {
+                dly.sox(this, HomePageIndex);
+                return;
+            }
+
+            if (showEulaPage) {
+                dly.sox(this, BundlePageIndex);
+                return;
+            }
+
+            if (showFloatingLicencePage) {
+                dly.sox(this, StatusError);
+                return;
+            }
+
+            // The method-choice page is used when it is enabled, or when both online and offline
+            // pages are enabled and a choice has to be made somewhere.
+            if (showActivationMethodPage || (showOnlineActivationPage && showOfflineActivationPage)) {
+                dly.sox(this, ActivationMethodPageIndex);
+                return;
+            }
+
+            if (showPrivacyPolicyPage) {
+                dly.sox(this, OnlineActivationPageIndex);
+                return;
+            }
+
+            if (dlz.soz(this)) {
+                dly.sox(this, RegisterUserPageIndex);
+                return;
+            }
+
+            if (showOnlineActivationPage) {
+                dly.sox(this, FloatingLicensePageIndex);
+                return;
+            }
+
+            if (showOfflineActivationPage) {
+                dly.sox(this, DeactivationPageIndex);
+                return;
+            }
+
+            // Last fallback. If this flag is also false, the method returns without navigating.
+            if (showDeactivationPage) {
+                dly.sox(this, inv);
+            }
+        }
+    }
+}

@@ -1,0 +1,398 @@
+#pragma warning disable 1591
+
+using QlmControls.v10;
+using QlmLicenseLib;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace QlmControls.v10
+{
+	[ToolboxItem(false)]
+	public class wizardPageDeactivation : QlmWizardPage, IDisposable
+	{
+		private string propertyName;
+		private IContainer components;
+		internal PictureBox statusIcon;
+		internal Label titleLabel;
+		internal ActivationTextBox inputTextBox;
+		internal QlmButton primaryButton;
+		internal Label messageLabel;
+		internal PictureBox footerIcon;
+		internal PictureBox headerIcon;
+		internal Label detailLabel;
+		internal Label hintLabel;
+		private TableLayoutPanel tableLayoutPanel1;
+		internal QlmButton secondaryButton;
+
+		public wizardPageDeactivation()
+		{
+			InitializeComponent();
+			this.titleLabel.Text = string.Empty;
+			this.hintLabel.Text = HintTextSource.Get();
+			this.primaryButton.Text = PrimaryButtonTextSource.Get();
+			this.detailLabel.Text = DetailTextSource.Get();
+			this.primaryButton.Text = PrimaryButtonTextSource.Get();
+		}
+
+		protected override Control CardContentControl
+		{
+			get { return this.tableLayoutPanel1; }
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+
+		public override void PostInitialize()
+		{
+			// Every license-dependent step is skipped when the wizard has no license, but the page
+			// is still reset below in both cases.
+			if (WizardLicenseSource.Get(this) != null)
+			{
+				messageLabel.Text = MessageTextSource.Get(wizardParent);
+				// Both icons are recoloured from their current images, so each call builds on
+				// whatever image the control holds at that moment.
+				statusIcon.Image = IconColorizer.Apply(WizardLicenseSource.Get(this), statusIcon.Image);
+				headerIcon.Image = IconColorizer.Apply(WizardLicenseSource.Get(this), headerIcon.Image);
+				// The footer icon is cleared only when a license exists; without one it keeps the
+				// designer image.
+				footerIcon.Image = null;
+			}
+
+			PageResetter.Reset(this);
+		}
+
+		private void secondaryButton_Click(object sender, EventArgs e)
+		{
+			SecondaryActionHandler.Handle(WizardLicenseSource.Get(this), sender, e);
+			// The finish text is replaced only when the wizard shows finish text; otherwise the
+			// secondary action runs alone.
+			if (wizardParent.ShowFinishText)
+			{
+				FinishTextSetter.Set(wizardParent, this, SecondaryFinishTextSource.Get(), true);
+			}
+		}
+
+		public override void NextPage()
+		{
+			PageDeactivator.Deactivate(this);
+		}
+
+		public override void SetFinishButton()
+		{
+			FinishTextSetter.Set(wizardParent, this, FinishTextSource.Get(), true);
+			// The finish button is switched to cancel, so finishing from this page cancels the
+			// wizard instead of completing it.
+			FinishActionSetter.Set(this, QlmWizardPage.EFinishButtonAction.Cancel);
+		}
+
+		private void wizardPageDeactivation_Reset(object sender, EventArgs e)
+		{
+			PageResetter.Reset(this);
+		}
+
+		public override void PositionControls()
+		{
+			// Anchoring only to the right keeps the button at the right edge of its spanned cells
+			// when the panel resizes.
+			this.secondaryButton.Anchor = AnchorStyles.Right;
+		}
+
+		private void inputTextBox_Changed(object sender, EventArgs e)
+		{
+		}
+
+		private void primaryButton_Click(object sender, EventArgs e)
+		{
+			PrimaryActionHandler.Handle(WizardLicenseSource.Get(this));
+		}
+
+		private void wizardPageDeactivation_Click(object sender, EventArgs e)
+		{
+			PageResetter.Reset(this);
+		}
+
+		private void InitializeComponent()
+		{
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(wizardPageDeactivation));
+			this.headerIcon = new PictureBox();
+			this.hintLabel = new Label();
+			this.primaryButton = new QlmButton();
+			this.inputTextBox = new ActivationTextBox();
+			this.statusIcon = new PictureBox();
+			this.footerIcon = new PictureBox();
+			this.titleLabel = new Label();
+			this.messageLabel = new Label();
+			this.detailLabel = new Label();
+			this.tableLayoutPanel1 = new TableLayoutPanel();
+			this.secondaryButton = new QlmButton();
+			((ISupportInitialize)(this.headerIcon)).BeginInit();
+			((ISupportInitialize)(this.statusIcon)).BeginInit();
+			((ISupportInitialize)(this.footerIcon)).BeginInit();
+			this.tableLayoutPanel1.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// headerIcon
+			// 
+			SingletonHolder570.Apply(this.headerIcon, false);
+			this.headerIcon.Image = HeaderImageSource.Get();
+			this.headerIcon.Location = new Point(13, 12);
+			this.headerIcon.Margin = new Padding(8, 12, 8, 8);
+			this.headerIcon.MinimumSize = new Size(32, 32);
+			this.headerIcon.Name = StringResolver.Resolve(7446);
+			this.headerIcon.Size = new Size(32, 32);
+			this.headerIcon.SizeMode = PictureBoxSizeMode.StretchImage;
+			this.headerIcon.TabIndex = 53;
+			this.headerIcon.TabStop = false;
+			// 
+			// hintLabel
+			// 
+			this.hintLabel.AutoSize = true;
+			this.tableLayoutPanel1.SetColumnSpan(this.hintLabel, 3);
+			this.hintLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
+			this.hintLabel.ForeColor = ColorDefaults.Foreground();
+			this.hintLabel.Location = new Point(8, 133);
+			this.hintLabel.Name = StringResolver.Resolve(7490);
+			this.hintLabel.Size = new Size(101, 19);
+			this.hintLabel.TabIndex = 2;
+			this.hintLabel.Text = StringResolver.Resolve(5983);
+			// 
+			// primaryButton
+			// 
+			ButtonFlatSetter.Apply(this.primaryButton, false);
+			ButtonBackColorSetter.Apply(this.primaryButton, ButtonColors.Background());
+			this.primaryButton.AutoSize = true;
+			this.primaryButton.BackColor = ButtonColors.Background();
+			this.primaryButton.BackgroundImageLayout = ImageLayout.Stretch;
+			ButtonRadiusRenderer.Apply(this.primaryButton, 25);
+			ButtonCaptionSetter.Apply(this.primaryButton, StringResolver.Resolve(64421));
+			this.tableLayoutPanel1.SetColumnSpan(this.primaryButton, 2);
+			PointerStyleSetter.Apply(this.primaryButton, ButtonPointerSource.Get());
+			ButtonBorderColorSetter.Apply(this.primaryButton, ColorDefaults.Foreground());
+			this.primaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
+			ButtonAlignmentSetter.Apply(this.primaryButton, LabelAlignmentProvider.Get());
+			ButtonImageSetter.Apply(this.primaryButton, null);
+			ButtonHoverImageSetter.Apply(this.primaryButton, null);
+			ButtonPressedImageSetter.Apply(this.primaryButton, null);
+			ButtonDisabledImageSetter.Apply(this.primaryButton, null);
+			ButtonImageOffsetXSetter.Apply(this.primaryButton, 0);
+			ButtonImageOffsetYSetter.Apply(this.primaryButton, 0);
+			ButtonShadowSetter.Apply(this.primaryButton, true);
+			ButtonShadowDepthSetter.Apply(this.primaryButton, 0d);
+			ButtonGradientSetter.Apply(this.primaryButton, true);
+			ButtonGradientAngleSetter.Apply(this.primaryButton, 50d);
+			this.primaryButton.ImeMode = ImeMode.Off;
+			ButtonFocusCueSetter.Apply(this.primaryButton, false);
+			this.primaryButton.Location = new Point(9, 198);
+			this.primaryButton.Margin = new Padding(4, 5, 4, 5);
+			this.primaryButton.MaximumSize = new Size(0, 31);
+			this.primaryButton.MinimumSize = new Size(109, 31);
+			this.primaryButton.Name = StringResolver.Resolve(6077);
+			ButtonBackColorSyncer.Apply(this.primaryButton, ButtonColors.Background());
+			ButtonHoverBackColorSetter.Apply(this.primaryButton, HighlightColors.Get());
+			ButtonHoverForeColorSetter.Apply(this.primaryButton, ColorPalette.Light());
+			ButtonBorderSetter.Apply(this.primaryButton, false);
+			this.primaryButton.Size = new Size(139, 31);
+			this.primaryButton.TabIndex = 4;
+			this.primaryButton.Text = StringResolver.Resolve(64421);
+			this.primaryButton.TextAlign = ContentAlignment.MiddleCenter;
+			ButtonForeColorSetter.Apply(this.primaryButton, ColorPalette.Light());
+			ButtonFontWriter.Apply(this.primaryButton, new Font(StringResolver.Resolve(63548), 12f));
+			this.primaryButton.Click += new EventHandler(this.primaryButton_Click);
+			// 
+			// inputTextBox
+			// 
+			this.inputTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			this.inputTextBox.BackColor = ColorDefaults.Foreground();
+			TextFieldColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
+			BorderColorWriter.Apply(this.inputTextBox, ColorDefaults.Foreground());
+			TextBoxHoverColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
+			TextBoxBorderSizeSetter.Apply(this.inputTextBox, 1);
+			this.tableLayoutPanel1.SetColumnSpan(this.inputTextBox, 4);
+			PointerStyleSetter.Apply(this.inputTextBox, TextBoxPointerSource.Get());
+			TextBoxMultilineSetter.Apply(this.inputTextBox, false);
+			TextBoxUnderlineSetter.Apply(this.inputTextBox, false);
+			this.inputTextBox.Location = new Point(8, 155);
+			TextBoxPlaceholderSetter.Apply(this.inputTextBox, "");
+			this.inputTextBox.Name = StringResolver.Resolve(10366);
+			TextBoxPasswordSetter.Apply(this.inputTextBox, false);
+			this.inputTextBox.Size = new Size(512, 32);
+			this.inputTextBox.TabIndex = 3;
+			TextBoxTextAlignSetter.Apply(this.inputTextBox, HorizontalAlignment.Left);
+			TextBoxBackColorSetter.Apply(this.inputTextBox, SingletonHolder482.Get());
+			TextBoxBorderStyleSetter.Apply(this.inputTextBox, BorderStyle.None);
+			TextBoxHeightSetter.Apply(this.inputTextBox, 32);
+			TextBoxSizeSetter.Apply(this.inputTextBox, new Size(512, 32));
+			TextBoxEventBinder.Bind(this.inputTextBox, new EventHandler(this.inputTextBox_Changed));
+			// 
+			// statusIcon
+			// 
+			SingletonHolder570.Apply(this.statusIcon, false);
+			this.statusIcon.Image = StatusImageSource.Get();
+			this.statusIcon.Location = new Point(526, 160);
+			this.statusIcon.Margin = new Padding(3, 8, 3, 3);
+			this.statusIcon.MinimumSize = new Size(24, 24);
+			this.statusIcon.Name = StringResolver.Resolve(62506);
+			this.statusIcon.Size = new Size(24, 24);
+			this.statusIcon.SizeMode = PictureBoxSizeMode.StretchImage;
+			this.statusIcon.TabIndex = 44;
+			this.statusIcon.TabStop = false;
+			// 
+			// footerIcon
+			// 
+			SingletonHolder570.Apply(this.footerIcon, false);
+			this.footerIcon.Image = FooterImageSource.Get();
+			this.footerIcon.Location = new Point(5, 254);
+			this.footerIcon.Margin = new Padding(0, 20, 0, 3);
+			this.footerIcon.Name = StringResolver.Resolve(10614);
+			this.footerIcon.Size = new Size(45, 45);
+			this.footerIcon.SizeMode = PictureBoxSizeMode.StretchImage;
+			this.footerIcon.TabIndex = 43;
+			this.footerIcon.TabStop = false;
+			// 
+			// titleLabel
+			// 
+			this.titleLabel.AutoSize = true;
+			this.tableLayoutPanel1.SetColumnSpan(this.titleLabel, 3);
+			this.titleLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
+			this.titleLabel.ForeColor = ColorDefaults.Foreground();
+			this.titleLabel.Location = new Point(60, 259);
+			this.titleLabel.Margin = new Padding(3, 25, 3, 0);
+			this.titleLabel.Name = StringResolver.Resolve(62541);
+			this.titleLabel.Size = new Size(119, 19);
+			this.titleLabel.TabIndex = 6;
+			this.titleLabel.Text = StringResolver.Resolve(62627);
+			// 
+			// messageLabel
+			// 
+			this.messageLabel.AutoSize = true;
+			this.tableLayoutPanel1.SetColumnSpan(this.messageLabel, 5);
+			this.messageLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
+			this.messageLabel.ForeColor = ColorDefaults.Foreground();
+			this.messageLabel.Location = new Point(8, 60);
+			this.messageLabel.Margin = new Padding(3, 8, 3, 16);
+			this.messageLabel.Name = StringResolver.Resolve(64897);
+			this.messageLabel.Size = new Size(586, 57);
+			this.messageLabel.TabIndex = 1;
+			this.messageLabel.Text = resources.GetString(StringResolver.Resolve(63368));
+			// 
+			// detailLabel
+			// 
+			this.detailLabel.AutoSize = true;
+			this.tableLayoutPanel1.SetColumnSpan(this.detailLabel, 2);
+			this.detailLabel.Font = new Font(StringResolver.Resolve(63548), 20f);
+			this.detailLabel.ForeColor = ColorDefaults.Foreground();
+			this.detailLabel.Location = new Point(65, 8);
+			this.detailLabel.Margin = new Padding(8);
+			this.detailLabel.Name = StringResolver.Resolve(6740);
+			this.detailLabel.Size = new Size(216, 33);
+			this.detailLabel.TabIndex = 0;
+			this.detailLabel.Text = StringResolver.Resolve(6834);
+			// 
+			// tableLayoutPanel1
+			// 
+			this.tableLayoutPanel1.ColumnCount = 5;
+			this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 52f));
+			this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 23.14f));
+			this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 53.27f));
+			this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 23.59f));
+			this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 74f));
+			this.tableLayoutPanel1.Controls.Add(this.headerIcon, 0, 0);
+			this.tableLayoutPanel1.Controls.Add(this.titleLabel, 1, 5);
+			this.tableLayoutPanel1.Controls.Add(this.footerIcon, 0, 5);
+			this.tableLayoutPanel1.Controls.Add(this.detailLabel, 1, 0);
+			this.tableLayoutPanel1.Controls.Add(this.statusIcon, 4, 3);
+			this.tableLayoutPanel1.Controls.Add(this.messageLabel, 0, 1);
+			this.tableLayoutPanel1.Controls.Add(this.hintLabel, 0, 2);
+			this.tableLayoutPanel1.Controls.Add(this.inputTextBox, 0, 3);
+			this.tableLayoutPanel1.Controls.Add(this.primaryButton, 0, 4);
+			this.tableLayoutPanel1.Controls.Add(this.secondaryButton, 2, 4);
+			this.tableLayoutPanel1.Dock = DockStyle.Fill;
+			this.tableLayoutPanel1.Location = new Point(0, 0);
+			this.tableLayoutPanel1.Name = StringResolver.Resolve(4084);
+			this.tableLayoutPanel1.Padding = new Padding(5, 0, 0, 0);
+			this.tableLayoutPanel1.RowCount = 6;
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 52f));
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
+			this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 20f));
+			this.tableLayoutPanel1.Size = new Size(598, 452);
+			this.tableLayoutPanel1.TabIndex = 54;
+			// 
+			// secondaryButton
+			// 
+			ButtonFlatSetter.Apply(this.secondaryButton, false);
+			ButtonBackColorSetter.Apply(this.secondaryButton, ButtonColors.Background());
+			this.secondaryButton.AutoSize = true;
+			this.secondaryButton.BackColor = ButtonColors.Background();
+			this.secondaryButton.BackgroundImageLayout = ImageLayout.Stretch;
+			ButtonRadiusRenderer.Apply(this.secondaryButton, 25);
+			ButtonCaptionSetter.Apply(this.secondaryButton, StringResolver.Resolve(64943));
+			this.tableLayoutPanel1.SetColumnSpan(this.secondaryButton, 2);
+			PointerStyleSetter.Apply(this.secondaryButton, ButtonPointerSource.Get());
+			ButtonBorderColorSetter.Apply(this.secondaryButton, ColorDefaults.Foreground());
+			this.secondaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
+			ButtonAlignmentSetter.Apply(this.secondaryButton, LabelAlignmentProvider.Get());
+			ButtonImageSetter.Apply(this.secondaryButton, null);
+			ButtonHoverImageSetter.Apply(this.secondaryButton, null);
+			ButtonPressedImageSetter.Apply(this.secondaryButton, null);
+			ButtonDisabledImageSetter.Apply(this.secondaryButton, null);
+			ButtonImageOffsetXSetter.Apply(this.secondaryButton, 0);
+			ButtonImageOffsetYSetter.Apply(this.secondaryButton, 0);
+			ButtonShadowSetter.Apply(this.secondaryButton, true);
+			ButtonShadowDepthSetter.Apply(this.secondaryButton, 0d);
+			ButtonGradientSetter.Apply(this.secondaryButton, true);
+			ButtonGradientAngleSetter.Apply(this.secondaryButton, 50d);
+			this.secondaryButton.ImeMode = ImeMode.Off;
+			ButtonFocusCueSetter.Apply(this.secondaryButton, false);
+			this.secondaryButton.Location = new Point(169, 198);
+			this.secondaryButton.Margin = new Padding(4, 5, 4, 5);
+			this.secondaryButton.MaximumSize = new Size(0, 31);
+			this.secondaryButton.MinimumSize = new Size(109, 31);
+			this.secondaryButton.Name = StringResolver.Resolve(63457);
+			ButtonBackColorSyncer.Apply(this.secondaryButton, ButtonColors.Background());
+			ButtonHoverBackColorSetter.Apply(this.secondaryButton, HighlightColors.Get());
+			ButtonHoverForeColorSetter.Apply(this.secondaryButton, ColorPalette.Light());
+			ButtonBorderSetter.Apply(this.secondaryButton, false);
+			this.secondaryButton.Size = new Size(139, 31);
+			this.secondaryButton.TabIndex = 54;
+			this.secondaryButton.Text = StringResolver.Resolve(64943);
+			this.secondaryButton.TextAlign = ContentAlignment.MiddleCenter;
+			ButtonForeColorSetter.Apply(this.secondaryButton, ColorPalette.Light());
+			ButtonFontWriter.Apply(this.secondaryButton, new Font(StringResolver.Resolve(63548), 12f));
+			this.secondaryButton.Click += new EventHandler(this.secondaryButton_Click);
+			// 
+			// wizardPageDeactivation
+			// 
+			this.AutoScaleDimensions = new SizeF(96f, 96f);
+			this.AutoScaleMode = AutoScaleMode.Dpi;
+			this.BackColor = DefaultFontProvider.Get();
+			this.Controls.Add(this.tableLayoutPanel1);
+			this.Name = StringResolver.Resolve(3131);
+			this.Padding = new Padding(24, 20, 24, 56);
+			this.Size = new Size(598, 452);
+			PageEventBinder.Bind(this, new EventHandler(this.wizardPageDeactivation_Reset));
+			ClickBinder2.Bind(this, new EventHandler(this.wizardPageDeactivation_Click));
+			((ISupportInitialize)(this.headerIcon)).EndInit();
+			((ISupportInitialize)(this.statusIcon)).EndInit();
+			((ISupportInitialize)(this.footerIcon)).EndInit();
+			this.tableLayoutPanel1.ResumeLayout(false);
+			this.tableLayoutPanel1.PerformLayout();
+			this.ResumeLayout(false);
+		}
+	}
+}
+#pragma warning restore 1591
