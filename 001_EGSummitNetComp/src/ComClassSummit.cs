@@ -54,7 +54,7 @@ namespace EGSummitNetComp
             Information.Err().Clear();
             try {
                 string submitXMLFileName = strSubmitXMLFileName;
-                string request_URL = @"https://leedonline.usgbc.org/WebServices/TemplateReceiver.aspx";
+                string request_URL = My.MySettings.Default.TemplateReceiverURL;
                 WebRequest request = WebRequest.Create(request_URL);
                 request.Method = "POST";
                 request.ContentType = "text/xml";
@@ -89,14 +89,13 @@ namespace EGSummitNetComp
                 responseStream.Close();
                 response.Close();
 
-                MemoryStream myMem = new MemoryStream(readbytes);
+                MemoryStream myMem = new MemoryStream(readbytes, 0, outercounter);
 
                 FileStream myFS;
                 myFS = File.Create(strResponsePDFFileName);
                 using (BinaryWriter bw = new BinaryWriter(myFS))
                 {
-                    // The whole buffer is written, spare byte included. The saved file is
-                    // therefore always one byte longer than Content-Length, with a trailing zero.
+                    // Only the bytes read are written, so the spare byte is not saved.
                     bw.Write(myMem.ToArray());
                 }
 
@@ -155,8 +154,8 @@ namespace EGSummitNetComp
                 // holding the input file open.
                 acroDoc.Close();
 
-                Marshal.ReleaseComObject(jso);
-                Marshal.ReleaseComObject(acroDoc);
+                if (Marshal.IsComObject(jso)) Marshal.ReleaseComObject(jso);
+                if (Marshal.IsComObject(acroDoc)) Marshal.ReleaseComObject(acroDoc);
 
                 acroDoc = null;
                 jso = null;

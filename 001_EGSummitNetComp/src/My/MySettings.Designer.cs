@@ -18,6 +18,15 @@ namespace EGSummitNetComp.My {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://leedonline.usgbc.org/WebServices/TemplateReceiver.aspx")]
+        public string TemplateReceiverURL {
+            get {
+                return ((string)(this["TemplateReceiverURL"]));
+            }
+        }
     }
 }
 
