@@ -14,11 +14,11 @@ using QlmControls;
 internal class RoundedGradientPanel : Panel
 {
     #region Private Members
-    private Color primaryColor = Color.Window;
-    private Color secondaryColor = Color.Window;
+    private Color primaryColor = SystemColors.Window;
+    private Color secondaryColor = SystemColors.Window;
     private QlmControls.LinearGradientMode gradientMode = QlmControls.LinearGradientMode.None;
     private BorderStyle frameStyle = BorderStyle.None;
-    private Color borderColor = Color.WindowFrame;
+    private Color borderColor = SystemColors.WindowFrame;
     private int borderWidth = 1;
     private int cornerRadius = 0;
     private CornerCurveMode cornerCurves = CornerCurveMode.All;

@@ -7,6 +7,7 @@ namespace PelreBex
     public class GmailCredentials {
         private string clientEmail;
         private string privateKey;
+        private string clientId;
 
         public string client_email {
             get {
@@ -14,6 +15,15 @@ namespace PelreBex
             }
             set {
                 clientEmail = value;
+            }
+        }
+
+        public string client_id {
+            get {
+                return clientId;
+            }
+            set {
+                clientId = value;
             }
         }
 

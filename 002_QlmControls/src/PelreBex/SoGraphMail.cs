@@ -435,15 +435,11 @@ namespace PelreBex
                         throw; // rethrow
                     }
                 }
-                catch (HttpRequestException hrex)
+                catch (HttpRequestException)
                 {
-                    // Failures with no HTTP status, such as a dropped connection, are never
-                    // retried; only 429, 503 and 504 are, and at most MaxAttempts sends are made
-                    // in total.
-                    if (attempt >= MaxAttempts || hrex.StatusCode == null || !isThrottleStatusCode((int)hrex.StatusCode.Value))
-                    {
-                        throw; // rethrow
-                    }
+                    // On .NET Framework this exception carries no HTTP status (a dropped
+                    // connection and the like), so it is never retried.
+                    throw; // rethrow
                 }
 
                 // The delay is always computed from the attempt number alone, since no response

@@ -82,7 +82,7 @@ namespace QlmAuthentication
             }
             else if (authProvider == EAuthProvider.eAuthProvider_Facebook)
             {
-                System.Threading.Tasks.Task<FacebookResponse> task = FacebookAuth.GetFacebookUserInfo(accessToken);
+                System.Threading.Tasks.Task<FacebookResponse> task = FacebookAuth.GetUserDetails(accessToken);
                 FacebookResponse account = task.Result;
                 email = FacebookAuth.AccountEmail(account);
             }

@@ -51,7 +51,7 @@ namespace QlmCloudDrive
     /// <param name="appName">The name associated with your web app. This should correspond with the Project name as recorded in the Google Console.</param>
     /// <param name="keyFilePath">The local path or the URL of the service account key file.</param>
     /// <param name="serviceAccountEmail">This is an email address that will be allowed access to your Google drive.</param>
-    public void Init(string appName, string keyFilePath, string serviceAccountEmail)
+    public void Initialize(string appName, string keyFilePath, string serviceAccountEmail)
     {
       // relevant scopes for the Google Drive API. We only use Drive on this occasion.
       string[] scopes = {

@@ -1,4 +1,5 @@
-using Microsoft.Graph;
+extern alias GraphV4;
+using GraphV4::Microsoft.Graph;
 using System;
 using System.IO;
 using System.Linq;
@@ -60,20 +61,20 @@ namespace QlmCloudDrive
                     var sizeString = hdrs.Get(abCloudDrive_cs.QCDST("\u0007\u0016\u0015\u0011\u0015\u0010IOB\t\u0018\r", "\u000E0ad'\u0012$/-s8"));
                     if (!string.IsNullOrEmpty(nameString))
                     {
-                        info.name = FileNameFromHeader(nameString);
+                        info.FileName = FileNameFromHeader(nameString);
                     }
                     if (!string.IsNullOrEmpty(sizeString))
                     {
                         // A malformed size value throws here, and the catch below then takes its
                         // name from the sharing URL.
-                        info.size = long.Parse(sizeString);
+                        info.FileLength = long.Parse(sizeString);
                     }
                     // The name from the URL is used only when the header gave none.
-                    if (string.IsNullOrEmpty(info.name))
+                    if (string.IsNullOrEmpty(info.FileName))
                     {
                         if (IsSharingUrl(url))
                         {
-                            info.name = SharingUrlFileName(url);
+                            info.FileName = SharingUrlFileName(url);
                         }
                     }
                 }
@@ -83,10 +84,10 @@ namespace QlmCloudDrive
                 {
                     if (IsSharingUrl(url))
                     {
-                        info.name = SharingUrlFileName(url);
+                        info.FileName = SharingUrlFileName(url);
                         // On failure, size 0 makes ReadBytesFromUrlAsync fall back to its
                         // unknown-size mode.
-                        info.size = 0;
+                        info.FileLength = 0;
                     }
                 }
                 finally
@@ -121,19 +122,19 @@ namespace QlmCloudDrive
             long blockSize = 0;
             int nwrites = -1;
             int leftover = -1;
-            if (info.size > 0)
+            if (info.FileLength > 0)
             {
                 // The file is split into five blocks. For example, size 13 gives blockSize 2, 6
                 // full blocks and leftover 1, so 7 requests.
-                blockSize = info.size / 5; // 5 chunk downloads
+                blockSize = info.FileLength / 5; // 5 chunk downloads
                 if (blockSize == 0)
                 {
                     // Files under 5 bytes give blockSize 0. With the 5 MiB block, nwrites is 0 and
                     // leftover is the whole size, so one request is made.
                     blockSize = 5242880;
                 }
-                nwrites = Convert.ToInt32(info.size / blockSize);
-                leftover = Convert.ToInt32(info.size % blockSize);
+                nwrites = Convert.ToInt32(info.FileLength / blockSize);
+                leftover = Convert.ToInt32(info.FileLength % blockSize);
                 if (leftover > 0)
                 {
                     nwrites++;
@@ -193,11 +194,11 @@ namespace QlmCloudDrive
                     int progress = Convert.ToInt32(downloaded - 1);
                     // Reaching the known size raises CompleteProgress. With size 0, the first
                     // block already counts as complete.
-                    if (progress >= info.size)
+                    if (progress >= info.FileLength)
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = progress;
-                        args.label = abCloudDrive_cs.QCDST("xu{t", "W_+\"+\"X");
+                        args.BytesTransferred = progress;
+                        args.Message = abCloudDrive_cs.QCDST("xu{t", "W_+\"+\"X");
                         if (CompleteProgress != null)
                         {
                             CompleteProgress(this, args);
@@ -206,8 +207,8 @@ namespace QlmCloudDrive
                     else
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = progress;
-                        args.label = "Download";
+                        args.BytesTransferred = progress;
+                        args.Message = "Download";
                         if (DownloadProgress != null)
                         {
                             DownloadProgress(this, args);
@@ -294,9 +295,9 @@ namespace QlmCloudDrive
                     if (progress >= size)
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = progress;
-                        args.label = abCloudDrive_cs.QCDST("\u0002\u000D\u0017\f", "ciocjklln");
-                        args.target = filename;
+                        args.BytesTransferred = progress;
+                        args.Message = abCloudDrive_cs.QCDST("\u0002\u000D\u0017\f", "ciocjklln");
+                        args.FileName = filename;
                         if (CompleteProgress != null)
                         {
                             CompleteProgress(this, args);
@@ -305,9 +306,9 @@ namespace QlmCloudDrive
                     else
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = progress;
-                        args.label = abCloudDrive_cs.QCDST("se~x\u0018\u0013r \u000F", "QCRRW{k{d");
-                        args.target = filename;
+                        args.BytesTransferred = progress;
+                        args.Message = abCloudDrive_cs.QCDST("se~x\u0018\u0013r \u000F", "QCRRW{k{d");
+                        args.FileName = filename;
                         if (DownloadProgress != null)
                         {
                             DownloadProgress(this, args);
@@ -391,9 +392,9 @@ namespace QlmCloudDrive
                     if (percent >= size)
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = percent;
-                        args.label = abCloudDrive_cs.QCDST("运凮结", "円助冾");
-                        args.target = filename;
+                        args.BytesTransferred = percent;
+                        args.Message = abCloudDrive_cs.QCDST("运凮结", "円助冾");
+                        args.FileName = filename;
                         if (CompleteProgress != null)
                         {
                              CompleteProgress(this, args);
@@ -402,9 +403,9 @@ namespace QlmCloudDrive
                     else
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
-                        args.progress = percent;
-                        args.label = abCloudDrive_cs.QCDST("3449E@G", "VVEEUU!");
-                        args.target = filename;
+                        args.BytesTransferred = percent;
+                        args.Message = abCloudDrive_cs.QCDST("3449E@G", "VVEEUU!");
+                        args.FileName = filename;
                         if (DownloadProgress != null)
                         {
                             DownloadProgress(this, args);

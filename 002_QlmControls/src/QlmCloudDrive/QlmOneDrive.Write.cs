@@ -1,4 +1,5 @@
-using Microsoft.Graph;
+extern alias GraphV4;
+using GraphV4::Microsoft.Graph;
 using System;
 using System.IO;
 using System.Threading.Tasks;

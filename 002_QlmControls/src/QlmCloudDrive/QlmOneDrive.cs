@@ -1,4 +1,5 @@
-using Microsoft.Graph;
+extern alias GraphV4;
+using GraphV4::Microsoft.Graph;
 using Microsoft.Identity.Client;
 using System;
 using System.Collections.Specialized;
@@ -213,7 +214,7 @@ namespace QlmCloudDrive
                 // Segments are scanned from the last one backward. The first segment that contains
                 // a dot and not "PowerPoint" is the name, unescaped, so "My%20File.txt" becomes
                 // "My File.txt".
-                var uriParts = new Uri(span).AbsolutePath.Split('/', StringSplitOptions.None);
+                var uriParts = new Uri(span).AbsolutePath.Split('/');
                 for (int n = uriParts.Length - 1; n >= 0; n--)
                 {
                     var item = uriParts[n];
@@ -247,7 +248,7 @@ namespace QlmCloudDrive
             {
                 Uri uri = new Uri(url);
                 string host = uri.Host;
-                string[] parts = uri.AbsolutePath.Split('/', StringSplitOptions.None);
+                string[] parts = uri.AbsolutePath.Split('/');
                 int index = Array.IndexOf(parts, StringResolver.GetString(211));
                 // The marker segment must exist and must not be the leading empty segment;
                 // otherwise the URL is returned unchanged.

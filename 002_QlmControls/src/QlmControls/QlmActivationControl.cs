@@ -690,13 +690,13 @@ namespace QlmControls
         {
             get
             {
-                return pnlMain.BackColor2;
+                return pnlMain.SecondaryColor;
             }
             set
             {
                 try
                 {
-                    pnlMain.BackColor2 = value;
+                    pnlMain.SecondaryColor = value;
                 }
                 catch
                 {
@@ -925,14 +925,14 @@ namespace QlmControls
         {
             get
             {
-                return pnlHeader.Visible;
+                return headerPanel.Visible;
             }
             set
             {
                 try
                 {
                     // Update the control on the form
-                    pnlHeader.Visible = value;
+                    headerPanel.Visible = value;
                 }
                 catch
                 {
@@ -1699,7 +1699,7 @@ namespace QlmControls
         private void
         btnProxy_Click(Object sender, EventArgs e)
         {
-            ViewProxyInfo(pnlMain.BackColor, pnlMain.BackColor2);
+            ViewProxyInfo(pnlMain.BackColor, pnlMain.SecondaryColor);
         }
 
         //------------------------------------------------------------------------------
@@ -2662,7 +2662,7 @@ namespace QlmControls
             // pnlMain
             // 
             this.pnlMain.BackColor = System.Drawing.Color.White;
-            this.pnlMain.BackColor2 = System.Drawing.Color.GhostWhite;
+            this.pnlMain.SecondaryColor = System.Drawing.Color.GhostWhite;
             this.pnlMain.BorderColor = System.Drawing.Color.Gainsboro;
             this.pnlMain.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlMain.Controls.Add(this.headerPanel);
@@ -2671,7 +2671,7 @@ namespace QlmControls
             this.pnlMain.Controls.Add(this.btnClose);
             this.pnlMain.Controls.Add(this.btnProxy);
             this.pnlMain.CornerRadius = 8;
-            this.pnlMain.CornerCurveMode = CornerCurveMode.None;
+            this.pnlMain.CornerCurves = CornerCurveMode.None;
             resources.ApplyResources(this.pnlMain, "pnlMain");
             this.pnlMain.GradientMode = LinearGradientMode.Vertical;
             this.pnlMain.Name = "pnlMain";
@@ -2679,13 +2679,13 @@ namespace QlmControls
             // headerPanel
             // 
             this.headerPanel.BackColor = System.Drawing.Color.Gainsboro;
-            this.headerPanel.BackColor2 = System.Drawing.Color.WhiteSmoke;
+            this.headerPanel.SecondaryColor = System.Drawing.Color.WhiteSmoke;
             this.headerPanel.BorderColor = System.Drawing.Color.Gainsboro;
             this.headerPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.headerPanel.Controls.Add(this.lblResult);
             this.headerPanel.Controls.Add(this.picHelpMsg);
             this.headerPanel.CornerRadius = 8;
-            this.headerPanel.CornerCurveMode = CornerCurveMode.None;
+            this.headerPanel.CornerCurves = CornerCurveMode.None;
             resources.ApplyResources(this.headerPanel, "headerPanel");
             this.headerPanel.ForeColor = System.Drawing.Color.White;
             this.headerPanel.GradientMode = LinearGradientMode.Vertical;

@@ -639,10 +639,10 @@ namespace QlmControls
         DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public Color QlmFormBackColor2
         {
-            get { return pnlWeb.BackColor2; }
+            get { return pnlWeb.SecondaryColor; }
             set
             {
-                try {  pnlWeb.BackColor2 = value; }
+                try {  pnlWeb.SecondaryColor = value; }
                 catch { }
             }
         }
@@ -919,7 +919,7 @@ namespace QlmControls
 			// pnlWeb
 			// 
 			this.pnlWeb.BackColor = SingletonHolder445.per();
-			this.pnlWeb.BackColor2 = DefaultFontProvider.kvg();
+			this.pnlWeb.SecondaryColor = DefaultFontProvider.kvg();
 			this.pnlWeb.BorderColor = BackgroundColorProvider.pwu();
 			this.pnlWeb.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.pnlWeb.Controls.Add(this.logoPanel);
@@ -928,25 +928,25 @@ namespace QlmControls
 			this.pnlWeb.Controls.Add(this.btnClose);
 			this.pnlWeb.Controls.Add(this.optActivationKey);
 			this.pnlWeb.Controls.Add(this.optEvalLicense);
-			this.pnlWeb.Curvature = 8;
-			this.pnlWeb.CurveMode = CornerCurveMode.None;
+			this.pnlWeb.CornerRadius = 8;
+			this.pnlWeb.CornerCurves = CornerCurveMode.None;
 			resources.ApplyResources(this.pnlWeb, StringResolver.jxd(23700));
-			this.pnlWeb.GradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+			this.pnlWeb.GradientMode = LinearGradientMode.Vertical;
 			this.pnlWeb.Name = StringResolver.jxd(23700);
 			// 
 			// logoPanel
 			// 
 			this.logoPanel.BackColor = BackgroundColorProvider.pwu();
-			this.logoPanel.BackColor2 = ColorDefaults.pxg();
+			this.logoPanel.SecondaryColor = ColorDefaults.pxg();
 			this.logoPanel.BorderColor = BackgroundColorProvider.pwu();
 			this.logoPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.logoPanel.Controls.Add(this.lblMessage);
 			this.logoPanel.Controls.Add(this.pbActivate);
-			this.logoPanel.Curvature = 8;
-			this.logoPanel.CurveMode = CornerCurveMode.None;
+			this.logoPanel.CornerRadius = 8;
+			this.logoPanel.CornerCurves = CornerCurveMode.None;
 			resources.ApplyResources(this.logoPanel, StringResolver.jxd(22531));
 			this.logoPanel.ForeColor = ColorPalette.kgm();
-			this.logoPanel.GradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+			this.logoPanel.GradientMode = LinearGradientMode.Vertical;
 			this.logoPanel.Name = StringResolver.jxd(22531);
 			// 
 			// btnContinue

@@ -126,7 +126,7 @@ namespace QlmControls
 
     private void btnProxy_Click(object sender, System.EventArgs e)
     {
-      this.ShowProxySettings(this.pnlMain.BackColor, this.pnlMain.BackColor2);
+      this.ShowProxySettings(this.pnlMain.BackColor, this.pnlMain.SecondaryColor);
     }
 
     private void rdUserHasKey_CheckedChanged(object sender, System.EventArgs e)
@@ -309,7 +309,7 @@ namespace QlmControls
         licenseKey = this.txtActivationKey.Text.Trim();
         // The server reply is returned through response and interpreted by ParseResults;
         // ActivateLicense itself reports no success flag here.
-        this.baseProps.license.ActivateLicense(this.baseProps.webservice, licenseKey, computerID, System.Environment.MachineName, this.baseProps.qlmVersion, this.qlmUserData, out response);
+        this.baseProps.license.ActivateLicense(this.baseProps.webservice, licenseKey, computerID, System.Environment.MachineName, this.baseProps.qlmVersion, this.qlmUserData, ref response);
 
         licInfo = new QlmLicenseLib.LicenseInfo();
         message = string.Empty;
@@ -1008,7 +1008,7 @@ namespace QlmControls
       // 
       resources.ApplyResources(this.pnlMain, "pnlMain");
       this.pnlMain.BackColor = System.Drawing.SystemColors.Control;
-      this.pnlMain.BackColor2 = System.Drawing.Color.WhiteSmoke;
+      this.pnlMain.SecondaryColor = System.Drawing.Color.WhiteSmoke;
       this.pnlMain.BorderColor = System.Drawing.Color.White;
       this.pnlMain.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
       this.pnlMain.Controls.Add(this.footerPanel);
@@ -1018,8 +1018,8 @@ namespace QlmControls
       this.pnlMain.Controls.Add(this.btnProxy);
       this.pnlMain.Controls.Add(this.rdUserHasKey);
       this.pnlMain.Controls.Add(this.rdUserEvaluates);
-      this.pnlMain.Radius = 8;
-      this.pnlMain.CornerCurveMode = CornerCurveMode.BottomRight_BottomLeft;
+      this.pnlMain.CornerRadius = 8;
+      this.pnlMain.CornerCurves = CornerCurveMode.BottomRight_BottomLeft;
       this.errorProvider1.SetError(this.pnlMain, resources.GetString("pnlMain.Error"));
       this.pnlMain.GradientMode = LinearGradientMode.Vertical;
       this.errorProvider1.SetIconAlignment(this.pnlMain, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("pnlMain.IconAlignment"))));
@@ -1031,13 +1031,13 @@ namespace QlmControls
       // 
       resources.ApplyResources(this.footerPanel, "footerPanel");
       this.footerPanel.BackColor = System.Drawing.Color.White;
-      this.footerPanel.BackColor2 = System.Drawing.Color.Gainsboro;
+      this.footerPanel.SecondaryColor = System.Drawing.Color.Gainsboro;
       this.footerPanel.BorderColor = System.Drawing.Color.White;
       this.footerPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
       this.footerPanel.Controls.Add(this.lblActivationResult);
       this.footerPanel.Controls.Add(this.picActivationResult);
-      this.footerPanel.Radius = 8;
-      this.footerPanel.CornerCurveMode = CornerCurveMode.BottomRight_BottomLeft;
+      this.footerPanel.CornerRadius = 8;
+      this.footerPanel.CornerCurves = CornerCurveMode.BottomRight_BottomLeft;
       this.errorProvider1.SetError(this.footerPanel, resources.GetString("footerPanel.Error"));
       this.footerPanel.ForeColor = System.Drawing.SystemColors.ControlText;
       this.footerPanel.GradientMode = LinearGradientMode.Vertical;
@@ -1325,11 +1325,11 @@ namespace QlmControls
     {
       get
       {
-        return this.pnlMain.BackColor2;
+        return this.pnlMain.SecondaryColor;
       }
       set
       {
-        try { this.pnlMain.BackColor2 = value; }
+        try { this.pnlMain.SecondaryColor = value; }
         catch { }
       }
     }

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 
 namespace QlmAuthentication.Facebook
 {
-    public static class FacebookAuth
+    public static partial class FacebookAuth
     {
         /// <summary>
         /// Shared by every caller. Each successful OAuthLogin overwrites it, so it holds only the

@@ -78,7 +78,7 @@ namespace QlmControls.v10
             this.cancelButton.Text = Properties.Resources.ButtonCancel;
             // Passes the title, button and content panels to the base popup form. The second slot
             // is given no control.
-            SetButtons(this.titlePanel, null, this.buttonPanel, this.contentPanel, this.titleLabel);
+            InitControls(this.titlePanel, null, this.buttonPanel, this.contentPanel, this.titleLabel);
             this.emailButton.IconImage = wizardControl.EmailAuthenticationImage;
             this.emailButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.emailButton.ShowIcon = true;
@@ -92,19 +92,19 @@ namespace QlmControls.v10
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.signOutButton = new QlmControls.v10.QlmButton();
-            this.cancelButton = new QlmControls.v10.QlmButton();
+            this.signOutButton = new QlmControls.QlmButton();
+            this.cancelButton = new QlmControls.QlmButton();
             this.headerLabel = new System.Windows.Forms.Label();
             this.titleLabel = new System.Windows.Forms.Label();
-            this.closeButton = new QlmControls.v10.QlmButton();
+            this.closeButton = new QlmControls.QlmButton();
             this.titlePanel = new System.Windows.Forms.Panel();
             this.buttonPanel = new System.Windows.Forms.Panel();
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this.emailButton = new QlmControls.v10.QlmButton();
-            this.azureButton = new QlmControls.v10.QlmButton();
-            this.facebookButton = new QlmControls.v10.QlmButton();
-            this.googleButton = new QlmControls.v10.QlmButton();
-            this.customButton = new QlmControls.v10.QlmButton();
+            this.emailButton = new QlmControls.QlmButton();
+            this.azureButton = new QlmControls.QlmButton();
+            this.facebookButton = new QlmControls.QlmButton();
+            this.googleButton = new QlmControls.QlmButton();
+            this.customButton = new QlmControls.QlmButton();
             this.contentPanel = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.signOutButton)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cancelButton)).BeginInit();

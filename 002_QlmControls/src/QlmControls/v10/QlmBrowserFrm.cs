@@ -30,8 +30,8 @@ namespace QlmControls.v10
       Size sz,
       string closeCaption)
     {
-      cxm.rlz(this);
-      cxn.rmb(this);
+      InitializeComponent();
+      ApplyFirstAvailableSetting();
       // -1 from the size helpers means "keep the designer size" for that dimension. Width and
       // height are applied independently.
       if (WidthRounder.qum(ref sz) != -1)
@@ -50,7 +50,7 @@ namespace QlmControls.v10
       cxq.rmh(this.webView, UriFactory.lml(url));
       // Layout runs once after sizing, because the resize handler only fires on later size
       // changes.
-      cxr.rmj(this);
+      LayoutControls();
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ namespace QlmControls.v10
         }
       }
       // All other messages, and points outside both zones, go to the base handler.
-      cxz.rmz(this, ref m);
+      base.WndProc(ref m);
     }
 
     private void minimizeButton_Click(object sender, EventArgs e)
@@ -215,7 +215,7 @@ namespace QlmControls.v10
       }
     }
 
-    private void QlmBrowserFrm_Resize(object sender, EventArgs e) => cxr.rmj(this);
+    private void QlmBrowserFrm_Resize(object sender, EventArgs e) => LayoutControls();
 
     private void LayoutControls()
     {
@@ -236,7 +236,7 @@ namespace QlmControls.v10
     {
       if (disposing && this.components != null)
         ComponentDisposer.kmq(this.components);
-      BaseDisposer.lgd(this, disposing);
+      base.Dispose(disposing);
     }
 
     private void InitializeComponent()

@@ -42,7 +42,7 @@ namespace QlmControls.v10
 
             // This runs after InitializeComponent so the panels and the caption label it receives
             // already exist.
-            InitializeLayout(pnlButton, null, pnlBottom, pnlMiddle, lblBundleInfo);
+            InitControls(pnlButton, null, pnlBottom, pnlMiddle, lblBundleInfo);
 
             //Get the features in the bundle
             List<QlmFeatureInfo> features = null;
@@ -231,7 +231,7 @@ namespace QlmControls.v10
         {
             set
             {
-                this.BorderColor = value;
+                this.popupBorderColor = value;
                 btnClose.BorderColor = value;
             }
         }

@@ -75,7 +75,7 @@ namespace QlmControls.v10
             this.btnInstall.Text = kb.lang.QlmLicenseWizardMessages.InstallButtonText;
             this.btnCancel.Text = kb.lang.QlmLicenseWizardMessages.CancelButtonText;
             this.btnDownload.Left = (this.Width - this.btnDownload.Width) / 2;
-            InitializePopup(this.pnlScroll, null, this.pnlShadow, this.pnlBase, this.lblTitle);
+            InitControls(this.pnlScroll, null, this.pnlShadow, this.pnlBase, this.lblTitle);
         }
         #endregion
         #region Properties
@@ -506,7 +506,7 @@ namespace QlmControls.v10
         {
             set
             {
-                this.BorderColor = value;
+                this.popupBorderColor = value;
                 this.btnDownload.BorderColor = value;
                 this.btnInstall.BorderColor = value;
                 this.btnCancel.BorderColor = value;

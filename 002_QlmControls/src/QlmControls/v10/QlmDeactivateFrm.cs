@@ -25,7 +25,7 @@ namespace QlmControls.v10
             lblHeader.Text = ucstrings.DeactivateHeaderCaption;
             titleLabel.Text = ucstrings.DeactivateCaption;
 
-            SetupControl(pnlInner, null, pnlButtons, pnlMainSection, lblHeader);
+            InitControls(pnlInner, null, pnlButtons, pnlMainSection, lblHeader);
 
             // OwnerDraw must be on, or the three Draw handlers are never called. HideSelection set
             // here overrides the designer value.

@@ -34,7 +34,7 @@ namespace QlmControls.v10
 
             // Runs after all texts are set, so the header label already holds its final text when
             // the layout is configured.
-            ConfigureLayout(this.HeaderPanel, null, this.ButtonsPanel, this.ContentPanel, this.HeaderLabel);
+            InitControls(this.HeaderPanel, null, this.ButtonsPanel, this.ContentPanel, this.HeaderLabel);
         }
 
         private void CloseButton_Click(object sender, EventArgs e)
@@ -148,7 +148,7 @@ namespace QlmControls.v10
         {
             set
             {
-                this.ActiveColorHigh = value;
+                this.HeaderPanel.BackColor = value;
                 // The close button's active border follows the header colour, not the button
                 // border colour.
                 this.CloseButton.ActiveBorderColor = value;
@@ -190,7 +190,7 @@ namespace QlmControls.v10
             set
             {
                 // Besides the button borders, this also sets the form's own BorderColor.
-                this.BorderColor = value;
+                this.popupBorderColor = value;
                 this.ValidateButton.ActiveBorderColor = value;
                 this.AbortButton.ActiveBorderColor = value;
             }

@@ -8,33 +8,13 @@ using QlmLicenseLib;
 
 namespace QlmControls.v10
 {
-    [Description("Quick License Manager Wizard Control for .NET")]
-    [ToolboxItem(true)]
-    [DisplayName("QlmWizardControl for .NET")]
-    [ToolboxBitmap(typeof(QlmWizardControl), "QlmControls.QlmActivationControl.bmp")]
-    [XmlType(Namespace = "http://bratelor.co/schema/2")]
-    [XmlRoot("licensewizard", Namespace = "http://bratelor.co/schema/2", IsNullable = false)]
     public partial class QlmWizardControl : UserControl, ISupportInitialize
     {
         #region Fields
-        internal bool IsActivated;
-        internal bool IsActivated2;
         internal bool IsUnlicensed;
-        public QlmLicense license;
         QlmCloseHandler closeHandler;
         QlmBuyNowHandler buyNowHandler;
-        internal wizardPageWelcome welcomePage;
         internal wizardPageDeactivation deactivationPage;
-        internal wizardPageOfflineActivation offlineActivationPage;
-
-        protected string activationKey;
-        protected string computerKey;
-        protected string customerEmail;
-        protected Dictionary<string, ReferenceCount> referenceCount;
-        private string activationLog;
-        private string activationKeyMessage;
-
-        public int licenseStatus;
         #endregion Fields
 
         #region Properties

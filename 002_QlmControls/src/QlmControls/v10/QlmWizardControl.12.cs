@@ -474,7 +474,7 @@ namespace QlmControls.v10
 
                 if (license != null)
                 {
-                    license.LicenseBinding = value;
+                    license.LicenseBindingPerFeature = value;
                 }
             }
         }

@@ -566,7 +566,7 @@ namespace QlmControls.v10
 				validateLicenseOnServer = value;
 				// BEGIN CODE INTERPRETER PROTECTED REGION -- IMPLEMENTATION SrvQlmControl.QlmValidateLicenseOnServer._AfterSet
 
-				if (license != null) license.ValidateLicenseOnServer = value;
+				if (license != null) license.ValidateOnServer = value;
 
 				// END CODE INTERPRETER PROTECTED REGION
 			}

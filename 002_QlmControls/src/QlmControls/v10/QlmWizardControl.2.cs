@@ -177,7 +177,7 @@ namespace QlmControls.v10
 
             dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(7671), BoolConverter2.kpk(ref delayInitialization)));
             this.delayInitialization = delayInitialization;
-            dky.smx(this);
+            BuildLayout();
         }
 
 		/// <summary>
@@ -337,7 +337,7 @@ namespace QlmControls.v10
             this.delayInitialization = delayInitialization;
             isDeactivationShown = verbose;
             dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(15061), BoolConverter2.kpk(ref delayInitialization)));
-            dky.smx(this);
+            BuildLayout();
 		}
 
 		/// <summary>

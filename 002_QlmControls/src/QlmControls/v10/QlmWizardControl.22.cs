@@ -38,16 +38,16 @@ namespace QlmControls.v10
             contentPanel = new Panel();
             // The ten pages are all created here and stacked in one panel. Each one is docked to
             // fill it, so which page shows depends on visibility and z-order, not on position.
-            welcomePage = new QlmWelcomePage();
-            BundlePage = new QlmBundlePage();
-            activationMethodPage = new QlmActivationMethodPage();
-            privacyPolicyPage = new QlmPrivacyPolicyPage();
-            eulaPage = new QlmEulaPage();
-            registerUserPage = new QlmRegisterUserPage();
-            floatingLicensePage = new QlmFloatingLicensePage();
-            deactivationPage = new QlmDeactivationPage();
-            offlineActivationPage = new QlmOfflineActivationPage();
-            onlineActivationPage = new QlmOnlineActivationPage();
+            welcomePage = new wizardPageWelcome();
+            BundlePage = new wizardPageBundle();
+            activationMethodPage = new wizardPageActivationMethod();
+            privacyPolicyPage = new wizardPagePrivacyPolicy();
+            eulaPage = new wizardPageEula();
+            registerUserPage = new wizardPageRegisterUser();
+            floatingLicensePage = new wizardPageFloatingLicense();
+            deactivationPage = new wizardPageDeactivation();
+            offlineActivationPage = new wizardPageOfflineActivation();
+            onlineActivationPage = new wizardPageOnlineActivation();
             footerPanel = new Panel();
             footerPanel2 = new Panel();
             buttonLayoutPanel = new TableLayoutPanel();

@@ -1,7 +1,7 @@
 namespace QlmControls.v10
 {
     using Microsoft.Win32;
-    using QlmLicense;
+    using QlmLicenseLib;
     using System;
     using System.ComponentModel;
     using System.Text.Json;

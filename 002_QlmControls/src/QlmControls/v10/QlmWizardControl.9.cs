@@ -16,9 +16,6 @@ namespace QlmControls.v10
     /// <summary>
     /// The QlmWizard Control for .NET
     /// </summary>
-    [Description("Quick License Manager Wizard Control for .NET"), DisplayName("QlmWizardControl for .NET"),
-    ToolboxBitmap(typeof(QlmWizardControl), "QlmControls.QlmActivationControl.bmp"), ToolboxItem(true)]
-    [XmlType(Namespace = "http://bratelor.co/schema/2"), XmlRoot("licensewizard", Namespace = "http://bratelor.co/schema/2", IsNullable = false)]
     public partial class QlmWizardControl : UserControl, ISupportInitialize
     {
         private EPrivacyConsentStatus privacyConsentStatus;
@@ -70,19 +67,6 @@ namespace QlmControls.v10
         /// The eula page.
         /// </summary>
         internal wizardPageEula eulaPage;
-
-        /// <summary>
-        /// The license key.
-        /// </summary>
-        protected string activationKey;
-
-        /// <summary>
-        /// The computer key.
-        /// </summary>
-        protected string computerKey;
-
-        private string activationLog;
-        private string authToken;
 
         /// <summary>
         /// Returns true only when no later step applies: each branch checks whether any page still

@@ -223,7 +223,6 @@ namespace QlmControls.v10
         protected string trialKeyArgs;
         protected string trialKeyUserGroup;
         protected string trialKeyUserData;
-        private EPrivacyConsentStatus privacyConsentStatus;
         protected EUserRegistrationPageVisibility userRegistrationPageVisibility;
         protected bool buyNowInApp;
         protected bool showFloatingLicencePage;
@@ -391,11 +390,8 @@ namespace QlmControls.v10
         private bool _resetToDefaults;
         private QlmLicenseLib.EIncrementActivationCount incrementActivationCount;
         private EConnectionStatus connectionState;
-        internal bool IsActivated;
         internal bool IsActivationPending;
-        internal bool IsActivated2;
         internal bool isRegisterUserShown;
-        internal bool IsUnlicensed;
         private bool hasValidLicense;
         private bool isDeactivationShown;
         private bool designModeEnabled;
@@ -423,11 +419,6 @@ namespace QlmControls.v10
 
         #region The License Object
 
-        /// <summary>
-        /// Public so host code can reach the licence object directly. Anything assigned here
-        /// bypasses the wizard's own state flags.
-        /// </summary>
-        public QlmLicenseLib.QlmLicense license;
 
         #endregion
 
@@ -450,8 +441,6 @@ namespace QlmControls.v10
         private Point panelLocation;
         private QlmWizardPage activePage;
         private string[] pageNames;
-        private QlmCloseHandler closeHandler = null;
-        private QlmBuyNowHandler buyNowHandler = null;
         private QlmTryHandler tryHandler = null;
         private QlmHowToGetComputerKeyHandler howToGetComputerKeyHandler = null;
         private QlmEULAHandler eulaHandler = null;
@@ -485,16 +474,7 @@ namespace QlmControls.v10
         private OpenFileDialog openFileDialog;
         private Label TitleLabel;
         private ToolTip toolTip;
-        internal wizardPageWelcome welcomePage;
         internal wizardPageBundle BundlePage;
-        internal wizardPageActivationMethod activationMethodPage;
-        internal wizardPageRegisterUser registerUserPage;
-        internal wizardPageOnlineActivation onlineActivationPage;
-        internal wizardPageFloatingLicense floatingLicensePage;
-        internal wizardPageDeactivation deactivationPage;
-        internal wizardPageOfflineActivation offlineActivationPage;
-        internal wizardPagePrivacyPolicy privacyPolicyPage;
-        internal wizardPageEula eulaPage;
         internal ImageList activationImageList;
         internal ImageList largeImageList;
         private QlmButton CancelButton;
@@ -529,7 +509,7 @@ namespace QlmControls.v10
         public QlmWizardControl()
         {
             dkx.smv();
-            dky.smx(this);
+            BuildLayout();
         }
 
         #endregion

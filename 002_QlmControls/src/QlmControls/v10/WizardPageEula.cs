@@ -113,7 +113,7 @@ namespace QlmControls.v10
             // the normal routing below.
             if (wizardParent.UpdateMode)
             {
-                if (wizardParent.floatingLicenseCheckBoxVisible && wizardParent.welcomePage.floatingLicenseCheckBox.Checked || !wizardParent.floatingLicenseCheckBoxVisible)
+                if (wizardParent.floatingLicenseCheckBoxVisible && wizardParent.welcomePage.backgroundPicture.Checked || !wizardParent.floatingLicenseCheckBoxVisible)
                 {
                     wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.StatusError));
                     return;

@@ -241,13 +241,13 @@ namespace QlmControls.v10
 
                     // Both pages get the same encoded key, keeping offline activation and
                     // deactivation in step.
-                    WizardParent.offlineActivationPage.txtActivationKey.Text = activationKey;
+                    WizardParent.offlineActivationPage.keyTextBox.Text = activationKey;
                     WizardParent.deactivationPage.txtActivationKey.Text = activationKey;
                     QlmLicenseWizard.setActivationKey(WizardParent, activationKey);
                     // Refreshed after the key is stored, so the computer key read next reflects
                     // the new activation key.
                     QlmLicenseWizard.refreshActivationPages(WizardParent);
-                    WizardParent.offlineActivationPage.txtComputerKey.Text = QlmLicenseWizard.getComputerKey(WizardParent);
+                    WizardParent.offlineActivationPage.codeTextBox.Text = QlmLicenseWizard.getComputerKey(WizardParent);
                 }
             }
         }
