@@ -194,7 +194,7 @@ namespace BellaTro.Compare.Engine
                 _logger.LogDebug("Detecting changes in deleted worksheet '{Worksheet}'..", deletedWorksheet.Name);
                 // A sheet present in only one file has no structure or transformer, so only its
                 // deletions or insertions are listed.
-                var detector = new CellChangeDetector(deletedWorksheet, worksheet2: null);
+                var detector = new CellChangeDetector(deletedWorksheet, sheet2: null);
                 worksheetCellChanges.Add(deletedWorksheet.Name, detector.DetectDeletions());
                 cancellationToken.ThrowIfCancellationRequested();
             }
@@ -202,7 +202,7 @@ namespace BellaTro.Compare.Engine
             foreach (var insertedWorksheet in _workbookStructure.InsertedWorksheets)
             {
                 _logger.LogDebug("Detecting changes in inserted worksheet '{Worksheet}'..", insertedWorksheet.Name);
-                var detector = new CellChangeDetector(worksheet1: null, insertedWorksheet);
+                var detector = new CellChangeDetector(sheet1: null, insertedWorksheet);
                 worksheetCellChanges.Add(insertedWorksheet.Name, detector.DetectInsertions());
                 cancellationToken.ThrowIfCancellationRequested();
             }

@@ -176,6 +176,11 @@ namespace Aspose.Cells
                         worksheet.Cells.Columns.AddSpan((int)min - 1, (int)max - 1, column.Width?.Value ?? 0, column.Hidden?.Value ?? false);
                     }
                 }
+                else if (type == typeof(SheetProperties))
+                {
+                    // The code name ties the sheet to its document module in the VBA project.
+                    worksheet.CodeName = ((SheetProperties)reader.LoadCurrentElement()).CodeName?.Value;
+                }
                 else if (type == typeof(SheetProtection))
                 {
                     var protection = (SheetProtection)reader.LoadCurrentElement();

@@ -45,6 +45,9 @@ namespace Aspose.Cells
         /// <summary>The sheet's id in the workbook (sheetId), which stays with it when it is renamed or moved.</summary>
         public int TabId { get; internal set; }
 
+        /// <summary>The name of the sheet's document module in the VBA project; null when the file gives none.</summary>
+        public string CodeName { get; internal set; }
+
         public bool IsGridlinesVisible { get; set; } = true;
 
         public PageSetup PageSetup { get; }

@@ -14,12 +14,12 @@ namespace BellaTro.Compare.Model.Changes
         /// </summary>
         internal bool IsAggregated = false;
         /// <summary>
-        /// The number of the row where the cell changed is, 1-based.
+        /// The number of the row where the cell changed is, 0-based.
         /// </summary>
         public int Row { get; }
 
         /// <summary>
-        /// The number of the column where the cell changed is, 1-based.
+        /// The number of the column where the cell changed is, 0-based.
         /// </summary>
         public int Column { get; }
 
@@ -29,7 +29,7 @@ namespace BellaTro.Compare.Model.Changes
         public override string Worksheet { get; }
 
         /// <summary>
-        /// The location of change, for instance BC12
+        /// The location of change, for instance Sheet1!BC12
         /// </summary>
         [JsonIgnore]
         public string Location => ExcelUtility.GetLocation(Worksheet, Row, Column);
@@ -68,7 +68,7 @@ namespace BellaTro.Compare.Model.Changes
         /// </summary>
         protected CellChange(string worksheet, string cell)
         {
-            // Parses a reference such as "BC12" into 1-based row and column. Both cells stay null
+            // Parses a reference such as "BC12" into 0-based row and column. Both cells stay null
             // in this path.
             ExcelUtility.LocationToRowColumn(cell, out int r, out int c);
             // The worksheet name is kept exactly as passed, unlike the other constructor, which

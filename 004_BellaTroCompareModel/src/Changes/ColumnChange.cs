@@ -13,13 +13,13 @@ namespace BellaTro.Compare.Model.Changes
         public int Column { get; }
 
         /// <summary>
-        /// Constructs a column change on the given worksheet and the column with the given 1-based index
+        /// Constructs a column change on the given worksheet and the column with the given 0-based index
         /// </summary>
         /// <param name="worksheet">The name of the worksheet</param>
         /// <param name="column">The index of the column</param>
         protected ColumnChange(string worksheet, int column) : base(worksheet)
         {
-            // Stored as given with no range check; callers pass a 1-based index.
+            // Stored as given with no range check; callers pass a 0-based index.
             Column = column;
         }
 

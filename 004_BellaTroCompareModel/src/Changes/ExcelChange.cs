@@ -48,7 +48,7 @@ namespace BellaTro.Compare.Model.Changes
         /// ValueAndFormulaChange counts as both a data change and a formula change, so the two
         /// flags can both be true.
         /// </summary>
-        public bool IsDataChange => Category == ChangeCategory.DataChange || Category == ChangeCategory.ValueAndFormulaChange;
+        public bool IsDataChange => Category == ChangeCategory.ValueChange || Category == ChangeCategory.ValueAndFormulaChange;
         public bool IsFormulaChange => Category == ChangeCategory.FormulaChange || Category == ChangeCategory.ValueAndFormulaChange;
         public bool IsStructureChange => Category == ChangeCategory.StructureChange;
         public bool IsVbaChange => Category == ChangeCategory.VbaChange;

@@ -13,13 +13,13 @@ namespace BellaTro.Compare.Model.Changes
         public int Row { get; }
 
         /// <summary>
-        /// Constructs a row change on the given worksheet and the row with the given 1-based index
+        /// Constructs a row change on the given worksheet and the row with the given 0-based index
         /// </summary>
         /// <param name="worksheet">The name of the worksheet</param>
         /// <param name="row">The index of the row</param>
         protected RowChange(string worksheet, int row) : base(worksheet)
         {
-            // Stored as given with no range check; callers pass a 1-based index.
+            // Stored as given with no range check; callers pass a 0-based index.
             Row = row;
         }
 

@@ -52,7 +52,7 @@ public class RowColumnAnalysis
 
         if (_data1.CellRange != null && _data2.CellRange != null)
         {
-            if (mode == ComparisonMode.Simple)
+            if (mode == ComparisonMode.Basic)
                 SimpleRowColumnAnalysis(cancellationToken);
             else
                 AdvancedRowColumnAnalysis(cancellationToken);

@@ -205,10 +205,10 @@ public class CellChangeDetector
     {
         // Rows inserted before this row move it down and deleted rows before it move it up. For
         // example, two inserted rows and one deleted row above give an offset of one.
-        var rowOffset = _structure.InsertedRows.Count(x => x < row && row < _structure.CellRange1.LastRow) -
-                        _structure.DeletedRows.Count(x => x < row && row < _structure.CellRange2.LastRow);
-        var colOffset = _structure.InsertedColumns.Count(x => x < column && column < _structure.CellRange1.LastColumn) -
-                        _structure.DeletedColumns.Count(x => x < column && column < _structure.CellRange2.LastColumn);
+        var rowOffset = _structure.InsertedRows.Count(x => x < row && row <= _structure.CellRange1.LastRow) -
+                        _structure.DeletedRows.Count(x => x < row && row <= _structure.CellRange2.LastRow);
+        var colOffset = _structure.InsertedColumns.Count(x => x < column && column <= _structure.CellRange1.LastColumn) -
+                        _structure.DeletedColumns.Count(x => x < column && column <= _structure.CellRange2.LastColumn);
 
         return (rowOffset, colOffset);
     }
@@ -261,7 +261,7 @@ public class CellChangeDetector
     }
 
     /// <summary>
-    /// If the transformer reports that it changed the formula, the formulas always count as
+    /// If the transformer reports that it introduced a #REF! error, the formulas always count as
     /// different, even when the rewritten text matches.
     /// </summary>
     private bool FormulaEquals(ExcelCell cell1, ExcelCell cell2, out string transformedFormula, out bool modified)

@@ -96,7 +96,7 @@ public class DefinedNameChangeDetector
             transformedFormula = name1.RefersTo;
             modified = false;
         }
-        // Any rewrite by the transformer marks the name as edited, even if the result matches.
+        // A #REF! error from the transformer marks the name as edited, even if the result matches.
         return !modified && transformedFormula == name2.RefersTo;
     }
 }

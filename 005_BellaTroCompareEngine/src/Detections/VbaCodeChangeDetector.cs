@@ -4,6 +4,7 @@ using System.Linq;
 using DiffPlex;
 using DiffPlex.DiffBuilder;
 using DiffPlex.DiffBuilder.Model;
+using ChangeType = DiffPlex.DiffBuilder.Model.ChangeType;
 using BellaTro.Compare.Model.Changes;
 using BellaTro.Compare.Model.Changes.Vba;
 using BellaTro.Compare.Model.DTO;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Aspose.Cells;
+using Range = Aspose.Cells.Range;
 using BellaTro.Compare.Model;
 
 namespace BellaTro.Compare.Engine.Extensions;

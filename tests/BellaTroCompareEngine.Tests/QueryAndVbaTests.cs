@@ -1,0 +1,52 @@
+using BellaTro.Compare.Model.Changes.Query;
+using BellaTro.Compare.Model.Changes.Vba;
+using BellaTro.Compare.Model.Differences.Query;
+using BellaTro.Compare.Model.Differences.Vba;
+using Xunit;
+using static BellaTroCompareEngine.Tests.TestWorkbooks;
+
+namespace BellaTroCompareEngine.Tests;
+
+public class QueryAndVbaTests
+{
+    private static string Query(string typedStep) =>
+        "section Section1;\r\n\r\nshared Query1 = let\r\n" +
+        "    Source = Excel.CurrentWorkbook(){[Name=\"Table1\"]}[Content],\r\n" +
+        $"    {typedStep} = Table.TransformColumnTypes(Source,{{{{\"Name\", type text}}, {{\"Age\", Int64.Type}}}}),\r\n" +
+        $"    #\"Filtered Rows\" = Table.SelectRows({typedStep}, each [Age] > 30)\r\n" +
+        "in\r\n    #\"Filtered Rows\";\r\n";
+
+    [Fact]
+    public void RenamedStepIsOneEditAndItsReferencesFollow()
+    {
+        var file1 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddPowerQuery(file1, Query("#\"Changed Type\""));
+        var file2 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddPowerQuery(file2, Query("Typed"));
+
+        var result = Compare(file1, file2);
+
+        var difference = Assert.IsType<QueryItemsEdited>(Assert.Single(result.AllDifferences));
+        Assert.Equal("1 step edited", difference.Text);
+        Assert.Equal(["Query1"], difference.LinkToExcel2);
+        var edit = Assert.IsType<QueryItemEdit>(Assert.Single(difference.Changes));
+        Assert.Equal(("Changed Type", "Typed"), (edit.Step1, edit.Step2));
+    }
+
+    [Fact]
+    public void EditedVbaLineIsFoundAtItsLine()
+    {
+        var file1 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddVbaProject(file1, ("Module1", "Module", "Sub Hello()\r\n    MsgBox \"Hi\"\r\nEnd Sub\r\n"));
+        var file2 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddVbaProject(file2, ("Module1", "Module", "Sub Hello()\r\n    MsgBox \"Hello\"\r\nEnd Sub\r\n"));
+
+        var result = Compare(file1, file2);
+
+        var difference = Assert.IsType<VbaCodeLinesEdited>(Assert.Single(result.AllDifferences));
+        Assert.Equal("VBA code edited at line 2", difference.Text);
+        Assert.Equal(["Module1", "2"], difference.LinkToExcel1);
+        var edit = Assert.IsType<VbaCodeLineEdit>(Assert.Single(difference.Changes));
+        Assert.Equal(("    MsgBox \"Hi\"", "    MsgBox \"Hello\""), (edit.Value1, edit.Value2));
+    }
+}
