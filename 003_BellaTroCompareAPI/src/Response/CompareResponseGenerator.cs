@@ -48,21 +48,21 @@ public class CompareResponseGenerator
 
         var worksheetExtractor = new WorksheetDetailsExtractor(_file1, _file2, _result);
         var worksheetDetails = worksheetExtractor.GetDetails();
-        response.Worksheets1 = worksheetDetails.list1;
-        response.Worksheets2 = worksheetDetails.list2;
+        response.Worksheets1 = worksheetDetails.Item1;
+        response.Worksheets2 = worksheetDetails.Item2;
         response.WorkbookStructure = worksheetExtractor.GetWorkbookStructure();
 
         var queryExtractor = new QueryDetailsExtractor(_file1, _file2, _result);
         var queryDetails = queryExtractor.GetDetails();
-        response.Queries1 = queryDetails.list1;
-        response.Queries2 = queryDetails.list2;
+        response.Queries1 = queryDetails.Item1;
+        response.Queries2 = queryDetails.Item2;
         response.QueryStructure = queryExtractor.GetQueryStructure();
 
         // Module details come only from the comparison result, not from the workbooks.
         var vbaModuleExtractor = new VbaModuleDetailsExtractor(_result);
         var vbaModuleDetails = vbaModuleExtractor.GetDetails();
-        response.VbaModules1 = vbaModuleDetails.list1;
-        response.VbaModules2 = vbaModuleDetails.list2;
+        response.VbaModules1 = vbaModuleDetails.Item1;
+        response.VbaModules2 = vbaModuleDetails.Item2;
         response.VbaModuleStructure = vbaModuleExtractor.GetVbaModuleStructure();
 
         return response;

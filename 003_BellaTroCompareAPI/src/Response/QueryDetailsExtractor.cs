@@ -51,7 +51,7 @@ public class QueryDetailsExtractor
             ConnectionName = file.DataConnections.Find(x => query.Equals(x.PowerQueryFormula))?.Name,
             QueryItems = query.PowerQueryFormulaItems.ToDictionary(item => item.Name, item => item.Value),
             Formula = query.FormulaDefinition,
-            Type = query.Type,
+            Type = (Compare.Model.DTO.QueryType)query.Type,
             Group = query.GroupName
         });
     }
@@ -60,7 +60,7 @@ public class QueryDetailsExtractor
     {
         var queryChanges = _result
             .WorkbookChanges
-            .Where(x => x.Category == ChangeCategory.Query)
+            .Where(x => x.Category == ChangeCategory.QueryChange)
             .Cast<QueryChange>();
 
         var groupedChanges = queryChanges.GroupBy(
@@ -112,7 +112,7 @@ public class QueryDetailsExtractor
             var contentStatus = new QueryContentStatus
             {
                 Insertions = changes.Count(x => x.Action == ChangeAction.Insert),
-                Edits = changes.Count(x => x.Action == ChangeAction.Update),
+                Edits = changes.Count(x => x.Action == ChangeAction.Edit),
                 Deletions = changes.Count(x => x.Action == ChangeAction.Delete)
             };
 

@@ -67,7 +67,7 @@ namespace BellaTro.Compare.API.Response
             // Changes are grouped by module name; a group holding an insert marks the new module,
             // one holding a delete marks the old one, anything else is an edit.
             IEnumerable<IGrouping<string, VbaChange>> grouping = _result.WorkbookChanges
-                .Where(x => x.Category == ChangeCategory.Vba).Cast<VbaChange>().GroupBy(x => x.Module);
+                .Where(x => x.Category == ChangeCategory.VbaChange).Cast<VbaChange>().GroupBy(x => x.Module);
             foreach (var group in grouping)
             {
                 string moduleName = group.Key;
@@ -141,9 +141,9 @@ namespace BellaTro.Compare.API.Response
             };
         }
 
-        public VbaModuleStructure GetVbaModuleStructure()
+        public Models.VbaModuleStructure GetVbaModuleStructure()
         {
-            return new VbaModuleStructure()
+            return new Models.VbaModuleStructure()
             {
                 DeletedModules = _result.VbaModuleStructure.DeletedVbaModules.Select(x => x.Name).ToList(),
                 InsertedModules = _result.VbaModuleStructure.InsertedVbaModules.Select(x => x.Name).ToList(),

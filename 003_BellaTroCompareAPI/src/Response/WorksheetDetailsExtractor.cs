@@ -52,13 +52,13 @@ public class WorksheetDetailsExtractor
     }
 
     /// <summary>
-    /// Only structure changes tied to a sheet count here; moves to another sheet are skipped so
-    /// they do not mark a sheet as edited.
+    /// Only structure changes tied to a sheet count here; moves to another position in the sheet
+    /// order are skipped so they do not mark a sheet as edited.
     /// </summary>
     private void SetWorksheetStatus(Dictionary<string, WorksheetDetails> details1, Dictionary<string, WorksheetDetails> details2)
     {
         var groups = _result.WorkbookChanges.Where(x =>
-            x.Worksheet != null && x.Type != ChangeType.MovedToOtherSheet && x.Category == ChangeCategory.Structure).GroupBy(x => x.Worksheet!);
+            x.Worksheet != null && x.Type != ChangeType.WorksheetOrderChange && x.Category == ChangeCategory.StructureChange).GroupBy(x => x.Worksheet!);
 
         foreach (var group in groups)
         {

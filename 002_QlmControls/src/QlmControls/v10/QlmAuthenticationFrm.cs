@@ -79,11 +79,11 @@ namespace QlmControls.v10
             // Passes the title, button and content panels to the base popup form. The second slot
             // is given no control.
             InitControls(this.titlePanel, null, this.buttonPanel, this.contentPanel, this.titleLabel);
-            this.emailButton.IconImage = wizardControl.EmailAuthenticationImage;
+            this.emailButton.IconImage = wizardControl.QlmAuthSendCodeImage;
             this.emailButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.emailButton.ShowIcon = true;
             this.emailButton.IconPadding = 8;
-            this.customButton.IconImage = wizardControl.CustomAuthenticationImage;
+            this.customButton.IconImage = wizardControl.QlmAuthUserPasswordImage;
             this.emailButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.customButton.ShowIcon = true;
             this.customButton.IconPadding = 8;
@@ -361,7 +361,7 @@ namespace QlmControls.v10
                 if (this.license.ParseResults(response, ref licenseInfo, ref message))
                 {
                     QlmAuthorizationCodeFrm authorizationCodeFrm = new QlmAuthorizationCodeFrm(message);
-                    authorizationCodeFrm.SetAppearance(this.wizardControl.ForeColorControls, this.wizardControl.ForeColorText, this.wizardControl.BackColorButtons, this.wizardControl.FormBackColor, this.wizardControl.BackColorText, this.wizardControl.BorderColorText, this.wizardControl.BorderColorButtons, this.wizardControl.ForeColorButtons, this.wizardControl.HoverBackColorButtons, this.wizardControl.HoverForeColorButtons, this.wizardControl.HoverColor, this.wizardControl.ButtonsFont, this.wizardControl.LabelsFont, this.wizardControl.TextFont, this.wizardControl.TitleFont, this.wizardControl.TitleForeColor, this.wizardControl.TitleBackColor, this.wizardControl.ButtonBorderRadius, new Color?(this.wizardControl.FormBorderColor), new int?(this.wizardControl.FormBorderWidth), new int?(this.wizardControl.FormBorderRadius));
+                    authorizationCodeFrm.SetAppearance(this.wizardControl.QlmForeColorControls, this.wizardControl.QlmForeColorText, this.wizardControl.QlmBackColorButtons, this.wizardControl.QlmFormBackColor, this.wizardControl.QlmBackColorText, this.wizardControl.QlmBorderColorText, this.wizardControl.QlmBorderColorButtons, this.wizardControl.QlmForeColorButtons, this.wizardControl.QlmHoverBackColorButtons, this.wizardControl.QlmHoverForeColorButtons, this.wizardControl.QlmHoverColor, this.wizardControl.QlmFontButtons, this.wizardControl.QlmFontLabels, this.wizardControl.QlmFontText, this.wizardControl.QlmTitlesFont, this.wizardControl.QlmTitlesForeColor, this.wizardControl.QlmFormHeaderBackColor, this.wizardControl.QlmButtonBorderRadius, new Color?(this.wizardControl.FormBorderColor), new int?(this.wizardControl.FormBorderWidth), new int?(this.wizardControl.QlmFormCurvature));
                     if (authorizationCodeFrm.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                     {
                         this.authorizationCode = authorizationCodeFrm.AuthorizationCode;
@@ -447,15 +447,15 @@ namespace QlmControls.v10
                 Reset();
 
                 // Async authentication
-                GoogleResponse response = await GoogleAuth.Authenticate(this.GoogleClientID, this.GoogleClientSecret, this.GoogleAuthorizationEndpoint);
+                GoogleResponse response = await GoogleAuth.Authenticate(this.GoogleClientID, new System.Net.NetworkCredential(string.Empty, this.GoogleClientSecret).Password, this.GoogleAuthorizationEndpoint);
                 // Verified changes only when Google reports success. A failed response leaves it
                 // at its previous value. The e-mail match ignores case, so "User@x" matches
                 // "user@x".
-                if (response.Success)
+                if (response != null)
                 {
                     // Check that the email address matches...
-                    this.Verified = string.Compare(this.email, response.emailAddress, true) == 0;
-                    this.accessToken = response.token_id;
+                    this.Verified = string.Compare(this.email, response.email, true) == 0;
+                    this.accessToken = response.access_token;
                     this.authProvider = EAuthProvider.Google;
                 }
 
@@ -500,7 +500,7 @@ namespace QlmControls.v10
                 if (response != null)
                 {
                     // Check that the email address matches...
-                    this.Verified = string.Compare(this.email, response.email, true) == 0;
+                    this.Verified = string.Compare(this.email, response.Email, true) == 0;
                 }
 
                 // Close on success or lack of verification
@@ -509,7 +509,7 @@ namespace QlmControls.v10
                     // The token and provider are recorded only after the e-mail matches.
                     // RequestAuthorizationCode then sends them together.
                     this.authProvider = EAuthProvider.Facebook;
-                    this.accessToken = response.token_id;
+                    this.accessToken = response.AccessToken;
                     RequestAuthorizationCode();
                     this.DialogResult = System.Windows.Forms.DialogResult.OK;
                     this.Close();
@@ -543,11 +543,11 @@ namespace QlmControls.v10
                 if (response != null)
                 {
                     // Check that the email address matches...
-                    if (string.Compare(response.userPrincipleName, this.email, true) == 0)
+                    if (string.Compare(response.Username, this.email, true) == 0)
                     {
                         this.authProvider = EAuthProvider.Azure;
                         this.Verified = true;
-                        this.accessToken = response.access_token;
+                        this.accessToken = response.AccessToken;
                         RequestAuthorizationCode();
                     }
                 }

@@ -248,19 +248,19 @@ namespace QlmControls.v10
                     this.cFileInfo = drive.GetFileInfo(this.latestVersionUrl);
                     if (this.cFileInfo != null)
                     {
-                        if (String.IsNullOrEmpty(this.cFileInfo.Description) == true)
+                        if (String.IsNullOrEmpty(this.cFileInfo.FileName) == true)
                         {
-                            this.cFileInfo.Description = Utils.AppendStrings(this.license.LicOrderId.Trim('_'), "_update_setup.exe");
+                            this.cFileInfo.FileName = Utils.AppendStrings(this.license.LicOrderId.Trim('_'), "_update_setup.exe");
                         }
                         else
                         {
-                            this.cFileInfo.Description = GetValidFileName(this.cFileInfo.Description);
-                            if (String.IsNullOrEmpty(this.cFileInfo.Description) || Path.GetExtension(this.cFileInfo.Description).Length == 0)
+                            this.cFileInfo.FileName = GetValidFileName(this.cFileInfo.FileName);
+                            if (String.IsNullOrEmpty(this.cFileInfo.FileName) || Path.GetExtension(this.cFileInfo.FileName).Length == 0)
                             {
-                                this.cFileInfo.Description = Utils.AppendStrings(this.license.LicOrderId.Trim('_'), "_update_setup.exe");
+                                this.cFileInfo.FileName = Utils.AppendStrings(this.license.LicOrderId.Trim('_'), "_update_setup.exe");
                             }
                         }
-                        this.localFileName = Path.Combine(GetDownloadsFolder(), this.cFileInfo.Description);
+                        this.localFileName = Path.Combine(GetDownloadsFolder(), this.cFileInfo.FileName);
                     }
                 }
                 else
@@ -359,7 +359,7 @@ namespace QlmControls.v10
             {
                 this.QlmPgBar1.Invoke(new MethodInvoker(delegate
                 {
-                    this.QlmPgBar1.Value = (int)(e.TotalBytesRead * 100L / this.cFileInfo.Filesize);
+                    this.QlmPgBar1.Value = (int)(e.BytesTransferred * 100L / this.cFileInfo.FileLength);
                 }));
                 this.lblMessage.Invoke(new MethodInvoker(delegate
                 {
@@ -368,9 +368,9 @@ namespace QlmControls.v10
                         this.lblMessage.Text = kb.lang.QlmLicenseWizardMessages.DownloadCompleteStatus;
                         return;
                     }
-                    if (e.TotalBytesRead > 0)
+                    if (e.BytesTransferred > 0)
                     {
-                        Int64 K = e.TotalBytesRead / 1024;
+                        Int64 K = e.BytesTransferred / 1024;
                         string status = string.Format("{0}:  {1} K {2}", e.FileName, K.ToString(), kb.lang.QlmLicenseWizardMessages.DownloadedSuffix);
                         this.lblMessage.Text = status;
                         return;
@@ -425,7 +425,7 @@ namespace QlmControls.v10
             error = string.Empty;
             if (this.verifyUpdateTrust == false)
                 return true;
-            if (PelreBex.IsVerifyTrust.VerifyFile(fileName, GetPinnedPublisher(), out failure, out detail))
+            if (PelreBex.IsVerifyTrust.IsFileTrusted(fileName, GetPinnedPublisher(), out failure, out detail))
             {
                 error = string.Empty;
                 return true;

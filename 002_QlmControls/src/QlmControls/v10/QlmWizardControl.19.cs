@@ -96,7 +96,7 @@ namespace QlmControls.v10
 			get
 			{
 				if (welcomePage != null)
-					return QlmUtils.QlmUtils.GetButtonImage(welcomePage.nextButton);
+					return QlmUtils.GetButtonImage(welcomePage.nextButton);
 				return null;
 			}
 			set
@@ -106,9 +106,9 @@ namespace QlmControls.v10
 					if (welcomePage != null)
 					{
 						if (value != null)
-							QlmUtils.QlmUtils.SetButtonImage(welcomePage.nextButton, value);
+							QlmUtils.SetButtonImage(welcomePage.nextButton, value);
 						else
-							QlmUtils.QlmUtils.SetButtonImage(welcomePage.nextButton, QlmControlResourceBitmaps.activate_48x48_blue);
+							QlmUtils.SetButtonImage(welcomePage.nextButton, QlmControlResourceBitmaps.activate_48x48_blue);
 					}
 				}
 				catch { }
@@ -129,7 +129,7 @@ namespace QlmControls.v10
 			get
 			{
 				if (welcomePage != null)
-					return QlmUtils.QlmUtils.GetButtonImage(welcomePage.finishButton);
+					return QlmUtils.GetButtonImage(welcomePage.finishButton);
 				return null;
 			}
 			set
@@ -139,9 +139,9 @@ namespace QlmControls.v10
 					if (welcomePage != null)
 					{
 						if (value != null)
-							QlmUtils.QlmUtils.SetButtonImage(welcomePage.finishButton, value);
+							QlmUtils.SetButtonImage(welcomePage.finishButton, value);
 						else
-							QlmUtils.QlmUtils.SetButtonImage(welcomePage.finishButton, QlmControlResourceBitmaps.deactivate_48x48_blue);
+							QlmUtils.SetButtonImage(welcomePage.finishButton, QlmControlResourceBitmaps.deactivate_48x48_blue);
 					}
 				}
 				catch { }
@@ -233,16 +233,16 @@ namespace QlmControls.v10
 			// activate image, and exceptions are discarded.
 			get
 			{
-				return QlmUtils.QlmUtils.GetButtonImage(activationMethodPage.buttonOnline);
+				return QlmUtils.GetButtonImage(activationMethodPage.buttonOnline);
 			}
 			set
 			{
 				try
 				{
 					if (value != null)
-						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, value);
+						QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, value);
 					else
-						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, QlmControlResourceBitmaps.activate_48x48_blue);
+						QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, QlmControlResourceBitmaps.activate_48x48_blue);
 				}
 				catch { }
 			}
@@ -260,16 +260,16 @@ namespace QlmControls.v10
 			// offline image, and exceptions are discarded.
 			get
 			{
-				return QlmUtils.QlmUtils.GetButtonImage(activationMethodPage.buttonOffline);
+				return QlmUtils.GetButtonImage(activationMethodPage.buttonOffline);
 			}
 			set
 			{
 				try
 				{
 					if (value != null)
-						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, value);
+						QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, value);
 					else
-						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, QlmControlResourceBitmaps.cloud_offline_48x48_blue);
+						QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, QlmControlResourceBitmaps.cloud_offline_48x48_blue);
 				}
 				catch { }
 			}
@@ -802,7 +802,7 @@ namespace QlmControls.v10
 			get { return deactivationPage.secondaryButton.Text; }
 			// Every caption change also calls ScaleControl on the button with factor 1.25, after
 			// the new text is set.
-			set { deactivationPage.secondaryButton.Text = value; QlmUtils.QlmUtils.ScaleControl(this, deactivationPage.secondaryButton, 1.25d); }
+			set { deactivationPage.secondaryButton.Text = value; QlmUtils.ScaleControl(this, deactivationPage.secondaryButton, 1.25d); }
 		}
 
 		/// <summary>

@@ -165,7 +165,7 @@ namespace QlmControls.v10
             RegisterUserPageIndex = 4;
             FloatingLicensePageIndex = 5;
             DeactivationPageIndex = 6;
-            inv = 7;
+            OfflineActivationPageIndex = 7;
             StatusError = 8;
             CodeDefault = 99;
             CodeAlternate = 100;
@@ -322,7 +322,7 @@ namespace QlmControls.v10
 		    RegisterUserPageIndex = 4;
 		    FloatingLicensePageIndex = 5;
 		    DeactivationPageIndex = 6;
-		    inv = 7;
+		    OfflineActivationPageIndex = 7;
 		    StatusError = 8;
 		    CodeDefault = 99;
 		    CodeAlternate = 100;
@@ -637,7 +637,7 @@ namespace QlmControls.v10
 
             // Last fallback. If this flag is also false, the method returns without navigating.
             if (showDeactivationPage) {
-                dly.sox(this, inv);
+                dly.sox(this, OfflineActivationPageIndex);
             }
         }
     }

@@ -179,7 +179,7 @@ namespace QlmControls.v10
                     {
                         try
                         {
-                            CurrentLocale = (ESupportedLocales)Enum.Parse(typeof(ESupportedLocales), locale);
+                            QlmLanguageCode = (ESupportedLocales)Enum.Parse(typeof(ESupportedLocales), locale);
                             string localizedFile = ResolveLocalizedFile(filename, locale, false);
                             ApplySettingsDocument(localizedFile, this);
                         }

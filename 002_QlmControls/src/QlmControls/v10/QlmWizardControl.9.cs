@@ -218,7 +218,7 @@ namespace QlmControls.v10
                 string ipAddress = GetIpAddress();
                 oError = string.Empty;
 
-                if (UseProxy())
+                if (UseProxy)
                     activationLog += StringResolver.GetString(31704);
                 // Clears any offline code so that it does not mix with the result of an online
                 // attempt.

@@ -570,7 +570,7 @@ namespace QlmControls.v10
                 RegisterUserPageIndex = 6;
                 FloatingLicensePageIndex = 7;
                 DeactivationPageIndex = 8;
-                inv = 9;
+                OfflineActivationPageIndex = 9;
                 CodeDefault = 99;
                 CodeAlternate = 100;
             }
@@ -585,7 +585,7 @@ namespace QlmControls.v10
                 RegisterUserPageIndex = 5;
                 FloatingLicensePageIndex = 6;
                 DeactivationPageIndex = 7;
-                inv = 8;
+                OfflineActivationPageIndex = 8;
                 CodeDefault = 99;
                 CodeAlternate = 100;
             }
