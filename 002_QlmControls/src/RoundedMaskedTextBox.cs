@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using QlmControls;
 
 [ToolboxItem(false)]
-internal class RoundedMaskedTextBox : PanelEx
+internal partial class RoundedMaskedTextBox : PanelEx
 {
   private MaskedTextBox maskBox = new MaskedTextBox();
   private bool useAltColor;
@@ -30,6 +30,7 @@ internal class RoundedMaskedTextBox : PanelEx
     this.BackColor = SystemColors.Window;
     this.maskBox.BorderStyle = BorderStyle.None;
     this.maskBox.Font = new Font(StringResolver.jxd(49285), 12f);
+    this.maskBox.ForeColor = SystemColors.WindowText;
     this.PerformLayout();
     this.maskBox.Dock = DockStyle.Fill;
     // Focus and validation changes only invalidate the panel, so the border colour is recomputed

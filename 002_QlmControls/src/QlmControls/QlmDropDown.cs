@@ -8,7 +8,7 @@ using System.Drawing;
 namespace QlmControls
 {
     [ToolboxItem(false)]
-    public class QlmDropDown : QlmCustomComboBox, ISupportInitialize, IDisposable
+    public partial class QlmDropDown : QlmCustomComboBox, ISupportInitialize, IDisposable
     {
         private EventHandler OnValueChangedEvent;
         public event EventHandler OnValueChanged
@@ -488,11 +488,15 @@ namespace QlmControls
                 // The ellipse width and height both equal borderRadius, so the default of 2 gives
                 // 2x2 corner ellipses. The region is rebuilt on every paint from the current Width
                 // and Height, so it follows resizes.
-                IntPtr ptr = CreateRoundRectRgn(0, 0, this.Width, this.Height, this.borderRadius, this.borderRadius);
-                this.Region = Region.FromHrgn(ptr);
-                // The region handle is a GDI object. It is deleted as soon as the managed Region
-                // is built, so repeated paints do not pile up handles.
-                DeleteObject(ptr);
+                // Built as a managed path: the Gdi32 region call does not exist under Mono.
+                using (System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath())
+                {
+                    path.AddArc(0, 0, this.borderRadius, this.borderRadius, 180, 90);
+                    path.AddArc(this.Width - this.borderRadius, 0, this.borderRadius, this.borderRadius, 270, 90);
+                    path.AddArc(this.Width - this.borderRadius, this.Height - this.borderRadius, this.borderRadius, this.borderRadius, 0, 90);
+                    path.AddArc(0, this.Height - this.borderRadius, this.borderRadius, this.borderRadius, 90, 90);
+                    this.Region = new Region(path);
+                }
             }
         }
         #endregion

@@ -123,7 +123,7 @@ namespace QlmControls
     /// <summary>
     /// Small string, file and process helpers of the dialogs.
     /// </summary>
-    internal static class Utils
+    internal static partial class Utils
     {
         public static string AppendStrings(string first, string second)
         {
