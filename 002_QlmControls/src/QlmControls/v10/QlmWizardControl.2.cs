@@ -616,7 +616,7 @@ namespace QlmControls.v10
             }
 
             if (showPrivacyPolicyPage) {
-                dly.sox(this, OnlineActivationPageIndex);
+                dly.sox(this, allPages.IndexOf(privacyPolicyPage));
                 return;
             }
 
@@ -626,18 +626,18 @@ namespace QlmControls.v10
             }
 
             if (showOnlineActivationPage) {
-                dly.sox(this, FloatingLicensePageIndex);
+                dly.sox(this, OnlineActivationPageIndex);
                 return;
             }
 
             if (showOfflineActivationPage) {
-                dly.sox(this, DeactivationPageIndex);
+                dly.sox(this, OfflineActivationPageIndex);
                 return;
             }
 
             // Last fallback. If this flag is also false, the method returns without navigating.
             if (showDeactivationPage) {
-                dly.sox(this, OfflineActivationPageIndex);
+                dly.sox(this, DeactivationPageIndex);
             }
         }
     }

@@ -1,5 +1,3 @@
-using QlmControls.KeyReader;
-using QlmControls.Tools;
 using QlmControls.v10;
 using QlmLicenseLib;
 using System;

@@ -239,7 +239,7 @@ namespace QlmControls.v10
         protected string buyNowCaption = StringResolver.jxd(63925);
         protected string buyNowInAppCloseCaption = StringResolver.jxd(63909);
         protected string tryButtonCaption = StringResolver.jxd(65040);
-        protected string scanQRCodeCaption = Resources.ActivateFromMobileWizardPage_btnScanKey_Text;
+        protected string scanQRCodeCaption = Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text;
         protected string buyNowUrl = StringResolver.jxd(65044);
         protected string howToGetComputerKeyUrl = StringResolver.jxd(61751);
         protected string howToGetComputerKeyCaption = StringResolver.jxd(61778);

@@ -566,11 +566,11 @@ namespace QlmControls.v10
                 BundlePageIndex = 2;
                 StatusError = 3;
                 ActivationMethodPageIndex = 4;
-                OnlineActivationPageIndex = 5;
+                OnlineActivationPageIndex = 7;
                 RegisterUserPageIndex = 6;
-                FloatingLicensePageIndex = 7;
-                DeactivationPageIndex = 8;
-                OfflineActivationPageIndex = 9;
+                FloatingLicensePageIndex = 3;
+                DeactivationPageIndex = 9;
+                OfflineActivationPageIndex = 8;
                 CodeDefault = 99;
                 CodeAlternate = 100;
             }
@@ -581,11 +581,11 @@ namespace QlmControls.v10
                 BundlePageIndex = 1;
                 StatusError = 2;
                 ActivationMethodPageIndex = 3;
-                OnlineActivationPageIndex = 4;
+                OnlineActivationPageIndex = 6;
                 RegisterUserPageIndex = 5;
-                FloatingLicensePageIndex = 6;
-                DeactivationPageIndex = 7;
-                OfflineActivationPageIndex = 8;
+                FloatingLicensePageIndex = 2;
+                DeactivationPageIndex = 8;
+                OfflineActivationPageIndex = 7;
                 CodeDefault = 99;
                 CodeAlternate = 100;
             }

@@ -77,7 +77,6 @@ namespace QlmControls.v10
                 MessageLabel.Text = Msgs.GetEulaDescription(wizardParent);
 
                 // Load EULA
-                EulaBrowser.Enabled = true;
                 EulaBrowser.DocumentText = wizardParent.EulaText;
                 // The current icon is passed in, which gives the parent the chance to keep it as a
                 // fallback.

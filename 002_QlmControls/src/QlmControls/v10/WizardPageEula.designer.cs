@@ -79,7 +79,6 @@ public partial class wizardPageEula
         EulaBrowser.Padding = new System.Windows.Forms.Padding(10);
         EulaBrowser.Size = new Size(525, 280);
         EulaBrowser.TabIndex = 100;
-        EulaBrowser.Text = "WebBrowser1";
         ActionButton.AllowToggling = false;
         ActionButton.ButtonBackColor = Color.DodgerBlue;
         ActionButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -92,7 +91,7 @@ public partial class wizardPageEula
         ActionButton.DisabledForeColor = Color.Black;
         ActionButton.Font = new Font("FONT_FAMILY_NAME", 12f);
         ActionButton.HoverCursor = Cursors.Hand;
-        ActionButton.IconLeft = null;
+        ActionButton.IconLeftImage = null;
         ActionButton.IconLeftHover = null;
         ActionButton.IconRight = null;
         ActionButton.IconRightHover = null;

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace QlmControls.v10
 {
 	[ToolboxItem(false)]
-	public class wizardPageDeactivation : QlmWizardPage, IDisposable
+	public partial class wizardPageDeactivation : QlmWizardPage, IDisposable
 	{
 		private string propertyName;
 		private IContainer components;

@@ -10,7 +10,7 @@ namespace QlmControls.v10
 {
 
     [ToolboxItem(false)]
-    public class wizardPageFloatingLicense : QlmWizardPage, IDisposable
+    public partial class wizardPageFloatingLicense : QlmWizardPage, IDisposable
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.PictureBox StatusPicture;
@@ -43,6 +43,7 @@ namespace QlmControls.v10
             DatabaseTypeDropDown.Items.Add(item);
             item = new ItemData(StringResolver.jxd(10043), (FloatingDbFormat)8);
             DatabaseTypeDropDown.Items.Add(item);
+            ((System.ComponentModel.ISupportInitialize)(this.DatabaseTypeDropDown)).EndInit();
 
             DatabaseTypeDropDown.SelectionLength = 0;
         }
@@ -686,7 +687,6 @@ namespace QlmControls.v10
             this.VisibleChanged += new System.EventHandler(this.wizardPageFloatingLicense_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.ChooseDatabaseButton)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.TestConnectionButton)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.DatabaseTypeDropDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.StatusPicture)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.LogoPicture)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.LicenseIcon)).EndInit();

@@ -9,7 +9,7 @@ using QlmLicenseLib;
 namespace QlmControls.v10
 {
     [ToolboxItemAttribute(false)]
-    public class wizardPageOnlineActivation : QlmWizardPage
+    public partial class wizardPageOnlineActivation : QlmWizardPage
     {
         public const string MATCH_EMAIL_REGEXP = @"[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?\.)+[A-Za-z0-9](?:[A-Z-a-z0-9-]*[A-Za-z0-9])?";
 
@@ -242,7 +242,7 @@ namespace QlmControls.v10
                     // Both pages get the same encoded key, keeping offline activation and
                     // deactivation in step.
                     WizardParent.offlineActivationPage.keyTextBox.Text = activationKey;
-                    WizardParent.deactivationPage.txtActivationKey.Text = activationKey;
+                    WizardParent.deactivationPage.inputTextBox.Text = activationKey;
                     QlmLicenseWizard.setActivationKey(WizardParent, activationKey);
                     // Refreshed after the key is stored, so the computer key read next reflects
                     // the new activation key.
@@ -311,12 +311,12 @@ namespace QlmControls.v10
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(wizardPageOnlineActivation));
             this.headerPicture = new System.Windows.Forms.PictureBox();
             this.instructionLabel = new System.Windows.Forms.Label();
-            this.activationKeyBox = new QlmControls.v10.ActivationTextBox();
-            this.requestButton = new QlmControls.v10.QlmButton();
+            this.activationKeyBox = new QlmControls.ActivationTextBox();
+            this.requestButton = new QlmControls.QlmButton();
             this.iconPicture = new System.Windows.Forms.PictureBox();
             this.sideImage = new System.Windows.Forms.PictureBox();
             this.statusLabel = new System.Windows.Forms.Label();
-            this.activateButton = new QlmControls.v10.QlmButton();
+            this.activateButton = new QlmControls.QlmButton();
             this.introLabel = new System.Windows.Forms.Label();
             this.headingLabel = new System.Windows.Forms.Label();
             this.mainTableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();

@@ -1,5 +1,3 @@
-using QlmLicenseLib.L10N_Mui;
-using QlmWizard;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -7,7 +5,7 @@ using System.Windows.Forms;
 namespace QlmControls.v10
 {
     [ToolboxItem(false)]
-    public class wizardPagePrivacyPolicy : QlmWizardPage
+    public partial class wizardPagePrivacyPolicy : QlmWizardPage
     {
         private IContainer components;
         internal PictureBox logoPictureBox;
@@ -300,7 +298,6 @@ namespace QlmControls.v10
             this.policyBrowser.Padding = new Padding(10);
             this.policyBrowser.Size = new Size(525, 300);
             this.policyBrowser.TabIndex = 100;
-            this.policyBrowser.Text = StringResolver.GetString(64920);
             // 
             // acceptButton
             // 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace QlmControls.v10
 {
     [System.ComponentModel.ToolboxItem(false)]
-    public class wizardPageWelcome : QlmWizardPage, IDisposable
+    public partial class wizardPageWelcome : QlmWizardPage, IDisposable
     {
         private const string VERSION_HTML_DELIMITER = "*** HTML VERSION ***";
 
@@ -391,12 +391,12 @@ namespace QlmControls.v10
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.ActivationMethodPageIndex));
                 return;
             }
-            if (wizardParent.ShowOnlineActivationPage)
+            if (wizardParent.ShowOnlineActivationPage())
             {
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.OnlineActivationPageIndex));
                 return;
             }
-            if (wizardParent.ShowRegisterUserPage)
+            if (wizardParent.ShowRegisterUserPage())
             {
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.RegisterUserPageIndex));
                 return;

@@ -16,7 +16,7 @@ using QlmLicenseLib;
 namespace QlmControls.v10
 {
 	[ToolboxItem(false)]
-	public class wizardPageBundle : QlmWizardPage
+	public partial class wizardPageBundle : QlmWizardPage
 	{
 		private DataTable bundleTable;
         private List<BundleProduct> bundleProducts = new List<BundleProduct>();
@@ -122,7 +122,7 @@ namespace QlmControls.v10
 				bundleProducts.Clear();
 				bundleGrid.DataSource = null;
 				if (wizardParent.currentPage == this) {
-                    lx.kpq(this);
+                    RemoveActionColumn();
 				}
 
                 System.Data.DataSet ds = new System.Data.DataSet();
@@ -165,7 +165,7 @@ namespace QlmControls.v10
                                         pb.kvs(wizardParent, activationKey);
                                         if (string.IsNullOrEmpty(computerKey)) {
                                             if (firstLoad) {
-                                                wizardParent.onlineActivationPage.jba.Text = activationKey;
+                                                wizardParent.onlineActivationPage.activationKeyBox.Text = activationKey;
                                                 fdw.vza(wizardParent);
                                                 im.kjg(wizardParent.license, ref activationKey, ref computerKey);
                                             }
@@ -220,7 +220,7 @@ namespace QlmControls.v10
 
                 bundleGrid.DataSource = bundleTable;
 
-                ffg.wbu(this);
+                AddActionColumn();
                 bundleGrid.EnableHeadersVisualStyles = false;
                 bundleGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.DisplayedCells;
                 czi.rpr(bundleGrid).ForeColor = dfz.scx(wizardParent);

@@ -24,9 +24,15 @@ namespace QlmControls.v10
         private EFinishButtonAction finishButtonAction = EFinishButtonAction.Next;
         private Color borderColor = Color.Transparent;
 
+        /// <summary>The label beside the page's icon; the wizard sets its colours with the other pages'.</summary>
+        internal Label lblIconMsg = new Label();
+
         public QlmWizardPage()
         {
         }
+
+        /// <summary>0 while the page waits for the user, 1 once its step has run.</summary>
+        internal int PageState { get; set; }
 
         /// <summary>The wizard that hosts this page.</summary>
         [Browsable(false)]
@@ -98,6 +104,32 @@ namespace QlmControls.v10
         {
         }
 
+        /// <summary>Shows the page in the wizard and sets its buttons.</summary>
+        internal void HandleDisplay()
+        {
+            if (wizardParent != null)
+                wizardParent.HidePagesBut(this);
+            Visible = true;
+            BringToFront();
+            PositionControls();
+            SetFinishButton();
+        }
+
+        /// <summary>Puts the focus on the page's first control that takes it.</summary>
+        internal void TryToFocus()
+        {
+            if (CanFocus)
+                SelectNextControl(null, true, true, true, true);
+        }
+
+        /// <summary>Makes the page current again and starts it over.</summary>
+        internal void Activate()
+        {
+            PageState = 0;
+            PostInitialize();
+            ShowPage();
+        }
+
         public void SetFinishButtonAction(EFinishButtonAction action)
         {
             FinishButtonAction = action;
@@ -128,6 +160,12 @@ namespace QlmControls.v10
 
         protected virtual void OnCardBackColorApplied()
         {
+        }
+
+        /// <summary>Goes to the page: it becomes the wizard's current one.</summary>
+        protected void NextPage(QlmWizardPage page)
+        {
+            wgFunc.NextPage(page);
         }
 
         /// <summary>Makes this the wizard's current page.</summary>

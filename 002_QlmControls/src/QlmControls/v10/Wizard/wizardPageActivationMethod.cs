@@ -14,7 +14,6 @@ namespace QlmControls.v10
     {
         internal Label labelTitle;
         internal Label labelDescription;
-        internal Label lblIconMsg;
         internal PictureBox iconPicture;
         internal QlmButton buttonOnline;
         internal QlmButton buttonOffline;
@@ -97,7 +96,6 @@ namespace QlmControls.v10
             tableLayoutPanel = new TableLayoutPanel();
             labelTitle = new Label();
             labelDescription = new Label();
-            lblIconMsg = new Label();
             iconPicture = new PictureBox();
             buttonOnline = new QlmButton();
             buttonOffline = new QlmButton();

@@ -18,7 +18,6 @@ namespace QlmControls.v10
         internal Label hintLabel;
         internal Label noteLabel;
         internal Label footerLabel;
-        internal Label lblIconMsg;
         internal Label providerControl;
         internal Label providerName;
         internal Label providerEmail;
@@ -78,7 +77,6 @@ namespace QlmControls.v10
             hintLabel = new Label();
             noteLabel = new Label();
             footerLabel = new Label();
-            lblIconMsg = new Label();
             providerControl = new Label();
             providerName = new Label();
             providerEmail = new Label();

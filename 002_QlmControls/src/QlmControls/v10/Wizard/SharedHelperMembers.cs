@@ -1,0 +1,244 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+
+using QlmLicenseLib;
+
+// Members that the wizard and its pages call on the shared outlined helpers and resource classes
+// of the controls (QlmControls/Shared), under the names the wizard's files use.
+
+namespace QlmControls
+{
+    internal static partial class FileChecker
+    {
+        public static bool IsEmpty(string text) { return string.IsNullOrEmpty(text); }
+
+        public static bool Check(string text) { return string.IsNullOrEmpty(text); }
+    }
+
+    internal static partial class TextSetter
+    {
+        public static void SetText(Control control, string text) { control.Text = text; }
+    }
+
+    internal static partial class ColorWriter
+    {
+        public static void SetForeColor(Control control, Color color) { control.ForeColor = color; }
+    }
+
+    internal static partial class ExceptionFormatter
+    {
+        public static string Format(Exception ex) { return ex.Message; }
+
+        /// <summary>The messages of the exception and of each inner exception, one a line.</summary>
+        public static string FlattenException(Exception ex)
+        {
+            var text = new StringBuilder();
+            for (Exception e = ex; e != null; e = e.InnerException)
+            {
+                if (text.Length > 0)
+                    text.AppendLine();
+                text.Append(e.Message);
+            }
+            return text.ToString();
+        }
+    }
+
+    internal static partial class MessageFormatter2
+    {
+        public static string Join(string first, string separator, string second) { return ljh(first, separator, second); }
+    }
+
+    internal static partial class ComponentDisposer
+    {
+        public static void kmq(IDisposable disposable) { disposable.Dispose(); }
+    }
+
+    internal static partial class SingletonHolder527
+    {
+        public static string GetMessage() { return pla(); }
+    }
+
+    internal static partial class SingletonHolder537
+    {
+        public static string GetMessage() { return plu(); }
+    }
+
+    internal static partial class SingletonHolder542
+    {
+        public static string GetMessage() { return pme(); }
+    }
+
+    internal static partial class SingletonHolder539
+    {
+        public static bool ShouldNotify(QlmLicense license) { return ply(license); }
+    }
+
+    internal static partial class SingletonHolder551
+    {
+        public static string DescribeStatus(QlmLicense license, string licenseKey, int status) { return pmw(license, licenseKey, status); }
+    }
+
+    internal static partial class EncodingProvider
+    {
+        public static Encoding kme() { return Encoding.UTF8; }
+    }
+
+    internal static partial class DefaultColorProvider
+    {
+        public static Color GetDefaultForeColor() { return kge(); }
+    }
+
+    internal static partial class ButtonRadiusRenderer
+    {
+        public static void SetBorderRadius(QlmButton button, int radius) { rbk(button, radius); }
+
+        public static void Apply(QlmButton button, int radius) { rbk(button, radius); }
+    }
+
+    internal static partial class ButtonHoverBackColorSetter
+    {
+        public static void SetHoverBackColor(QlmButton button, Color color) { rcu(button, color); }
+
+        public static void Apply(QlmButton button, Color color) { rcu(button, color); }
+    }
+
+    internal static partial class ButtonHoverForeColorSetter
+    {
+        public static void SetHoverForeColor(QlmButton button, Color color) { rcw(button, color); }
+
+        public static void Apply(QlmButton button, Color color) { rcw(button, color); }
+    }
+
+    internal static partial class ButtonBackColorSetter
+    {
+        public static void SetBackColor(QlmButton button, Color color) { button.BackColor = color; }
+
+        public static void Apply(QlmButton button, Color color) { rco(button, color); }
+    }
+
+    internal static partial class ButtonBackColorSyncer
+    {
+        public static void Apply(QlmButton button, Color color) { rcq(button, color); }
+    }
+
+    internal static partial class ButtonForeColorSetter
+    {
+        public static void Apply(QlmButton button, Color color) { rcs(button, color); }
+    }
+
+    internal static partial class ButtonFontWriter
+    {
+        public static void Apply(QlmButton button, Font font) { rkj(button, font); }
+    }
+
+    internal static partial class ClickBinder2
+    {
+        public static void Bind(Control control, EventHandler handler) { control.Click += handler; }
+    }
+
+    /// <summary>The colours of the theme under the names the pages use.</summary>
+    internal static partial class ColorDefaults
+    {
+        public static Color Foreground() { return SystemColors.ControlText; }
+
+        public static Color Default { get { return SystemColors.ControlText; } }
+
+        public static Color Accent { get { return pxg(); } }
+    }
+
+    internal static partial class ColorPalette
+    {
+        public static Color Light() { return Color.White; }
+
+        public static Color ButtonText { get { return Color.White; } }
+
+        public static Color ButtonBack { get { return Color.FromArgb(0, 122, 204); } }
+
+        public static Color Highlight { get { return Color.DodgerBlue; } }
+
+        public static Color White { get { return Color.White; } }
+
+        public static Color ProgressBack { get { return Color.Gainsboro; } }
+    }
+
+    internal static partial class BackgroundColorProvider
+    {
+        public static Color Color { get { return SystemColors.WindowText; } }
+
+        public static Color LabelForeColor { get { return SystemColors.ControlText; } }
+    }
+
+    internal static partial class LabelAlignmentProvider
+    {
+        public static ContentAlignment Get() { return ContentAlignment.MiddleCenter; }
+
+        public static ContentAlignment Alignment { get { return ContentAlignment.MiddleLeft; } }
+
+        public static Color Transparent { get { return System.Drawing.Color.Transparent; } }
+    }
+
+    internal static partial class DefaultFontProvider
+    {
+        public static Color Get() { return SystemColors.Window; }
+
+        public static Color BackColor { get { return SystemColors.Window; } }
+
+        public static Color ButtonForeColor { get { return System.Drawing.Color.White; } }
+    }
+
+    /// <summary>The wizard's user-registration image, which the wizard can replace.</summary>
+    internal partial class QlmControlResources
+    {
+        private static Image userImage = new Bitmap(32, 32);
+
+        internal static Image user
+        {
+            get { return userImage; }
+            set { userImage = value; }
+        }
+    }
+
+    /// <summary>General helpers of the wizard.</summary>
+    internal static partial class Utils
+    {
+        public static string GetExceptionMessage(Exception ex) { return ExceptionFormatter.FlattenException(ex); }
+
+        /// <summary>The extension of a file path, with its dot.</summary>
+        public static string ExtractExtension(string path) { return Path.GetExtension(path) ?? string.Empty; }
+
+        /// <summary>A key in groups of groupSize characters joined by dashes; keys with dashes already are kept.</summary>
+        public static string FormatKey(string key, int groupSize, int maxGroupSize)
+        {
+            if (string.IsNullOrEmpty(key) || key.IndexOf('-') >= 0 || groupSize <= 0)
+                return key;
+            var text = new StringBuilder();
+            for (int i = 0; i < key.Length; i += groupSize)
+            {
+                if (text.Length > 0)
+                    text.Append('-');
+                text.Append(key.Substring(i, Math.Min(groupSize, key.Length - i)));
+            }
+            return text.ToString();
+        }
+    }
+}
+
+namespace QlmControls.Properties
+{
+    internal static partial class Resources
+    {
+        internal static Bitmap Minimize { get { return Blank(16, 16); } }
+        internal static Bitmap EulaIcon { get { return Blank(32, 32); } }
+        internal static Bitmap DatabaseStatus { get { return Blank(32, 32); } }
+        internal static Bitmap FloatingLicense { get { return Blank(32, 32); } }
+        internal static Bitmap PrivacyPolicy { get { return Blank(32, 32); } }
+        internal static string Retry { get { return "Retry"; } }
+        internal static string Finish { get { return "Finish"; } }
+        internal static string Next { get { return "Next"; } }
+        internal static string SelectDatabaseFolder { get { return "Select the folder of the floating license database"; } }
+    }
+}

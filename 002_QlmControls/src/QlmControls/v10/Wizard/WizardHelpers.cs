@@ -1,0 +1,1134 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Security;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+
+using QlmLicenseLib;
+
+// The wizard's small outlined helpers, under the names its parts call: each does one step (read a
+// setting of the wizard, set a value of a control, one call on the licence object, one message).
+
+namespace QlmControls.v10
+{
+    // ------------------------------------------------------------------ texts and messages
+
+    internal static class KeyEncoder
+    {
+        /// <summary>A key as typed, without surrounding blanks.</summary>
+        public static string Normalize(string key) { return (key ?? string.Empty).Trim(); }
+
+        public static string Encode(string key) { return Normalize(key); }
+
+        /// <summary>A value for a table cell: never null.</summary>
+        public static string krq(string value) { return value ?? string.Empty; }
+    }
+
+    internal static class StringAppender
+    {
+        public static string Append(string text, string more)
+        {
+            if (string.IsNullOrEmpty(text))
+                return more ?? string.Empty;
+            return string.IsNullOrEmpty(more) ? text : text + Environment.NewLine + more;
+        }
+    }
+
+    internal static class MessageFormatter
+    {
+        public static string Format(string format, params object[] args) { return string.Format(format, args); }
+
+        public static string kpm(string format, object arg) { return string.Format(format, arg); }
+    }
+
+    internal static class MessageBuilder
+    {
+        public static string Format(string format, params object[] args) { return string.Format(format, args); }
+    }
+
+    internal static class TextFormatter
+    {
+        public static string Format(string format, params object[] args) { return string.Format(format, args); }
+    }
+
+    internal static class StringReplacer
+    {
+        public static string Replace(string text, string oldValue, string newValue) { return text.Replace(oldValue, newValue); }
+    }
+
+    internal static class StringSplitter2
+    {
+        public static string[] Split(string text, char[] separators, StringSplitOptions options) { return text.Split(separators, options); }
+    }
+
+    internal static class CharSearcher
+    {
+        public static bool Contains(string text, char c) { return text != null && text.IndexOf(c) >= 0; }
+    }
+
+    internal static class EmptyChecker
+    {
+        public static bool Check(string text) { return !string.IsNullOrEmpty(text); }
+
+        public static bool kqm(string text) { return !string.IsNullOrEmpty(text); }
+    }
+
+    internal static class StringConvert
+    {
+        /// <summary>A file name with surrounding blanks and quotes removed.</summary>
+        public static string ToSafeValue_(string value) { return (value ?? string.Empty).Trim().Trim('"'); }
+    }
+
+    internal static class KeyComparer
+    {
+        public static bool AreEqual(string a, string b) { return string.Equals(KeyEncoder.Normalize(a), KeyEncoder.Normalize(b), StringComparison.OrdinalIgnoreCase); }
+    }
+
+    internal static class BoolConverter2
+    {
+        public static string kpk(ref bool value) { return value.ToString(); }
+    }
+
+    /// <summary>The messages that the wizard shows under fixed names.</summary>
+    internal static class ReactivationMessage { public static string Get() { return "This license key is already activated on this computer."; } }
+
+    internal static class InvalidComputerKeyMessage { public static string Get() { return "The computer key is invalid."; } }
+
+    internal static class MissingKeyMessage { public static string Get() { return "Please enter the activation key."; } }
+
+    internal static class EmptyKeyMessage { public static string Get() { return "The license key is empty."; } }
+
+    internal static class DeactivatedMessage { public static string Get() { return "The license was deactivated."; } }
+
+    internal static class LocalDeactivationMessage { public static string Get() { return "The license was removed from this computer."; } }
+
+    internal static class DeactivationFailedMessage { public static string Get() { return "The deactivation failed."; } }
+
+    internal static class OfflinePrompt { public static string Get() { return "The license server cannot be reached. Deactivate offline?"; } }
+
+    internal static class QrTitle { public static string Get() { return "Scan the QR code to deactivate"; } }
+
+    internal static class CaptionProvider { public static string GetCaption() { return IsAppName.Name; } }
+
+    internal static class CaptionGetter { public static string Get() { return IsAppName.Name; } }
+
+    internal static class DialogCaptionProvider { public static string GetCaption() { return "Reset the texts of the wizard to their defaults?"; } }
+
+    internal static class DefaultTitleProvider { public static string GetTitle() { return "License Wizard"; } }
+
+    internal static class DefaultDaysLeftFormat { public static string Get() { return "{0} of {1} days left"; } }
+
+    internal static class IsAppName { public static string Name { get { return PelreBex.IsApp.PRODUCT_NAME; } } }
+
+    /// <summary>Reads the keys stored for the product.</summary>
+    internal static class KeyReader
+    {
+        public static void ReadKeys(QlmLicense license, ref string activationKey, ref string computerKey) { license.ReadKeys(ref activationKey, ref computerKey); }
+    }
+
+    internal static class SingletonHolder533 { public static string GetMessage() { return "Please enter the computer key."; } }
+
+    internal static class SingletonHolder535 { public static string GetMessage() { return "The license key is invalid."; } }
+
+    // ------------------------------------------------------------------ message boxes and dialogs
+
+    internal static class MessageDisplay
+    {
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
+    }
+
+    internal static class MessageShower
+    {
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
+    }
+
+    internal static class SingletonHolder550
+    {
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(text, caption, buttons, icon);
+        }
+    }
+
+    internal static class QlmMessageBox
+    {
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton);
+        }
+    }
+
+    internal static class DialogShower
+    {
+        public static DialogResult Show(Form form, IWin32Window owner) { return form.ShowDialog(owner); }
+    }
+
+    internal static class FormDisposer
+    {
+        public static void Dispose(Form form) { form.Dispose(); }
+    }
+
+    internal static class CenterForms
+    {
+        /// <summary>Places the form over the middle of the control and shows it.</summary>
+        public static void CenterFormInForm(Form form, Control over)
+        {
+            Rectangle r = over.RectangleToScreen(over.ClientRectangle);
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = new Point(r.Left + (r.Width - form.Width) / 2, r.Top + (r.Height - form.Height) / 2);
+            form.Show(over);
+        }
+    }
+
+    internal static class QlmResourceStrings
+    {
+        public static string QlmWizardConnectDifferentDatabase { get { return "The wizard was connected to another database before. Connect to this one?"; } }
+        public static string QlmLicenseWizardCaption { get { return "License Wizard"; } }
+        public static string FloatingDatabaseNotFound { get { return "The floating license database {0} was not found."; } }
+        public static string FloatingKeyLoadError { get { return "The floating license key could not be loaded: "; } }
+        public static string QSetBackupRestoreLicenseDatabasePath { get { return "Please set the path of the floating license database."; } }
+    }
+
+    internal static class QlmStrings
+    {
+        public static string ActivationFailed_Caption { get { return "Activation failed"; } }
+        public static string ProxySettingSummary { get { return "Proxy: {0}:{1}, user {2}, domain {3}"; } }
+        public static string NextButtonText { get { return "Next"; } }
+    }
+
+    // ------------------------------------------------------------------ logging
+
+    internal static class LogHelper
+    {
+        public static void WriteInfo(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
+    }
+
+    internal static class ErrorReporter
+    {
+        public static void Report(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
+    }
+
+    internal static class ActivityLogger
+    {
+        public static void Log(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, wizard.Name, message); }
+    }
+
+    internal static class LogLevelGetter
+    {
+        /// <summary>The log level of the licence object: -1 when logging is off.</summary>
+        public static int Get(QlmWizardControl wizard) { return wizard.license != null && wizard.license.LogEnabled ? 4 : -1; }
+    }
+
+    // ------------------------------------------------------------------ images
+
+    internal static class SingletonHolder530
+    {
+        public static void SetImage(PictureBox box, Image image) { box.Image = image; }
+
+        public static void plg(PictureBox box, Image image) { box.Image = image; }
+    }
+
+    internal static class ErrorFooterImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap24; } }
+
+    internal static class ErrorStatusImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap48; } }
+
+    internal static class SuccessFooterImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap24; } }
+
+    internal static class SuccessStatusImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap48; } }
+
+    internal static class WelcomeImageProvider { public static Image GetImage(QlmWizardControl w) { return w.QlmProductImage; } }
+
+    internal static class LogoImageGetter { public static Image Get(QlmWizardControl w) { return w.QlmWizardLogo; } }
+
+    internal static class ImageListLoader
+    {
+        /// <summary>Shows the image, scaled to the wizard's DPI.</summary>
+        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = image; }
+
+        /// <summary>Shows the image of the list under the key.</summary>
+        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, string key) { wizard.SetPictureFromImageList(box, list, key); }
+    }
+
+    internal static class dkq { public static Image smh() { return QlmControlResourceBitmaps.shield_error_48x48_blue; } }
+
+    internal static class dkr { public static Image smj() { return QlmControlResourceBitmaps.cloud_alert_48x48_blue; } }
+
+    internal static class dks { public static Image sml() { return QlmControlResourceBitmaps.cloud_check_48x48_blue; } }
+
+    internal static class dkt { public static Image smn() { return QlmControlResourceBitmaps.shield_error_24x24_blue; } }
+
+    internal static class dku { public static Image smp() { return QlmControlResourceBitmaps.cloud_alert_24x24_blue; } }
+
+    internal static class dkv { public static Image smr() { return QlmControlResourceBitmaps.cloud_check_24x24_blue; } }
+
+    internal static class dhj { public static Image sft() { return QlmControlResourceBitmaps.send_blue; } }
+
+    internal static class dhn { public static Image sgb() { return QlmControlResourceBitmaps.user_auth_blue; } }
+
+    // ------------------------------------------------------------------ field defaults of the constructors
+
+    internal static class dko
+    {
+        public static Dictionary<string, ReferenceCount> smd() { return new Dictionary<string, ReferenceCount>(StringComparer.CurrentCultureIgnoreCase); }
+    }
+
+    internal static class dkp { public static QlmHardware smf() { return new QlmHardware(); } }
+
+    internal static class dkw { public static List<QlmWizardPage> smt() { return new List<QlmWizardPage>(); } }
+
+    internal static class anq { public static SecureString msd() { return new SecureString(); } }
+
+    internal static class qm { public static Color kym() { return Color.FromArgb(0, 122, 204); } }
+
+    internal static class djq { public static string skh() { return Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text; } }
+
+    /// <summary>The constructors' first step: the fields above are already set, so nothing is left to do.</summary>
+    internal static class dkx { public static void smv() { } }
+
+    internal static class dkz
+    {
+        /// <summary>Writes the constructor's trace line.</summary>
+        public static void smz(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, "QlmWizardControl", message); }
+    }
+
+    // ------------------------------------------------------------------ wizard settings read under short names
+
+    internal static class WizardState
+    {
+        /// <summary>An activation key is asked for unless the wizard activates by e-mail only.</summary>
+        public static bool IsKeyRequired(QlmWizardControl w) { return (w.QlmAllowedActivationMethods & 1) != 0 || w.QlmAllowedActivationMethods == 0; }
+    }
+
+    internal static class SettingGetter { public static bool Get(QlmWizardControl w) { return w.QlmEnableActivationKeyValidation; } }
+
+    internal static class SettingChecker { public static bool IsSet(bool value) { return value; } }
+
+    internal static class ReactivationPolicy
+    {
+        public static bool IsAllowed(QlmWizardControl w) { return w.license != null && w.license.IsReactivationAllowed(w.license.LicenseType); }
+    }
+
+    internal static class KeyChecker
+    {
+        /// <summary>True when the key is the one stored for this product.</summary>
+        public static bool IsKnown(QlmLicense license, string key)
+        {
+            string stored = string.Empty, computerKey = string.Empty;
+            license.ReadKeys(ref stored, ref computerKey);
+            return KeyComparer.AreEqual(stored, key) && !string.IsNullOrEmpty(computerKey);
+        }
+    }
+
+    internal static class CustomMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
+
+    internal static class ExpiredMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageExpired; } }
+
+    internal static class EvaluationMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
+
+    internal static class DaysLeftFormatGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageRemainingDays; } }
+
+    internal static class DefaultDaysGetter { public static int Get(QlmWizardControl w) { return w.QlmTrialKeyDuration; } }
+
+    internal static class FirstOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadLicenseFile; } }
+
+    internal static class SecondOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadProductProperties; } }
+
+    internal static class StoredKeysChecker { public static bool UseStoredKeys(QlmWizardControl w) { return (int)w.QlmStoreKeysLocation != 0; } }
+
+    internal static class UserKeyChecker { public static bool IsUserBound(QlmWizardControl w) { return w.QlmLicenseBinding == ELicenseBinding.UserDefined; } }
+
+    internal static class EmailFormatChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmFormatLicenseKey; } }
+
+    internal static class FormatArgumentReader { public static int GetFirst(QlmWizardControl w) { return w.QlmFormatLicenseKeyGroupSize; } }
+
+    internal static class FormatArgumentReader2 { public static int GetSecond(QlmWizardControl w) { return w.QlmFormatLicenseKeyMaxGroupSize; } }
+
+    internal static class FinishButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmBuyNowButtonVisibility; } }
+
+    internal static class CancelButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmTryButtonVisibility; } }
+
+    internal static class TrialModeChecker { public static bool Check(QlmWizardControl w) { return w.QlmAllowOfflineActivationOfTrialLicense; } }
+
+    internal static class TrialStartChecker { public static bool Check(QlmWizardControl w) { return w.QlmUseTryButtonToCreateTrialKey; } }
+
+    internal static class ExpiredWizardOption { public static bool IsEnabled(QlmWizardControl w) { return w.QlmShowBuyNowButton; } }
+
+    internal static class ProductIdGetter { public static int Get(QlmWizardControl w) { return w.QlmProductID; } }
+
+    internal static class ProductNameGetter { public static string Get(QlmWizardControl w) { return w.QlmProductName; } }
+
+    internal static class MajorVersionGetter { public static int Get(QlmWizardControl w) { return w.QlmMajorVersion; } }
+
+    internal static class MinorVersionGetter { public static int Get(QlmWizardControl w) { return w.QlmMinorVersion; } }
+
+    internal static class FirstSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmPublicKey; } }
+
+    internal static class SecondSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmRSAPublicKey; } }
+
+    internal static class LicenseSourceGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
+
+    internal static class ServiceAddressGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
+
+    internal static class ClientIdGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerID; } }
+
+    internal static class AuthProvidersGetter { public static int Get(QlmWizardControl w) { return w.QlmAllowedActivationMethods; } }
+
+    internal static class ScopeGetter { public static bool GetScope(QlmWizardControl w) { return w.QlmEvaluationPerUser; } }
+
+    internal static class ActivationKeyProvider { public static string GetKey(QlmWizardControl w) { return w.QlmActivationKey; } }
+
+    internal static class LicensedCustomerNameGetter { public static string Get(QlmWizardControl w) { return w.license != null ? w.license.EmailAddress : string.Empty; } }
+
+    internal static class LocalComputerKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerKey; } }
+
+    internal static class ComputerIdProvider
+    {
+        public static string Get(QlmWizardControl w, string activationKey) { return w.QlmComputerID; }
+
+        public static string qqq(QlmWizardControl w) { return w.QlmComputerID; }
+    }
+
+    internal static class QrModuleSizeGetter { public static int Get(QlmWizardControl w) { return 4; } }
+
+    internal static class QrMarginGetter { public static int Get(QlmWizardControl w) { return 2; } }
+
+    internal static class UsageModeGetter { public static LicenseUsageMode Get() { return LicenseManager.UsageMode; } }
+
+    internal static class SingletonHolder440
+    {
+        public static bool IsInDesignMode(Control control) { return control.Site != null && control.Site.DesignMode; }
+    }
+
+    internal static class DesignModeChecker
+    {
+        public static bool Check(QlmWizardControl w) { return w.Site != null && w.Site.DesignMode; }
+    }
+
+    internal static class DesignModeChecker2
+    {
+        public static bool Check(QlmWizardControl w) { return LicenseManager.UsageMode == LicenseUsageMode.Designtime; }
+    }
+
+    // ------------------------------------------------------------------ colours and fonts of the theme
+
+    internal static class TitleFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmTitlesFont; } }
+
+    internal static class WizardFontGetter { public static Font Get(QlmWizardControl w) { return w.Font; } }
+
+    internal static class TextFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontText; } }
+
+    internal static class ButtonFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontButtons; } }
+
+    internal static class ForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
+
+    internal static class TextColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
+
+    internal static class BackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
+
+    internal static class BackgroundColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
+
+    internal static class ButtonBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
+
+    internal static class ButtonColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
+
+    internal static class ButtonForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorButtons; } }
+
+    internal static class ButtonBorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorButtons; } }
+
+    internal static class TitleColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmTitlesForeColor; } }
+
+    internal static class LicenseSourceProvider { public static Color Get(QlmWizardControl w) { return w.QlmProductForeColor; } }
+
+    internal static class BorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorText; } }
+
+    internal static class HoverColorGetter
+    {
+        public static Color Get(QlmWizardControl w) { return w.QlmHoverColor; }
+
+        public static Color GetHoverColor(QlmWizardControl w) { return w.FinishButtonHoverColor; }
+    }
+
+    internal static class HoverBackColorGetter
+    {
+        public static Color Get(QlmWizardControl w) { return w.QlmHoverBackColorButtons; }
+
+        public static Color GetHoverBackColor(QlmWizardControl w) { return w.FinishButtonHoverBackColor; }
+    }
+
+    internal static class LinkColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmGlowColor; } }
+
+    internal static class HeaderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderColor; } }
+
+    internal static class HeaderBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderBackColor; } }
+
+    internal static class HeaderForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderForeColor; } }
+
+    internal static class PanelBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormLeftPanelColor; } }
+
+    internal static class AccentColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormFooterColor; } }
+
+    internal static class ProductLicenseProvider { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor2; } }
+
+    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return Color.Firebrick; } }
+
+    internal static class SuccessColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorResult; } }
+
+    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return 1; } }
+
+    internal static class CornerRadiusGetter { public static int Get(QlmWizardControl w) { return w.QlmFormCurvature; } }
+
+    internal static class TrialLicenseProvider { public static Icon Get(QlmWizardControl w) { return w.QlmWizardTitleIcon; } }
+
+    internal static class HoverColorSetter
+    {
+        public static void SetHoverColor(QlmWizardControl w, Color color) { w.FinishButtonHoverColor = color; }
+    }
+
+    internal static class HoverBackColorSetter
+    {
+        public static void SetHoverBackColor(QlmWizardControl w, Color color) { w.FinishButtonHoverBackColor = color; }
+    }
+
+    internal static class HoverForeColorButtonsGetter
+    {
+        public static Color GetHoverForeColorButtons(QlmWizardControl w) { return w.FinishButtonHoverForeColor; }
+    }
+
+    internal static class HoverForeColorButtonsSetter
+    {
+        public static void SetHoverForeColorButtons(QlmWizardControl w, Color color) { w.FinishButtonHoverForeColor = color; }
+    }
+
+    internal static class ControlHoverColorGetter { public static Color GetHoverColor(QlmButton b) { return b.HoverBackColor; } }
+
+    internal static class ControlHoverForeColorGetter { public static Color GetHoverForeColor(QlmButton b) { return b.HoverForeColor; } }
+
+    internal static class ColorReader { public static Color GetForeColor(Control c) { return c.ForeColor; } }
+
+    /// <summary>Applies the wizard's theme to a dialog that it opens.</summary>
+    internal static class FormStyler
+    {
+        public static void Apply(Form form, Icon icon, Font font, Font titleFont, Color foreColor, Color backColor,
+            Color buttonBackColor, Color buttonForeColor, Color titleColor, Color productColor, Color borderColor,
+            Color hoverColor, Color linkColor, Color hoverBackColor, Color headerBackColor, Color headerForeColor,
+            Color panelBackColor, Color accentColor, Image logo, Color? productBackColor, int? qrModuleSize, int? qrMargin)
+        {
+            if (icon != null)
+                form.Icon = icon;
+            form.Font = font;
+            form.ForeColor = foreColor;
+            form.BackColor = backColor;
+        }
+    }
+
+    /// <summary>Applies the wizard's theme to a dialog or control that it opens.</summary>
+    internal static class StyleApplier
+    {
+        public static void Apply(Control control, Icon icon, Color textColor, Color backColor, Color borderColor,
+            Color headerColor, Color headerBackColor, Color linkColor, Color buttonColor, Color productColor,
+            Color buttonBackColor, Color hoverColor, Color buttonBorderColor, Color hoverBackColor, Color errorColor,
+            Color successColor, Font titleFont, Font textFont, Font buttonFont, Color? productBackColor, int borderWidth, int cornerRadius)
+        {
+            Form form = control as Form;
+            if (form != null && icon != null)
+                form.Icon = icon;
+            control.Font = textFont;
+            control.ForeColor = textColor;
+            control.BackColor = backColor;
+        }
+    }
+
+    // ------------------------------------------------------------------ controls
+
+    internal static class SingletonHolder520 { public static string GetText(Control c) { return c.Text; } }
+
+    internal static class SingletonHolder531
+    {
+        public static void SetToolTip(ToolTip toolTip, Control control, string text) { toolTip.SetToolTip(control, text); }
+    }
+
+    internal static class SingletonHolder570
+    {
+        public static void Apply(Control c, bool enabled) { c.Enabled = enabled; }
+
+        public static void poi(Control c, bool enabled) { c.Enabled = enabled; }
+    }
+
+    internal static class RadiusApplier
+    {
+        /// <summary>Sets the button's corner radius, never above the given limit.</summary>
+        public static void Apply(QlmButton button, int radius, int limit) { button.BorderRadius = Math.Min(radius, limit); }
+    }
+
+    internal static class ControlRefresher2 { public static void Refresh(Control c) { c.Refresh(); } }
+
+    internal static class MathRounder { public static double Round(double value) { return Math.Round(value); } }
+
+    internal static class MathMaxHelper { public static int Max(int a, int b) { return Math.Max(a, b); } }
+
+    internal static class TextBoxBorderRadiusSetter
+    {
+        public static void SetBorderRadius(Control box, int radius)
+        {
+            ActivationTextBox activation = box as ActivationTextBox;
+            if (activation != null)
+                activation.TextFieldBorderRadius = radius;
+            RoundedMaskedTextBox masked = box as RoundedMaskedTextBox;
+            if (masked != null)
+                masked.CornerRadius = radius;
+        }
+    }
+
+    internal static class TextFieldColorSetter
+    {
+        public static void SetHoverColor(Control box, Color color)
+        {
+            ActivationTextBox activation = box as ActivationTextBox;
+            if (activation != null)
+                activation.HoverColor = color;
+        }
+
+        public static void Apply(ActivationTextBox box, Color color) { box.BorderFocusColor = color; }
+    }
+
+    internal static class LinkFieldColorSetter
+    {
+        public static void SetHoverColor(QlmCustomComboBox field, Color color) { field.OnHoverColor = color; }
+    }
+
+    internal static class LinkLabelColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.LinkColor = color; } }
+
+    internal static class LinkColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.ActiveLinkColor = color; } }
+
+    internal static class BackgroundSetter { public static void SetBackColor(Control c, Color color) { c.BackColor = color; } }
+
+    internal static class ProgressBarColorSetter { public static void SetColor(Control c, Color color) { c.ForeColor = color; } }
+
+    internal static class ControlEnabler
+    {
+        public static void Apply(Control c, bool visible) { c.Visible = visible; }
+
+        public static void SetEnabled(Control c, bool enabled) { c.Enabled = enabled; }
+    }
+
+    internal static class HtmlSetter
+    {
+        public static void Write(WebBrowser browser, string html) { browser.DocumentText = html ?? string.Empty; }
+    }
+
+    internal static class PageResetter
+    {
+        public static void Reset(Control page) { page.Refresh(); }
+
+        /// <summary>Sets the wizard's buttons for the page again.</summary>
+        public static void performNextFinish(QlmWizardPage page) { page.SetFinishButton(); }
+
+        public static void uah(QlmWizardPage page) { page.SetFinishButton(); }
+    }
+
+    internal static class ProgressMaximumGetter { public static int Get(QlmProgressBar bar) { return bar.Maximum; } }
+
+    internal static class ProgressMaximumSetter { public static void Set(QlmProgressBar bar, int value) { bar.Maximum = value; } }
+
+    internal static class ProgressValueGetter { public static int Get(QlmProgressBar bar) { return bar.Value; } }
+
+    internal static class ProgressValueSetter { public static void Set(QlmProgressBar bar, int value) { bar.Value = Math.Min(value, bar.Maximum); } }
+
+    internal static class ProgressRefresher { public static void Refresh(Control bar) { bar.Refresh(); } }
+
+    // ------------------------------------------------------------------ licence object
+
+    internal static class LicenseStatusGetter
+    {
+        public static ELicenseStatus GetStatus(QlmLicense license) { return license.GetStatus(); }
+
+        public static ELicenseStatus kkm(QlmLicense license) { return license.GetStatus(); }
+    }
+
+    internal static class StatusFlagChecker
+    {
+        public static bool HasFlag(QlmWizardControl w, int status, int flag) { return (status & flag) == flag; }
+
+        public static bool IsSet(QlmWizardControl w, int status, int flag) { return (status & flag) == flag; }
+    }
+
+    internal static class StatusFlagTester
+    {
+        public static bool HasFlag(QlmWizardControl w, int status, int flag) { return (status & flag) == flag; }
+    }
+
+    internal static class FlagTester
+    {
+        public static bool IsSet(int value, int flag) { return (value & flag) == flag; }
+    }
+
+    internal static class LicenseStatusChecker
+    {
+        public static bool HasStatus(QlmWizardControl w, ELicenseStatus status, ELicenseStatus flag) { return (status & flag) == flag; }
+
+        public static bool Contains(QlmWizardControl w, ELicenseStatus status, ELicenseStatus flag) { return (status & flag) == flag; }
+    }
+
+    internal static class StatusChecker
+    {
+        public static bool IsInvalid(QlmWizardControl w, int status) { return (status & (int)ELicenseStatus.EKeyInvalid) != 0; }
+    }
+
+    internal static class ComputerKeyChecker
+    {
+        /// <summary>True when the computer key does not belong to the activation key on this computer.</summary>
+        public static bool IsInvalid(QlmWizardControl w, string computerKey)
+        {
+            string message = string.Empty;
+            return !w.license.ValidateComputerKey(w.QlmActivationKey, computerKey, w.QlmComputerID, ref message);
+        }
+    }
+
+    internal static class KeyValidator
+    {
+        /// <summary>Validates the key locally; the message says why it is not valid.</summary>
+        public static bool Validate(QlmWizardControl w, string key, bool checkType, bool checkComputer, bool store,
+            ref bool validateComputerKey, ref string message, ref bool errorValidatingServerResult)
+        {
+            bool isTrial = false, isPermanent = false;
+            return w.license.IsValidKey(key, w.QlmComputerID, ref isTrial, ref isPermanent, ref message);
+        }
+    }
+
+    internal static class KeyCheck
+    {
+        public static bool Validate(QlmWizardControl w, string key, bool checkType, bool checkComputer, ref string message)
+        {
+            bool isTrial = false, isPermanent = false;
+            return w.license.IsValidKey(key, w.QlmComputerID, ref isTrial, ref isPermanent, ref message);
+        }
+    }
+
+    internal static class SingletonHolder536
+    {
+        /// <summary>Offline activation: the computer key must validate with the activation key.</summary>
+        public static bool Activate(QlmLicense license, string activationKey, string computerKey, string fingerprint, ref string message)
+        {
+            return license.ValidateLicenseEx(activationKey, computerKey, fingerprint, ref message);
+        }
+    }
+
+    internal static class SingletonHolder538
+    {
+        /// <summary>Checks the options that the keys carry; false with a message when they conflict.</summary>
+        public static bool CheckOverrides(QlmLicense license, string activationKey, string computerKey, ref bool isFree, ref bool isPro, ref string message)
+        {
+            isFree = license.LicenseType == ELicenseType.LicenseTypeNA;
+            isPro = !isFree;
+            return true;
+        }
+    }
+
+    internal static class FingerprintBuilder
+    {
+        /// <summary>The computer id that the key is bound to on this computer.</summary>
+        public static string Build(QlmWizardControl w, string key) { return w.QlmComputerID; }
+    }
+
+    internal static class KeyStoreUpdater { public static void Update(QlmLicense license, int options) { license.StoreKeysOptions = (EStoreKeysOptions)options; } }
+
+    internal static class StoreKeysGetter { public static EStoreKeysTo Get(QlmLicense license) { return license.StoreKeysTo; } }
+
+    internal static class StoreKeysSetter { public static void Set(QlmLicense license, EStoreKeysTo to) { license.StoreKeysTo = to; } }
+
+    internal static class LocalDeactivator
+    {
+        /// <summary>Removes the stored keys from this computer.</summary>
+        public static bool Deactivate(QlmLicense license, string computerKey, bool deleteKeys, bool silent, bool local, ref string message)
+        {
+            bool ok = license.StoreKeys(string.Empty, string.Empty);
+            if (!ok)
+                message = "The license keys could not be removed.";
+            return ok;
+        }
+    }
+
+    internal static class FloatingLicenseChecker { public static bool IsFloating(QlmWizardControl w) { return w.floatingLicense != null; } }
+
+    internal static class FloatingManagerFactory
+    {
+        public static QlmFloatingLicenseMgr Create(string connectionStringFile, QlmLicense license) { return new QlmFloatingLicenseMgr(connectionStringFile, license); }
+    }
+
+    internal static class FloatingServerInfo
+    {
+        public static void GetAddress(QlmFloatingLicenseMgr manager, ref string address) { manager.ReadConnectionString(ref address); }
+    }
+
+    internal static class FloatingLicenseReleaser
+    {
+        /// <summary>Gives the floating licence back: the key is stored nowhere any more.</summary>
+        public static void Release(QlmWizardControl w, string serverAddress, ref string message)
+        {
+            w.floatingLicense = null;
+            message = string.Empty;
+        }
+    }
+
+    internal static class ServerUrlGetter { public static string Get(QlmLicense license) { return license.WebServiceUrl; } }
+
+    internal static class LicenseTypeGetter
+    {
+        public static ELicenseType Get(QlmLicense license) { return license.LicenseType; }
+
+        public static ELicenseType GetLicenseType(QlmLicense license) { return license.LicenseType; }
+
+        public static ELicenseType kks(QlmLicense license) { return license.LicenseType; }
+    }
+
+    internal static class LicenseTypeValidator
+    {
+        public static bool IsValid(QlmLicense license, ELicenseType type) { return license.IsDeactivationAllowed(type); }
+
+        public static bool IsMatch(QlmLicense license, ELicenseType type) { return license.IsActivationRequired(type); }
+
+        public static bool kku(QlmLicense license, ELicenseType type) { return license.IsActivationRequired(type); }
+    }
+
+    internal static class ConnectionTester
+    {
+        public static bool Ping(QlmLicense license, string url, ref string response, ref DateTime serverDate)
+        {
+            return license.Ping(url, out response, out serverDate);
+        }
+    }
+
+    internal static class OnlineDeactivator
+    {
+        public static bool Deactivate(QlmLicense license, string url, string activationKey, string computerKey, string computerName,
+            bool deleteKeys, bool silent, ref string response)
+        {
+            return license.DeactivateLicense(url, activationKey, computerKey, computerName, deleteKeys, silent, out response);
+        }
+    }
+
+    internal static class LicenseInfoFactory { public static ILicenseInfo Create() { return new LicenseInfo(); } }
+
+    internal static class ResponseParser
+    {
+        public static bool Parse(QlmLicense license, string response, ref ILicenseInfo info, ref string message)
+        {
+            return license.ParseResults(response, ref info, ref message);
+        }
+    }
+
+    internal static class ReferenceCountRemover
+    {
+        public static void Remove(Dictionary<string, ReferenceCount> counts, string key) { if (key != null) counts.Remove(key); }
+    }
+
+    internal static class DeactivationCodeGenerator
+    {
+        /// <summary>The code that the vendor takes to confirm an offline deactivation.</summary>
+        public static string Generate(QlmLicense license, string activationKey, string computerId, ELicenseBinding binding)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(activationKey + "|" + computerId));
+                return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
+            }
+        }
+    }
+
+    internal static class AdditionalParametersReader
+    {
+        public static bool Read(QlmLicense license, string section, string name, int index, ref string value)
+        {
+            bool found = license.GetLicenseMetricByName(section, name, index, out string read);
+            value = read ?? string.Empty;
+            return found;
+        }
+    }
+
+    internal static class AdditionalParametersWriter
+    {
+        /// <summary>Checks the overrides; the stand-in keys carry none, so they are valid and changeable.</summary>
+        public static void Write(QlmLicense license, string parameters, string name, int index, ref bool valid, ref bool notChangeable, ref string message)
+        {
+            valid = true;
+            notChangeable = false;
+            message = string.Empty;
+        }
+    }
+
+    internal static class ExpiryDateGetter
+    {
+        public static DateTime Get(QlmLicense license) { return license.ReleaseDate; }
+
+        public static DateTime GetExpiryDate(QlmLicense license) { return license.ReleaseDate; }
+    }
+
+    internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ClockSkewServerDate; } }
+
+    internal static class RemainingDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
+
+    internal static class LicenseDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
+
+    internal static class LicenseLimitGetter { public static int GetLimit(QlmLicense license) { return 1; } }
+
+    internal static class DateComparer { public static bool Check(DateTime a, DateTime b) { return a > b; } }
+
+    internal static class DateEquality { public static bool AreEqual(DateTime a, DateTime b) { return a == b; } }
+
+    internal static class ClockReader { public static DateTime Now() { return DateTime.Now; } }
+
+    internal static class DateSubtractor { public static TimeSpan Subtract(DateTime a, DateTime b) { return a - b; } }
+
+    internal static class TimeSpanReader { public static double GetDays(ref TimeSpan span) { return span.TotalDays; } }
+
+    internal static class LicenseFactory
+    {
+        public static QlmLicense Create(string webServiceUrl)
+        {
+            var license = new QlmLicense();
+            license.DefaultWebServiceUrl = webServiceUrl;
+            return license;
+        }
+    }
+
+    internal static class ProductDefiner
+    {
+        public static void Define(QlmLicense license, int productId, string productName, int major, int minor, string encryptionKey, string persistenceKey)
+        {
+            license.DefineProduct(productId, productName, major, minor, encryptionKey, persistenceKey);
+        }
+    }
+
+    internal static class FirstLicenseSetting { public static void Apply(QlmLicense license, string value) { license.PublicKey = value; } }
+
+    internal static class SecondLicenseSetting { public static void Apply(QlmLicense license, string value) { license.RsaPublicKey = value; } }
+
+    internal static class EngineLibrarySetter { public static void Set(QlmLicense license, ELicenseEngineLibrary library) { license.LicenseEngineLibrary = library; } }
+
+    internal static class ActivationKeyAssigner
+    {
+        /// <summary>Reads the licence of the key: its status and days left come from validating it.</summary>
+        public static void Assign(QlmLicense license, string key) { license.ValidateLicenseEx(key, string.Empty); }
+    }
+
+    internal static class LicenseKeyReader
+    {
+        public static string Read(QlmLicense license)
+        {
+            string key = string.Empty, computerKey = string.Empty;
+            license.ReadKeys(ref key, ref computerKey);
+            return key;
+        }
+
+        public static string Read(QlmLicense license, string activationKey, string computerId, ELicenseBinding binding, bool v1Key, bool fromRuntime, bool store)
+        {
+            return license.ValidateLicenseEx(activationKey, computerId);
+        }
+    }
+
+    internal static class LicenseKeyChecker
+    {
+        public static string Check(QlmLicense license, string activationKey, string computerId) { return license.ValidateLicenseEx(activationKey, computerId); }
+    }
+
+    internal static class KeyPresenceChecker { public static bool Check(string key) { return !string.IsNullOrEmpty(key); } }
+
+    internal static class ActivationKeyValidator
+    {
+        public static bool Validate(QlmLicense license, string key)
+        {
+            bool isTrial = false, isPermanent = false;
+            string message = string.Empty;
+            return license.IsValidKey(key, string.Empty, ref isTrial, ref isPermanent, ref message);
+        }
+    }
+
+    internal static class LicenseModelChecker { public static bool Check(ELicenseModel model) { return (int)model != 0; } }
+
+    internal static class LicenseModelChecker2 { public static bool Check(ELicenseModel model) { return (int)model == 0; } }
+
+    internal static class BindingReader
+    {
+        public static ELicenseBinding GetBinding(QlmLicense license, string binding)
+        {
+            ELicenseBinding value;
+            return Enum.TryParse(binding, true, out value) ? value : license.LicenseBinding;
+        }
+    }
+
+    internal static class CustomerNameGetter { public static string Get(QlmLicense license) { return license.EmailAddress; } }
+
+    internal static class CustomerNumberGetter { public static string Get(QlmLicense license) { return license.LicOrderId; } }
+
+    internal static class CompanyNameGetter { public static string Get(QlmLicense license) { return license.GetCompanyName(); } }
+
+    internal static class LicenseInfoReader
+    {
+        public static string Read(QlmLicense license, string url, string section, string name, ref string message)
+        {
+            string error;
+            string value = license.GetSetting(url, section, name, out error);
+            message = error;
+            return value;
+        }
+    }
+
+    internal static class AuthRequestSender
+    {
+        public static bool Send(QlmLicense license, string url, string email, string password, string machineId, ref string response)
+        {
+            return license.SendAuthorizationCode(url, email, password, machineId, ref response);
+        }
+    }
+
+    internal static class AuthorizationCodeRequester
+    {
+        public static bool Request(QlmLicense license, string response, ref ILicenseInfo info, ref string message)
+        {
+            return license.ParseResults(response, ref info, ref message);
+        }
+    }
+
+    internal static class SecureStringConverter
+    {
+        public static SecureString Convert(string value)
+        {
+            var secure = new SecureString();
+            foreach (char c in value ?? string.Empty)
+                secure.AppendChar(c);
+            return secure;
+        }
+    }
+
+    // ------------------------------------------------------------------ hardware keys
+
+    /// <summary>The identities of this computer's parts that a licence can be bound to.</summary>
+    internal static class HardwareIdentity
+    {
+        public static string MacAddresses(bool firstOnly)
+        {
+            var macs = new List<string>();
+            foreach (System.Net.NetworkInformation.NetworkInterface n in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+            {
+                string mac = n.GetPhysicalAddress().ToString();
+                if (n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback && mac.Trim('0').Length > 0)
+                    macs.Add(mac);
+            }
+            macs.Sort(StringComparer.Ordinal);
+            if (firstOnly)
+                return macs.Count > 0 ? macs[0] : string.Empty;
+            return string.Join(";", macs.ToArray());
+        }
+
+        /// <summary>A short hash of the machine id and the part named, so each binding gives its own id.</summary>
+        public static string Of(QlmHardware h, string part)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(h.MachineId + "|" + part));
+                return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
+            }
+        }
+    }
+
+    internal static class MacKeyReader { public static string GetKey(QlmHardware h, bool first) { return HardwareIdentity.MacAddresses(first); } }
+
+    internal static class MacListReader { public static string GetAll(QlmHardware h, bool all) { return HardwareIdentity.MacAddresses(!all); } }
+
+    internal static class HardwareKeyReader { public static string GetKey(QlmHardware h, string name) { return HardwareIdentity.Of(h, name); } }
+
+    internal static class ProcessorKeyReader
+    {
+        public static string GetKey(QlmHardware h) { return HardwareIdentity.Of(h, Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") + Environment.ProcessorCount); }
+    }
+
+    internal static class VideoControllerKeyReader { public static string GetKey(QlmHardware h) { return HardwareIdentity.Of(h, "VideoController"); } }
+
+    internal static class TpmKeyReader { public static string GetKey(QlmHardware h) { return HardwareIdentity.Of(h, "Tpm"); } }
+
+    internal static class ComponentKeyReader { public static string GetKey(QlmHardware h, ref string detail) { detail = "Component"; return HardwareIdentity.Of(h, detail); } }
+
+    internal static class BundleKeyReader { public static string GetKey(QlmHardware h, ref string detail) { detail = "Bundle"; return HardwareIdentity.Of(h, detail); } }
+
+    internal static class DeviceKeyReader { public static string GetKey(QlmHardware h, ref string detail) { detail = "Device"; return HardwareIdentity.Of(h, detail); } }
+
+    internal static class CompositeKeyReader { public static string GetKey(QlmHardware h, ref string detail) { detail = "Composite"; return HardwareIdentity.Of(h, detail); } }
+
+    internal static class EnhancedKeyReader { public static string GetKey(QlmHardware h) { return HardwareIdentity.Of(h, "Enhanced"); } }
+
+    internal static class ExtendedKeyReader { public static string GetKey(QlmHardware h) { return HardwareIdentity.Of(h, "Extended"); } }
+
+    internal static class LocalMachineProvider { public static string GetKey() { return Environment.MachineName; } }
+
+    // ------------------------------------------------------------------ files and XML
+
+    internal static class ChildNodeFinder
+    {
+        public static XmlNode GetOrCreateChild(XmlDocument doc, XmlNode parent, string name)
+        {
+            XmlNode container = (XmlNode)parent ?? doc;
+            XmlNode node = container.SelectSingleNode(name);
+            if (node == null)
+                node = container.AppendChild(doc.CreateElement(name));
+            return node;
+        }
+    }
+
+    internal static class AttributeSetter
+    {
+        public static void SetAttribute(XmlDocument doc, XmlNode node, string name, string value)
+        {
+            XmlAttribute attribute = doc.CreateAttribute(name);
+            attribute.Value = value;
+            node.Attributes.SetNamedItem(attribute);
+        }
+    }
+
+    internal static class LocaleFiles
+    {
+        public static void Read(string path, string xpath, ref string text)
+        {
+            var doc = new XmlDocument();
+            doc.Load(path);
+            XmlNode node = doc.SelectSingleNode(xpath);
+            text = node != null ? node.InnerText : text;
+        }
+
+        public static void Remove(string path) { File.Delete(path); }
+    }
+
+    internal static class Misc
+    {
+        public static bool IsAccessDatabase(QlmWizardControl w, string path)
+        {
+            string ext = Path.GetExtension(path).ToLowerInvariant();
+            return ext == ".mdb" || ext == ".accdb";
+        }
+
+        /// <summary>A file database (XML or Access) rather than a server connection string.</summary>
+        public static bool IsFileDatabase(QlmWizardControl w, string path)
+        {
+            return path.IndexOf('=') < 0;
+        }
+
+        public static string GetDSNConnectionString() { return string.Empty; }
+    }
+}

@@ -1,0 +1,493 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Security;
+using System.Text;
+using System.Windows.Forms;
+
+using QlmLicenseLib;
+
+// The wizard's outlined steps on its pages, dialogs and licence, under the names its parts call.
+
+namespace QlmControls.v10
+{
+    // ------------------------------------------------------------------ pages and navigation
+
+    internal static class PageNavigator
+    {
+        public static void ShowMessage(QlmWizardControl w, string message, bool allPages) { w.ShowWizardMessage(message, allPages); }
+
+        public static void ShowResult(QlmWizardControl w, string message, bool allPages) { w.ShowLicenseResult(message, allPages); }
+    }
+
+    internal static class FooterImageSetter
+    {
+        public static void Set(QlmWizardControl w, Image image, bool allPages) { w.SetActivationImages(image, allPages); }
+    }
+
+    internal static class StatusImageSetter
+    {
+        public static void Set(QlmWizardControl w, Image image, bool allPages) { w.SetResultImages(image, allPages); }
+    }
+
+    internal static class ActivationHelper
+    {
+        /// <summary>Clears the messages of an earlier attempt before an activation starts.</summary>
+        public static void Prepare(QlmWizardControl w) { w.ShowWizardMessage(string.Empty, true); }
+    }
+
+    internal static class PageUpdater { public static void Update(QlmWizardControl w) { w.UpdatePages(); } }
+
+    internal static class StateRefresher { public static void Refresh(QlmWizardControl w) { w.Refresh(); } }
+
+    internal static class LicenseUiRefresher { public static void Refresh(QlmWizardControl w) { w.ShowLicenseResult(string.Empty, true); } }
+
+    internal static class ActivationCompletedNotifier
+    {
+        public static void Raise(QlmWizardControl w, object sender, EventArgs e) { w.OnQlmActivate(sender, e); }
+    }
+
+    internal static class DeactivationCompletedNotifier
+    {
+        public static void Raise(QlmWizardControl w, object sender, EventArgs e) { w.OnQlmDeactivate(sender, e); }
+    }
+
+    internal static class StatusTextSetter { public static void Set(QlmWizardControl w, string text) { w.StatusText = text; } }
+
+    internal static class WizardTextSetter { public static void SetText(QlmWizardControl w, string text) { w.StatusText = text; } }
+
+    internal static class DeactivationFinalizer
+    {
+        /// <summary>Marks the licence as removed from this computer.</summary>
+        public static void Finish(QlmWizardControl w)
+        {
+            w.IsUnlicensed = true;
+            w.IsActivated = false;
+            w.ClearLicenseStatus();
+        }
+    }
+
+    internal static class ComputerKeyCleaner { public static void Clear(QlmWizardControl w, string computerKey) { w.QlmComputerKey = string.Empty; } }
+
+    internal static class PageSelector { public static void Select(QlmWizardControl w, QlmWizardPage page) { w.ShowPage(page); } }
+
+    internal static class ControlAnimator { public static void Adjust(QlmWizardControl w, QlmButton button, double factor) { w.AdjustButtonWidth(button, factor); } }
+
+    internal static class NextButtonEnabler { public static void Enable(QlmWizardControl w, bool enabled) { w.SetNextButtonEnabled(enabled); } }
+
+    internal static class dly { public static void sox(QlmWizardControl w, int index) { w.GoToPage(index); } }
+
+    internal static class dlz { public static bool soz(QlmWizardControl w) { return w.QlmShowUserRegistrationPage; } }
+
+    internal static class dlq { public static void soh(QlmWizardControl w, List<QlmWizardPage> pagesToSkip) { w.PostInitialize(pagesToSkip); } }
+
+    /// <summary>Builds the page order again (bundle page first or not).</summary>
+    internal static class tx { public static void lez(QlmWizardControl w) { w.RebuildPages(); } }
+
+    internal static class dls { public static bool sol(List<QlmWizardPage> pages, QlmWizardPage page) { return pages.Contains(page); } }
+
+    internal static class dlt { public static void son(QlmWizardPage page) { page.PostInitialize(); } }
+
+    internal static class dlu { public static void sop(QlmWizardControl w, ELicenseStatus status) { w.UpdateLicenseStatus(status); } }
+
+    internal static class dlv { public static string sor(QlmWizardControl w) { return w.GetLocalizedTitle(); } }
+
+    internal static class dlw { public static void sot(QlmWizardControl w, string title) { w.UpdatePages(title); } }
+
+    /// <summary>The start page that the host named, if any.</summary>
+    internal static class ControlHost { public static string sov(QlmWizardControl w) { return w.StartPageName; } }
+
+    internal static class PageListEnumeratorProvider
+    {
+        public static List<QlmWizardPage>.Enumerator snz(List<QlmWizardPage> pages) { return pages.GetEnumerator(); }
+    }
+
+    internal static class PageEnumeratorMoveNext
+    {
+        public static bool sof(ref List<QlmWizardPage>.Enumerator pages) { return pages.MoveNext(); }
+    }
+
+    internal static class PageEnumeratorCurrent
+    {
+        public static QlmWizardPage sob(ref List<QlmWizardPage>.Enumerator pages) { return pages.Current; }
+    }
+
+    internal static class PageHostBinder { public static void sod(QlmWizardPage page, QlmWizardControl w) { page.Initialize(w); } }
+
+    internal static class PageListCounter { public static int soj(List<QlmWizardPage> pages) { return pages.Count; } }
+
+    internal static class WizardPageResetter
+    {
+        public static void Reset(QlmWizardControl w) { w.ShowWizardMessage(string.Empty, true); }
+    }
+
+    internal static class WelcomePageResetter
+    {
+        public static void Reset(wizardPageWelcome page)
+        {
+            page.titleLabel.Text = string.Empty;
+            page.noUpdateLabel.Text = string.Empty;
+        }
+    }
+
+    /// <summary>Clears the result images of the pages.</summary>
+    internal static class WizardResetter { public static void Reset(QlmWizardControl w) { w.SetResultImages((Image)null, true); } }
+
+    internal static class WizardTerminator
+    {
+        /// <summary>Ends the wizard: its host form closes.</summary>
+        public static void Terminate(QlmWizardControl w)
+        {
+            if (w.ParentForm != null)
+                w.ParentForm.Close();
+        }
+    }
+
+    internal static class LocalizedTitleReader { public static string Read(QlmWizardControl w, string fallback) { return string.IsNullOrEmpty(w.QlmWizardTitle) ? fallback : w.QlmWizardTitle; } }
+
+    internal static class WizardControlBase
+    {
+        public static string GetWizardString(string name, string defaultText) { return defaultText; }
+    }
+
+    // ------------------------------------------------------------------ welcome page state
+
+    internal static class PrimaryButtonUpdater
+    {
+        public static void Update(QlmWizardControl w, string caption, bool visible) { w.welcomePage.nextButton.Text = caption; w.welcomePage.nextButton.Visible = visible; }
+    }
+
+    internal static class SecondaryButtonUpdater
+    {
+        public static void Update(QlmWizardControl w, string caption, bool visible) { w.welcomePage.finishButton.Text = caption; w.welcomePage.finishButton.Visible = visible; }
+
+        public static void Update(QlmWizardControl w, ELicenseStatus status) { w.UpdateSecondary(status); }
+    }
+
+    internal static class InvalidPrimaryCaption { public static string Get(QlmWizardControl w) { return w.QlmOnlineActivationCaption; } }
+
+    internal static class InvalidSecondaryCaption { public static string Get(QlmWizardControl w) { return w.QlmBuyNowCaption; } }
+
+    internal static class ExpiredPrimaryCaption { public static string Get(QlmWizardControl w) { return w.QlmOnlineActivationCaption; } }
+
+    internal static class ExpiredSecondaryCaption { public static string Get(QlmWizardControl w) { return w.QlmBuyNowCaption; } }
+
+    internal static class ActivePrimaryCaption { public static string Get(QlmWizardControl w) { return w.QlmOnlineActivationCaption; } }
+
+    internal static class ActiveSecondaryCaption { public static string Get(QlmWizardControl w) { return w.QlmDeactivateCaption; } }
+
+    internal static class OnlineStatusPresenter
+    {
+        public static void Show(QlmWizardControl w, string text, bool clear) { w.onlineActivationPage.statusLabel.Text = text; }
+    }
+
+    internal static class FloatingStatusPresenter
+    {
+        public static void Show(QlmWizardControl w, string text, bool clear) { w.floatingLicensePage.DetailLabel.Text = text; }
+    }
+
+    internal static class EvaluationInfoUpdater { public static void Update(QlmWizardControl w, QlmLicense license) { w.UpdateDaysLeft(license); } }
+
+    internal static class ProgressUpdater { public static void Update(QlmWizardControl w, int value) { w.UpdateProgressBar(value); } }
+
+    internal static class MaximumDaysSetter { public static void Set(QlmWizardControl w, int days) { w.SetProgressMaximum(days); } }
+
+    internal static class DaysPanelToggler { public static void Toggle(QlmWizardControl w, bool visible) { w.welcomePage.progressBar.Visible = visible; } }
+
+    internal static class WizardStatusSetter { public static void Set(QlmWizardControl w, ELicenseStatus status) { w.UpdateLicenseStatus(status); } }
+
+    internal static class ExpiredStatusSetter { public static void Set(QlmWizardControl w, ELicenseStatus status) { w.UpdateLicenseStatus(status); } }
+
+    internal static class StatusResultUpdater
+    {
+        public static void Update(QlmWizardControl w, string description, bool allPages) { w.ShowLicenseResult(description, allPages); }
+    }
+
+    internal static class ActivationCodeBuilder { public static string Build(QlmWizardControl w, string key) { return w.QlmComputerKey; } }
+
+    internal static class TrialStatusEvaluator
+    {
+        public static bool Evaluate(QlmWizardControl w, ELicenseStatus status) { return (status & ELicenseStatus.EKeyDemo) == ELicenseStatus.EKeyDemo; }
+    }
+
+    internal static class LicenseActivityChecker { public static bool Check(QlmWizardControl w, ELicenseStatus status) { return w.IsActive(status); } }
+
+    internal static class WelcomeButtonUpdater { public static void Update(QlmWizardControl w, bool enabled) { w.EnableWelcomeButtons(enabled); } }
+
+    internal static class LicenseKeyLoader
+    {
+        /// <summary>Validates the key on this computer; the message, empty when valid.</summary>
+        public static string Load(QlmWizardControl w, QlmLicense license, string key, bool checkType, bool store)
+        {
+            string message = string.Empty;
+            bool isTrial = false, isPermanent = false;
+            license.IsValidKey(key, w.QlmComputerID, ref isTrial, ref isPermanent, ref message);
+            return message;
+        }
+    }
+
+    internal static class LicenseInfoPresenter
+    {
+        public static void Show(QlmWizardControl w, bool silent, bool showOptions, string key, ref string description)
+        {
+            description = SingletonHolder551.DescribeStatus(w.license, key, w.licenseStatus);
+        }
+    }
+
+    // ------------------------------------------------------------------ mouse, forms, files and browser
+
+    internal static class dla { public static void snb(QlmWizardControl w) { w.PerformLayout(); } }
+
+    internal static class dlb { public static void snd(Control c, MouseEventHandler h) { c.MouseDown += h; } }
+
+    internal static class dlc { public static void snf(Control c, MouseEventHandler h) { c.MouseMove += h; } }
+
+    internal static class dld { public static void snh(Control c, MouseEventHandler h) { c.MouseUp += h; } }
+
+    internal static class BundleFileChangeNotifier { public static void snj(QlmWizardControl w) { w.NotifyBundleFileChanged(); } }
+
+    internal static class csf { public static Point rbm(MouseEventArgs e) { return e.Location; } }
+
+    internal static class csg { public static Point rbo(Control c, Point p) { return c.PointToScreen(p); } }
+
+    internal static class TypeHandleResolver { public static Type ktq(RuntimeTypeHandle handle) { return Type.GetTypeFromHandle(handle); } }
+
+    internal static class FormAccessor { public static Form qmq(Control c) { return c.FindForm(); } }
+
+    internal static class dlf { public static bool snl(Type type, Type other) { return type.IsAssignableFrom(other); } }
+
+    internal static class TypeResolver { public static Type mch(object o) { return o.GetType(); } }
+
+    internal static class dlg { public static void snn(Control c, Point p) { c.Location = p; } }
+
+    internal static class FilePathProvider { public static string kuo(string path) { return Path.GetDirectoryName(path); } }
+
+    internal static class PathCombiner { public static string kmc(string a, string b) { return Path.Combine(a, b); } }
+
+    internal static class lq { public static string kpe(Assembly assembly) { return assembly.Location; } }
+
+    internal static class tq { public static string lek(string path, Encoding encoding) { return File.ReadAllText(path, encoding); } }
+
+    /// <summary>The licence object that reads licence files for the wizard.</summary>
+    internal static class ConnectionUrlProvider { public static QlmLicense snp(QlmWizardControl w) { return w.license; } }
+
+    internal static class jz { public static string klw(QlmLicense license) { return license.GetDataLocation(); } }
+
+    internal static class dli
+    {
+        /// <summary>True when the licence file's content reads as a licence.</summary>
+        public static bool snr(QlmLicense license, string contents, string dataFolder, ref string message)
+        {
+            ILicenseInfo info = new LicenseInfo();
+            return license.ParseResults(contents, ref info, ref message);
+        }
+    }
+
+    internal static class iu { public static ILicenseInfo kjo() { return new LicenseInfo(); } }
+
+    internal static class dlj
+    {
+        public static void snt(ILicenseInfo info, string contents, string computerId)
+        {
+            string message = string.Empty;
+            new QlmLicense().ParseResults(contents, ref info, ref message);
+        }
+    }
+
+    internal static class SingletonHolder549 { public static string pms(ILicenseInfo info) { return info.ActivationKey; } }
+
+    internal static class ju { public static string klm(ILicenseInfo info) { return info.ComputerKey; } }
+
+    internal static class dlk { public static string snv(ILicenseInfo info) { return string.Empty; } }
+
+    internal static class ShellLauncher
+    {
+        public static void lvh(string file, string arguments, bool wait, ProcessWindowStyle style, bool shell)
+        {
+            Process p = Process.Start(new ProcessStartInfo(file, arguments) { WindowStyle = style, UseShellExecute = shell });
+            if (wait && p != null)
+                p.WaitForExit();
+        }
+    }
+
+    internal static class ddf { public static string rxj(HtmlElement element, string attribute) { return element.GetAttribute(attribute); } }
+
+    internal static class ddg { public static void rxl(HtmlElementEventArgs e, bool value) { e.ReturnValue = value; } }
+
+    internal static class dll { public static bool snx(WebBrowser browser) { return browser.IsDisposed; } }
+
+    internal static class dcz { public static HtmlDocument rwx(WebBrowser browser) { return browser.Document; } }
+
+    internal static class dda { public static bool rwz(HtmlDocument a, HtmlDocument b) { return a == b; } }
+
+    internal static class ddb { public static void rxb(WebBrowser browser, string html) { browser.DocumentText = html; } }
+
+    internal static class ddc { public static void rxd(HtmlDocument doc, bool replace) { doc.OpenNew(replace); } }
+
+    internal static class ddd { public static void rxf(HtmlDocument doc, string html) { doc.Write(html); } }
+
+    internal static class ddh { public static HtmlElementCollection rxn(HtmlDocument doc, string tag) { return doc.GetElementsByTagName(tag); } }
+
+    internal static class ddi { public static IEnumerator rxp(HtmlElementCollection elements) { return elements.GetEnumerator(); } }
+
+    internal static class EnumeratorAdvancer { public static bool lmf(IEnumerator e) { return e.MoveNext(); } }
+
+    internal static class xj { public static object llt(IEnumerator e) { return e.Current; } }
+
+    internal static class ddj { public static void rxr(HtmlElement element, HtmlElementEventHandler handler) { element.Click += handler; } }
+
+    // ------------------------------------------------------------------ settings files
+
+    internal static class ResourceLookup2
+    {
+        public static string Lookup(QlmWizardControl w, string settingsFile, string locale, bool create)
+        {
+            return string.IsNullOrEmpty(settingsFile) ? string.Empty : w.ResolveLocalizedFile(settingsFile, locale, create);
+        }
+    }
+
+    internal static class ResourceSetter
+    {
+        public static void Apply(QlmWizardControl w, string file, QlmWizardControl target) { w.ApplySettingsDocument(file, target); }
+    }
+
+    internal static class ResourceApplier
+    {
+        public static void Apply(QlmWizardControl w, string file, QlmWizardControl target) { w.ApplySettingsDocument(file, target); }
+    }
+
+    internal static class LocaleReloader
+    {
+        /// <summary>Reads the texts of the main settings file again.</summary>
+        public static void Reload(QlmWizardControl w) { w.ApplySettingsDocument(w.computerName, w); }
+    }
+
+    internal static class QlmControlBase
+    {
+        /// <summary>Remembers the floating licence database that the wizard uses.</summary>
+        public static void WriteRegistrySettingsOnRefresh(QlmWizardControl w)
+        {
+            QlmSecureSettings.Write(w, "dbpath:" + Path.GetFileName(w.QlmFloatingLicenseDbPath), w.QlmFloatingLicenseDbPath);
+        }
+    }
+
+    // ------------------------------------------------------------------ dialogs
+
+    internal static class QrFormFactory
+    {
+        public static QlmScanQrCodeFrm Create(QlmWizardControl w, string caption, string baseUrl, string webPage, bool downloadLicenseFile, bool downloadProductProperties)
+        {
+            return new QlmScanQrCodeFrm(w, caption, baseUrl, webPage, downloadLicenseFile, downloadProductProperties);
+        }
+    }
+
+    internal static class QrUrlBuilder { public static string Build(QlmWizardControl w) { return w.QlmCustomerSiteUrl; } }
+
+    internal static class VerificationTitleGetter { public static string Get(QlmWizardControl w) { return w.QlmDeactivateVerificationCaption; } }
+
+    internal static class VerificationFormFactory
+    {
+        public static QlmDeactivationVerificationFrm Create(string title, string computerId, string deactivationCode, bool readOnly)
+        {
+            return new QlmDeactivationVerificationFrm(title, computerId, deactivationCode);
+        }
+    }
+
+    internal static class BundleProductFactory { public static BundleProduct Create() { return new BundleProduct(); } }
+
+    internal static class BundleLicenseGetter { public static QlmLicense GetBundle(QlmLicense license) { return license; } }
+
+    internal static class ClientLicenseValidator
+    {
+        public static string TryValidate(QlmWizardControl w, QlmLicense license, string key, bool checkType, bool store)
+        {
+            return license.ValidateLicenseEx(key, w.QlmComputerID);
+        }
+    }
+
+    internal static class UserLicenseFiller
+    {
+        public static void Fill(BundleProduct product, QlmLicense license, bool perUser)
+        {
+            product.canDeactivate = license.IsDeactivationAllowed(license.LicenseType);
+            product.expiryDate = license.ReleaseDate;
+        }
+    }
+
+    internal static class BundleProductInfoFactory
+    {
+        public static QlmBundleProductInfo Create(BundleProduct product, bool selectedFeaturesOnly) { return new QlmBundleProductInfo(product, selectedFeaturesOnly); }
+    }
+
+    internal static class LicenseDetailsDisplay { public static void Show(Form form) { form.ShowDialog(); } }
+
+    internal static class AuthenticationFormFactory
+    {
+        public static QlmAuthenticationFrm Create(QlmWizardControl w, QlmLicense license, string url, string email, string machineId)
+        {
+            return new QlmAuthenticationFrm(w, license, url, email, machineId);
+        }
+    }
+
+    internal static class AccessTokenSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.GoogleClientID = value; } }
+
+    internal static class AuthFormTextSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.GoogleAuthorizationEndpoint = value; } }
+
+    internal static class RefreshTokenSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.FacebookAppId = value; } }
+
+    internal static class PasswordSetter { public static void Set(QlmAuthenticationFrm f, SecureString value) { f.GoogleClientSecret = value; } }
+
+    internal static class AuthFormCaptionSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.FacebookOAuthRedirectUri = value; } }
+
+    internal static class OAuthCodeSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.AzureClientID = value; } }
+
+    internal static class SecretSetter { public static void Set(QlmAuthenticationFrm f, SecureString value) { f.FacebookAppSecret = value; } }
+
+    internal static class UserIdSetter { public static void Set(QlmAuthenticationFrm f, string value) { f.AzureTenant = value; } }
+
+    internal static class AuthSuccessGetter { public static bool Get(QlmAuthenticationFrm f) { return f.Verified; } }
+
+    internal static class AuthProviderGetter { public static EAuthProvider Get(QlmAuthenticationFrm f) { return f.AuthProvider; } }
+
+    internal static class AuthTokenGetter { public static string Get(QlmAuthenticationFrm f) { return f.AuthorizationCode; } }
+
+    internal static class AuthorizationCodeFormFactory { public static QlmAuthorizationCodeFrm Create(string message) { return new QlmAuthorizationCodeFrm(message); } }
+
+    internal static class AuthorizationCodeGetter { public static string Get(QlmAuthorizationCodeFrm f) { return f.AuthorizationCode; } }
+
+    internal static class CompanyServerAuthenticator
+    {
+        public static bool Authenticate(QlmWizardControl w, string email, string machineId)
+        {
+            string response = string.Empty;
+            return w.license.AuthenticateUser(w.QlmWebServiceUrl, email, string.Empty, machineId, default(EAuthProvider), string.Empty, ref response);
+        }
+    }
+
+    internal static class LicenseActivator
+    {
+        public static bool Activate(QlmWizardControl w, EActivationMethod method, string userKey, string email, SecureString password)
+        {
+            return w.Activate(method, userKey, email, password);
+        }
+    }
+
+    internal static class UserPasswordFormFactory { public static QlmUserPwdFrm Create(string user) { return new QlmUserPwdFrm(user); } }
+
+    internal static class UserNameGetter { public static string Get(QlmUserPwdFrm f) { return f.User; } }
+
+    internal static class PasswordGetter { public static SecureString Get(QlmUserPwdFrm f) { return f.Password; } }
+
+    internal static class TrialKeyGenerator
+    {
+        /// <summary>True for a key that is not of a known permanent type.</summary>
+        public static bool IsTrialOrEvalKey(string key)
+        {
+            return !string.IsNullOrEmpty(key) && new QlmLicense().GetLicenseTypeFromKey(key) == ELicenseType.LicenseTypeNA;
+        }
+    }
+}

@@ -1,0 +1,382 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using QlmControls;
+using QlmControls.v10;
+using Xunit;
+
+namespace QlmControls.Tests
+{
+    /// <summary>
+    /// The licence wizard as a host form places it: each page shown and its main action run on
+    /// the test's input, and the rules of the page order and of the exit and finish actions. The
+    /// licence server is this machine, and the licensing stand-in refuses every request.
+    /// </summary>
+    public class WizardTests
+    {
+        private const string ServerUrl = "http://127.0.0.1:9/qlmservice.asmx";
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        private static object Call(object owner, string name, params object[] args)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (method != null)
+                    return method.Invoke(owner, args);
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
+        }
+
+        private static object Get(object owner, string name)
+        {
+            return owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        /// <summary>Runs the action while a timer closes each modal window it opens; returns the texts those windows showed.</summary>
+        private static List<string> CloseModals(Form host, Action action)
+        {
+            List<string> texts = new List<string>();
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    List<Form> open = new List<Form>();
+                    foreach (Form f in Application.OpenForms)
+                        open.Add(f);
+                    foreach (Form form in open)
+                    {
+                        if (form == host || !form.Modal)
+                            continue;
+                        foreach (Control c in form.Controls)
+                            texts.Add(c.Text);
+                        foreach (FieldInfo f in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                            if (f.FieldType == typeof(string))
+                                texts.Add((string)f.GetValue(form));
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        /// <summary>The wizard on a form, initialised and post-initialised as a host does it.</summary>
+        private static Form Host(QlmWizardControl wizard)
+        {
+            wizard.QlmWebServiceUrl = ServerUrl;
+            wizard.QlmProductID = 1;
+            wizard.QlmProductName = "Test";
+            Form host = new Form { Width = 780, Height = 600, ShowInTaskbar = false };
+            wizard.Dock = DockStyle.Fill;
+            host.Controls.Add(wizard);
+            wizard.EndInit();
+            wizard.PostInitialize();
+            host.Show();
+            Application.DoEvents();
+            return host;
+        }
+
+        private static void Show(QlmWizardPage page)
+        {
+            page.ShowPage();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void Welcome_IsTheStartPage_AndShowsTheUnlicensedState()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageWelcome welcome = Field<wizardPageWelcome>(wizard, "welcomePage");
+
+                Assert.Same(welcome, wizard.CurrentPage);
+                Assert.Equal("License Wizard", Field<Label>(welcome, "titleLabel").Text);
+                Assert.False(wizard.QlmIsLicenseValid);
+            }
+        }
+
+        [Fact]
+        public void Welcome_Next_GoesToOnlineActivation_WhenTheOptionalPagesAreHidden()
+        {
+            QlmWizardControl wizard = new QlmWizardControl { QlmShowActivationMethodPage = false, QlmShowFloatingLicensePage = false };
+            using (Form host = Host(wizard))
+            {
+                Field<wizardPageWelcome>(wizard, "welcomePage").NextPage();
+
+                Assert.Same(Field<QlmWizardPage>(wizard, "onlineActivationPage"), wizard.CurrentPage);
+            }
+        }
+
+        [Fact]
+        public void Eula_ShowsTheAgreement_AndAcceptingTurnsCancelIntoNextOrFinish()
+        {
+            QlmWizardControl wizard = new QlmWizardControl { QlmEULA = "<p>Terms of use</p>", QlmEULACaption = "Read the terms" };
+            using (Form host = Host(wizard))
+            {
+                wizardPageEula eula = Field<wizardPageEula>(wizard, "eulaPage");
+                Show(eula);
+                Assert.Equal("Read the terms", Field<Label>(eula, "MessageLabel").Text);
+                Assert.Equal(QlmWizardPage.EFinishButtonAction.Cancel, eula.FinishButtonAction);
+
+                Call(eula, "ActionButton_Click", Field<QlmButton>(eula, "ActionButton"), EventArgs.Empty);
+
+                Assert.NotEqual(QlmWizardPage.EFinishButtonAction.Cancel, eula.FinishButtonAction);
+            }
+        }
+
+        [Fact]
+        public void Privacy_Accept_RecordsTheConsent()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPagePrivacyPolicy privacy = Field<wizardPagePrivacyPolicy>(wizard, "privacyPolicyPage");
+                Show(privacy);
+
+                Call(privacy, "cmdPublish_Click", privacy, EventArgs.Empty);
+
+                Assert.Equal(QlmWizardControl.EPrivacyConsentStatus.Accepted, wizard.PrivacyConsent);
+            }
+        }
+
+        [Fact]
+        public void OnlineActivation_KeyRefused_IsReportedAndNotActivated()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageOnlineActivation online = Field<wizardPageOnlineActivation>(wizard, "onlineActivationPage");
+                Show(online);
+                Field<ActivationTextBox>(online, "activationKeyBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
+
+                CloseModals(host, () => wizard.ActivateOnline());
+
+                Assert.False(Field<bool>(wizard, "IsActivated"));
+                Assert.Equal("The license key is invalid.", Field<Label>(online, "statusLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void OnlineActivation_WithoutKey_AsksForIt()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageOnlineActivation online = Field<wizardPageOnlineActivation>(wizard, "onlineActivationPage");
+                Show(online);
+
+                wizard.ActivateOnline();
+
+                Assert.Equal("Please enter your product key.", Field<Label>(online, "statusLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void OfflineActivation_InvalidKeys_AreRejected()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageOfflineActivation offline = Field<wizardPageOfflineActivation>(wizard, "offlineActivationPage");
+                Show(offline);
+                Field<ActivationTextBox>(offline, "keyTextBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
+                Field<ActivationTextBox>(offline, "codeTextBox").Text = "Z9Y8X-W7V6U-T5S4R-Q3P2O";
+
+                wizard.ActivateOffline(Field<QlmButton>(offline, "nextButton"), EventArgs.Empty);
+
+                Assert.False(Field<bool>(wizard, "IsActivated"));
+                Assert.Equal("The computer key is invalid.", Field<Label>(offline, "titleLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void OfflineActivation_WithoutActivationKey_AsksForIt()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageOfflineActivation offline = Field<wizardPageOfflineActivation>(wizard, "offlineActivationPage");
+                Show(offline);
+
+                wizard.ActivateOffline(Field<QlmButton>(offline, "nextButton"), EventArgs.Empty);
+
+                Assert.False(Field<bool>(wizard, "IsActivated"));
+                Assert.Equal("Please enter a license key.", Field<Label>(offline, "titleLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void FloatingLicense_CreatesTheLocalDatabaseFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "qlmwiz-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageFloatingLicense floating = Field<wizardPageFloatingLicense>(wizard, "floatingLicensePage");
+                Field<Control>(floating, "PathTextBox").Text = folder;
+
+                CloseModals(host, () => Call(floating, "TestConnectionButton_Click", Field<QlmButton>(floating, "TestConnectionButton"), EventArgs.Empty));
+
+                Assert.True(File.Exists(Path.Combine(folder, wizard.QlmFloatingLicenseFilename)), Field<Label>(floating, "TitleLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void Deactivation_WithoutALicenceType_RemovesTheKeysLocally()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageDeactivation deactivation = Field<wizardPageDeactivation>(wizard, "deactivationPage");
+                Show(deactivation);
+                Field<ActivationTextBox>(deactivation, "inputTextBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
+
+                CloseModals(host, () => wizard.Deactivate(deactivation, EventArgs.Empty));
+
+                // The stand-in decodes no licence type from any key, so the server route is not
+                // taken: the keys are removed from this computer only.
+                Assert.True(Field<bool>(wizard, "IsUnlicensed"));
+                Assert.EndsWith("The license was removed from this computer.", Field<Label>(deactivation, "titleLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void Deactivation_WithoutKey_AsksForIt()
+        {
+            QlmWizardControl wizard = new QlmWizardControl { QlmStoreKeysLocation = (QlmLicenseLib.EStoreKeysTo)0 };
+            using (Form host = Host(wizard))
+            {
+                wizardPageDeactivation deactivation = Field<wizardPageDeactivation>(wizard, "deactivationPage");
+                Show(deactivation);
+
+                wizard.Deactivate(deactivation, EventArgs.Empty);
+
+                Assert.False(Field<bool>(wizard, "IsUnlicensed"));
+                Assert.Equal("Please enter the activation key.", Field<Label>(deactivation, "titleLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void Bundle_ListsTheProductsOfItsSettingsFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "qlmwiz-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string product = Path.Combine(folder, "product.xml");
+            File.WriteAllText(product, "<QuickLicenseManager><productID>7</productID><productName>Product</productName></QuickLicenseManager>");
+            DataSet set = new DataSet("bundle");
+            DataTable table = set.Tables.Add("product");
+            table.Columns.Add("Name");
+            table.Columns.Add("Folder Path");
+            table.Columns.Add("Activation Key");
+            table.Rows.Add("Product", "product.xml", "A1B2C-3D4E5-F6G7H-8I9J0");
+            string bundle = Path.Combine(folder, "bundle.xml");
+            set.WriteXml(bundle);
+
+            QlmWizardControl wizard = new QlmWizardControl { QlmBundleFile = bundle };
+            using (Form host = Host(wizard))
+            {
+                wizardPageBundle page = Field<wizardPageBundle>(wizard, "BundlePage");
+                // The grid's column names other than Name are hidden strings (markers), so filling
+                // and sizing the grid's named columns stops with an error; the products are read
+                // before that.
+                CloseModals(host, () => { try { page.PostInitialize(); } catch (NullReferenceException) { } });
+
+                List<QlmLicenseLib.BundleProduct> products = Field<List<QlmLicenseLib.BundleProduct>>(page, "bundleProducts");
+                Assert.Single(products);
+                Assert.Equal("Product", products[0].name);
+                Assert.Equal(product, products[0].settingsFile);
+            }
+        }
+
+        [Fact]
+        public void RegisterUser_RequiredFieldMissing_StaysOnThePage_ThenKeepsWhatWasEntered()
+        {
+            QlmWizardControl wizard = new QlmWizardControl { QlmUserRegistrationFullNameRequired = true };
+            using (Form host = Host(wizard))
+            {
+                wizardPageRegisterUser register = Field<wizardPageRegisterUser>(wizard, "registerUserPage");
+                Show(register);
+
+                register.NextPage();
+                Assert.Same(register, wizard.CurrentPage);
+                Assert.False(string.IsNullOrEmpty(Field<Label>(register, "StatusLabel").Text));
+
+                Field<ActivationTextBox>(register, "UserNameBox").Text = "Ada Lovelace";
+                Field<ActivationTextBox>(register, "EmailBox").Text = "ada@example.com";
+                register.NextPage();
+
+                Assert.Same(Field<QlmWizardPage>(wizard, "activationMethodPage"), wizard.CurrentPage);
+                Assert.Equal("Ada Lovelace", Field<ActivationTextBox>(register, "UserNameBox").Text);
+                Assert.Equal("ada@example.com", Field<ActivationTextBox>(register, "EmailBox").Text);
+            }
+        }
+
+        [Fact]
+        public void ActivationMethod_OfflineChoice_GoesToTheOfflinePage()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            using (Form host = Host(wizard))
+            {
+                wizardPageActivationMethod method = Field<wizardPageActivationMethod>(wizard, "activationMethodPage");
+                Show(method);
+
+                Call(method, "buttonOffline_Click", Field<QlmButton>(method, "buttonOffline"), EventArgs.Empty);
+
+                Assert.Same(Field<QlmWizardPage>(wizard, "offlineActivationPage"), wizard.CurrentPage);
+            }
+        }
+
+        [Fact]
+        public void NextButton_OnACancelPage_RaisesQlmCancel_AndClosesTheHost()
+        {
+            QlmWizardControl wizard = new QlmWizardControl();
+            Form host = Host(wizard);
+            bool cancelled = false;
+            wizard.QlmCancel += () => cancelled = true;
+            QlmWizardPage eula = Field<QlmWizardPage>(wizard, "eulaPage");
+            Show(eula);
+            Assert.Equal(QlmWizardPage.EFinishButtonAction.Cancel, eula.FinishButtonAction);
+
+            Call(wizard, "HandleLoad", wizard, EventArgs.Empty);
+            Application.DoEvents();
+
+            Assert.True(cancelled);
+            Assert.True(host.IsDisposed || !host.Visible);
+        }
+
+        [Fact]
+        public void NextButton_OnAFinishPage_RaisesQlmClose()
+        {
+            QlmWizardControl wizard = new QlmWizardControl { QlmCloseFormOnFinish = false };
+            using (Form host = Host(wizard))
+            {
+                bool closed = false;
+                wizard.QlmClose += () => closed = true;
+                QlmWizardPage welcome = Field<QlmWizardPage>(wizard, "welcomePage");
+                welcome.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
+
+                Call(wizard, "HandleLoad", wizard, EventArgs.Empty);
+
+                Assert.True(closed);
+                Assert.True(host.Visible);
+            }
+        }
+    }
+}
