@@ -197,7 +197,7 @@ namespace QlmLicenseWizard
       // so that it covers the wizard while the settings load.
       loadingOverlayPanel = new LoadingOverlayControl();
       loadingOverlayPanel.Dock = DockStyle.Fill;
-      loadingOverlayPanel.ProgressBarText = QlmLicenseWizard2_Properties.Resources.WR_PLEASE_WAIT;
+      loadingOverlayPanel.Message = QlmLicenseWizard2_Properties.Resources.WR_PLEASE_WAIT;
       ApplyOverlayColors();
       this.Controls.Add(loadingOverlayPanel);
       loadingOverlayPanel.BringToFront();
@@ -360,7 +360,7 @@ namespace QlmLicenseWizard
 
       if (text.StartsWith(StringResolver.Get(40821), StringComparison.OrdinalIgnoreCase))
       {
-        string[] parts = text.Split(':', StringSplitOptions.None);
+        string[] parts = text.Split(':');
         if (parts.Length == 5)
         {
           int alpha, red, green, blue;
@@ -389,7 +389,7 @@ namespace QlmLicenseWizard
         }
       }
 
-      string[] channels = text.Split(',', StringSplitOptions.None);
+      string[] channels = text.Split(',');
       if (channels.Length == 3 || channels.Length == 4)
       {
         int[] values = new int[channels.Length];
@@ -671,14 +671,14 @@ namespace QlmLicenseWizard
       {
         try
         {
-          if (qlmWizardControl.LoadLicenseSettings(key, message, true))
+          if (qlmWizardControl.LoadSettings(key, message, true))
           {
             QlmLicense license = LicenseValidator.CreateQlmLicense(true, string.Empty, string.Empty, string.Empty, false);
-            license.DefaultWebServiceUrl = qlmWizardControl.WebServiceUrl;
+            license.DefaultWebServiceUrl = qlmWizardControl.QlmWebServiceUrl;
 
             // The web service URL is checked after it was already copied into the license. A
             // missing URL exits with 3 before LoadSettings runs.
-            if (string.IsNullOrEmpty(qlmWizardControl.WebServiceUrl))
+            if (string.IsNullOrEmpty(qlmWizardControl.QlmWebServiceUrl))
             {
               MessageBox.Show(this, string.Format(QlmLicenseWizard2_Properties.Resources.SERVER_URL_MISSING, key), applicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
               Environment.Exit(3);
@@ -744,9 +744,9 @@ namespace QlmLicenseWizard
       // deactivation is locked. That lock is only honoured in the else branch.
       if (allowOffline)
       {
-        qlmWizardControl.AllowDeactivation = true;
-        qlmWizardControl.AllowOfflineActivation = true;
-        qlmWizardControl.AllowOnlineActivation = false;
+        qlmWizardControl.QlmShowDeactivationPage = true;
+        qlmWizardControl.QlmShowOfflineActivationPage = true;
+        qlmWizardControl.QlmShowOnlineActivationPage = false;
         if (qlmWizardControl.IsFloatingLicense)
         {
           qlmWizardControl.AllowFloatingOffline = true;
@@ -754,42 +754,42 @@ namespace QlmLicenseWizard
       }
       else if (!qlmWizardControl.DeactivationLocked)
       {
-        qlmWizardControl.AllowDeactivation = allowDeactivate;
+        qlmWizardControl.QlmShowDeactivationPage = allowDeactivate;
       }
 
       // The advanced tab shows when either deactivation or offline mode was requested.
       qlmWizardControl.ShowAdvancedTab = allowDeactivate | allowOffline;
-      qlmWizardControl.EnableDeactivate = allowDeactivate;
-      qlmWizardControl.FloatingDatabaseFormat = floatingFormat;
+      qlmWizardControl.QlmShowDeactivate = allowDeactivate;
+      qlmWizardControl.QlmFloatingLicenseDbFormat = floatingFormat;
 
       if (registrationPage != QlmWizardControl.EUserRegistrationPageVisibility.NotSet)
       {
-        qlmWizardControl.UserRegistrationPage = registrationPage;
+        qlmWizardControl.QlmUserRegistrationPageVisibility = registrationPage;
       }
 
       // Status code 1 locks the wizard into a read-only view. It runs after the offline,
       // deactivation and registration settings above so that it overrides all of them.
       if (statusCode == 1)
       {
-        qlmWizardControl.AllowOfflineActivation = false;
+        qlmWizardControl.QlmShowOfflineActivationPage = false;
         qlmWizardControl.HeaderLogoVisible = false;
         qlmWizardControl.CancelButtonVisibility = false;
-        qlmWizardControl.DemoButtonVisibility = false;
-        qlmWizardControl.AllowOnlineActivation = false;
-        qlmWizardControl.AllowDeactivation = false;
-        qlmWizardControl.UserRegistrationPage = QlmWizardControl.EUserRegistrationPageVisibility.Never;
+        qlmWizardControl.QlmShowBuyNowButton = false;
+        qlmWizardControl.QlmShowOnlineActivationPage = false;
+        qlmWizardControl.QlmShowDeactivationPage = false;
+        qlmWizardControl.QlmUserRegistrationPageVisibility = QlmWizardControl.EUserRegistrationPageVisibility.Never;
         qlmWizardControl.AllowRegistration = false;
         qlmWizardControl.ChangeButtonVisibility = QlmWizardControl.EShowButton.Never;
         qlmWizardControl.NextButtonVisibility = QlmWizardControl.EShowButton.Never;
         qlmWizardControl.LockedMode = true;
       }
 
-      if (!string.IsNullOrEmpty(qlmWizardControl.WindowTitle))
+      if (!string.IsNullOrEmpty(qlmWizardControl.QlmWizardTitle))
       {
-        this.Text = qlmWizardControl.WindowTitle;
+        this.Text = qlmWizardControl.QlmWizardTitle;
       }
 
-      qlmWizardControl.RefreshPages();
+      qlmWizardControl.PostInitialize();
 
       if (embeddedLicense | showPrivacy)
       {
@@ -847,7 +847,7 @@ namespace QlmLicenseWizard
         if (validator.IsEvaluation)
         {
           qlmWizardControl.UpdateLicenseStatus();
-          qlmWizardControl.RefreshPages();
+          qlmWizardControl.PostInitialize();
         }
         return true;
       }
@@ -877,8 +877,8 @@ namespace QlmLicenseWizard
     {
       // A deactivation counts as consent, so a deactivated license is never blocked by the privacy
       // check and can still report 10 or 11.
-      bool consentGiven = qlmWizardControl.PrivacyConsentStatus == QlmWizardControl.EPrivacyConsentStatus.Accepted
-        || qlmWizardControl.PrivacyConsentStatus == QlmWizardControl.EPrivacyConsentStatus.Published
+      bool consentGiven = qlmWizardControl.PrivacyConsent == QlmWizardControl.EPrivacyConsentStatus.Accepted
+        || qlmWizardControl.PrivacyConsent == QlmWizardControl.EPrivacyConsentStatus.Published
         || wizardOutcome == WizardOutcome.Deactivated;
 
       // Missing consent overrides every other outcome with exit code 12, before the license status
