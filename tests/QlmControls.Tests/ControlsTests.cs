@@ -6,6 +6,9 @@ using QlmControls.v10;
 using QlmLicenseLib;
 using Xunit;
 
+// The forms of all test classes share Application.OpenForms: the classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace QlmControls.Tests
 {
     /// <summary>

@@ -62,10 +62,11 @@ namespace QlmControls.Tests
         {
             int code = Run(new string[0], (x, process) =>
             {
-                x.WaitForWindow("QlmLicenseWizard2", process);
-                // The loading overlay covers the wizard until its settings are read.
+                IntPtr wizard = x.WaitForWindow("QlmLicenseWizard2", process);
+                // The loading overlay covers the wizard until its settings are read. Two footer
+                // buttons read Cancel: the one in the Next column carries the page's Cancel action.
                 Thread.Sleep(3000);
-                x.Click(x.WaitForWindow("Cancel", process), 5, 5);
+                x.Click(wizard, 560, 530);
             });
             Assert.Equal(4, code);
         }
