@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using QlmControls.v10;
 using QlmLicenseLib;
 using Xunit;
+using static QlmControls.Tests.TestForms;
 
 // The forms of all test classes share Application.OpenForms: the classes run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,56 +18,6 @@ namespace QlmControls.Tests
     /// </summary>
     public class ControlsTests
     {
-        private const string ServerUrl = "http://127.0.0.1:9/qlmservice.asmx";
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
-        }
-
-        /// <summary>
-        /// Runs the action while a timer closes each modal window that it opens, and returns the
-        /// texts of the labels of those windows.
-        /// </summary>
-        private static List<string> CloseModals(Form host, Action action)
-        {
-            List<string> texts = new List<string>();
-            using (Timer timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
-                    {
-                        if (form == host || !form.Modal)
-                            continue;
-                        foreach (Control c in form.Controls)
-                            if (c is Label)
-                                texts.Add(c.Text);
-                        // Mono's MessageBox keeps its text in a field rather than in a label.
-                        foreach (FieldInfo f in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-                            if (f.FieldType == typeof(string))
-                                texts.Add((string)f.GetValue(form));
-                        texts.Add(form.Text);
-                        form.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return texts;
-        }
-
         private static Form Host(Control control)
         {
             Form host = new Form { Width = 640, Height = 480, ShowInTaskbar = false };
@@ -253,15 +204,6 @@ namespace QlmControls.Tests
             {
                 Assert.Equal("Access", dropDown.SelectedItem);
             }
-        }
-    }
-
-    internal static class FormCollectionExtensions
-    {
-        public static IEnumerable<Form> Cast(this FormCollection forms)
-        {
-            foreach (Form form in forms)
-                yield return form;
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using QlmControls;
 using QlmControls.v10;
 using Xunit;
+using static QlmControls.Tests.TestForms;
 
 namespace QlmControls.Tests
 {
@@ -17,64 +18,6 @@ namespace QlmControls.Tests
     /// </summary>
     public class WizardTests
     {
-        private const string ServerUrl = "http://127.0.0.1:9/qlmservice.asmx";
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (method != null)
-                    return method.Invoke(owner, args);
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
-        }
-
-        private static object Get(object owner, string name)
-        {
-            return owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        }
-
-        /// <summary>Runs the action while a timer closes each modal window it opens; returns the texts those windows showed.</summary>
-        private static List<string> CloseModals(Form host, Action action)
-        {
-            List<string> texts = new List<string>();
-            using (Timer timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    List<Form> open = new List<Form>();
-                    foreach (Form f in Application.OpenForms)
-                        open.Add(f);
-                    foreach (Form form in open)
-                    {
-                        if (form == host || !form.Modal)
-                            continue;
-                        foreach (Control c in form.Controls)
-                            texts.Add(c.Text);
-                        foreach (FieldInfo f in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-                            if (f.FieldType == typeof(string))
-                                texts.Add((string)f.GetValue(form));
-                        form.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return texts;
-        }
-
         /// <summary>The wizard on a form, initialised and post-initialised as a host does it.</summary>
         private static Form Host(QlmWizardControl wizard)
         {
