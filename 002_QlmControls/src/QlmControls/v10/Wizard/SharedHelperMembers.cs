@@ -210,19 +210,10 @@ namespace QlmControls
         /// <summary>The extension of a file path, with its dot.</summary>
         public static string ExtractExtension(string path) { return Path.GetExtension(path) ?? string.Empty; }
 
-        /// <summary>A key in groups of groupSize characters joined by dashes; keys with dashes already are kept.</summary>
+        /// <summary>The key in groups, as the controls format it.</summary>
         public static string FormatKey(string key, int groupSize, int maxGroupSize)
         {
-            if (string.IsNullOrEmpty(key) || key.IndexOf('-') >= 0 || groupSize <= 0)
-                return key;
-            var text = new StringBuilder();
-            for (int i = 0; i < key.Length; i += groupSize)
-            {
-                if (text.Length > 0)
-                    text.Append('-');
-                text.Append(key.Substring(i, Math.Min(groupSize, key.Length - i)));
-            }
-            return text.ToString();
+            return QlmHelper.FormatLicenseKey(key, groupSize, maxGroupSize);
         }
     }
 }
