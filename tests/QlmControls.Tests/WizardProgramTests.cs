@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using Xunit;
 
@@ -15,21 +14,36 @@ namespace QlmControls.Tests
     {
         private const string UnsupportedOption = "s42990";
 
-        private static Process Start(params string[] args)
+        /// <summary>
+        /// Starts the program with its own local data folder (where the licensing library keeps the
+        /// keys of this computer), holding the keys given, if any.
+        /// </summary>
+        private static Process Start(string keys, params string[] args)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QlmControls.exe") + "\" " + string.Join(" ", args));
             info.UseShellExecute = false;
             info.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            info.EnvironmentVariables["XDG_DATA_HOME"] = DataFolder;
+            Directory.CreateDirectory(Path.GetDirectoryName(KeysFile));
+            File.WriteAllText(KeysFile, keys ?? "<LicenseKeys />");
             return Process.Start(info);
+        }
+
+        private static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "qlmwizard-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>The keys file of the product that the settings file beside the program names.</summary>
+        private static string KeysFile
+        {
+            get { return Path.Combine(DataFolder, "QlmLicenseLib", "Demo", "LicenseKeys.user.xml"); }
         }
 
         /// <summary>
         /// Starts the program, drives its windows and returns its exit code; a program still
         /// running at the end is stopped.
         /// </summary>
-        private static int Run(string[] args, Action<X11, Process> drive)
+        private static int Run(string[] args, Action<X11, Process> drive, string keys = null)
         {
-            Process process = Start(args);
+            Process process = Start(keys, args);
             try
             {
                 using (X11 x = new X11())
@@ -46,27 +60,38 @@ namespace QlmControls.Tests
             }
         }
 
+        /// <summary>The wizard's window, once the loading overlay that covers it while the settings load has gone.</summary>
+        private static IntPtr WaitForWizard(X11 x, Process process)
+        {
+            IntPtr wizard = x.WaitForWindow("QlmLicenseWizard2", process);
+            x.WaitForWindow("Please wait...", process);
+            x.WaitForWindowGone("Please wait...", process);
+            return wizard;
+        }
+
+        private static void Pause()
+        {
+            Thread.Sleep(50);
+        }
+
         [Fact]
         public void UnsupportedOption_ShowsWizardThenExitsWith3()
         {
             int code = Run(new[] { UnsupportedOption }, (x, process) =>
             {
                 Assert.NotEqual(IntPtr.Zero, x.WaitForWindow("QlmLicenseWizard2", process));
-                x.Click(x.WaitForWindow("OK", process), 5, 5);
+                x.Click(x.WaitForWindow("OK", process));
             });
             Assert.Equal(3, code);
         }
 
+        /// <summary>On the welcome page the footer button in the Next column reads Cancel and cancels.</summary>
         [Fact]
         public void Cancel_ExitsWith4()
         {
             int code = Run(new string[0], (x, process) =>
             {
-                IntPtr wizard = x.WaitForWindow("QlmLicenseWizard2", process);
-                // The loading overlay covers the wizard until its settings are read. Two footer
-                // buttons read Cancel: the one in the Next column carries the page's Cancel action.
-                Thread.Sleep(3000);
-                x.Click(wizard, 560, 530);
+                x.Click(x.WaitForWindow("Cancel", process, 0, WaitForWizard(x, process)));
             });
             Assert.Equal(4, code);
         }
@@ -77,119 +102,72 @@ namespace QlmControls.Tests
         [Fact]
         public void Close_ExitsWithInvalidLicenceCode()
         {
-            int code = Run(new string[0], (x, process) =>
-            {
-                IntPtr wizard = x.WaitForWindow("QlmLicenseWizard2", process);
-                Thread.Sleep(3000);
-                x.Click(wizard, 740, 17);
-            });
+            int code = Run(new string[0], (x, process) => x.Click(WaitForWizard(x, process), 740, 17));
+            Assert.Equal(1, code);
+        }
+
+        [Fact]
+        public void WindowManagerClose_ExitsWithTheCloseButtonsCode()
+        {
+            int code = Run(new string[0], (x, process) => x.CloseByWindowManager(WaitForWizard(x, process)));
             Assert.Equal(1, code);
         }
 
         /// <summary>
-        /// Finds windows by name and clicks them (libX11 and libXtst, on which Mono's Windows Forms
-        /// depends). A window that closes while it is looked at raises an X error, which is ignored.
+        /// A key typed into the online page (validated as it is typed) and activated: the licensing
+        /// library's answer shows.
         /// </summary>
-        private sealed class X11 : IDisposable
+        [Fact]
+        public void OnlineActivation_TypedKey_EndsAtTheLicensingLibrarysAnswer()
         {
-            private static readonly ErrorHandler IgnoreErrors = (d, e) => 0;
-
-            private readonly IntPtr display;
-            private readonly IntPtr previousHandler;
-
-            public X11()
+            int code = Run(new string[0], (x, process) =>
             {
-                display = XOpenDisplay(null);
-                Assert.NotEqual(IntPtr.Zero, display);
-                previousHandler = XSetErrorHandler(Marshal.GetFunctionPointerForDelegate(IgnoreErrors));
-            }
-
-            public void Dispose()
-            {
-                XCloseDisplay(display);
-                XSetErrorHandler(previousHandler);
-            }
-
-            private delegate int ErrorHandler(IntPtr display, IntPtr error);
-
-            public IntPtr WaitForWindow(string name, Process process)
-            {
-                for (int i = 0; i < 600 && !process.HasExited; i++)
-                {
-                    IntPtr window = Find(XDefaultRootWindow(display), name);
-                    if (window != IntPtr.Zero)
-                        return window;
-                    Thread.Sleep(100);
-                }
-                throw new Exception("no window " + name + (process.HasExited ? ", the program ended with " + process.ExitCode : string.Empty));
-            }
-
-            private IntPtr Find(IntPtr window, string name)
-            {
-                IntPtr text;
-                if (XFetchName(display, window, out text) != 0 && text != IntPtr.Zero)
-                {
-                    bool found = Marshal.PtrToStringAnsi(text) == name;
-                    XFree(text);
-                    if (found && IsViewable(window))
-                        return window;
-                }
-                IntPtr root, parent, children;
-                int count;
-                if (XQueryTree(display, window, out root, out parent, out children, out count) == 0)
-                    return IntPtr.Zero;
-                IntPtr result = IntPtr.Zero;
-                for (int i = 0; i < count && result == IntPtr.Zero; i++)
-                    result = Find(Marshal.ReadIntPtr(children, i * IntPtr.Size), name);
-                if (children != IntPtr.Zero)
-                    XFree(children);
-                return result;
-            }
-
-            private bool IsViewable(IntPtr window)
-            {
-                int[] attributes = new int[64];
-                XGetWindowAttributes(display, window, attributes);
-                return attributes[IntPtr.Size == 8 ? 23 : 17] == 2;
-            }
-
-            /// <summary>
-            /// Presses and releases the left button at the point x, y of the window, after raising
-            /// its top-level window above the windows of other tests.
-            /// </summary>
-            public void Click(IntPtr window, int x, int y)
-            {
-                IntPtr top = window, root, parent, children;
-                int count;
-                while (XQueryTree(display, top, out root, out parent, out children, out count) != 0 && parent != root)
-                {
-                    if (children != IntPtr.Zero)
-                        XFree(children);
-                    top = parent;
-                }
-                XRaiseWindow(display, top);
-                int rootX, rootY;
-                IntPtr child;
-                XTranslateCoordinates(display, window, XDefaultRootWindow(display), x, y, out rootX, out rootY, out child);
-                XTestFakeMotionEvent(display, -1, rootX, rootY, IntPtr.Zero);
-                XTestFakeButtonEvent(display, 1, true, IntPtr.Zero);
-                XTestFakeButtonEvent(display, 1, false, IntPtr.Zero);
-                XFlush(display);
-            }
-
-            [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(string name);
-            [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
-            [DllImport("libX11.so.6")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
-            [DllImport("libX11.so.6")] private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
-            [DllImport("libX11.so.6")] private static extern int XFree(IntPtr data);
-            [DllImport("libX11.so.6")] private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
-            [DllImport("libX11.so.6")] private static extern int XGetWindowAttributes(IntPtr display, IntPtr window, int[] attributes);
-            [DllImport("libX11.so.6")] private static extern int XTranslateCoordinates(IntPtr display, IntPtr from, IntPtr to, int x, int y, out int toX, out int toY, out IntPtr child);
-            [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
-            [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
-            [DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
-            [DllImport("libX11.so.6")] private static extern IntPtr XSetErrorHandler(IntPtr handler);
-            [DllImport("libX11.so.6")] private static extern int XRaiseWindow(IntPtr display, IntPtr window);
+                IntPtr wizard = WaitForWizard(x, process);
+                x.Click(x.WaitForWindow("Next", process, 0, wizard));
+                x.WaitForWindow("Online activation", process, 0, wizard);
+                x.Type("A1B2C-3D4E5-F6G7H-8I9J0", Pause);
+                x.Click(x.WaitForWindow("s5964", process, 80, wizard));
+                x.WaitForWindow("The license key is invalid.", process, 0, wizard);
+                x.CloseByWindowManager(wizard);
+            });
+            Assert.Equal(1, code);
         }
+
+        [Fact]
+        public void Back_ReturnsToThePageBefore()
+        {
+            Run(new string[0], (x, process) =>
+            {
+                IntPtr wizard = WaitForWizard(x, process);
+                x.Click(x.WaitForWindow("Next", process, 0, wizard));
+                x.WaitForWindow("Online activation", process, 0, wizard);
+                x.Click(x.WaitForWindow("Back", process, 0, wizard));
+                x.WaitForWindow("Installed version", process, 0, wizard);
+                x.CloseByWindowManager(wizard);
+            });
+        }
+
+        /// <summary>
+        /// The welcome page's Deactivate opens the deactivation page; the key typed there is removed
+        /// from this computer, and Finish ends the program with the deactivation's code.
+        /// </summary>
+        [Fact]
+        public void Deactivation_RemovesTheStoredKeys_AndExitsWith10()
+        {
+            int code = Run(new[] { Deactivate }, (x, process) =>
+            {
+                IntPtr wizard = WaitForWizard(x, process);
+                x.Click(x.WaitForWindow("Deactivate", process, 100, wizard));
+                x.WaitForWindow("Enter the license key to deactivate.", process, 0, wizard);
+                x.Type(StoredKey, Pause);
+                x.Click(x.WaitForWindow("s64943", process, 0, wizard));
+                x.Click(x.WaitForWindow("Finish", process, 0, wizard));
+            }, "<LicenseKeys><ActivationKey>" + StoredKey + "</ActivationKey><ComputerKey /></LicenseKeys>");
+            Assert.Equal(10, code);
+            Assert.DoesNotContain(StoredKey, File.ReadAllText(KeysFile));
+        }
+
+        private const string Deactivate = "s43988";
+        private const string StoredKey = "A1B2C-3D4E5-F6G7H-8I9J0";
     }
 }

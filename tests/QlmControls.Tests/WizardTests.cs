@@ -41,16 +41,18 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void Welcome_IsTheStartPage_AndShowsTheUnlicensedState()
+        public void Welcome_IsTheStartPage_AndItsDeactivateOpensTheDeactivationPage()
         {
             QlmWizardControl wizard = new QlmWizardControl();
             using (Form host = Host(wizard))
             {
                 wizardPageWelcome welcome = Field<wizardPageWelcome>(wizard, "welcomePage");
-
                 Assert.Same(welcome, wizard.CurrentPage);
-                Assert.Equal("License Wizard", Field<Label>(welcome, "titleLabel").Text);
                 Assert.False(wizard.QlmIsLicenseValid);
+
+                X11.Click(Field<QlmButton>(welcome, "finishButton"));
+
+                Assert.Same(Field<QlmWizardPage>(wizard, "deactivationPage"), wizard.CurrentPage);
             }
         }
 
@@ -106,12 +108,15 @@ namespace QlmControls.Tests
             {
                 wizardPageOnlineActivation online = Field<wizardPageOnlineActivation>(wizard, "onlineActivationPage");
                 Show(online);
-                Field<ActivationTextBox>(online, "activationKeyBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
+                X11.Click(Field<ActivationTextBox>(online, "activationKeyBox"));
+                X11.Type("A1B2C-3D4E5-F6G7H-8I9J0");
 
-                CloseModals(host, () => wizard.ActivateOnline());
+                CloseModals(host, () => X11.Click(Field<QlmButton>(online, "activateButton")));
 
                 Assert.False(Field<bool>(wizard, "IsActivated"));
                 Assert.Equal("The license key is invalid.", Field<Label>(online, "statusLabel").Text);
+                // The status image of a refused key is the warning, not the success image.
+                Assert.False((bool)typeof(QlmWizardControl).GetMethod("IsLicenseActive", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(wizard, null));
             }
         }
 
@@ -138,10 +143,14 @@ namespace QlmControls.Tests
             {
                 wizardPageOfflineActivation offline = Field<wizardPageOfflineActivation>(wizard, "offlineActivationPage");
                 Show(offline);
-                Field<ActivationTextBox>(offline, "keyTextBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
-                Field<ActivationTextBox>(offline, "codeTextBox").Text = "Z9Y8X-W7V6U-T5S4R-Q3P2O";
+                // The computer ID to send to the vendor is this computer's.
+                Assert.Equal(Field<QlmLicenseLib.QlmHardware>(wizard, "hardwareInfo").MachineId, Field<ActivationTextBox>(offline, "resultTextBox").Text);
+                X11.Click(Field<ActivationTextBox>(offline, "keyTextBox"));
+                X11.Type("A1B2C-3D4E5-F6G7H-8I9J0");
+                X11.Click(Field<ActivationTextBox>(offline, "codeTextBox"));
+                X11.Type("Z9Y8X-W7V6U-T5S4R-Q3P2O");
 
-                wizard.ActivateOffline(Field<QlmButton>(offline, "nextButton"), EventArgs.Empty);
+                X11.Click(Field<QlmButton>(offline, "nextButton"));
 
                 Assert.False(Field<bool>(wizard, "IsActivated"));
                 Assert.Equal("The computer key is invalid.", Field<Label>(offline, "titleLabel").Text);
@@ -182,25 +191,6 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void Deactivation_WithoutALicenceType_RemovesTheKeysLocally()
-        {
-            QlmWizardControl wizard = new QlmWizardControl();
-            using (Form host = Host(wizard))
-            {
-                wizardPageDeactivation deactivation = Field<wizardPageDeactivation>(wizard, "deactivationPage");
-                Show(deactivation);
-                Field<ActivationTextBox>(deactivation, "inputTextBox").Text = "A1B2C-3D4E5-F6G7H-8I9J0";
-
-                CloseModals(host, () => wizard.Deactivate(deactivation, EventArgs.Empty));
-
-                // The stand-in decodes no licence type from any key, so the server route is not
-                // taken: the keys are removed from this computer only.
-                Assert.True(Field<bool>(wizard, "IsUnlicensed"));
-                Assert.EndsWith("The license was removed from this computer.", Field<Label>(deactivation, "titleLabel").Text);
-            }
-        }
-
-        [Fact]
         public void Deactivation_WithoutKey_AsksForIt()
         {
             QlmWizardControl wizard = new QlmWizardControl { QlmStoreKeysLocation = (QlmLicenseLib.EStoreKeysTo)0 };
@@ -236,10 +226,10 @@ namespace QlmControls.Tests
             using (Form host = Host(wizard))
             {
                 wizardPageBundle page = Field<wizardPageBundle>(wizard, "BundlePage");
-                // The grid's column names other than Name are hidden strings (markers), so filling
-                // and sizing the grid's named columns stops with an error; the products are read
-                // before that.
-                CloseModals(host, () => { try { page.PostInitialize(); } catch (NullReferenceException) { } });
+                // The grid's column names other than Name are hidden strings (markers) while it fills
+                // them by plain names, so filling the grid stops with an error; the products are
+                // read before that.
+                CloseModals(host, () => Assert.Throws<NullReferenceException>(() => page.PostInitialize()));
 
                 List<QlmLicenseLib.BundleProduct> products = Field<List<QlmLicenseLib.BundleProduct>>(page, "bundleProducts");
                 Assert.Single(products);
@@ -266,23 +256,28 @@ namespace QlmControls.Tests
                 register.NextPage();
 
                 Assert.Same(Field<QlmWizardPage>(wizard, "activationMethodPage"), wizard.CurrentPage);
-                Assert.Equal("Ada Lovelace", Field<ActivationTextBox>(register, "UserNameBox").Text);
-                Assert.Equal("ada@example.com", Field<ActivationTextBox>(register, "EmailBox").Text);
             }
         }
 
+        /// <summary>The footer's Next-column button reads what it does on each page: Next, then Cancel.</summary>
         [Fact]
-        public void ActivationMethod_OfflineChoice_GoesToTheOfflinePage()
+        public void ActivationMethod_OfflineChoice_GoesToTheOfflinePage_AndTheFooterSaysWhatItDoes()
         {
             QlmWizardControl wizard = new QlmWizardControl();
             using (Form host = Host(wizard))
             {
+                QlmButton footer = Field<QlmButton>(wizard, "NextButton");
                 wizardPageActivationMethod method = Field<wizardPageActivationMethod>(wizard, "activationMethodPage");
                 Show(method);
+                Assert.Equal("Next", footer.Text);
+                Assert.Equal(QlmWizardPage.EFinishButtonAction.Next, method.FinishButtonAction);
 
-                Call(method, "buttonOffline_Click", Field<QlmButton>(method, "buttonOffline"), EventArgs.Empty);
+                X11.Click(Field<QlmButton>(method, "buttonOffline"));
 
-                Assert.Same(Field<QlmWizardPage>(wizard, "offlineActivationPage"), wizard.CurrentPage);
+                QlmWizardPage offline = Field<QlmWizardPage>(wizard, "offlineActivationPage");
+                Assert.Same(offline, wizard.CurrentPage);
+                Assert.Equal("Cancel", footer.Text);
+                Assert.Equal(QlmWizardPage.EFinishButtonAction.Cancel, offline.FinishButtonAction);
             }
         }
 

@@ -63,10 +63,12 @@ internal static class ArgumentParser
 internal static class CommandRunner
 {
     /// <summary>
-    /// Runs the task as the main window. The wizard ends the process itself with its exit code.
+    /// Runs the task as the main window. The wizard ends the process itself with its exit code; a
+    /// window closed otherwise (by the window manager) goes through the wizard's close handling too.
     /// </summary>
     internal static void kog(Form mainForm)
     {
         Application.Run(mainForm);
+        ((QlmLicenseWizard2)mainForm).qlmWizardControl.OnQlmClose(mainForm, EventArgs.Empty);
     }
 }

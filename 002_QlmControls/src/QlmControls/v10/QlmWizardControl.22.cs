@@ -604,7 +604,7 @@ namespace QlmControls.v10
             CancelButton.Size = new Size(170, 29);
             CancelButton.ImageSizeMode = PictureBoxSizeMode.Normal;
             CancelButton.TabIndex = 7;
-            CancelButton.Text = "Cancel";
+            CancelButton.Text = QlmStrings.NextButtonText;
             CancelButton.TextColor = Color.White;
             CancelButton.TextFont = new Font("Microsoft Sans Serif", 11F, FontStyle.Regular, GraphicsUnit.Point);
             CancelButton.TextImageRelation = TextImageRelation.ImageBeforeText;

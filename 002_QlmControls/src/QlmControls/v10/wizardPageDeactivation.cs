@@ -76,10 +76,11 @@ namespace QlmControls.v10
 		{
 			SecondaryActionHandler.Handle(WizardLicenseSource.Get(this), sender, e);
 			// The finish text is replaced only when the wizard shows finish text; otherwise the
-			// secondary action runs alone.
+			// secondary action runs alone. The button then finishes, as its text says.
 			if (wizardParent.ShowFinishText)
 			{
 				FinishTextSetter.Set(wizardParent, this, SecondaryFinishTextSource.Get(), true);
+				FinishActionSetter.Set(this, QlmWizardPage.EFinishButtonAction.Finish);
 			}
 		}
 

@@ -210,9 +210,10 @@ namespace QlmControls.v10
             get { return displayMessages; }
         }
 
-        internal ELicenseStatus LicenseOptions
+        /// <summary>The options of the licence: its model, as the server's reply names it (none before).</summary>
+        internal ELicenseModel LicenseOptions
         {
-            get { return (ELicenseStatus)licenseStatus; }
+            get { return licenseModel; }
         }
 
         internal ELicenseBinding EncryptionType
@@ -336,6 +337,7 @@ namespace QlmControls.v10
         private void OnPageChanging(object sender, EventArgs e)
         {
             SetBusy(false);
+            NavigateBack();
         }
 
         private void OnLicenseInfoShown(object sender, EventArgs e)
@@ -714,9 +716,14 @@ namespace QlmControls.v10
             set { statusLabel.Text = value; }
         }
 
-        /// <summary>Builds the page order again and hands each page its wizard.</summary>
+        /// <summary>
+        /// Builds the licence from the settings where they changed (a delayed start left that for
+        /// here), reads its stored keys, then builds the page order again and hands each page its wizard.
+        /// </summary>
         internal void RebuildPages()
         {
+            UpdateLicenseSettings();
+            LoadData();
             // The pages know their wizard before AddPages parents them, since their handlers read it.
             foreach (QlmWizardPage page in new QlmWizardPage[] { BundlePage, welcomePage, activationMethodPage, privacyPolicyPage,
                 eulaPage, registerUserPage, floatingLicensePage, onlineActivationPage, offlineActivationPage, deactivationPage })

@@ -255,7 +255,7 @@ namespace QlmControls.v10
 
         internal bool ShowBundlePage { get { return !string.IsNullOrEmpty(bundleFile); } }
 
-        internal int CompletedPageIndex { get { return HomePageIndex; } }
+        internal int CompletedPageIndex { get { return DeactivationPageIndex; } }
 
         internal string SettingsFile { get { return bundleFile; } }
 

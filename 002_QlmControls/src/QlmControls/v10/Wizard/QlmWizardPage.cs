@@ -31,7 +31,7 @@ namespace QlmControls.v10
         {
         }
 
-        /// <summary>0 while the page waits for the user, 1 once its step has run.</summary>
+        /// <summary>0 until the page shows (and while it starts over), 1 while it shows: Back then leaves it.</summary>
         internal int PageState { get; set; }
 
         /// <summary>The wizard that hosts this page.</summary>
@@ -110,6 +110,7 @@ namespace QlmControls.v10
             if (wizardParent != null)
                 wizardParent.HidePagesBut(this);
             Visible = true;
+            PageState = 1;
             BringToFront();
             PositionControls();
             SetFinishButton();

@@ -139,12 +139,8 @@ namespace QlmControls.v10
 
     internal static class WizardTerminator
     {
-        /// <summary>Ends the wizard: its host form closes.</summary>
-        public static void Terminate(QlmWizardControl w)
-        {
-            if (w.ParentForm != null)
-                w.ParentForm.Close();
-        }
+        /// <summary>Ends the evaluation of an empty key: the wizard holds no key and no licence state.</summary>
+        public static void Terminate(QlmWizardControl w) { w.ClearLicenseStatus(); }
     }
 
     internal static class LocalizedTitleReader { public static string Read(QlmWizardControl w, string fallback) { return string.IsNullOrEmpty(w.QlmWizardTitle) ? fallback : w.QlmWizardTitle; } }

@@ -51,8 +51,9 @@ namespace QlmControls.v10
 
         public override void SetFinishButton()
         {
-            SetFinishButtonAction(wizardParent != null && wizardParent.IsActivated
-                ? EFinishButtonAction.Finish : EFinishButtonAction.Cancel);
+            bool activated = wizardParent != null && wizardParent.IsActivated;
+            wgFunc.SetFinishButtonAppearance(wizardParent, this, activated ? Msgs.ButtonFinish : Msgs.ButtonCancel, true);
+            SetFinishButtonAction(activated ? EFinishButtonAction.Finish : EFinishButtonAction.Cancel);
         }
 
         private void nextButton_Click(object sender, EventArgs e)
@@ -65,6 +66,14 @@ namespace QlmControls.v10
         {
             if (wizardParent != null)
                 wizardParent.OnQlmHowToGetComputerKey(sender, e);
+        }
+
+        /// <summary>The QR code link shows the wizard's QR code form, as its deactivation does.</summary>
+        private void purchaseLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            if (wizardParent != null)
+                DialogShower.Show(QrFormFactory.Create(wizardParent, wizardParent.QlmScanQRCodeCaption, QrUrlBuilder.Build(wizardParent), StringResolver.Get(31919),
+                    FirstOptionChecker.IsEnabled(wizardParent), SecondOptionChecker.IsEnabled(wizardParent)), wizardParent);
         }
 
         private void InitializeComponent()
@@ -161,6 +170,7 @@ namespace QlmControls.v10
             purchaseLink.AutoSize = true;
             purchaseLink.Name = "purchaseLink";
             purchaseLink.Text = resources.GetString("purchaseLink.Text");
+            purchaseLink.LinkClicked += new LinkLabelLinkClickedEventHandler(purchaseLink_LinkClicked);
             nextButton.Name = "nextButton";
             nextButton.Size = new Size(140, 31);
             nextButton.Text = resources.GetString("nextButton.Text");
