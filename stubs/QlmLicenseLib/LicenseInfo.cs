@@ -9,6 +9,7 @@ namespace QlmLicenseLib
         string ActivationKey { get; set; }
         string ComputerKey { get; set; }
         string LicenseKey { get; set; }
+        string Email { get; set; }
         ELicenseModel LicenseModel { get; }
         string GetAuthorizationCode();
     }
@@ -18,6 +19,7 @@ namespace QlmLicenseLib
         public string ActivationKey { get; set; } = string.Empty;
         public string ComputerKey { get; set; } = string.Empty;
         public string LicenseKey { get; set; } = string.Empty;
+        public string Email { get; set; } = string.Empty;
         public ELicenseModel LicenseModel { get; set; }
         public string LicenseFile { get; set; } = string.Empty;
         public string ProductName { get; set; } = string.Empty;

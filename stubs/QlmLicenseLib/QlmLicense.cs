@@ -336,6 +336,9 @@ namespace QlmLicenseLib
         public bool RedirectorEnabled { get; set; }
         public string RedirectorUrl { get; set; } = string.Empty;
         public DateTime ReleaseDate { get; set; }
+        public DateTime ActivationDate { get; set; }
+        public DateTime ExpiryDate { get; set; }
+        public int NumberOfLicenses { get; set; }
         public DateTime SimulatedDate { get; set; }
         public bool SimulateNoConnectivity { get; set; }
         public int Timeout { get; set; }
@@ -814,6 +817,7 @@ namespace QlmLicenseLib
             licenseInfo.ActivationKey = (string)root.Element("activationKey") ?? string.Empty;
             licenseInfo.ComputerKey = (string)root.Element("computerKey") ?? string.Empty;
             licenseInfo.LicenseKey = (string)root.Element("licenseKey") ?? licenseInfo.ActivationKey;
+            licenseInfo.Email = (string)root.Element("email") ?? string.Empty;
             LicenseInfo info = licenseInfo as LicenseInfo;
             if (info != null)
             {

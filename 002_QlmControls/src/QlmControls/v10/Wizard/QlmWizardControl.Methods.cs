@@ -82,7 +82,7 @@ namespace QlmControls.v10
         }
 
         /// <summary>The key in groups, when the wizard formats keys.</summary>
-        private string FormatKey(string key)
+        internal string FormatKey(string key)
         {
             return formatLicenseKey ? Utils.FormatKey(key, formatLicenseKeyGroupSize, formatLicenseKeyMaxGroupSize) : key;
         }

@@ -300,7 +300,7 @@ namespace QlmControls.v10
 
     internal static class djq { public static string skh() { return Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text; } }
 
-    /// <summary>The constructors' first step: the fields above are already set, so nothing is left to do.</summary>
+    /// <summary>The constructor's step after the field defaults: they are already set, so nothing is left to do.</summary>
     internal static class dkx { public static void smv() { } }
 
     internal static class dkz
@@ -733,19 +733,20 @@ namespace QlmControls.v10
 
     internal static class SingletonHolder538
     {
-        /// <summary>Checks the options that the keys carry; false with a message when they conflict.</summary>
+        /// <summary>Checks the options that the keys carry: false with the licence's message when the keys do not validate together.</summary>
         public static bool CheckOverrides(QlmLicense license, string activationKey, string computerKey, ref bool isFree, ref bool isPro, ref string message)
         {
-            isFree = license.LicenseType == ELicenseType.LicenseTypeNA;
-            isPro = !isFree;
-            return true;
+            ELicenseType type = license.GetLicenseTypeFromKey(activationKey);
+            isFree = !license.IsActivationRequired(type);
+            isPro = license.IsValidLicenseType(type);
+            return license.ValidateLicenseKeys(activationKey, computerKey, license.MachineId, ref message);
         }
     }
 
     internal static class FingerprintBuilder
     {
-        /// <summary>The computer id that the key is bound to on this computer.</summary>
-        public static string Build(QlmWizardControl w, string key) { return w.QlmComputerID; }
+        /// <summary>The key's fingerprint on this computer: a short hash of the computer id and the key.</summary>
+        public static string Build(QlmWizardControl w, string key) { return HardwareIdentity.ShortHash(w.QlmComputerID + "|" + key); }
     }
 
     internal static class KeyStoreUpdater { public static void Update(QlmLicense license, int options) { license.StoreKeysOptions = (EStoreKeysOptions)options; } }
@@ -845,11 +846,7 @@ namespace QlmControls.v10
         /// <summary>The code that the vendor takes to confirm an offline deactivation.</summary>
         public static string Generate(QlmLicense license, string activationKey, string computerId, ELicenseBinding binding)
         {
-            using (var sha = System.Security.Cryptography.SHA256.Create())
-            {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(activationKey + "|" + computerId));
-                return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
-            }
+            return HardwareIdentity.ShortHash(activationKey + "|" + computerId);
         }
     }
 
@@ -865,29 +862,34 @@ namespace QlmControls.v10
 
     internal static class AdditionalParametersWriter
     {
-        /// <summary>Checks the overrides; the stand-in keys carry none, so they are valid and changeable.</summary>
+        /// <summary>
+        /// Checks the overrides in parameters: valid when the stored keys validate together; not
+        /// changeable when the licence already carries other overrides under name.
+        /// </summary>
         public static void Write(QlmLicense license, string parameters, string name, int index, ref bool valid, ref bool notChangeable, ref string message)
         {
-            valid = true;
-            notChangeable = false;
-            message = string.Empty;
+            string activationKey = string.Empty, computerKey = string.Empty, carried;
+            bool isFree = false, isPro = false;
+            license.ReadKeys(ref activationKey, ref computerKey);
+            valid = SingletonHolder538.CheckOverrides(license, activationKey, computerKey, ref isFree, ref isPro, ref message);
+            notChangeable = license.GetLicenseMetricByName(string.Empty, name, index, out carried) && carried != parameters;
         }
     }
 
     internal static class ExpiryDateGetter
     {
-        public static DateTime Get(QlmLicense license) { return license.ReleaseDate; }
+        public static DateTime Get(QlmLicense license) { return license.ExpiryDate; }
 
-        public static DateTime GetExpiryDate(QlmLicense license) { return license.ReleaseDate; }
+        public static DateTime GetExpiryDate(QlmLicense license) { return Get(license); }
     }
 
-    internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ClockSkewServerDate; } }
+    internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ActivationDate; } }
 
     internal static class RemainingDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
 
     internal static class LicenseDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
 
-    internal static class LicenseLimitGetter { public static int GetLimit(QlmLicense license) { return 1; } }
+    internal static class LicenseLimitGetter { public static int GetLimit(QlmLicense license) { return license.NumberOfLicenses; } }
 
     internal static class DateComparer { public static bool Check(DateTime a, DateTime b) { return a > b; } }
 
@@ -1039,11 +1041,14 @@ namespace QlmControls.v10
         }
 
         /// <summary>A short hash of the machine id and the part named, so each binding gives its own id.</summary>
-        public static string Of(QlmHardware h, string part)
+        public static string Of(QlmHardware h, string part) { return ShortHash(h.MachineId + "|" + part); }
+
+        /// <summary>The first ten bytes of the text's SHA-256 hash, in hex.</summary>
+        public static string ShortHash(string text)
         {
             using (var sha = System.Security.Cryptography.SHA256.Create())
             {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(h.MachineId + "|" + part));
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(text));
                 return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
             }
         }

@@ -207,7 +207,7 @@ namespace QlmControls.v10
         public static void Update(QlmWizardControl w, string description, bool allPages) { w.ShowLicenseResult(description, allPages); }
     }
 
-    internal static class ActivationCodeBuilder { public static string Build(QlmWizardControl w, string key) { return w.QlmComputerKey; } }
+    internal static class ActivationCodeBuilder { public static string Build(QlmWizardControl w, string key) { return w.FormatKey(key); } }
 
     internal static class TrialStatusEvaluator
     {
@@ -302,7 +302,7 @@ namespace QlmControls.v10
 
     internal static class ju { public static string klm(ILicenseInfo info) { return info.ComputerKey; } }
 
-    internal static class dlk { public static string snv(ILicenseInfo info) { return string.Empty; } }
+    internal static class dlk { public static string snv(ILicenseInfo info) { return info.Email; } }
 
     internal static class ShellLauncher
     {
@@ -414,7 +414,7 @@ namespace QlmControls.v10
         public static void Fill(BundleProduct product, QlmLicense license, bool perUser)
         {
             product.canDeactivate = license.IsDeactivationAllowed(license.LicenseType);
-            product.expiryDate = license.ReleaseDate;
+            product.expiryDate = ExpiryDateGetter.Get(license);
         }
     }
 
