@@ -6,13 +6,11 @@ namespace QlmControls.v10
 {
     /// <summary>
     /// The settings that the licence-wizard program (QlmLicenseWizard2) gives the control and that
-    /// no other part of the control defines. Most are kept for the host as they are given.
+    /// no other part of the control defines. Those the control has a member for hand on to it; the
+    /// others are kept for the host as they are given.
     /// </summary>
     public partial class QlmWizardControl
     {
-        private string companyInfo = string.Empty;
-        private string addressInfo = string.Empty;
-
         public string AccountType { get; set; }
 
         public new string CompanyName { get; set; }
@@ -25,9 +23,18 @@ namespace QlmControls.v10
 
         public string EmbeddedLicense { get; set; }
 
-        public string Email { get; set; }
+        /// <summary>The e-mail address that the user registration page starts with.</summary>
+        public string Email
+        {
+            get { return registerUserPage.EmailBox.Text; }
+            set { registerUserPage.EmailBox.Text = value; }
+        }
 
-        public string Phone { get; set; }
+        public string Phone
+        {
+            get { return registerUserPage.PhoneBox.Text; }
+            set { registerUserPage.PhoneBox.Text = value; }
+        }
 
         public string Note { get; set; }
 
@@ -61,7 +68,11 @@ namespace QlmControls.v10
 
         public string SplashLogoUrl { get; set; }
 
-        public bool HeaderLogoVisible { get; set; }
+        public bool HeaderLogoVisible
+        {
+            get { return logoPictureBox.Visible; }
+            set { logoPictureBox.Visible = value; }
+        }
 
         public bool SplashLogoVisible { get; set; }
 
@@ -77,15 +88,34 @@ namespace QlmControls.v10
 
         public bool AllowFloatingOffline { get; set; }
 
-        public bool AllowRegistration { get; set; }
+        public bool AllowRegistration
+        {
+            get { return QlmUserRegistrationPageVisibility != EUserRegistrationPageVisibility.Never; }
+            set { QlmUserRegistrationPageVisibility = value ? EUserRegistrationPageVisibility.Always : EUserRegistrationPageVisibility.Never; }
+        }
 
         public bool DeactivationLocked { get; set; }
 
-        public bool CancelButtonVisibility { get; set; }
+        /// <summary>The footer's Cancel button.</summary>
+        public bool CancelButtonVisibility
+        {
+            get { return CancelButton.Visible; }
+            set { CancelButton.Visible = value; }
+        }
 
-        public EShowButton ChangeButtonVisibility { get; set; }
+        /// <summary>The footer button that runs the page's step or changes the page (HandlePageChange); Trial shows it.</summary>
+        public EShowButton ChangeButtonVisibility
+        {
+            get { return BackButton.Visible ? EShowButton.Always : EShowButton.Never; }
+            set { BackButton.Visible = value != EShowButton.Never; }
+        }
 
-        public EShowButton NextButtonVisibility { get; set; }
+        /// <summary>The footer button that carries the page's Next/Finish/Cancel action; Trial shows it.</summary>
+        public EShowButton NextButtonVisibility
+        {
+            get { return NextButton.Visible ? EShowButton.Always : EShowButton.Never; }
+            set { NextButton.Visible = value != EShowButton.Never; }
+        }
 
         public int MaxActivationAttempts { get; set; }
 
@@ -93,7 +123,11 @@ namespace QlmControls.v10
 
         public DateTime ReferenceDate { get; set; }
 
-        public Color PanelBackColor { get; set; }
+        public Color PanelBackColor
+        {
+            get { return QlmFormLeftPanelColor; }
+            set { QlmFormLeftPanelColor = value; }
+        }
 
         public Font HeaderFont { get; set; }
 
@@ -109,7 +143,11 @@ namespace QlmControls.v10
             set { headerImage = value; }
         }
 
-        public Image HeaderLogoImage { get; set; }
+        public Image HeaderLogoImage
+        {
+            get { return QlmWizardLogo; }
+            set { QlmWizardLogo = value; }
+        }
 
         public Image HeaderLogoState { get; set; }
 
@@ -156,10 +194,10 @@ namespace QlmControls.v10
             OnHelpClicked(this, EventArgs.Empty);
         }
 
+        /// <summary>The organisation that the user registration page starts with; it has no box for the address.</summary>
         public void SetCompanyInfo(string company, string address)
         {
-            companyInfo = company;
-            addressInfo = address;
+            registerUserPage.OrganizationBox.Text = company;
         }
 
         public void SelectActivationPage()
