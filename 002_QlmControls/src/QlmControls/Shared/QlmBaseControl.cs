@@ -126,7 +126,7 @@ namespace QlmControls
         /// </summary>
         internal static class ControlsBase
         {
-            private const string ProxyKeySource = "QlmControlsProxy";
+            internal const string ProxyKeySource = "QlmControlsProxy";
 
             /// <summary>
             /// Hands the control's settings to its licence object.
@@ -192,8 +192,7 @@ namespace QlmControls
 
             public static byte[] GetProxyKey()
             {
-                using (SHA256 sha = SHA256.Create())
-                    return sha.ComputeHash(Encoding.UTF8.GetBytes(ProxyKeySource));
+                return QlmHelper.GetProxyKey(ProxyKeySource);
             }
 
             public static byte[] GetProxyIV()
@@ -207,15 +206,7 @@ namespace QlmControls
             /// </summary>
             public static string Decrypt(string cipherText, string key, byte[] iv)
             {
-                using (SHA256 sha = SHA256.Create())
-                using (Aes aes = Aes.Create())
-                {
-                    aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? string.Empty));
-                    aes.IV = iv;
-                    byte[] data = Convert.FromBase64String(cipherText);
-                    using (ICryptoTransform dec = aes.CreateDecryptor())
-                        return Encoding.UTF8.GetString(dec.TransformFinalBlock(data, 0, data.Length));
-                }
+                return QlmHelper.DecodeProxySettings(cipherText, QlmHelper.GetProxyKey(key), iv);
             }
 
             public static string Decrypt(string cipherText)
@@ -225,10 +216,9 @@ namespace QlmControls
 
             public static string Encrypt(string plainText, string key, byte[] iv)
             {
-                using (SHA256 sha = SHA256.Create())
                 using (Aes aes = Aes.Create())
                 {
-                    aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? string.Empty));
+                    aes.Key = QlmHelper.GetProxyKey(key);
                     aes.IV = iv;
                     byte[] data = Encoding.UTF8.GetBytes(plainText ?? string.Empty);
                     using (ICryptoTransform enc = aes.CreateEncryptor())

@@ -15,8 +15,6 @@ namespace QlmControls
     /// </summary>
     internal static class QlmHelper
     {
-        private const string ProxyKeySource = "QlmProxySettings";
-
         public static string Trim(string text)
         {
             return (text ?? string.Empty).Trim();
@@ -50,14 +48,7 @@ namespace QlmControls
                 return key ?? string.Empty;
             if (maxGroupSize > 0 && key.Length > groupSize * maxGroupSize)
                 return key;
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < key.Length; i += groupSize)
-            {
-                if (sb.Length > 0)
-                    sb.Append('-');
-                sb.Append(key.Substring(i, Math.Min(groupSize, key.Length - i)));
-            }
-            return sb.ToString();
+            return QlmBaseControl.ControlsBase.FormatKey(key, groupSize, "-");
         }
 
         /// <summary>
@@ -65,19 +56,12 @@ namespace QlmControls
         /// </summary>
         public static string ReadProxySettings(string path)
         {
-            try
-            {
-                return File.Exists(path) ? File.ReadAllText(path).Trim() : string.Empty;
-            }
-            catch
-            {
-                return string.Empty;
-            }
+            return QlmBaseControl.ControlsBase.ReadSetting(path);
         }
 
         public static string GetProxyKeySource()
         {
-            return ProxyKeySource;
+            return QlmBaseControl.ControlsBase.ProxyKeySource;
         }
 
         public static byte[] GetProxyKey(string source)
@@ -88,8 +72,7 @@ namespace QlmControls
 
         public static byte[] GetProxySalt()
         {
-            using (MD5 md5 = MD5.Create())
-                return md5.ComputeHash(Encoding.UTF8.GetBytes(ProxyKeySource));
+            return QlmBaseControl.ControlsBase.GetProxyIV();
         }
 
         /// <summary>

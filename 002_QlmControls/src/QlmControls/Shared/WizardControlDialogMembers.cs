@@ -31,7 +31,7 @@ namespace QlmControls.v10
         /// <summary>The outline width of the wizard's popups.</summary>
         internal int FormBorderWidth
         {
-            get { return 1; }
+            get { return BorderWidth; }
         }
 
         /// <summary>

@@ -407,7 +407,7 @@ namespace QlmControls.v10
         private void ShowFloatingError(bool error)
         {
             floatingLicensePage.DetailLabel.Text = inc;
-            floatingLicensePage.DetailLabel.ForeColor = error ? Color.Firebrick : ForeColor;
+            floatingLicensePage.DetailLabel.ForeColor = error ? ThemeErrorColor : ForeColor;
         }
 
         /// <summary>Shows the last status text in the status line.</summary>
@@ -426,7 +426,7 @@ namespace QlmControls.v10
         private void ShowActivationMessage(string message, bool error)
         {
             onlineActivationPage.statusLabel.Text = message;
-            onlineActivationPage.statusLabel.ForeColor = error ? Color.Firebrick : ForeColor;
+            onlineActivationPage.statusLabel.ForeColor = error ? ThemeErrorColor : ForeColor;
         }
 
         private void ShowQlmHelpForm()
@@ -655,7 +655,7 @@ namespace QlmControls.v10
         /// <summary>Reads a setting file written next to the licence keys; empty when there is none.</summary>
         private static string ReadSetting(string path)
         {
-            return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
+            return QlmBaseControl.ControlsBase.ReadSetting(path);
         }
 
         private static string GetSettingsPath(QlmLicense license)
@@ -670,13 +670,9 @@ namespace QlmControls.v10
 
         private static byte[] GetSalt(string source)
         {
-            using (var sha = System.Security.Cryptography.SHA256.Create())
-            {
-                byte[] hash = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(source));
-                byte[] iv = new byte[16];
-                Array.Copy(hash, iv, 16);
-                return iv;
-            }
+            byte[] iv = new byte[16];
+            Array.Copy(QlmHelper.GetProxyKey(source), iv, 16);
+            return iv;
         }
 
         private static string DecryptSetting(string setting, byte[] salt, string key)
@@ -688,10 +684,7 @@ namespace QlmControls.v10
 
         private static SecureString ToSecureString(string value)
         {
-            var secure = new SecureString();
-            foreach (char c in value ?? string.Empty)
-                secure.AppendChar(c);
-            return secure;
+            return QlmProxySettingsFrm2.ToSecureString(value);
         }
 
         private static string ToUnsecureString(SecureString value)

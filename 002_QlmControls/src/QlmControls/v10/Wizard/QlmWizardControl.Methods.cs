@@ -154,7 +154,7 @@ namespace QlmControls.v10
 
         private Color GetSuccessColor() { return QlmForeColorResult; }
 
-        private Color GetErrorColor() { return Color.Firebrick; }
+        private Color GetErrorColor() { return ThemeErrorColor; }
 
         private string GetEncryptionKey() { return encryptionKey; }
 

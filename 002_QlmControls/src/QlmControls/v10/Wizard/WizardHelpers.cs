@@ -487,11 +487,11 @@ namespace QlmControls.v10
 
     internal static class ProductLicenseProvider { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor2; } }
 
-    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return Color.Firebrick; } }
+    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return w.ThemeErrorColor; } }
 
     internal static class SuccessColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorResult; } }
 
-    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return 1; } }
+    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return w.BorderWidth; } }
 
     internal static class CornerRadiusGetter { public static int Get(QlmWizardControl w) { return w.QlmFormCurvature; } }
 
@@ -1011,13 +1011,7 @@ namespace QlmControls.v10
 
     internal static class SecureStringConverter
     {
-        public static SecureString Convert(string value)
-        {
-            var secure = new SecureString();
-            foreach (char c in value ?? string.Empty)
-                secure.AppendChar(c);
-            return secure;
-        }
+        public static SecureString Convert(string value) { return QlmProxySettingsFrm2.ToSecureString(value); }
     }
 
     // ------------------------------------------------------------------ hardware keys
