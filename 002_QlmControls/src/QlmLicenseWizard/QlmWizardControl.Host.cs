@@ -42,7 +42,12 @@ namespace QlmControls.v10
 
         public string ServerName { get; set; }
 
-        public string StatusMessage { get; set; }
+        /// <summary>The status text that the status line and the status events carry.</summary>
+        public string StatusMessage
+        {
+            get { return inc; }
+            set { inc = value; }
+        }
 
         public string WelcomeText { get; set; }
 
