@@ -216,9 +216,10 @@ namespace QlmControls
 
             public static string Encrypt(string plainText, string key, byte[] iv)
             {
+                using (SHA256 sha = SHA256.Create())
                 using (Aes aes = Aes.Create())
                 {
-                    aes.Key = QlmHelper.GetProxyKey(key);
+                    aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? string.Empty));
                     aes.IV = iv;
                     byte[] data = Encoding.UTF8.GetBytes(plainText ?? string.Empty);
                     using (ICryptoTransform enc = aes.CreateEncryptor())
