@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using QlmControls;
@@ -41,7 +42,7 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void LicenseDetails_ShowTheLicencesCountAndExpiryDate()
+        public void LicenseDetails_ShowTheLicencesCountAndExpiryDate_InTheWizardsTheme()
         {
             using (QlmWizardControl wizard = Wizard())
             {
@@ -49,7 +50,9 @@ namespace QlmControls.Tests
                 license.NumberOfLicenses = 5;
                 license.ExpiryDate = new DateTime(2030, 6, 1);
                 wizard.QlmActivationKey = "A1B2C-3D4E5-F6G7H-8I9J0";
+                wizard.QlmFormHeaderBackColor = Color.Purple;
                 string count = null, expiry = null;
+                Color header = Color.Empty;
                 using (Timer timer = new Timer { Interval = 200 })
                 {
                     timer.Tick += (s, e) =>
@@ -60,6 +63,7 @@ namespace QlmControls.Tests
                             {
                                 count = Field<Label>(form, "LicenseCountLabel").Text;
                                 expiry = Field<Label>(form, "ExpiryDateLabel").Text;
+                                header = Field<Panel>(form, "pnlHeader").BackColor;
                                 form.Close();
                                 break;
                             }
@@ -71,6 +75,7 @@ namespace QlmControls.Tests
 
                 Assert.Equal("5", count);
                 Assert.Equal(new DateTime(2030, 6, 1).ToShortDateString(), expiry);
+                Assert.Equal(Color.Purple.ToArgb(), header.ToArgb());
             }
         }
 

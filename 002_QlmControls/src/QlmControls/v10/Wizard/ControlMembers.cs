@@ -352,9 +352,9 @@ namespace QlmControls
             int buttonBorderSize, Color buttonHoverBackColor, Color linkColor, Font labelFont, Color textBoxBackColor,
             Color textBoxForeColor, Font textBoxFont, Color accentColor, int cornerRadius, int borderWidth)
         {
-            BackColor = backColor;
-            ForeColor = foreColor;
-            Font = font;
+            // A plain form: its title bar, accent, corners, border and label font, and its buttons' border and hover colours and border size, take no value.
+            v10.StyleApplier.Theme(this, null, font, buttonFont, textBoxFont, foreColor, backColor, titleForeColor, titleBackColor, null, accentColor,
+                buttonForeColor, buttonBackColor, buttonBorderColor, buttonHoverColor, null, buttonHoverBackColor, textBoxForeColor, textBoxBackColor, null, null, linkColor, borderWidth, cornerRadius);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace QlmControls.v10
             set { QlmFontLabels = value; }
         }
 
-        internal Color TextBoxBackColor { get { return QlmBackColorText; } }
+        internal Color TextBoxBackColor { get { return onlineActivationPage.activationKeyBox.TextBackColor; } }
 
         internal Color TextBoxForeColor { get { return QlmForeColorText; } }
 

@@ -261,7 +261,7 @@ namespace QlmControls.v10
     internal static class ImageListLoader
     {
         /// <summary>Shows the image, scaled to the wizard's DPI.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = image; }
+        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = IconColorizer.Apply(wizard, image); }
 
         /// <summary>Shows the image of the list under the key.</summary>
         public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, string key) { wizard.SetPictureFromImageList(box, list, key); }
@@ -531,11 +531,9 @@ namespace QlmControls.v10
             Color hoverColor, Color linkColor, Color hoverBackColor, Color headerBackColor, Color headerForeColor,
             Color panelBackColor, Color accentColor, Image logo, Color? productBackColor, int? qrModuleSize, int? qrMargin)
         {
-            if (icon != null)
-                form.Icon = icon;
-            form.Font = font;
-            form.ForeColor = foreColor;
-            form.BackColor = backColor;
+            // No control of the dialogs takes the title colour and font, the product colours, the logo or the QR code's module size and margin.
+            StyleApplier.Theme(form, icon, font, null, null, foreColor, backColor, headerForeColor, headerBackColor, panelBackColor, accentColor,
+                buttonForeColor, buttonBackColor, null, hoverColor, null, hoverBackColor, foreColor, null, borderColor, null, linkColor, null, null);
         }
     }
 
@@ -547,12 +545,74 @@ namespace QlmControls.v10
             Color buttonBackColor, Color hoverColor, Color buttonBorderColor, Color hoverBackColor, Color errorColor,
             Color successColor, Font titleFont, Font textFont, Font buttonFont, Color? productBackColor, int borderWidth, int cornerRadius)
         {
+            // No control of the dialogs takes the header and button colours beside their back colours, the product colours, the error colour or the title font.
+            Theme(control, icon, textFont, buttonFont, textFont, textColor, backColor, null, headerBackColor, null, null,
+                null, buttonBackColor, buttonBorderColor, hoverColor, null, hoverBackColor, textColor, null, borderColor, successColor, linkColor, borderWidth, cornerRadius);
+        }
+
+        /// <summary>
+        /// The one body of the dialogs' styling: a popup takes each value on its theme member of that
+        /// meaning, a plain form on itself, its buttons, text boxes and links. A value not given (null)
+        /// leaves the dialog's own.
+        /// </summary>
+        public static void Theme(Control control, Icon icon, Font font, Font buttonFont, Font textFont, Color? foreColor, Color? backColor,
+            Color? headerForeColor, Color? headerBackColor, Color? panelColor, Color? footerColor, Color? buttonForeColor, Color? buttonBackColor,
+            Color? buttonBorderColor, Color? hoverColor, Color? hoverForeColor, Color? hoverBackColor, Color? textForeColor, Color? textBackColor,
+            Color? textBorderColor, Color? resultColor, Color? linkColor, int? borderWidth, int? cornerRadius)
+        {
             Form form = control as Form;
             if (form != null && icon != null)
                 form.Icon = icon;
-            control.Font = textFont;
-            control.ForeColor = textColor;
-            control.BackColor = backColor;
+            control.Font = font ?? control.Font;
+            control.ForeColor = foreColor ?? control.ForeColor;
+            control.BackColor = backColor ?? control.BackColor;
+            wizardPopupForm popup = control as wizardPopupForm;
+            if (popup != null)
+            {
+                // The header's colour also paints the form's corners, so it goes first and the body's colour after it.
+                if (headerBackColor.HasValue) popup.FormHeaderBackColor = headerBackColor.Value;
+                if (headerForeColor.HasValue) popup.FormHeaderForeColor = headerForeColor.Value;
+                if (backColor.HasValue) popup.FormBackColor = backColor.Value;
+                if (panelColor.HasValue) popup.FormLeftPanelColor = panelColor.Value;
+                if (footerColor.HasValue) popup.FormFooterColor = footerColor.Value;
+                if (foreColor.HasValue) popup.ForeColorControls = foreColor.Value;
+                if (textForeColor.HasValue) popup.ForeColorText = textForeColor.Value;
+                if (textBackColor.HasValue) popup.BackColorText = textBackColor.Value;
+                if (textBorderColor.HasValue) popup.BorderColorText = textBorderColor.Value;
+                if (resultColor.HasValue) popup.ForeColorResult = resultColor.Value;
+                if (buttonForeColor.HasValue) popup.ForeColorButtons = buttonForeColor.Value;
+                if (buttonBackColor.HasValue) popup.BackColorButtons = buttonBackColor.Value;
+                if (buttonBorderColor.HasValue) popup.BorderColorButtons = buttonBorderColor.Value;
+                if (hoverColor.HasValue) popup.HoverColor = hoverColor.Value;
+                if (hoverForeColor.HasValue) popup.HoverForeColorButtons = hoverForeColor.Value;
+                if (hoverBackColor.HasValue) popup.HoverBackColorButtons = hoverBackColor.Value;
+                if (font != null) popup.LabelsFont = font;
+                if (buttonFont != null) popup.ButtonsFont = buttonFont;
+                if (textFont != null) popup.TextFont = textFont;
+                if (borderWidth.HasValue) popup.PopupBorderWidth = borderWidth.Value;
+                if (cornerRadius.HasValue) popup.PopupCornerRadius = cornerRadius.Value;
+                return;
+            }
+            foreach (Control child in control.Controls)
+            {
+                if (child is Button)
+                {
+                    child.ForeColor = buttonForeColor ?? child.ForeColor;
+                    child.BackColor = buttonBackColor ?? child.BackColor;
+                    child.Font = buttonFont ?? child.Font;
+                }
+                else if (child is TextBoxBase)
+                {
+                    child.ForeColor = textForeColor ?? child.ForeColor;
+                    child.BackColor = textBackColor ?? child.BackColor;
+                    child.Font = textFont ?? child.Font;
+                }
+                else if (child is LinkLabel && linkColor.HasValue)
+                    ((LinkLabel)child).LinkColor = linkColor.Value;
+                else if (child.HasChildren)
+                    Theme(child, null, font, buttonFont, textFont, foreColor, backColor, headerForeColor, headerBackColor, panelColor, footerColor, buttonForeColor, buttonBackColor,
+                        buttonBorderColor, hoverColor, hoverForeColor, hoverBackColor, textForeColor, textBackColor, textBorderColor, resultColor, linkColor, borderWidth, cornerRadius);
+            }
         }
     }
 
