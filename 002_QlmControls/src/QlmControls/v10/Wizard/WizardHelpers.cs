@@ -261,7 +261,7 @@ namespace QlmControls.v10
     internal static class ImageListLoader
     {
         /// <summary>Shows the image, scaled to the wizard's DPI.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = image; }
+        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = IconColorizer.Apply(wizard, image); }
 
         /// <summary>Shows the image of the list under the key.</summary>
         public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, string key) { wizard.SetPictureFromImageList(box, list, key); }
@@ -300,7 +300,7 @@ namespace QlmControls.v10
 
     internal static class djq { public static string skh() { return Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text; } }
 
-    /// <summary>The constructors' first step: the fields above are already set, so nothing is left to do.</summary>
+    /// <summary>The constructor's step after the field defaults: they are already set, so nothing is left to do.</summary>
     internal static class dkx { public static void smv() { } }
 
     internal static class dkz
@@ -487,11 +487,11 @@ namespace QlmControls.v10
 
     internal static class ProductLicenseProvider { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor2; } }
 
-    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return Color.Firebrick; } }
+    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return w.ThemeErrorColor; } }
 
     internal static class SuccessColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorResult; } }
 
-    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return 1; } }
+    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return w.BorderWidth; } }
 
     internal static class CornerRadiusGetter { public static int Get(QlmWizardControl w) { return w.QlmFormCurvature; } }
 
@@ -531,11 +531,9 @@ namespace QlmControls.v10
             Color hoverColor, Color linkColor, Color hoverBackColor, Color headerBackColor, Color headerForeColor,
             Color panelBackColor, Color accentColor, Image logo, Color? productBackColor, int? qrModuleSize, int? qrMargin)
         {
-            if (icon != null)
-                form.Icon = icon;
-            form.Font = font;
-            form.ForeColor = foreColor;
-            form.BackColor = backColor;
+            // No control of the dialogs takes the title colour and font, the product colours, the logo or the QR code's module size and margin.
+            StyleApplier.Theme(form, icon, font, null, null, foreColor, backColor, headerForeColor, headerBackColor, panelBackColor, accentColor,
+                buttonForeColor, buttonBackColor, null, hoverColor, null, hoverBackColor, foreColor, null, borderColor, null, linkColor, null, null);
         }
     }
 
@@ -547,12 +545,74 @@ namespace QlmControls.v10
             Color buttonBackColor, Color hoverColor, Color buttonBorderColor, Color hoverBackColor, Color errorColor,
             Color successColor, Font titleFont, Font textFont, Font buttonFont, Color? productBackColor, int borderWidth, int cornerRadius)
         {
+            // No control of the dialogs takes the header and button colours beside their back colours, the product colours, the error colour or the title font.
+            Theme(control, icon, textFont, buttonFont, textFont, textColor, backColor, null, headerBackColor, null, null,
+                null, buttonBackColor, buttonBorderColor, hoverColor, null, hoverBackColor, textColor, null, borderColor, successColor, linkColor, borderWidth, cornerRadius);
+        }
+
+        /// <summary>
+        /// The one body of the dialogs' styling: a popup takes each value on its theme member of that
+        /// meaning, a plain form on itself, its buttons, text boxes and links. A value not given (null)
+        /// leaves the dialog's own.
+        /// </summary>
+        public static void Theme(Control control, Icon icon, Font font, Font buttonFont, Font textFont, Color? foreColor, Color? backColor,
+            Color? headerForeColor, Color? headerBackColor, Color? panelColor, Color? footerColor, Color? buttonForeColor, Color? buttonBackColor,
+            Color? buttonBorderColor, Color? hoverColor, Color? hoverForeColor, Color? hoverBackColor, Color? textForeColor, Color? textBackColor,
+            Color? textBorderColor, Color? resultColor, Color? linkColor, int? borderWidth, int? cornerRadius)
+        {
             Form form = control as Form;
             if (form != null && icon != null)
                 form.Icon = icon;
-            control.Font = textFont;
-            control.ForeColor = textColor;
-            control.BackColor = backColor;
+            control.Font = font ?? control.Font;
+            control.ForeColor = foreColor ?? control.ForeColor;
+            control.BackColor = backColor ?? control.BackColor;
+            wizardPopupForm popup = control as wizardPopupForm;
+            if (popup != null)
+            {
+                // The header's colour also paints the form's corners, so it goes first and the body's colour after it.
+                if (headerBackColor.HasValue) popup.FormHeaderBackColor = headerBackColor.Value;
+                if (headerForeColor.HasValue) popup.FormHeaderForeColor = headerForeColor.Value;
+                if (backColor.HasValue) popup.FormBackColor = backColor.Value;
+                if (panelColor.HasValue) popup.FormLeftPanelColor = panelColor.Value;
+                if (footerColor.HasValue) popup.FormFooterColor = footerColor.Value;
+                if (foreColor.HasValue) popup.ForeColorControls = foreColor.Value;
+                if (textForeColor.HasValue) popup.ForeColorText = textForeColor.Value;
+                if (textBackColor.HasValue) popup.BackColorText = textBackColor.Value;
+                if (textBorderColor.HasValue) popup.BorderColorText = textBorderColor.Value;
+                if (resultColor.HasValue) popup.ForeColorResult = resultColor.Value;
+                if (buttonForeColor.HasValue) popup.ForeColorButtons = buttonForeColor.Value;
+                if (buttonBackColor.HasValue) popup.BackColorButtons = buttonBackColor.Value;
+                if (buttonBorderColor.HasValue) popup.BorderColorButtons = buttonBorderColor.Value;
+                if (hoverColor.HasValue) popup.HoverColor = hoverColor.Value;
+                if (hoverForeColor.HasValue) popup.HoverForeColorButtons = hoverForeColor.Value;
+                if (hoverBackColor.HasValue) popup.HoverBackColorButtons = hoverBackColor.Value;
+                if (font != null) popup.LabelsFont = font;
+                if (buttonFont != null) popup.ButtonsFont = buttonFont;
+                if (textFont != null) popup.TextFont = textFont;
+                if (borderWidth.HasValue) popup.PopupBorderWidth = borderWidth.Value;
+                if (cornerRadius.HasValue) popup.PopupCornerRadius = cornerRadius.Value;
+                return;
+            }
+            foreach (Control child in control.Controls)
+            {
+                if (child is Button)
+                {
+                    child.ForeColor = buttonForeColor ?? child.ForeColor;
+                    child.BackColor = buttonBackColor ?? child.BackColor;
+                    child.Font = buttonFont ?? child.Font;
+                }
+                else if (child is TextBoxBase)
+                {
+                    child.ForeColor = textForeColor ?? child.ForeColor;
+                    child.BackColor = textBackColor ?? child.BackColor;
+                    child.Font = textFont ?? child.Font;
+                }
+                else if (child is LinkLabel && linkColor.HasValue)
+                    ((LinkLabel)child).LinkColor = linkColor.Value;
+                else if (child.HasChildren)
+                    Theme(child, null, font, buttonFont, textFont, foreColor, backColor, headerForeColor, headerBackColor, panelColor, footerColor, buttonForeColor, buttonBackColor,
+                        buttonBorderColor, hoverColor, hoverForeColor, hoverBackColor, textForeColor, textBackColor, textBorderColor, resultColor, linkColor, borderWidth, cornerRadius);
+            }
         }
     }
 
@@ -733,19 +793,20 @@ namespace QlmControls.v10
 
     internal static class SingletonHolder538
     {
-        /// <summary>Checks the options that the keys carry; false with a message when they conflict.</summary>
+        /// <summary>Checks the options that the keys carry: false with the licence's message when the keys do not validate together.</summary>
         public static bool CheckOverrides(QlmLicense license, string activationKey, string computerKey, ref bool isFree, ref bool isPro, ref string message)
         {
-            isFree = license.LicenseType == ELicenseType.LicenseTypeNA;
-            isPro = !isFree;
-            return true;
+            ELicenseType type = license.GetLicenseTypeFromKey(activationKey);
+            isFree = !license.IsActivationRequired(type);
+            isPro = license.IsValidLicenseType(type);
+            return license.ValidateLicenseKeys(activationKey, computerKey, license.MachineId, ref message);
         }
     }
 
     internal static class FingerprintBuilder
     {
-        /// <summary>The computer id that the key is bound to on this computer.</summary>
-        public static string Build(QlmWizardControl w, string key) { return w.QlmComputerID; }
+        /// <summary>The key's fingerprint on this computer: a short hash of the computer id and the key.</summary>
+        public static string Build(QlmWizardControl w, string key) { return HardwareIdentity.ShortHash(w.QlmComputerID + "|" + key); }
     }
 
     internal static class KeyStoreUpdater { public static void Update(QlmLicense license, int options) { license.StoreKeysOptions = (EStoreKeysOptions)options; } }
@@ -845,11 +906,7 @@ namespace QlmControls.v10
         /// <summary>The code that the vendor takes to confirm an offline deactivation.</summary>
         public static string Generate(QlmLicense license, string activationKey, string computerId, ELicenseBinding binding)
         {
-            using (var sha = System.Security.Cryptography.SHA256.Create())
-            {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(activationKey + "|" + computerId));
-                return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
-            }
+            return HardwareIdentity.ShortHash(activationKey + "|" + computerId);
         }
     }
 
@@ -865,29 +922,34 @@ namespace QlmControls.v10
 
     internal static class AdditionalParametersWriter
     {
-        /// <summary>Checks the overrides; the stand-in keys carry none, so they are valid and changeable.</summary>
+        /// <summary>
+        /// Checks the overrides in parameters: valid when the stored keys validate together; not
+        /// changeable when the licence already carries other overrides under name.
+        /// </summary>
         public static void Write(QlmLicense license, string parameters, string name, int index, ref bool valid, ref bool notChangeable, ref string message)
         {
-            valid = true;
-            notChangeable = false;
-            message = string.Empty;
+            string activationKey = string.Empty, computerKey = string.Empty, carried;
+            bool isFree = false, isPro = false;
+            license.ReadKeys(ref activationKey, ref computerKey);
+            valid = SingletonHolder538.CheckOverrides(license, activationKey, computerKey, ref isFree, ref isPro, ref message);
+            notChangeable = license.GetLicenseMetricByName(string.Empty, name, index, out carried) && carried != parameters;
         }
     }
 
     internal static class ExpiryDateGetter
     {
-        public static DateTime Get(QlmLicense license) { return license.ReleaseDate; }
+        public static DateTime Get(QlmLicense license) { return license.ExpiryDate; }
 
-        public static DateTime GetExpiryDate(QlmLicense license) { return license.ReleaseDate; }
+        public static DateTime GetExpiryDate(QlmLicense license) { return Get(license); }
     }
 
-    internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ClockSkewServerDate; } }
+    internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ActivationDate; } }
 
     internal static class RemainingDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
 
     internal static class LicenseDaysGetter { public static int Get(QlmLicense license) { return license.DaysLeft; } }
 
-    internal static class LicenseLimitGetter { public static int GetLimit(QlmLicense license) { return 1; } }
+    internal static class LicenseLimitGetter { public static int GetLimit(QlmLicense license) { return license.NumberOfLicenses; } }
 
     internal static class DateComparer { public static bool Check(DateTime a, DateTime b) { return a > b; } }
 
@@ -1009,13 +1071,7 @@ namespace QlmControls.v10
 
     internal static class SecureStringConverter
     {
-        public static SecureString Convert(string value)
-        {
-            var secure = new SecureString();
-            foreach (char c in value ?? string.Empty)
-                secure.AppendChar(c);
-            return secure;
-        }
+        public static SecureString Convert(string value) { return QlmProxySettingsFrm2.ToSecureString(value); }
     }
 
     // ------------------------------------------------------------------ hardware keys
@@ -1039,11 +1095,14 @@ namespace QlmControls.v10
         }
 
         /// <summary>A short hash of the machine id and the part named, so each binding gives its own id.</summary>
-        public static string Of(QlmHardware h, string part)
+        public static string Of(QlmHardware h, string part) { return ShortHash(h.MachineId + "|" + part); }
+
+        /// <summary>The first ten bytes of the text's SHA-256 hash, in hex.</summary>
+        public static string ShortHash(string text)
         {
             using (var sha = System.Security.Cryptography.SHA256.Create())
             {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(h.MachineId + "|" + part));
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(text));
                 return BitConverter.ToString(hash, 0, 10).Replace("-", string.Empty);
             }
         }
