@@ -134,6 +134,10 @@ namespace QlmLicenseLib
             return true;
         }
 
+        /// <summary>
+        /// A computer of the list is activated only when the key stored for it validates; no key
+        /// does.
+        /// </summary>
         public QlmActivationStatus GetActivationState(string computerID, out string emailKey)
         {
             emailKey = string.Empty;
@@ -144,7 +148,8 @@ namespace QlmLicenseLib
             XDocument doc = Load();
             emailKey = Read(doc, "Email");
             XElement computer = FindComputer(doc, computerID);
-            return computer != null && !string.IsNullOrEmpty((string)computer.Attribute("activationKey"))
+            string message = string.Empty;
+            return computer != null && License != null && License.ValidateLicenseKeys((string)computer.Attribute("activationKey"), string.Empty, computerID, ref message)
                 ? QlmActivationStatus.Activated
                 : QlmActivationStatus.NotActivated;
         }
