@@ -39,6 +39,8 @@ namespace QlmControls
         protected string proxyUser = string.Empty;
         protected string proxyDomain = string.Empty;
         protected string proxyPwd = string.Empty;
+        protected string proxyHost = string.Empty;
+        protected int proxyPort;
 
         /// <summary>
         /// A control shown read-only displays the stored licence and lets nothing be changed.
@@ -92,7 +94,7 @@ namespace QlmControls
         protected void ViewProxyInfo(Color backColor, Color backColor2)
         {
             using (QlmProxySettingsFrm2 frm = new QlmProxySettingsFrm2(proxyEnabled, proxyUser, proxyDomain,
-                QlmProxySettingsFrm2.ToSecureString(proxyPwd), string.Empty, 0))
+                QlmProxySettingsFrm2.ToSecureString(proxyPwd), proxyHost, proxyPort))
             {
                 frm.BackColor = backColor;
                 if (frm.ShowDialog(this) != DialogResult.OK)
@@ -101,6 +103,8 @@ namespace QlmControls
                 proxyUser = frm.proxyUser;
                 proxyDomain = frm.proxyDomain;
                 proxyPwd = QlmProxySettingsFrm2.ToUnsecureString(frm.proxyPwd);
+                proxyHost = frm.proxyHost;
+                proxyPort = frm.proxyPort;
                 if (baseProps.license != null)
                 {
                     baseProps.license.ProxyUser = proxyEnabled ? proxyUser : string.Empty;
