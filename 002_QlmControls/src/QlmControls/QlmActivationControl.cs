@@ -2678,7 +2678,7 @@ namespace QlmControls
             // 
             // headerPanel
             // 
-            this.headerPanel.BackColor = System.Drawing.Color.Gainsboro;
+            this.headerPanel.PrimaryColor = System.Drawing.Color.Gainsboro;
             this.headerPanel.SecondaryColor = System.Drawing.Color.WhiteSmoke;
             this.headerPanel.BorderColor = System.Drawing.Color.Gainsboro;
             this.headerPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
