@@ -110,7 +110,7 @@ namespace QlmLicenseLib
 				QlmFunctions.SetError(errorProvider1, edtEMailAddress, QlmStringTable.GetStringByID(55857));
 				return false;
 			}
-			QlmFunctions.SetError( errorProvider1, edtLastName, "" );
+			QlmFunctions.SetError( errorProvider1, edtEMailAddress, "" );
 
 			return true;
 		}
