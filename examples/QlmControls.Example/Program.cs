@@ -42,21 +42,24 @@ namespace QlmControls.Example
                 activation.QlmProductName = "Example";
                 activation.QlmWebServiceUrl = WebServiceUrl;
                 activation.QlmActivate += (sender, args) => Text = "Activation: " + args.message;
+                activation.QlmClose += Close;
                 AddTab(tabs, "Activation", activation);
 
                 QlmExpressLicenseValidationControl express = new QlmExpressLicenseValidationControl { Dock = DockStyle.Fill };
                 express.QlmProductID = 1;
                 express.QlmProductName = "Example";
+                express.QlmClose += Close;
                 AddTab(tabs, "Key validation", express);
 
                 QlmWebBasicActivationControl web = new QlmWebBasicActivationControl { Dock = DockStyle.Fill };
                 web.QlmProductID = 1;
                 web.QlmProductName = "Example";
                 web.QlmWebServiceUrl = WebServiceUrl;
+                web.QlmClose += Close;
                 AddTab(tabs, "Web activation", web);
 
                 TabPage parts = new TabPage("Parts");
-                QlmDropDown dropDown = new QlmDropDown { Location = new Point(16, 16), Size = new Size(240, 36) };
+                QlmDropDown dropDown = new QlmDropDown { Location = new Point(16, 16), Size = new Size(240, 36), ForeColor = SystemColors.ControlText };
                 dropDown.Items.AddRange(new object[] { "Access", "SQL Server", "XML" });
                 dropDown.RegisterEvents();
                 dropDown.SelectedIndex = 0;
@@ -77,7 +80,10 @@ namespace QlmControls.Example
                 {
                     string response;
                     using (CustomerInformationFrm frm = new CustomerInformationFrm())
-                        frm.Show(license, WebServiceUrl, Environment.MachineName, string.Empty, this, out response);
+                    {
+                        bool ok = frm.Show(license, WebServiceUrl, Environment.MachineName, string.Empty, this, out response);
+                        Console.WriteLine("Customer information: {0}, {1}", ok ? "OK" : "cancelled", response);
+                    }
                 };
                 parts.Controls.AddRange(new Control[] { dropDown, separator, panel, overlay, deactivate, customer });
                 tabs.TabPages.Add(parts);
