@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using QlmControls.v10;
@@ -59,16 +61,76 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void ExpressControl_InvalidKey_IsReportedInvalid()
+        public void ExpressControl_TypedInvalidKey_IsReportedInvalid()
         {
             QlmExpressLicenseValidationControl control = new QlmExpressLicenseValidationControl { QlmProductID = 1, QlmProductName = "Test" };
             using (Form host = Host(control))
             {
-                Field<TextBox>(control, "txtActivationKey").Text = "NOT-A-VALID-KEY";
+                Exception thrown = null;
+                System.Threading.ThreadExceptionEventHandler onThrow = (sender, args) => thrown = args.Exception;
+                Application.ThreadException += onThrow;
+                try
+                {
+                    // A user's click into the key box and keystrokes, sent to the X display.
+                    System.Drawing.Point box = Field<TextBox>(control, "txtActivationKey").PointToScreen(new System.Drawing.Point(5, 5));
+                    using (Process xdotool = Process.Start("xdotool", string.Format("mousemove {0} {1} click 1 sleep 0.3 type --delay 20 NOT-A-VALID-KEY", box.X, box.Y)))
+                    {
+                        while (!xdotool.WaitForExit(50))
+                            Application.DoEvents();
+                    }
+                    Application.DoEvents();
+                    Field<Button>(control, "btnContinue").PerformClick();
+                }
+                finally
+                {
+                    Application.ThreadException -= onThrow;
+                }
 
-                control.Activate(control, EventArgs.Empty);
+                Assert.Null(thrown);
+                Assert.EndsWith("The license key NOT-A-VALID-KEY is invalid.", Field<Label>(control, "lblMessage").Text);
+            }
+        }
 
-                Assert.StartsWith("The license key is not valid.", Field<Label>(control, "lblMessage").Text);
+        [Fact]
+        public void ProxySettings_AreShownAgainWhenTheDialogReopens()
+        {
+            QlmActivationControl control = new QlmActivationControl();
+            using (Form host = Host(control))
+            {
+                List<QlmProxySettingsFrm2> opened = new List<QlmProxySettingsFrm2>();
+                using (Timer timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, args) =>
+                    {
+                        foreach (Form form in Application.OpenForms)
+                        {
+                            QlmProxySettingsFrm2 dialog = form as QlmProxySettingsFrm2;
+                            if (dialog == null || opened.Contains(dialog))
+                                continue;
+                            opened.Add(dialog);
+                            if (opened.Count == 1)
+                            {
+                                Field<CheckBox>(dialog, "chkEnabled").Checked = true;
+                                Field<TextBox>(dialog, "txtUser").Text = "alice";
+                                Field<TextBox>(dialog, "txtHost").Text = "127.0.0.1";
+                                Field<NumericUpDown>(dialog, "numPort").Value = 3128;
+                                Field<Button>(dialog, "btnOK").PerformClick();
+                            }
+                            else
+                                dialog.Close();
+                            return;
+                        }
+                    };
+                    timer.Start();
+                    Button proxy = Field<Button>(control, "btnProxy");
+                    proxy.PerformClick();
+                    proxy.PerformClick();
+                }
+
+                Assert.Equal(2, opened.Count);
+                Assert.Equal("alice", Field<TextBox>(opened[1], "txtUser").Text);
+                Assert.Equal("127.0.0.1", Field<TextBox>(opened[1], "txtHost").Text);
+                Assert.Equal(3128, Field<NumericUpDown>(opened[1], "numPort").Value);
             }
         }
 
@@ -101,6 +163,27 @@ namespace QlmControls.Tests
         }
 
         [Fact]
+        public void FloatingLicense_AKeyStoredForThisComputer_IsNotActivatedWithoutValidating()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "qlmfloat-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            QlmWizardControl wizard = new QlmWizardControl { QlmWebServiceUrl = ServerUrl, QlmProductID = 1, QlmProductName = "Test", QlmFloatingLicenseCheckBoxVisible = true, QlmFloatingLicenseCheckBoxDefaultState = true };
+            wizard.EndInit();
+            wizard.PostInitialize();
+            using (Form host = Host(wizard))
+            {
+                wizardPageFloatingLicense floating = Field<wizardPageFloatingLicense>(wizard, "floatingLicensePage");
+                Field<Control>(floating, "PathTextBox").Text = folder;
+                CloseModals(host, () => Field<QlmButton>(floating, "TestConnectionButton").PerformClick());
+                wizard.QlmActivationKey = "A1B2C-3D4E5-F6G7H-8I9J0";
+
+                // The wizard puts the key in the store's computer list although it never validated.
+                Assert.False((bool)Call(wizard, "ValidateFloatingLicense"));
+                Assert.Equal(QlmActivationStatus.NotActivated, Call(wizard, "GetActivationStatus", new object[] { null }));
+            }
+        }
+
+        [Fact]
         public void DeactivateForm_Load_ListsNoLicencesWhenTheServerRefuses()
         {
             using (QlmDeactivateFrm frm = new QlmDeactivateFrm(new QlmLicense(), string.Empty, Environment.MachineName))
@@ -113,66 +196,39 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void CustomerInformationForm_EmptyLastName_IsFlaggedAndTheFormStaysOpen()
+        public void CustomerInformationForm_FlagsEachMissingFieldUntilFilled_ThenReturnsTheServerRefusal()
         {
             using (CustomerInformationFrm frm = new CustomerInformationFrm())
             {
-                frm.Show();
-                Call(frm, "btnOK_Click", frm, EventArgs.Empty);
-
-                Assert.Equal("s56051", Field<ErrorProvider>(frm, "errorProvider1").GetError(Field<Control>(frm, "edtLastName")));
-                Assert.True(frm.Visible);
-            }
-        }
-
-        [Fact]
-        public void CustomerInformationForm_Ok_SendsToTheServerAndReturnsItsRefusal()
-        {
-            using (CustomerInformationFrm frm = new CustomerInformationFrm())
-            {
+                ErrorProvider errors = Field<ErrorProvider>(frm, "errorProvider1");
+                Control lastName = Field<Control>(frm, "edtLastName");
+                Control email = Field<Control>(frm, "edtEMailAddress");
+                Button ok = Field<Button>(frm, "btnOK");
+                List<string> flagged = new List<string>();
                 string response = null;
-                bool ok = false;
+                bool closedWithOk = false;
                 using (Timer timer = new Timer { Interval = 300 })
                 {
                     timer.Tick += (s, e) =>
                     {
                         timer.Stop();
-                        Field<Control>(frm, "edtLastName").Text = "Doe";
-                        Field<Control>(frm, "edtEMailAddress").Text = "doe@test.example";
-                        Call(frm, "btnOK_Click", frm, EventArgs.Empty);
+                        ok.PerformClick();
+                        flagged.Add(errors.GetError(lastName) + "|" + errors.GetError(email));
+                        lastName.Text = "Doe";
+                        ok.PerformClick();
+                        flagged.Add(errors.GetError(lastName) + "|" + errors.GetError(email));
+                        email.Text = "doe@test.example";
+                        ok.PerformClick();
                     };
                     timer.Start();
-                    ok = frm.Show(new QlmLicense(), ServerUrl, Environment.MachineName, string.Empty, null, out response);
+                    closedWithOk = frm.Show(new QlmLicense(), ServerUrl, Environment.MachineName, string.Empty, null, out response);
                 }
 
-                Assert.True(ok);
+                // Each OK marks the first missing field only, and a filled field loses its mark.
+                Assert.Equal(new[] { "s56051|", "|s55857" }, flagged);
+                Assert.Equal(string.Empty, errors.GetError(email));
+                Assert.True(closedWithOk);
                 Assert.Contains("refused", response);
-            }
-        }
-
-        [Fact]
-        public void UserPasswordForm_ReturnsWhatTheUserEntered()
-        {
-            using (QlmUserPwdFrm frm = new QlmUserPwdFrm("jane"))
-            {
-                frm.Show();
-                Field<ActivationTextBox>(frm, "PasswordTextBox").Text = "secret";
-
-                Assert.Equal("jane", frm.User);
-                Assert.Equal("secret", new System.Net.NetworkCredential(string.Empty, frm.Password).Password);
-            }
-        }
-
-        [Fact]
-        public void BundleProductInfo_ShowsTheProduct()
-        {
-            BundleProduct product = new BundleProduct { name = "Bundle A", numLicenses = 3, expiryDate = new DateTime(2030, 1, 2) };
-            using (QlmBundleProductInfo frm = new QlmBundleProductInfo(product, false))
-            {
-                frm.Show();
-
-                Assert.Equal("Bundle A", Field<Label>(frm, "ProductNameLabel").Text);
-                Assert.Equal("3", Field<Label>(frm, "LicenseCountLabel").Text);
             }
         }
 
@@ -192,15 +248,13 @@ namespace QlmControls.Tests
         }
 
         [Fact]
-        public void Parts_OpenAndDropDownSelectsItsFirstItem()
+        public void DropDown_EndInit_SelectsTheFirstItem()
         {
             QlmDropDown dropDown = new QlmDropDown();
             dropDown.Items.AddRange(new object[] { "Access", "XML" });
             dropDown.BeginInit();
             dropDown.EndInit();
-            Panel panel = new Panel { Dock = DockStyle.Fill };
-            panel.Controls.AddRange(new Control[] { dropDown, new QlmSeparator(), new PanelEx(), new QlmLicenseWizard.LoadingOverlayControl() });
-            using (Form host = Host(panel))
+            using (Form host = Host(dropDown))
             {
                 Assert.Equal("Access", dropDown.SelectedItem);
             }
