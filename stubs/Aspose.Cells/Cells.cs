@@ -78,70 +78,6 @@ namespace Aspose.Cells
         }
 
         /// <summary>
-        /// The 0-based index of the last column that holds a value or formula, or -1 when there is none.
-        /// </summary>
-        public int MaxDataColumn
-        {
-            get
-            {
-                var max = -1;
-                foreach (var row in _rows.Values)
-                {
-                    foreach (var cell in row.Values.Reverse())
-                    {
-                        if (cell.HasData)
-                        {
-                            max = Math.Max(max, cell.Column);
-                            break;
-                        }
-                    }
-                }
-                return max;
-            }
-        }
-
-        /// <summary>
-        /// The 0-based index of the first row that holds a value or formula, or -1 when there is none.
-        /// </summary>
-        public int MinDataRow
-        {
-            get
-            {
-                foreach (var row in _rows)
-                {
-                    if (row.Value.Values.Any(x => x.HasData))
-                    {
-                        return row.Key;
-                    }
-                }
-                return -1;
-            }
-        }
-
-        /// <summary>
-        /// The 0-based index of the first column that holds a value or formula, or -1 when there is none.
-        /// </summary>
-        public int MinDataColumn
-        {
-            get
-            {
-                var min = int.MaxValue;
-                foreach (var row in _rows.Values)
-                {
-                    foreach (var cell in row.Values)
-                    {
-                        if (cell.HasData)
-                        {
-                            min = Math.Min(min, cell.Column);
-                            break;
-                        }
-                    }
-                }
-                return min == int.MaxValue ? -1 : min;
-            }
-        }
-
-        /// <summary>
         /// A range from its first 0-based row and column and its counts of rows and columns.
         /// </summary>
         public Range CreateRange(int firstRow, int firstColumn, int totalRows, int totalColumns)
@@ -317,8 +253,6 @@ namespace Aspose.Cells
             _style = style.Clone();
             Attach();
         }
-
-        internal void SetStyleInternal(Style style) => _style = style;
 
         internal void Load(object value, string formula, Style style)
         {

@@ -42,8 +42,8 @@ namespace Microsoft.Graph
             AuthenticationProvider = authenticationProvider;
         }
 
-        public string BaseUrl { get; }
-        public IAuthenticationProvider AuthenticationProvider { get; }
+        private string BaseUrl { get; }
+        private IAuthenticationProvider AuthenticationProvider { get; }
 
         public UserRequestBuilder Me => new UserRequestBuilder(BaseUrl + "/me", this);
         public DriveRequestBuilder Drive => new DriveRequestBuilder(BaseUrl + "/drive", this);
@@ -84,7 +84,7 @@ namespace Microsoft.Graph
             Client = client;
         }
 
-        public string RequestUrl { get; }
+        protected string RequestUrl { get; }
         protected GraphServiceClient Client { get; }
     }
 

@@ -14,14 +14,10 @@ namespace QlmLicenseLib
         private static readonly byte[] Mark = Encoding.ASCII.GetBytes("QLMPACK1");
 
         private readonly string path;
-        private readonly bool writable;
-        private readonly bool encrypted;
 
         public QlmExePacker(string path, bool writable, bool encrypted)
         {
             this.path = path;
-            this.writable = writable;
-            this.encrypted = encrypted;
         }
 
         /// <summary>

@@ -28,12 +28,8 @@ namespace Microsoft.Web.WebView2.WinForms
                 source = value;
                 Text = value == null ? string.Empty : value.ToString();
                 Invalidate();
-                if (SourceChanged != null)
-                    SourceChanged(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler SourceChanged;
 
         public CoreWebView2CreationProperties CreationProperties { get; set; }
 
@@ -62,10 +58,9 @@ namespace Microsoft.Web.WebView2.WinForms
     }
 
     /// <summary>
-    /// Options for the browser environment that the control creates (its user data folder).
+    /// Options for the browser environment that the control creates.
     /// </summary>
     public class CoreWebView2CreationProperties
     {
-        public string UserDataFolder { get; set; }
     }
 }

@@ -222,19 +222,6 @@ namespace QlmControls
             {
                 return Decrypt(cipherText, Convert.ToString(GetProxyKey()), GetProxyIV());
             }
-
-            public static string Encrypt(string plainText, string key, byte[] iv)
-            {
-                using (SHA256 sha = SHA256.Create())
-                using (Aes aes = Aes.Create())
-                {
-                    aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? string.Empty));
-                    aes.IV = iv;
-                    byte[] data = Encoding.UTF8.GetBytes(plainText ?? string.Empty);
-                    using (ICryptoTransform enc = aes.CreateEncryptor())
-                        return Convert.ToBase64String(enc.TransformFinalBlock(data, 0, data.Length));
-                }
-            }
         }
     }
 
