@@ -9,7 +9,7 @@ using QlmControls.v10;
 
 // The project's own helpers that sit in the licensing library's namespace: the secure settings
 // that the floating licence keeps, the default connection and bundle checks of the wizard, and
-// small utilities on the wizard's buttons. They work on the wizard and on the licensing stand-in.
+// small utilities on the wizard's buttons.
 
 namespace QlmLicenseLib
 {
