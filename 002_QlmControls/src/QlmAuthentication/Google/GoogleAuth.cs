@@ -1,6 +1,8 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Security;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -27,13 +29,13 @@ namespace QlmAuthentication.Google
         /// Signs the user in through the browser (the answer comes back to a local listener) and
         /// returns the profile. A given authorizationEndpoint replaces Google's default one.
         /// </summary>
-        public static async Task<GoogleResponse> Authenticate(string clientId, string clientSecret, string authorizationEndpoint)
+        public static async Task<GoogleResponse> Authenticate(string clientId, SecureString clientSecret, string authorizationEndpoint)
         {
             outputResult.Clear();
             string endpoint = string.IsNullOrEmpty(authorizationEndpoint) ? GoogleAuthConsts.OidcAuthorizationUrl : authorizationEndpoint;
             AuthorizationCodeFlow.Initializer initializer = new AuthorizationCodeFlow.Initializer(endpoint, GoogleAuthConsts.OidcTokenUrl)
             {
-                ClientSecrets = new ClientSecrets { ClientId = clientId, ClientSecret = clientSecret },
+                ClientSecrets = new ClientSecrets { ClientId = clientId, ClientSecret = new NetworkCredential(string.Empty, clientSecret).Password },
                 Scopes = new[] { "openid", "email", "profile" }
             };
             AuthorizationCodeInstalledApp app = new AuthorizationCodeInstalledApp(new AuthorizationCodeFlow(initializer), new LocalServerCodeReceiver());

@@ -447,7 +447,7 @@ namespace QlmControls.v10
                 Reset();
 
                 // Async authentication
-                GoogleResponse response = await GoogleAuth.Authenticate(this.GoogleClientID, new System.Net.NetworkCredential(string.Empty, this.GoogleClientSecret).Password, this.GoogleAuthorizationEndpoint);
+                GoogleResponse response = await GoogleAuth.Authenticate(this.GoogleClientID, this.GoogleClientSecret, this.GoogleAuthorizationEndpoint);
                 // Verified changes only when Google reports success. A failed response leaves it
                 // at its previous value. The e-mail match ignores case, so "User@x" matches
                 // "user@x".

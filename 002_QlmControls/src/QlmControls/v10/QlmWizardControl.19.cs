@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Xml.Serialization;
 
 using QlmLicenseLib;
+using QlmUtils = QlmLicenseLib;
 
 namespace QlmControls.v10
 {
@@ -96,7 +97,7 @@ namespace QlmControls.v10
 			get
 			{
 				if (welcomePage != null)
-					return QlmUtils.GetButtonImage(welcomePage.nextButton);
+					return QlmUtils.QlmUtils.GetButtonImage(welcomePage.nextButton);
 				return null;
 			}
 			set
@@ -106,9 +107,9 @@ namespace QlmControls.v10
 					if (welcomePage != null)
 					{
 						if (value != null)
-							QlmUtils.SetButtonImage(welcomePage.nextButton, value);
+							QlmUtils.QlmUtils.SetButtonImage(welcomePage.nextButton, value);
 						else
-							QlmUtils.SetButtonImage(welcomePage.nextButton, QlmControlResourceBitmaps.activate_48x48_blue);
+							QlmUtils.QlmUtils.SetButtonImage(welcomePage.nextButton, QlmControlResourceBitmaps.activate_48x48_blue);
 					}
 				}
 				catch { }
@@ -129,7 +130,7 @@ namespace QlmControls.v10
 			get
 			{
 				if (welcomePage != null)
-					return QlmUtils.GetButtonImage(welcomePage.finishButton);
+					return QlmUtils.QlmUtils.GetButtonImage(welcomePage.finishButton);
 				return null;
 			}
 			set
@@ -139,9 +140,9 @@ namespace QlmControls.v10
 					if (welcomePage != null)
 					{
 						if (value != null)
-							QlmUtils.SetButtonImage(welcomePage.finishButton, value);
+							QlmUtils.QlmUtils.SetButtonImage(welcomePage.finishButton, value);
 						else
-							QlmUtils.SetButtonImage(welcomePage.finishButton, QlmControlResourceBitmaps.deactivate_48x48_blue);
+							QlmUtils.QlmUtils.SetButtonImage(welcomePage.finishButton, QlmControlResourceBitmaps.deactivate_48x48_blue);
 					}
 				}
 				catch { }
@@ -233,16 +234,16 @@ namespace QlmControls.v10
 			// activate image, and exceptions are discarded.
 			get
 			{
-				return QlmUtils.GetButtonImage(activationMethodPage.buttonOnline);
+				return QlmUtils.QlmUtils.GetButtonImage(activationMethodPage.buttonOnline);
 			}
 			set
 			{
 				try
 				{
 					if (value != null)
-						QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, value);
+						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, value);
 					else
-						QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, QlmControlResourceBitmaps.activate_48x48_blue);
+						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOnline, QlmControlResourceBitmaps.activate_48x48_blue);
 				}
 				catch { }
 			}
@@ -260,16 +261,16 @@ namespace QlmControls.v10
 			// offline image, and exceptions are discarded.
 			get
 			{
-				return QlmUtils.GetButtonImage(activationMethodPage.buttonOffline);
+				return QlmUtils.QlmUtils.GetButtonImage(activationMethodPage.buttonOffline);
 			}
 			set
 			{
 				try
 				{
 					if (value != null)
-						QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, value);
+						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, value);
 					else
-						QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, QlmControlResourceBitmaps.cloud_offline_48x48_blue);
+						QlmUtils.QlmUtils.SetButtonImage(activationMethodPage.buttonOffline, QlmControlResourceBitmaps.cloud_offline_48x48_blue);
 				}
 				catch { }
 			}
@@ -802,7 +803,7 @@ namespace QlmControls.v10
 			get { return deactivationPage.secondaryButton.Text; }
 			// Every caption change also calls ScaleControl on the button with factor 1.25, after
 			// the new text is set.
-			set { deactivationPage.secondaryButton.Text = value; QlmUtils.ScaleControl(this, deactivationPage.secondaryButton, 1.25d); }
+			set { deactivationPage.secondaryButton.Text = value; QlmUtils.QlmUtils.ScaleControl(this, deactivationPage.secondaryButton, 1.25d); }
 		}
 
 		/// <summary>
