@@ -69,8 +69,8 @@ namespace EGSummitNetComp
 
 
                 // Sized from Content-Length plus one spare byte, so a reply of 1000 bytes gets a
-                // 1001-byte buffer. A missing length (-1) gives a one-byte buffer, and a reply
-                // longer than the buffer cannot be read in full.
+                // 1001-byte buffer. A missing length (-1) gives an empty buffer, so nothing of such
+                // a reply is saved, and a reply longer than the buffer cannot be read in full.
                 byte[] readbytes = new byte[checked((int)response.ContentLength + 1)];
                 int innercounter = 0;
 
