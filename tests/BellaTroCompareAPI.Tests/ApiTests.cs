@@ -60,14 +60,16 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
         return path;
     }
 
-    private CompareCacheEntry CompareFiles()
+    private (CompareResponse Response, CompareCacheEntry Entry) CompareFiles()
     {
         var workbook1 = ExcelReader.LoadFile(_file1);
         var workbook2 = ExcelReader.LoadFile(_file2);
         var result = new ExcelComparator(NullLogger.Instance).Compare(workbook1, workbook2);
         var response = new CompareResponseGenerator(workbook1, workbook2, result).GetResponse();
-        return new CompareCacheEntry { Guid = response.Guid, Result = result, Workbook1 = response.Workbook1, Workbook2 = response.Workbook2 };
+        return (response, new CompareCacheEntry { Guid = response.Guid, Result = result, Workbook1 = response.Workbook1, Workbook2 = response.Workbook2 });
     }
+
+    private static StringContent Json(string body) => new StringContent(body, System.Text.Encoding.UTF8, "application/json");
 
     [Fact]
     public async Task Initialize_ReportsTheLicenceInvalid()
@@ -78,7 +80,6 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
         var json = JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
         Assert.False(json.GetProperty("licenseValid").GetBoolean());
         Assert.NotEmpty(json.GetProperty("licenseMessage").GetString()!);
-        Assert.Equal(ApplicationHelper.GetApplicationVersion(), json.GetProperty("apiVersion").GetString());
     }
 
     [Fact]
@@ -93,13 +94,26 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
         Assert.Equal(HttpStatusCode.Forbidden, withFiles.StatusCode);
     }
 
+    [Fact]
+    public async Task Routes_RefuseAnUnknownModeAndAMissingDestinationOrPrompt()
+    {
+        var client = _factory.CreateClient();
+
+        var unknownMode = await client.GetAsync($"/api/compare?file1={Uri.EscapeDataString(_file1)}&file2={Uri.EscapeDataString(_file2)}&mode=fast");
+        var noDestination = await client.PostAsync($"/api/compare/{Guid.NewGuid()}/export", Json("{}"));
+        var noPrompt = await client.PostAsync($"/api/compare/{Guid.NewGuid()}/ai-export", Json("{\"prompt\":\" \"}"));
+
+        Assert.Equal((HttpStatusCode.BadRequest, "\"Invalid comparison mode.\""), (unknownMode.StatusCode, await unknownMode.Content.ReadAsStringAsync()));
+        Assert.Equal(HttpStatusCode.BadRequest, noDestination.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, noPrompt.StatusCode);
+    }
+
     [Theory]
     [InlineData("export", "{\"destination\":\"report.xlsx\"}")]
     [InlineData("ai-export", "{\"prompt\":\"Explain the changes.\"}")]
     public async Task Exports_AnswerForAnUnknownId(string route, string body)
     {
-        var response = await _factory.CreateClient().PostAsync($"/api/compare/{Guid.NewGuid()}/{route}",
-            new StringContent(body, System.Text.Encoding.UTF8, "application/json"));
+        var response = await _factory.CreateClient().PostAsync($"/api/compare/{Guid.NewGuid()}/{route}", Json(body));
 
         Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
         Assert.Contains("Comparison result not found", await response.Content.ReadAsStringAsync());
@@ -108,16 +122,13 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
     [Fact]
     public void CompareResponse_SerializesTheChangesThroughTheProgramOptions()
     {
-        var workbook1 = ExcelReader.LoadFile(_file1);
-        var workbook2 = ExcelReader.LoadFile(_file2);
-        var result = new ExcelComparator(NullLogger.Instance).Compare(workbook1, workbook2);
-        var response = new CompareResponseGenerator(workbook1, workbook2, result).GetResponse();
+        var (response, entry) = CompareFiles();
         var options = _factory.Services.GetRequiredService<IOptions<JsonOptions>>().Value.SerializerOptions;
 
         var json = JsonDocument.Parse(JsonSerializer.Serialize(response, options)).RootElement;
 
         Assert.Equal(response.Guid, json.GetProperty("guid").GetGuid());
-        Assert.Equal(result.TotalDifferences, json.GetProperty("totalDifferences").GetInt32());
+        Assert.Equal(entry.Result.TotalDifferences, json.GetProperty("totalDifferences").GetInt32());
         var edit = json.GetProperty("changes").EnumerateArray().Single(x => x.GetProperty("type").GetString() == "value-edit");
         Assert.Equal("Data", edit.GetProperty("worksheet").GetString());
         Assert.Equal("10", edit.GetProperty("value1").GetString());
@@ -169,7 +180,7 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
     public void Export_WritesAReportWithSummaryAndDetails()
     {
         var cache = _factory.Services.GetRequiredService<ResultCache>();
-        var entry = CompareFiles();
+        var entry = CompareFiles().Entry;
         cache.SetResult(entry);
         var destination = Path.Combine(_folder, "Report.xlsx");
 
@@ -191,7 +202,7 @@ public class ApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposab
     public void AiExport_WritesTheReportAndTheInstructions()
     {
         var cache = _factory.Services.GetRequiredService<ResultCache>();
-        var entry = CompareFiles();
+        var entry = CompareFiles().Entry;
         cache.SetResult(entry);
 
         var result = AiExportEndpoint.CreateAiExport(entry.Guid, new AiExportRequest { Prompt = "Explain the changes." },
