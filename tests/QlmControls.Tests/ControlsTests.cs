@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -71,15 +70,9 @@ namespace QlmControls.Tests
                 Application.ThreadException += onThrow;
                 try
                 {
-                    // A user's click into the key box and keystrokes, sent to the X display.
-                    System.Drawing.Point box = Field<TextBox>(control, "txtActivationKey").PointToScreen(new System.Drawing.Point(5, 5));
-                    using (Process xdotool = Process.Start("xdotool", string.Format("mousemove {0} {1} click 1 sleep 0.3 type --delay 20 NOT-A-VALID-KEY", box.X, box.Y)))
-                    {
-                        while (!xdotool.WaitForExit(50))
-                            Application.DoEvents();
-                    }
-                    Application.DoEvents();
-                    Field<Button>(control, "btnContinue").PerformClick();
+                    X11.Click(Field<TextBox>(control, "txtActivationKey"));
+                    X11.Type("NOT-A-VALID-KEY");
+                    X11.Click(Field<Button>(control, "btnContinue"));
                 }
                 finally
                 {
