@@ -733,8 +733,13 @@ namespace QlmLicenseLib
             return null;
         }
 
+        /// <summary>
+        /// No licence id: the server refuses. The call has no message to return, so the refusal
+        /// goes to the library's log.
+        /// </summary>
         public string GetLicenseIdFromKey(string webServiceUrl, string key, out string computerKey)
         {
+            QlmLicenseLogger.Write(1, 0, "QlmLicense", LicenseServer.Refuse(webServiceUrl));
             computerKey = string.Empty;
             return string.Empty;
         }
