@@ -136,7 +136,7 @@ namespace QlmControls.Tests
         [Fact]
         public void Back_ReturnsToThePageBefore()
         {
-            Run(new string[0], (x, process) =>
+            int code = Run(new string[0], (x, process) =>
             {
                 IntPtr wizard = WaitForWizard(x, process);
                 x.Click(x.WaitForWindow("Next", process, 0, wizard));
@@ -145,6 +145,7 @@ namespace QlmControls.Tests
                 x.WaitForWindow("Installed version", process, 0, wizard);
                 x.CloseByWindowManager(wizard);
             });
+            Assert.Equal(1, code);
         }
 
         /// <summary>
