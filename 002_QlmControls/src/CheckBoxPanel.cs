@@ -101,8 +101,8 @@ internal class CheckBoxPanel : Panel
             // The flag stops re-entry, because resizing and moving the children inside an
             // auto-sized panel can raise OnResize again before this pass finishes.
             this.inResize = true;
-            // The text box stays disabled while its text is empty, but this is only recalculated
-            // on resize, not when Text changes.
+            // The text box stays disabled while its text is empty; this is recalculated on resize
+            // and when Text changes.
             textBox.Enabled = !string.IsNullOrEmpty(textBox.Text);
             textBox.Top = 0;
             // With the zero padding and margin set in the constructor, a 20-pixel-high panel gives
@@ -158,9 +158,9 @@ internal class CheckBoxPanel : Panel
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public Color TextColor
     {
-        // The getter and setter both use BackColor, so changing TextColor repaints the background.
-        get { return this.BackColor; }
-        set { this.BackColor = value; }
+        // The getter and setter both use the text box's ForeColor.
+        get { return this.textBox.ForeColor; }
+        set { this.textBox.ForeColor = value; }
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -209,7 +209,11 @@ internal class CheckBoxPanel : Panel
     public override string Text
     {
         get { return this.textBox.Text; }
-        set { this.textBox.Text = value; }
+        set
+        {
+            this.textBox.Text = value;
+            this.textBox.Enabled = !string.IsNullOrEmpty(this.textBox.Text);
+        }
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -256,9 +260,9 @@ internal class CheckBoxPanel : Panel
 
         borderSize = 3;
 
-        // The square is sized from the width of the repaint area. For a full 16-pixel repaint it
-        // is filled at 0..16, with the highlight rectangle at 0..15.
-        checkRect = e.ClipRectangle;
+        // The square is sized from the width of the check box. For the 16-pixel box it is filled
+        // at 0..16, with the highlight rectangle at 0..15.
+        checkRect = c.ClientRectangle;
         checkSize = checkRect.Width;
 
         // Fill the CheckBox with its BackColor.
@@ -284,9 +288,9 @@ internal class CheckBoxPanel : Panel
                 innerBorder.Dispose();
         }
 
-        // The two diagonals appear only while the panel is enabled, so setting ReadOnly hides
-        // them. With borderSize 3 and size 16 they run (3,3)-(13,13) and (3,13)-(13,3).
-        if ((this.Enabled))
+        // The two diagonals appear only while the panel is enabled and the box is checked, so
+        // setting ReadOnly hides them. With borderSize 3 and size 16 they run (3,3)-(13,13) and (3,13)-(13,3).
+        if ((this.Enabled && c.Checked))
         {
             outerBorder = new Pen(borderColor, 2f);
             try
