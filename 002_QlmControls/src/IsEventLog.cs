@@ -165,8 +165,10 @@ public partial class IsEventLog : IDisposable
 	{
 		get{return(m_bLogToNTEventLog);}
 		set{
-			// Setting false leaves m_eventLog as it is, so WriteNTEvent keeps writing to it.
+			// Setting false clears m_eventLog, so WriteNTEvent stops writing to it.
 			m_bLogToNTEventLog = value;
+			if (value==false)
+				m_eventLog = null;
 			if (value==true)
 			{
 				// The source is registered with the same name as the log. Creating a source needs
