@@ -35,12 +35,16 @@ namespace PelreBex
             // before the server is contacted.
             try
             {
-                MailMessage mail = new MailMessage(from, to, subject, body);
-                data = new Attachment(attachment);
-                mail.Attachments.Add(data);
-                SmtpClient SmtpServer = new SmtpClient(smtpServer);                
-                SmtpServer.Send(mail);
-                retVal = true;
+                using (MailMessage mail = new MailMessage(from, to, subject, body))
+                {
+                    data = new Attachment(attachment);
+                    mail.Attachments.Add(data);
+                    using (SmtpClient SmtpServer = new SmtpClient(smtpServer))
+                    {
+                        SmtpServer.Send(mail);
+                    }
+                    retVal = true;
+                }
             }
             catch (Exception ex)
             {
