@@ -260,10 +260,9 @@ namespace PelreBex
                                 EnumPrimaryDesktopBounds(ref x, ref y, ref width, ref height);
                                 if (positionExtendedRight)
                                 {
-                                    // With positionExtendedRight, x is taken as the primary's left
-                                    // edge, not its right edge. dmPosition.y is left as read from
-                                    // the registry.
-                                    dm.dmPosition.x = x;
+                                    // With positionExtendedRight, x is set to the primary's right
+                                    // edge. dmPosition.y is left as read from the registry.
+                                    dm.dmPosition.x = x + width;
                                 }
                                 else
                                 {
