@@ -966,7 +966,7 @@ namespace PelreBex
             {
                 var email = match.ToString().Trim();
                 if (PelreBexCom.IsEmptyString(email)) continue;
-                if (email.Contains("@", StringComparison.OrdinalIgnoreCase)) continue;
+                if (!email.Contains("@", StringComparison.OrdinalIgnoreCase)) continue;
                 try
                 {
                     MailboxAddress mailbox = MailboxAddress.Parse(options, email);
