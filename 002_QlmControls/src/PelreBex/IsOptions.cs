@@ -758,7 +758,7 @@ namespace PelreBex
             }
             else
             {
-              newOption = GetChild(IsApp.ATTRIBUTE_GUIDE, strGuide);
+              newOption = GetChild(childNode.Name, IsApp.ATTRIBUTE_GUIDE, strGuide);
             }
 
             if (newOption == null)
