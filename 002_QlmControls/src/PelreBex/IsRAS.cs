@@ -164,10 +164,10 @@ namespace PelreBex
         #region DllImports
 
         /// <summary>
-        /// This ANSI entry point is used by LoadConnections through a single struct, while
-        /// GetActiveConnections uses the CharSet.Auto version with an array.
+        /// This entry point is used by LoadConnections through a single struct, while
+        /// GetActiveConnections uses the version with an array.
         /// </summary>
-        [DllImport("Rasapi32.dll", EntryPoint = "RasEnumConnectionsA", SetLastError = true)]
+        [DllImport("Rasapi32.dll", EntryPoint = "RasEnumConnections", CharSet = CharSet.Auto, SetLastError = true)]
         internal static extern int RasEnumConnectionsA(ref RASCONN r, ref int c, ref int p);
 
         [DllImport("rasapi32.dll", SetLastError = true, CharSet = CharSet.Auto)]
@@ -570,6 +570,7 @@ namespace PelreBex
             Params.szPassword = password;
             // No notifier is passed, so the call returns only when dialing ends. The handle is
             // written straight into rasHandle for later use by Disconnect(bool).
+            this.rasHandle = IntPtr.Zero;
             retCode = RasDial(IntPtr.Zero, null, ref Params, -1, rasD, ref this.rasHandle);
 
             // Only a nonzero code fills errorMsg. On success it keeps whatever the caller passed
@@ -577,6 +578,11 @@ namespace PelreBex
             if (retCode != (int)RasConstants.NoError)
             {
                 errorMsg = GetErrorMessage((uint)retCode);
+                if (this.rasHandle != IntPtr.Zero)
+                {
+                    RasHangUp(this.rasHandle);
+                    this.rasHandle = IntPtr.Zero;
+                }
             }
             return retCode;
         }
