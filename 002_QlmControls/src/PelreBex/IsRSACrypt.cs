@@ -196,6 +196,7 @@ namespace PelreBex
                 // set the signing algorithm if we're using sha256
                 CryptoConfig.AddAlgorithm(typeof(RsaPkCs1Sha256SignatureDescription), new string[] { "http://www.w3.org/2001/04/xmldsig-more#rsa-sha256" });
                 signedXml.SignedInfo.SignatureMethod = "http://www.w3.org/2001/04/xmldsig-more#rsa-sha256";
+                m_RSACngProvider.ImportParameters(m_RSAProvider.ExportParameters(true));
                 signedXml.SigningKey = m_RSACngProvider;
             }
             else
