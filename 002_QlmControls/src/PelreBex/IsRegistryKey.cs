@@ -44,7 +44,7 @@ namespace PelreBex
                     // Only a value whose type name matches Int32 goes through Convert.ToInt32.
                     // Every other value is handed to RegistryKey.SetValue unchanged, which picks
                     // the registry kind itself.
-                    string strType = keyValue.GetType().ToString();
+                    string strType = keyValue.GetType().Name;
                     if (IsStringUtil.eqNoCaseTrim((object)strType, (object)"Int32"))
                         key.SetValue(name, (object)Convert.ToInt32(keyValue));
                     else
@@ -300,7 +300,7 @@ namespace PelreBex
             try
             {
                 if (oValue != null)
-                    str2 = oValue.GetType().ToString();
+                    str2 = oValue.GetType().Name;
                 if (IsStringUtil.eqNoCaseTrim((object)str2, (object)"Int32"))
                 {
                     str2 = "REG_DWORD";
