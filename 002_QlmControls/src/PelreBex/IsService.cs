@@ -167,11 +167,11 @@ namespace PelreBex
             IntPtr scmHandle = OpenSCManager(null, null, (int)SCManagerAccess.GenericAll);
             // The native calls return a zero handle on failure. Win32Exception with no arguments
             // picks up the last error, which SetLastError = true preserves.
-            if (scmHandle.ToInt32() <= 0)
+            if (scmHandle == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             IntPtr serviceHandle = OpenService(scmHandle, ServiceName, (int)ServiceAccessRights.QueryConfig);
-            if (serviceHandle.ToInt32() <= 0)
+            if (serviceHandle == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             // query the service configuration (inc. service type)
@@ -204,7 +204,7 @@ namespace PelreBex
             info.binaryPathName = Marshal.PtrToStringAuto(infoInternal.binaryPathName);
             info.loadOrderGroup = Marshal.PtrToStringAuto(infoInternal.loadOrderGroup);
             info.tagID = infoInternal.tagID;
-            info.dependencies = Marshal.PtrToStringAuto(infoInternal.dependencies);
+            info.dependencies = PtrToMultiString(infoInternal.dependencies);
             info.startName = Marshal.PtrToStringAuto(infoInternal.startName);
             info.displayName = Marshal.PtrToStringAuto(infoInternal.displayName);
 
@@ -214,6 +214,23 @@ namespace PelreBex
             return info;
         }
 
+
+        private static string PtrToMultiString(IntPtr ptr)
+        {
+            if (ptr == IntPtr.Zero)
+                return null;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            long offset = 0;
+            while (true)
+            {
+                string s = Marshal.PtrToStringAuto(new IntPtr(ptr.ToInt64() + offset));
+                if (string.IsNullOrEmpty(s))
+                    break;
+                sb.Append(s).Append('\0');
+                offset += (long)(s.Length + 1) * Marshal.SystemDefaultCharSize;
+            }
+            return sb.ToString();
+        }
 
         /// <summary>
         /// Change the statup type of an already installed service. The service need not be running.
@@ -232,13 +249,13 @@ namespace PelreBex
                 null, null,
                 (int)SCManagerAccess.GenericAll);
 
-            if (scm.ToInt32() <= 0)
+            if (scm == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             IntPtr service = OpenService(
                 scm, ServiceName, (int)ServiceAccessRights.ChangeConfig);
 
-            if (service.ToInt32() <= 0)
+            if (service == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             // Every field except the start type is passed back with the values just read, so only
@@ -275,13 +292,13 @@ namespace PelreBex
                 null, null,
                 (int)SCManagerAccess.GenericAll);
 
-            if (scm.ToInt32() <= 0)
+            if (scm == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             IntPtr service = OpenService(
                 scm, strServiceName, (int)ServiceAccessRights.ChangeConfig);
 
-            if (service.ToInt32() <= 0)
+            if (service == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             // The struct holds only the string. Marshalling passes it as a pointer to text, which
@@ -309,13 +326,13 @@ namespace PelreBex
                 null, null,
                 (int)SCManagerAccess.GenericAll);
 
-            if (scm.ToInt32() <= 0)
+            if (scm == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             IntPtr service = OpenService(
                 scm, strServiceName, (int)ServiceAccessRights.ChangeConfig);
 
-            if (service.ToInt32() <= 0)
+            if (service == IntPtr.Zero)
                 throw new System.ComponentModel.Win32Exception();
 
             // caclulate new service type
@@ -399,6 +416,7 @@ namespace PelreBex
                 EventLogger.Log(ex, "A IsService.StartBase exception occurred starting service '" + serviceName + "'", 20, csUtilityName);
             }
 
+            sc.Refresh();
             return bRet;
         }
 
@@ -525,6 +543,7 @@ namespace PelreBex
                 EventLogger.Log(ex, "Exception stopping service '" + serviceName + "'", 55, csUtilityName);
             }
 
+            sc.Refresh();
             return bRet;
         }
 
