@@ -220,9 +220,9 @@ namespace PelreBex
                     // rewrite.
                     if (isChanged == true)
                     {
-                        // Only the backup name is reported here; this method never copies the
-                        // original to that name.
+                        // The original is copied to the backup name before it is rewritten.
                         var backupFile = Path.ChangeExtension(appSettingsPath, IsResourceManager.GetString("BackupFileExtension"));
+                        File.Copy(appSettingsPath, backupFile, true);
                         if (messages != null)
                         {
                             IsMessages.Append(messages, IsResourceManager.GetString("SavedFileMessage") + backupFile);
