@@ -58,7 +58,7 @@ namespace PelreBex
 				{
 					for (var i = 0; i < paths.Length - 1; i++)
 					{
-						var fullSubPath = DirectoryUtils.GetRealPath(fullPath);
+						var fullSubPath = Path.GetDirectoryName(fullPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
 
 						if (fullSubPath == null)
 						{
@@ -70,9 +70,9 @@ namespace PelreBex
 
 					// For a nested path like "/a/b", the parent is registered first with
 					// parentPoolName and without forceRecreate, so appcmd can add the child
-					// beneath it. The parent call receives the full applicationPath, not the
-					// parent segment.
-					CreateIISApplication(siteName, applicationPath, fullPath, parentPoolName, messages);
+					// beneath it. The parent call receives the first segment, whose folder lies
+					// one level up for each segment below it.
+					CreateIISApplication(siteName, "/" + paths[0], fullPath, parentPoolName, messages);
 				}
 
 				var appFullPath = siteName + applicationPath;
