@@ -134,8 +134,8 @@ namespace PelreBex
         }
 
         /// <summary>
-        /// Every exception is caught and not rethrown, so the caller gets no indication of success
-        /// or failure.
+        /// Every failure is rethrown as InvalidOperationException carrying a readable message, so
+        /// the caller learns that signing or timestamping did not complete.
         /// </summary>
         public static void SignWithThumbprint(String appPath, String thumbprint, String timestampUrl)
         {
@@ -164,10 +164,11 @@ namespace PelreBex
             catch (CryptographicException exp)
             {
                 String message = Kit.Format(ResxStr.SignToolErrorMsg, exp.GetFirstErrorMessage());
+                throw new InvalidOperationException(message, exp);
             }
             catch (Exception exp)
             {
-                exp.GetFirstErrorMessage();
+                throw new InvalidOperationException(exp.GetFirstErrorMessage(), exp);
             }
             finally
             {
