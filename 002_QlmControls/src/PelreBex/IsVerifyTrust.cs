@@ -19,7 +19,7 @@ namespace PelreBex
 		const uint WTD_REVOCATION_CHECK_CHAIN = 0x40;
 
 		[DllImport("wintrust.dll", EntryPoint = "WinVerifyTrust", CharSet = CharSet.Unicode, ExactSpelling = true)]
-		static extern int WinVerifyTrust(IntPtr hwnd, Guid pgActionID, ref TrustData pWVTData);
+		static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, ref TrustData pWVTData);
 
 		[StructLayout(LayoutKind.Sequential)]
 		struct FileTrustInfo
