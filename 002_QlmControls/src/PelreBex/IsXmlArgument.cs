@@ -101,9 +101,9 @@ namespace PelreBex
                 XmlDocument xdoc = new XmlDocument();
                 // Null resolver stops external DTDs and entities from being fetched while parsing.
                 xdoc.XmlResolver = null;
-                // XmlDocument.Load(string) takes the argument as a file path or URI, not as XML
-                // text.
-                xdoc.Load(fragment);
+                // XmlDocument.LoadXml(string) takes the argument as XML text, not as a file path
+                // or URI.
+                xdoc.LoadXml(fragment);
                 // Only top-level sibling nodes are scanned, so attributes of nested elements never
                 // reach the table.
                 XmlNode node = xdoc.FirstChild;
