@@ -279,9 +279,8 @@ namespace PelreBex
         }
         public static void AddBoolAttribute(XmlDocument doc, XmlNode xmlNode, string strAttribute, bool bValue)
         {
-            // The stored text is the output of IsEncrypt.EncryptSilent, not the plain string from
-            // IsBoolean.BoolToString.
-            string strAttrValue = IsEncrypt.EncryptSilent(IsBoolean.BoolToString(bValue));
+            // The stored text is the plain string from IsBoolean.BoolToString.
+            string strAttrValue = IsBoolean.BoolToString(bValue);
             try
             {
                 if (xmlNode != null)
