@@ -78,6 +78,7 @@ namespace PelreBex
             {
                 if (m_xmlWriter != null)
                 {
+                    m_xmlWriter.Close();
                     // Before a new writer replaces the existing one, the report already on disk is
                     // read and its status is updated with an empty code and description. This only
                     // happens on a second or later call to Initialize.
@@ -364,6 +365,7 @@ namespace PelreBex
                 // The number is written as a culture-sensitive ToString here, whereas AddMessage
                 // uses XmlConvert.
                 AttributeSetter.mjz(m_xmlDocument, Message, StringResolver.jxd(40080), m_nMessages.ToString());
+                m_nMessages++;
 
                 ChildNodeFinder.lyl(m_xmlDocument, Message, StringResolver.jxd(34774)).InnerText = strDescription;
                 ChildNodeFinder.lyl(m_xmlDocument, Message, StringResolver.jxd(34785)).InnerText = string.Empty;
@@ -386,9 +388,9 @@ namespace PelreBex
         {
             get
             {
-                // This reports one more than the stored count. After two AddMessage calls it
-                // returns 3, and after an InsertMessage into a node with 3 children it returns 4.
-                return m_nMessages + 1;
+                // This reports the stored count. After two AddMessage calls it
+                // returns 2, and after an InsertMessage into a node with 3 children it returns 4.
+                return m_nMessages;
             }
         }
 
