@@ -599,12 +599,12 @@ namespace PelreBex
                     // the Replace below removing each match that has been handled.
                     iStartPos = body.IndexOf(SRC_TOKEN);
 
-                    if (iStartPos > 0)
+                    if (iStartPos >= 0)
                     {
                         // find the end of the filename
                         iEndPos = body.IndexOf(END_SRC_TOKEN, iStartPos + SRC_TOKEN.Length);
 
-                        if (iEndPos <= 0) { continue; }
+                        if (iEndPos <= 0) { break; }
 
                         sFileName = body.Substring(iStartPos + SRC_TOKEN.Length, iEndPos - (iStartPos + SRC_TOKEN.Length));
 
