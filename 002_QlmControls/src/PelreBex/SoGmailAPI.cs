@@ -191,11 +191,10 @@ namespace PelreBex
             {
                 recipient = recipientsAll[i];
 
-                // Only entries that are exactly "@" are skipped. A trailing ';' or ',' leaves an
-                // empty entry, and MailAddress rejects it with an exception. That exception is
-                // thrown before the try block, so it reaches the caller rather than the result
-                // object.
-                if (string.Compare(recipient, "@", true) != 0)
+                // Empty entries, left by a trailing or doubled ';' or ',', and entries that are
+                // exactly "@" are skipped. Any other address MailAddress rejects throws before
+                // the try block, so it reaches the caller rather than the result object.
+                if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                 {
                     mailMessage.To.Add(new MailAddress(recipient));
                 }
@@ -208,7 +207,7 @@ namespace PelreBex
                 {
                     recipient = recipientsAll[i];
 
-                    if (string.Compare(recipient, "@", true) != 0)
+                    if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                     {
                         mailMessage.CC.Add(new MailAddress(recipient));
                     }
@@ -222,7 +221,7 @@ namespace PelreBex
                 {
                     recipient = recipientsAll[i];
 
-                    if (string.Compare(recipient, "@", true) != 0)
+                    if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                     {
                         mailMessage.Bcc.Add(new MailAddress(recipient));
                     }
@@ -370,7 +369,7 @@ namespace PelreBex
             {
                 recipient = recipientsAll[i];
 
-                if (string.Compare(recipient, "@", true) != 0)
+                if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                 {
                     mailMessage.To.Add(new MailAddress(recipient));
                 }
@@ -383,7 +382,7 @@ namespace PelreBex
                 {
                     recipient = recipientsAll[i];
 
-                    if (string.Compare(recipient, "@", true) != 0)
+                    if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                     {
                         mailMessage.CC.Add(new MailAddress(recipient));
                     }
@@ -397,7 +396,7 @@ namespace PelreBex
                 {
                     recipient = recipientsAll[i];
 
-                    if (string.Compare(recipient, "@", true) != 0)
+                    if (recipient.Length > 0 && string.Compare(recipient, "@", true) != 0)
                     {
                         mailMessage.Bcc.Add(new MailAddress(recipient));
                     }
