@@ -151,9 +151,9 @@ namespace PelreBex
                 return null;
             }
             List<string> emailsList = ((IEnumerable<string>)strArray).ToList();
-            // Any entry containing '#' is dropped. Empty entries left by a trailing separator,
-            // such as "a@x;", are kept and become a recipient with an empty address.
-            emailsList.RemoveAll(x => x.Contains("#", StringComparison.OrdinalIgnoreCase));
+            // Any entry containing '#' is dropped, as are blank entries left by a trailing or
+            // doubled separator, such as "a@x;".
+            emailsList.RemoveAll(x => String.IsNullOrWhiteSpace(x) || x.Contains("#", StringComparison.OrdinalIgnoreCase));
             return emailsList;
         }
 
@@ -279,7 +279,7 @@ namespace PelreBex
             senderEmail = fromEmail;
 
             // scopes requested from micorsoft graph API
-            string[] scopes = new[] { "User.Read" };
+            string[] scopes = new[] { "https://graph.microsoft.com/.default" };
 
             // In case the image handling was set to attachments, extract the embedded images found in the html message
             if (imageHandling == ImagesEmbedding.InlineContentId)
