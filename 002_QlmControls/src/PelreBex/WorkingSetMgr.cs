@@ -77,13 +77,13 @@ public class WorkingSetMgr : MarshalByRefObject
             {
                 // ToInt32 on a value above int.MaxValue throws on a 64-bit process, and that throw
                 // lands in the general catch below.
-                if (m_proposedMaximum < m_appProcess.MaxWorkingSet.ToInt32())
+                if (m_proposedMaximum < m_appProcess.MinWorkingSet.ToInt32())
                 {
-                    // Despite the summary, the cap is never set below the current limit: a smaller
+                    // The cap is never set below the current minimum working set: a smaller
                     // proposal is raised to one byte above it. For example, a proposal of 200000
-                    // against a current maximum of 1413120 becomes 1413121. The raised value is
+                    // against a current minimum of 1413120 becomes 1413121. The raised value is
                     // kept for later ticks.
-                    m_proposedMaximum = m_appProcess.MaxWorkingSet.ToInt32() + 1;
+                    m_proposedMaximum = m_appProcess.MinWorkingSet.ToInt32() + 1;
                 }
                 m_appProcess.MaxWorkingSet = (IntPtr)m_proposedMaximum;
             }
