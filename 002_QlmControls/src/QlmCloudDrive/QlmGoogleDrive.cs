@@ -128,9 +128,8 @@ namespace QlmCloudDrive
 
         // the content is written to a local file
         System.IO.File.WriteAllText(filename, xmlContent);
-        // The file is written relative to the current directory but reopened relative to the base
-        // directory; the two paths match only when those directories agree.
-        string tempPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename);
+        // The file is written and reopened relative to the current directory, so both paths agree.
+        string tempPath = Path.GetFullPath(filename);
 
         // associate the data with a new file descriptor
         var file = new File();
@@ -141,16 +140,18 @@ namespace QlmCloudDrive
         // folder must be a Drive folder id, since Parents takes ids rather than paths.
         file.Parents = new List<string>() { folder };
 
+        bool uploaded = false;
         // open the local file for the upload
         using (var stream = new System.IO.FileStream(tempPath, System.IO.FileMode.Open))
         {
           var request = service.Files.Create(file, stream, file.MimeType);
-          // Only the new file's id is asked for in the response; the upload result is not checked,
-          // so true is returned even if the upload failed.
+          // Only the new file's id is asked for in the response; false is returned if the upload
+          // did not complete.
           request.Fields = "id";
 
           // upload the file
           var upload = await request.UploadAsync();
+          uploaded = upload.Status == UploadStatus.Completed;
         }
         // A failure to delete the local copy is ignored so that a completed upload still reports
         // success.
@@ -163,7 +164,7 @@ namespace QlmCloudDrive
         {
         }
 
-        return true;
+        return uploaded;
       }
       catch (Exception e)
       {
@@ -191,9 +192,8 @@ namespace QlmCloudDrive
 
         // the content is written to a local file
         System.IO.File.WriteAllBytes(filename, content);
-        // See WriteTextFileAsync: the temp file is written relative to the current directory but
-        // read relative to the base directory.
-        string tempPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename);
+        // The temp file is written and read relative to the current directory.
+        string tempPath = Path.GetFullPath(filename);
 
         // associate the data with a new file descriptor
         var file = new File();
@@ -202,6 +202,7 @@ namespace QlmCloudDrive
         // folder must be a Drive folder id.
         file.Parents = new List<string>() { folder };
 
+        bool uploaded = false;
         // open the local file for the upload
         using (var stream = new System.IO.FileStream(tempPath, System.IO.FileMode.Open))
         {
@@ -210,6 +211,7 @@ namespace QlmCloudDrive
 
           // upload the file
           var upload = await request.UploadAsync();
+          uploaded = upload.Status == UploadStatus.Completed;
         }
         try
         {
@@ -220,7 +222,7 @@ namespace QlmCloudDrive
         {
         }
 
-        return true;
+        return uploaded;
       }
       catch (Exception e)
       {
@@ -245,10 +247,17 @@ namespace QlmCloudDrive
 
         // determine if the file exists (list files which have the specified filename
         // and which are not in the trash)
-        var currentItem = await service.Files.List().ExecuteAsync();
-        // Only the first page of Files.List is searched; trashed files are skipped, and a null
+        var listRequest = service.Files.List();
+        var files = new List<File>();
+        do
+        {
+          var currentItem = await listRequest.ExecuteAsync();
+          files.AddRange(currentItem.Files);
+          listRequest.PageToken = currentItem.NextPageToken;
+        } while (!string.IsNullOrEmpty(listRequest.PageToken));
+        // Every page of Files.List is searched; trashed files are skipped, and a null
         // Trashed counts as not trashed.
-        var existingItem = currentItem.Files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
+        var existingItem = files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
 
         // if the file exists, take the first matching file descriptor
         // and download the file data using its id.
@@ -305,10 +314,16 @@ namespace QlmCloudDrive
           var fileStream = new MemoryStream();
 
           // list files which have the specified filename and which are not in the trash
-          var currentItem = await service.Files.List().ExecuteAsync();
-          // Only the first page returned by Files.List is searched, so a file not on that page is
-          // reported as not found.
-          var existingItem = currentItem.Files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
+          var listRequest = service.Files.List();
+          var files = new List<File>();
+          do
+          {
+            var currentItem = await listRequest.ExecuteAsync();
+            files.AddRange(currentItem.Files);
+            listRequest.PageToken = currentItem.NextPageToken;
+          } while (!string.IsNullOrEmpty(listRequest.PageToken));
+          // Every page returned by Files.List is searched.
+          var existingItem = files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
           if (existingItem.Count <= 0)
           {
             throw new Exception("Can't find that file");
@@ -341,9 +356,8 @@ namespace QlmCloudDrive
     /// <returns>The id that corresponds with the file.</returns>
     private string FilenameFromUrl(string url)
     {
-      // The match is "/d/<id>" and the trims strip the slashes and the letter d from both ends; an
-      // id that itself starts or ends with "d" loses those characters too.
-      var result = new Regex(@"/d/(?<id>[^/]+)", RegexOptions.IgnoreCase).Match(url).ToString().Trim('/', 'd').Trim('/');
+      // The match is "/d/<id>" and only the id group is taken.
+      var result = new Regex(@"/d/(?<id>[^/]+)", RegexOptions.IgnoreCase).Match(url).Groups["id"].Value;
       // No "/d/" segment, so the id is taken from an "id=" query parameter; new Uri throws here
       // for a string that is not an absolute URI.
       if (string.IsNullOrEmpty(result))
@@ -508,6 +522,9 @@ namespace QlmCloudDrive
 
             // send the request and wait for the output response
             var response = await new HttpClient().SendAsync(request);
+            if (response.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
+              break;
+            response.EnsureSuccessStatusCode();
             using (Stream stream = await response.Content.ReadAsStreamAsync())
             {
               // The buffer holds chunkSize bytes while the range spans chunkSize + 1, so one chunk
@@ -515,12 +532,16 @@ namespace QlmCloudDrive
               byte[] readBuffer = new byte[chunkSize];
 
               int bytesRead;
+              bool anyRead = false;
               do
               {
                 bytesRead = stream.Read(readBuffer, 0, readBuffer.Length);
                 if (bytesRead > 0)
+                {
                   fileStream.Write(readBuffer, 0, bytesRead);
-                else
+                  anyRead = true;
+                }
+                else if (!anyRead)
                   fileLength = offset;
 
               } while (bytesRead > 0);
@@ -608,8 +629,10 @@ namespace QlmCloudDrive
         }
       };
 
-      // A failed download does not throw here, so a partial or empty byte array can be returned.
-      await request.DownloadAsync(stream);
+      // A failed download raises its exception rather than returning partial or empty bytes.
+      var result = await request.DownloadAsync(stream);
+      if (result.Status != DownloadStatus.Completed)
+        throw result.Exception ?? new Exception("Download failed");
       return stream.ToArray();
     }
 
