@@ -25,11 +25,10 @@ namespace QlmCloudDrive
             {
                 throw new InvalidOperationException();
             }
-            // The content is staged as a local file. It is written relative to the working
-            // directory but read back from the application base directory, so both must match for
-            // a relative filename.
+            // The content is staged as a local file. It is written and read back at the same
+            // path, resolved against the working directory for a relative filename.
             System.IO.File.WriteAllText(filename, xmlContent);
-            string localPath = AppDomain.CurrentDomain.BaseDirectory + filename;
+            string localPath = Path.GetFullPath(filename);
             // Only the file-name part is escaped; the folder is inserted as given.
             string itemPath = string.Concat(StringResolver.GetString(6372), folder, StringResolver.GetString(6372), Uri.EscapeDataString(Path.GetFileName(filename)));
             DelegateAuthenticationProvider provider = new DelegateAuthenticationProvider(OnAuthenticateRequestAsync);
@@ -65,10 +64,9 @@ namespace QlmCloudDrive
             {
                 throw new InvalidOperationException();
             }
-            // The bytes are staged locally and read back from the base directory, so the working
-            // directory must match it.
+            // The bytes are staged locally and read back from the same path.
             System.IO.File.WriteAllBytes(filename, content);
-            string localPath = AppDomain.CurrentDomain.BaseDirectory + filename;
+            string localPath = Path.GetFullPath(filename);
             // The folder is inserted unescaped; only the file name is escaped.
             string itemPath = string.Concat(StringResolver.GetString(7134), folder, StringResolver.GetString(7134), Uri.EscapeDataString(Path.GetFileName(filename)));
             DelegateAuthenticationProvider provider = new DelegateAuthenticationProvider(OnAuthenticateRequestAsync2);
