@@ -49,7 +49,7 @@ namespace QlmCloudDrive
         {
             // The constructor blocks until the token task finishes, so authResult is set (or left
             // as it was) before any read or write method runs.
-            authResult = OneDriveAuthToken(oneDriveClientID, readOnly).Result;
+            authResult = Task.Run(() => OneDriveAuthToken(oneDriveClientID, readOnly)).Result;
         }
         #endregion
 
