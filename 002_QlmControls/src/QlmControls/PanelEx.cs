@@ -24,9 +24,8 @@ namespace QlmControls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            // The outline uses the clip rectangle, so a partial repaint outlines only the
-            // invalidated region.
-            e.Graphics.DrawRectangle(new Pen(new SolidBrush(this.BackColor), 2f), e.ClipRectangle);
+            // The outline uses the client rectangle, so it is always drawn at the panel border.
+            e.Graphics.DrawRectangle(new Pen(new SolidBrush(this.BackColor), 2f), this.ClientRectangle);
         }
 
         /// <summary>
