@@ -399,7 +399,7 @@ namespace QlmControls.v10
 				{
 					throw QlmOdbcDllCs.CreateOdbcException(result);
 				}
-				ptrStr = Marshal.AllocHGlobal(len);
+				ptrStr = Marshal.AllocHGlobal(IntPtr.Size + len * 2);
 				result = QlmOdbcDllCs.SQLGetInstalledDrivers(connectionString, 1, ptrStr, ref len);
 				if (result != 0)
 				{
@@ -472,13 +472,15 @@ namespace QlmControls.v10
 							QlmLicenseLogger.Write(4, 165, StringResolver.jxd(98335),
 									string.Format("Creating a QLM00432 browser. URL: {0}", url));
 
-							QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserMode, url, BrowserTitle, BrowserSize);
-
-							// FindForm() returns null when the control is not on a form. The
-							// resulting exception is caught and logged, and the session lookup
-							// still runs.
-							frmBrowser.Icon = FindForm().Icon;
-							CenterForms.CenterFormInForm(frmBrowser, this);
+							using (QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserMode, url, BrowserTitle, BrowserSize))
+							{
+								// FindForm() returns null when the control is not on a form. The
+								// resulting exception is caught and logged, and the session lookup
+								// still runs.
+								frmBrowser.Icon = FindForm().Icon;
+								CenterForms.CenterFormInForm(frmBrowser, this);
+								frmBrowser.ShowDialog(this);
+							}
 						}
 						catch (Exception exp)
 						{
