@@ -176,9 +176,9 @@ namespace QlmControls.v10
                 wizardParent.LicenseWizSuiteFinish(true);
             }
 
-            // The deactivation wizard, or an activation wizard that has both offline package flags
+            // The deactivation wizard, or an activation wizard that has neither offline package flag
             // set, goes to the activation page.
-            if ((wizardParent.IsActivationWizard && wizardParent.IsEnableOfflinePackageWizard && wizardParent.IsDisableOfflinePackageWizard)
+            if ((wizardParent.IsActivationWizard && !wizardParent.IsEnableOfflinePackageWizard && !wizardParent.IsDisableOfflinePackageWizard)
                 || wizardParent.IsDeactivationWizard)
             {
                 wizardParent.GetPage(activationWizardS.activationPageName).ShowPage();
