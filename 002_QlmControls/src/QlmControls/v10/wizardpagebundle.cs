@@ -332,6 +332,7 @@ namespace QlmControls.v10
                     string selectedKey = dr.Cells[StringResolver.jxd(15920)].Value.ToString();
                     string settingsFile = dr.Cells["Folder Path"].Value.ToString();
                     fft.wcu(dra);
+                    bundlesChanged = true;
 
                     try {
                         ffb.wbk(wizardParent, settingsFile);
