@@ -119,7 +119,7 @@ public class QlmGlowTextBox : Panel
         if (this.Controls.Count > 0)
         {
             PropertyInfo property = this.Controls[0].GetType().GetProperty("Text");
-            if (property != null)
+            if (property != null && property.PropertyType == typeof(bool))
             {
                 if ((bool)property.GetValue(this.Controls[0]) == false)
                 {
