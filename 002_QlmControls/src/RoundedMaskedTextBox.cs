@@ -79,6 +79,7 @@ internal partial class RoundedMaskedTextBox : PanelEx
   {
     this.SuspendLayout();
     this.maskBox.TextChanged += new EventHandler(this.OnMaskBoxValueChanged);
+    this.ResumeLayout();
   }
 
   public bool TryAttachValueChanged()
