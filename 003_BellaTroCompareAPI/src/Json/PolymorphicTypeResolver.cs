@@ -39,12 +39,20 @@ public class PolymorphicTypeResolver : DefaultJsonTypeInfoResolver
             // Properties that already have a ShouldSerialize predicate are remembered so subtypes
             // can reuse it.
             var ignoreProperties = jsonTypeInfo.Properties.Where(x => x.ShouldSerialize != null).ToList();
-            // Add throws if the same base type is resolved a second time on this instance.
-            _ignoreProperties.Add(type, ignoreProperties);
+            // A second resolution of the same base type replaces the earlier entry.
+            lock (_ignoreProperties)
+            {
+                _ignoreProperties[type] = ignoreProperties;
+            }
         }
 
-        // Checks subclasses only, so the base type itself is not changed again here.
-        foreach (var baseProperties in _ignoreProperties.Where(x => type.IsSubclassOf(x.Key)).Select(x => x.Value))
+        List<List<JsonPropertyInfo>> matchingBaseProperties;
+        lock (_ignoreProperties)
+        {
+            // Checks subclasses only, so the base type itself is not changed again here.
+            matchingBaseProperties = _ignoreProperties.Where(x => type.IsSubclassOf(x.Key)).Select(x => x.Value).ToList();
+        }
+        foreach (var baseProperties in matchingBaseProperties)
         {
             foreach (var baseProperty in baseProperties)
             {
