@@ -34,6 +34,25 @@ public class QueryAndVbaTests
     }
 
     [Fact]
+    public void TwoStepsMatchingOneRenamedStepAreAnEditAndADelete()
+    {
+        const string head = "section Section1;\r\n\r\nshared Query1 = let\r\n    Source = Excel.CurrentWorkbook(){[Name=\"Table1\"]}[Content],\r\n";
+        var file1 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddPowerQuery(file1, head +
+            "    #\"Over 30\" = Table.SelectRows(Source, each [Age] > 30),\r\n" +
+            "    #\"Over 31\" = Table.SelectRows(Source, each [Age] > 31)\r\nin\r\n    #\"Over 31\";\r\n");
+        var file2 = Write(Sheet(["a"]));
+        TestWorkbookMaker.AddPowerQuery(file2, head +
+            "    Adults = Table.SelectRows(Source, each [Age] > 30)\r\nin\r\n    Adults;\r\n");
+
+        var changes = Compare(file1, file2).AllDifferences.SelectMany(d => d.Changes).ToList();
+
+        var edit = Assert.IsType<QueryItemEdit>(Assert.Single(changes, c => c is QueryItemEdit));
+        Assert.Equal(("Over 30", "Adults"), (edit.Step1, edit.Step2));
+        Assert.Equal("Over 31", Assert.IsType<QueryItemDelete>(Assert.Single(changes, c => c is QueryItemDelete)).Step1);
+    }
+
+    [Fact]
     public void EditedVbaLineIsFoundAtItsLine()
     {
         var file1 = Write(Sheet(["a"]));

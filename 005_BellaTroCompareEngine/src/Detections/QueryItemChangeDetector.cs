@@ -127,8 +127,8 @@ namespace BellaTro.Compare.Engine.Detections
         /// <summary>
         /// Pairs each old step with the new step whose value is most similar, with a Fuzz.Ratio
         /// above 80 required. For example, ratios of 85 and 92 pick the 92 match, while 80 alone
-        /// matches nothing. A pair is recorded only when the names differ. Add throws if two old
-        /// steps pick the same new step.
+        /// matches nothing. A pair is recorded only when the names differ. If two old steps pick
+        /// the same new step, only the first pair is kept.
         /// </summary>
         private (Dictionary<string, string>, Dictionary<string, string>) DetectRenamedItems(List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list1, List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list2)
         {
@@ -147,7 +147,7 @@ namespace BellaTro.Compare.Engine.Detections
                         powerQueryFormulaItem = item2;
                     }
                 }
-                if (powerQueryFormulaItem != null && item.Name != powerQueryFormulaItem.Name)
+                if (powerQueryFormulaItem != null && item.Name != powerQueryFormulaItem.Name && !dictionary2.ContainsKey(powerQueryFormulaItem.Name))
                 {
                     dictionary.Add(item.Name, powerQueryFormulaItem.Name);
                     dictionary2.Add(powerQueryFormulaItem.Name, item.Name);
