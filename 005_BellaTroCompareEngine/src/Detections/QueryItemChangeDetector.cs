@@ -27,16 +27,14 @@ namespace BellaTro.Compare.Engine.Detections
         /// </summary>
         public List<QueryItemChange> DetectChanges()
         {
-            List<QueryItemChange> list = new List<QueryItemChange>();
-            list.AddRange(DetectQueryParameterChanges());
-            list.AddRange(DetectQueryItemChanges());
-            return list;
+            List<QueryItemChange> changes = new List<QueryItemChange>();
+            changes.AddRange(DetectQueryParameterChanges());
+            changes.AddRange(DetectQueryItemChanges());
+            return changes;
         }
 
         private List<QueryItemChange> DetectQueryParameterChanges()
         {
-            Aspose.Cells.QueryTables.PowerQueryFormula query1 = _query1;
-            Aspose.Cells.QueryTables.PowerQueryFormula query2 = _query2;
             List<QueryItemChange> result;
             // Only a parameter on both sides yields an edit, and only when the values differ. A
             // parameter on one side with null on the other yields a delete or an insert. Any other
@@ -51,13 +49,13 @@ namespace BellaTro.Compare.Engine.Detections
                     result = [
                     ];
             }
-            else if (_query1 is Aspose.Cells.QueryTables.PowerQueryFormulaParameter parameter5 && _query2 == null)
+            else if (_query1 is Aspose.Cells.QueryTables.PowerQueryFormulaParameter deletedParameter && _query2 == null)
                 result = [
-                    new QueryParameterDelete(parameter5.Name, parameter5.Value)
+                    new QueryParameterDelete(deletedParameter.Name, deletedParameter.Value)
                 ];
             else
-                result = (_query1 == null && _query2 is Aspose.Cells.QueryTables.PowerQueryFormulaParameter parameter4) ? [
-                    new QueryParameterInsert(parameter4.Name, parameter4.Value)
+                result = (_query1 == null && _query2 is Aspose.Cells.QueryTables.PowerQueryFormulaParameter insertedParameter) ? [
+                    new QueryParameterInsert(insertedParameter.Name, insertedParameter.Value)
                 ] : [
                 ];
             return result;
@@ -65,22 +63,22 @@ namespace BellaTro.Compare.Engine.Detections
 
         private List<QueryItemChange> DetectQueryItemChanges()
         {
-            List<QueryItemChange> list = new List<QueryItemChange>();
+            List<QueryItemChange> changes = new List<QueryItemChange>();
             // The new name wins, so a renamed query is reported under its name in the second
             // workbook.
             string query = _query2?.Name ?? _query1?.Name;
-            List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list2 = _query1?.PowerQueryFormulaItems?.ToList() ?? [];
-            List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list3 = _query2?.PowerQueryFormulaItems?.ToList() ?? [];
-            (Dictionary<string, string> renames1, Dictionary<string, string> renames2) = DetectRenamedItems(list2, list3);
+            List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> oldSteps = _query1?.PowerQueryFormulaItems?.ToList() ?? [];
+            List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> newSteps = _query2?.PowerQueryFormulaItems?.ToList() ?? [];
+            (Dictionary<string, string> newNameByOld, Dictionary<string, string> oldNameByNew) = DetectRenamedItems(oldSteps, newSteps);
             // Old step names are replaced by their matched new names before diffing. A renamed
             // step then lines up as unchanged instead of showing as a delete plus an insert.
-            string left = string.Join('\n', list2.Select((Aspose.Cells.QueryTables.PowerQueryFormulaItem item) => (!renames1.TryGetValue(item.Name, out string value)) ? item.Name : value));
-            string right = string.Join('\n', list3.Select((Aspose.Cells.QueryTables.PowerQueryFormulaItem item) => item.Name));
+            string left = string.Join('\n', oldSteps.Select((Aspose.Cells.QueryTables.PowerQueryFormulaItem item) => (!newNameByOld.TryGetValue(item.Name, out string newName)) ? item.Name : newName));
+            string right = string.Join('\n', newSteps.Select((Aspose.Cells.QueryTables.PowerQueryFormulaItem item) => item.Name));
             DiffPlex.DiffBuilder.Model.SideBySideDiffModel sideBySideDiffModel = new SideBySideDiffBuilder(new Differ()).BuildDiffModel(left, right);
-            QueryItemTransformer queryItemTransformer = new QueryItemTransformer(list2, list3);
+            QueryItemTransformer queryItemTransformer = new QueryItemTransformer(oldSteps, newSteps);
             // Old and new lines are paired by position. The index counts rows of the side-by-side
             // model, not positions in either list.
-            foreach (var item2 in sideBySideDiffModel.OldText.Lines.Zip(sideBySideDiffModel.NewText.Lines, (DiffPlex.DiffBuilder.Model.DiffPiece line, DiffPlex.DiffBuilder.Model.DiffPiece newLine) => new
+            foreach (var row in sideBySideDiffModel.OldText.Lines.Zip(sideBySideDiffModel.NewText.Lines, (DiffPlex.DiffBuilder.Model.DiffPiece line, DiffPlex.DiffBuilder.Model.DiffPiece newLine) => new
             {
                 newLine,
                 line
@@ -90,38 +88,38 @@ namespace BellaTro.Compare.Engine.Detections
                 value
             }))
             {
-                int index = item2.index;
-                DiffPlex.DiffBuilder.Model.DiffPiece line = item2.value.line;
-                DiffPlex.DiffBuilder.Model.DiffPiece newLine = item2.value.newLine;
+                int index = row.index;
+                DiffPlex.DiffBuilder.Model.DiffPiece line = row.value.line;
+                DiffPlex.DiffBuilder.Model.DiffPiece newLine = row.value.newLine;
                 // The diff text carries new names on the old side, so this maps back to the old
                 // name to find the original step.
-                string adjustedName1 = renames2.TryGetValue(line.Text ?? "", out string value2) ? value2 : line.Text;
-                Aspose.Cells.QueryTables.PowerQueryFormulaItem powerQueryFormulaItem = list2.Find((Aspose.Cells.QueryTables.PowerQueryFormulaItem x) => x.Name == adjustedName1);
-                Aspose.Cells.QueryTables.PowerQueryFormulaItem powerQueryFormulaItem2 = list3.Find((Aspose.Cells.QueryTables.PowerQueryFormulaItem x) => x.Name == newLine.Text);
+                string oldName = oldNameByNew.TryGetValue(line.Text ?? "", out string originalName) ? originalName : line.Text;
+                Aspose.Cells.QueryTables.PowerQueryFormulaItem oldStep = oldSteps.Find((Aspose.Cells.QueryTables.PowerQueryFormulaItem x) => x.Name == oldName);
+                Aspose.Cells.QueryTables.PowerQueryFormulaItem newStep = newSteps.Find((Aspose.Cells.QueryTables.PowerQueryFormulaItem x) => x.Name == newLine.Text);
                 if (newLine.Type == DiffPlex.DiffBuilder.Model.ChangeType.Inserted)
                 {
-                    list.Add(new QueryItemInsert(query, powerQueryFormulaItem2.Name, powerQueryFormulaItem2.Value, index));
+                    changes.Add(new QueryItemInsert(query, newStep.Name, newStep.Value, index));
                 }
                 else if (line.Type == DiffPlex.DiffBuilder.Model.ChangeType.Deleted)
                 {
-                    list.Add(new QueryItemDelete(query, powerQueryFormulaItem.Name, powerQueryFormulaItem.Value, index));
+                    changes.Add(new QueryItemDelete(query, oldStep.Name, oldStep.Value, index));
                 }
                 else
                 {
                     DiffPlex.DiffBuilder.Model.ChangeType type = line.Type;
                     if (type == DiffPlex.DiffBuilder.Model.ChangeType.Unchanged || type == DiffPlex.DiffBuilder.Model.ChangeType.Modified)
                     {
-                        string result = queryItemTransformer.TransformQueryItem(powerQueryFormulaItem.Name, powerQueryFormulaItem2.Name, powerQueryFormulaItem.Value, out TransformedStep step);
+                        string result = queryItemTransformer.TransformQueryItem(oldStep.Name, newStep.Name, oldStep.Value, out TransformedStep step);
                         // Unchanged lines are still edits if the transformed old value differs
                         // from the new value, or if the step was renamed.
-                        if (line.Type == DiffPlex.DiffBuilder.Model.ChangeType.Modified || result != powerQueryFormulaItem2.Value || powerQueryFormulaItem.Name != powerQueryFormulaItem2.Name)
+                        if (line.Type == DiffPlex.DiffBuilder.Model.ChangeType.Modified || result != newStep.Value || oldStep.Name != newStep.Name)
                         {
-                            list.Add(new QueryItemEdit(query, powerQueryFormulaItem.Name, result, powerQueryFormulaItem2.Name, powerQueryFormulaItem2.Value, step, index));
+                            changes.Add(new QueryItemEdit(query, oldStep.Name, result, newStep.Name, newStep.Value, step, index));
                         }
                     }
                 }
             }
-            return list;
+            return changes;
         }
 
         /// <summary>
@@ -130,30 +128,30 @@ namespace BellaTro.Compare.Engine.Detections
         /// matches nothing. A pair is recorded only when the names differ. If two old steps pick
         /// the same new step, only the first pair is kept.
         /// </summary>
-        private (Dictionary<string, string>, Dictionary<string, string>) DetectRenamedItems(List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list1, List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> list2)
+        private (Dictionary<string, string>, Dictionary<string, string>) DetectRenamedItems(List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> oldSteps, List<Aspose.Cells.QueryTables.PowerQueryFormulaItem> newSteps)
         {
-            Dictionary<string, string> dictionary = [];
-            Dictionary<string, string> dictionary2 = [];
-            foreach (Aspose.Cells.QueryTables.PowerQueryFormulaItem item in list1)
+            Dictionary<string, string> newNameByOld = [];
+            Dictionary<string, string> oldNameByNew = [];
+            foreach (Aspose.Cells.QueryTables.PowerQueryFormulaItem oldStep in oldSteps)
             {
-                int num = 0;
-                Aspose.Cells.QueryTables.PowerQueryFormulaItem powerQueryFormulaItem = null;
-                foreach (Aspose.Cells.QueryTables.PowerQueryFormulaItem item2 in list2)
+                int bestRatio = 0;
+                Aspose.Cells.QueryTables.PowerQueryFormulaItem bestMatch = null;
+                foreach (Aspose.Cells.QueryTables.PowerQueryFormulaItem newStep in newSteps)
                 {
-                    int num2 = Fuzz.Ratio(item.Value, item2.Value);
-                    if (num2 > 80 && num2 > num)
+                    int ratio = Fuzz.Ratio(oldStep.Value, newStep.Value);
+                    if (ratio > 80 && ratio > bestRatio)
                     {
-                        num = num2;
-                        powerQueryFormulaItem = item2;
+                        bestRatio = ratio;
+                        bestMatch = newStep;
                     }
                 }
-                if (powerQueryFormulaItem != null && item.Name != powerQueryFormulaItem.Name && !dictionary2.ContainsKey(powerQueryFormulaItem.Name))
+                if (bestMatch != null && oldStep.Name != bestMatch.Name && !oldNameByNew.ContainsKey(bestMatch.Name))
                 {
-                    dictionary.Add(item.Name, powerQueryFormulaItem.Name);
-                    dictionary2.Add(powerQueryFormulaItem.Name, item.Name);
+                    newNameByOld.Add(oldStep.Name, bestMatch.Name);
+                    oldNameByNew.Add(bestMatch.Name, oldStep.Name);
                 }
             }
-            return (dictionary, dictionary2);
+            return (newNameByOld, oldNameByNew);
         }
     }
 }
