@@ -42,18 +42,16 @@ public class DefinedNameChangeDetector
 
     private void DetectNameInserts()
     {
-        foreach (var (item, sheetName) in _definedNameStructure.InsertedDefinedNames)
+        foreach (var (name, sheetName) in _definedNameStructure.InsertedDefinedNames)
         {
-            var name = item;
             _changes.Add(new DefinedNameInsert(name.Text, name.RefersTo, sheetName));
         }
     }
 
     private void DetectNameDeletes()
     {
-        foreach (var (item, sheetName) in _definedNameStructure.DeletedDefinedNames)
+        foreach (var (name, sheetName) in _definedNameStructure.DeletedDefinedNames)
         {
-            var name = item;
             _changes.Add(new DefinedNameDelete(name.Text, name.RefersTo, sheetName));
         }
     }
@@ -62,11 +60,8 @@ public class DefinedNameChangeDetector
     {
         // Matched names with different text are treated as renames. Their formulas are not
         // compared.
-        foreach (var (item1, item2, sheetName1, sheetName2) in _definedNameStructure.MatchedDefinedNames)
+        foreach (var (name1, name2, sheetName1, sheetName2) in _definedNameStructure.MatchedDefinedNames)
         {
-            var name1 = item1;
-            var name2 = item2;
-            
             // A name is compared as a formula only when its text is unchanged.
             if (string.Equals(name1.Text, name2.Text))
             {

@@ -52,26 +52,26 @@ namespace BellaTro.Compare.Engine.Detections
                 // without a gap and each has changes in more than 90% of the new range's width.
                 // For example, with a width of 10, more than 9 changed cells are needed, and the
                 // run stops at the first row that fails.
-                int maxRow = ComputeLastRowColumnWithCells(_structure.CellRange1.LastRow, _structure.InsertedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange2.Width));
-                _changes.AddRange(_structure.InsertedRows.Where((int row) => row <= maxRow).Select((int i) => new RowInsert(_sheet2.Name, i)));
+                int maxInsertedRow = ComputeLastRowColumnWithCells(_structure.CellRange1.LastRow, _structure.InsertedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange2.Width));
+                _changes.AddRange(_structure.InsertedRows.Where((int row) => row <= maxInsertedRow).Select((int i) => new RowInsert(_sheet2.Name, i)));
                 token.ThrowIfCancellationRequested();
             }
             if (_structure.DeletedRows.Any())
             {
-                int maxRow2 = ComputeLastRowColumnWithCells(_structure.CellRange2.LastRow, _structure.DeletedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange1.Width));
-                _changes.AddRange(_structure.DeletedRows.Where((int row) => row <= maxRow2).Select((int i) => new RowDelete(_sheet2.Name, i)));
+                int maxDeletedRow = ComputeLastRowColumnWithCells(_structure.CellRange2.LastRow, _structure.DeletedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange1.Width));
+                _changes.AddRange(_structure.DeletedRows.Where((int row) => row <= maxDeletedRow).Select((int i) => new RowDelete(_sheet2.Name, i)));
                 token.ThrowIfCancellationRequested();
             }
             if (_structure.InsertedColumns.Any())
             {
-                int maxColumn = ComputeLastRowColumnWithCells(_structure.CellRange1.LastColumn, _structure.InsertedColumns, (int column) => _cellChanges.GetChangesInColumn(column).Count() > (int)(0.9 * _structure.CellRange2.Height));
-                _changes.AddRange(_structure.InsertedColumns.Where((int column) => column <= maxColumn).Select((int column) => new ColumnInsert(_sheet2.Name, column)));
+                int maxInsertedColumn = ComputeLastRowColumnWithCells(_structure.CellRange1.LastColumn, _structure.InsertedColumns, (int column) => _cellChanges.GetChangesInColumn(column).Count() > (int)(0.9 * _structure.CellRange2.Height));
+                _changes.AddRange(_structure.InsertedColumns.Where((int column) => column <= maxInsertedColumn).Select((int column) => new ColumnInsert(_sheet2.Name, column)));
                 token.ThrowIfCancellationRequested();
             }
             if (_structure.DeletedColumns.Any())
             {
-                int maxColumn2 = ComputeLastRowColumnWithCells(_structure.CellRange2.LastColumn, _structure.DeletedColumns, (int column) => _cellChanges.GetChangesInColumn(column).Count() > (int)(0.9 * _structure.CellRange1.Height));
-                _changes.AddRange(_structure.DeletedColumns.Where((int column) => column <= maxColumn2).Select((int column) => new ColumnDelete(_sheet2.Name, column)));
+                int maxDeletedColumn = ComputeLastRowColumnWithCells(_structure.CellRange2.LastColumn, _structure.DeletedColumns, (int column) => _cellChanges.GetChangesInColumn(column).Count() > (int)(0.9 * _structure.CellRange1.Height));
+                _changes.AddRange(_structure.DeletedColumns.Where((int column) => column <= maxDeletedColumn).Select((int column) => new ColumnDelete(_sheet2.Name, column)));
                 token.ThrowIfCancellationRequested();
             }
         }
@@ -109,52 +109,52 @@ namespace BellaTro.Compare.Engine.Detections
         {
             // Rows left after removing deleted, inserted and changed rows are paired by their
             // order on each side. Only the shorter count is compared directly.
-            List<int> list = Enumerable.Range(0, _structure.CellRange1.Height).Except(_structure.DeletedRows).Except(_structure.ChangedRows).ToList();
-            List<int> list2 = Enumerable.Range(0, _structure.CellRange2.Height).Except(_structure.InsertedRows).Except(_structure.ChangedRows).ToList();
-            int num = Math.Min(list.Count, list2.Count);
-            for (int i = 0; i < num; i++)
+            List<int> oldRows = Enumerable.Range(0, _structure.CellRange1.Height).Except(_structure.DeletedRows).Except(_structure.ChangedRows).ToList();
+            List<int> newRows = Enumerable.Range(0, _structure.CellRange2.Height).Except(_structure.InsertedRows).Except(_structure.ChangedRows).ToList();
+            int pairedCount = Math.Min(oldRows.Count, newRows.Count);
+            for (int i = 0; i < pairedCount; i++)
             {
-                CompareRows(_sheet1.Cells.Rows[list[i]], _sheet2.Cells.Rows[list2[i]]);
+                CompareRows(_sheet1.Cells.Rows[oldRows[i]], _sheet2.Cells.Rows[newRows[i]]);
             }
             // Unpaired old rows count as shown again if they were hidden, since they have no
             // partner left in the new sheet.
-            for (int j = num; j < list.Count; j++)
+            for (int j = pairedCount; j < oldRows.Count; j++)
             {
-                InspectRow(_sheet1.Cells.Rows[list[j]], inserted: false);
+                InspectRow(_sheet1.Cells.Rows[oldRows[j]], inserted: false);
             }
-            for (int k = num; k < list2.Count; k++)
+            for (int k = pairedCount; k < newRows.Count; k++)
             {
-                InspectRow(_sheet2.Cells.Rows[list2[k]], inserted: true);
+                InspectRow(_sheet2.Cells.Rows[newRows[k]], inserted: true);
             }
             // Inserted and changed rows have no counterpart, so only a hidden state in the new
             // sheet is reported.
-            foreach (int item in _structure.InsertedRows.Concat(_structure.ChangedRows))
+            foreach (int row in _structure.InsertedRows.Concat(_structure.ChangedRows))
             {
-                InspectRow(_sheet2.Cells.Rows[item], inserted: true);
+                InspectRow(_sheet2.Cells.Rows[row], inserted: true);
             }
         }
 
         private void DetectColumnStateChanges()
         {
             // Same pairing as for rows, using width and the column sets.
-            List<int> list = Enumerable.Range(0, _structure.CellRange1.Width).Except(_structure.DeletedColumns).Except(_structure.ChangedColumns).ToList();
-            List<int> list2 = Enumerable.Range(0, _structure.CellRange2.Width).Except(_structure.InsertedColumns).Except(_structure.ChangedColumns).ToList();
-            int num = Math.Min(list.Count, list2.Count);
-            for (int i = 0; i < num; i++)
+            List<int> oldColumns = Enumerable.Range(0, _structure.CellRange1.Width).Except(_structure.DeletedColumns).Except(_structure.ChangedColumns).ToList();
+            List<int> newColumns = Enumerable.Range(0, _structure.CellRange2.Width).Except(_structure.InsertedColumns).Except(_structure.ChangedColumns).ToList();
+            int pairedCount = Math.Min(oldColumns.Count, newColumns.Count);
+            for (int i = 0; i < pairedCount; i++)
             {
-                CompareColumns(_sheet1.Cells.Columns[list[i]], _sheet2.Cells.Columns[list2[i]]);
+                CompareColumns(_sheet1.Cells.Columns[oldColumns[i]], _sheet2.Cells.Columns[newColumns[i]]);
             }
-            for (int j = num; j < list.Count; j++)
+            for (int j = pairedCount; j < oldColumns.Count; j++)
             {
-                InspectColumn(_sheet1.Cells.Columns[list[j]], inserted: false);
+                InspectColumn(_sheet1.Cells.Columns[oldColumns[j]], inserted: false);
             }
-            for (int k = num; k < list2.Count; k++)
+            for (int k = pairedCount; k < newColumns.Count; k++)
             {
-                InspectColumn(_sheet2.Cells.Columns[list2[k]], inserted: true);
+                InspectColumn(_sheet2.Cells.Columns[newColumns[k]], inserted: true);
             }
-            foreach (int item in _structure.InsertedColumns.Concat(_structure.ChangedColumns))
+            foreach (int column in _structure.InsertedColumns.Concat(_structure.ChangedColumns))
             {
-                InspectColumn(_sheet2.Cells.Columns[item], inserted: true);
+                InspectColumn(_sheet2.Cells.Columns[column], inserted: true);
             }
         }
 
