@@ -31,8 +31,7 @@ namespace BellaTro.Compare.Engine.Aggregation
 
             foreach (var (queryItem1, queryItem2) in _queryStructure.MatchingQueries)
             {
-                var queryItem = queryItem2;
-                var queryChanges = _queryItemChanges[queryItem.Name];
+                var queryChanges = _queryItemChanges[queryItem2.Name];
                 var differences = new List<ExcelDifference>();
 
                 // special case: query parameters are edited
@@ -45,7 +44,7 @@ namespace BellaTro.Compare.Engine.Aggregation
 
                 // A query with no changes still gets an empty list. Add throws if two matched
                 // queries share a name.
-                result.Add(queryItem.Name, differences);
+                result.Add(queryItem2.Name, differences);
                 cancellationToken.ThrowIfCancellationRequested();
             }
 
