@@ -71,11 +71,11 @@ namespace BellaTro.Compare.Engine.Analysis
             cancellationToken.ThrowIfCancellationRequested();
 
             // Match overlapping wsConfigs
-            foreach ((var workbook1, var workbook2) in _workbookStructure.MatchingWorksheets)
+            foreach ((var sheet1, var sheet2) in _workbookStructure.MatchingWorksheets)
             {
                 // Sheet-scoped names are looked up at the worksheet index plus one, because index
                 // 0 holds the workbook-level names; a sheet at index 2 has its names under key 3.
-                InvestigateDefinedNames([.. _names1[workbook1.Index + 1]], [.. _names2[workbook2.Index + 1]], workbook1.Name, workbook2.Name);
+                InvestigateDefinedNames([.. _names1[sheet1.Index + 1]], [.. _names2[sheet2.Index + 1]], sheet1.Name, sheet2.Name);
             }
 
             cancellationToken.ThrowIfCancellationRequested();
@@ -90,9 +90,9 @@ namespace BellaTro.Compare.Engine.Analysis
             cancellationToken.ThrowIfCancellationRequested();
 
             // Inserted wsConfigs
-            foreach (Worksheet? deletedWorksheet in _workbookStructure.InsertedWorksheets)
+            foreach (Worksheet? insertedWorksheet in _workbookStructure.InsertedWorksheets)
             {
-                _insertedDefinedNames.AddRange(_names2[deletedWorksheet.Index + 1].Select(x => (x, deletedWorksheet.Name)));
+                _insertedDefinedNames.AddRange(_names2[insertedWorksheet.Index + 1].Select(x => (x, insertedWorksheet.Name)));
             }
 
             cancellationToken.ThrowIfCancellationRequested();

@@ -53,8 +53,8 @@ namespace BellaTro.Compare.Engine.Analysis
             {
                 // Best score seen so far. It starts at -1 so that the first candidate above the
                 // threshold always replaces it.
-                var matchingQuery2 = -1;
-                PowerQueryFormula? maxMatch = null;
+                var bestScore = -1;
+                PowerQueryFormula? bestMatch = null;
                 foreach (var query2 in insertedQueries)
                 {
                     // First try to match by type and steps count
@@ -63,27 +63,27 @@ namespace BellaTro.Compare.Engine.Analysis
                         && Math.Abs(query1.PowerQueryFormulaItems.Count - query2.PowerQueryFormulaItems.Count) < 3)
                     {
                         // Try to match by formula definition
-                        var match = Fuzz.Ratio(query1.FormulaDefinition, query2.FormulaDefinition);
+                        var score = Fuzz.Ratio(query1.FormulaDefinition, query2.FormulaDefinition);
                         // The ratio runs from 0 to 100. Only scores above 80 count, and the step
                         // counts may differ by at most 2.
-                        if (match > 80)
+                        if (score > 80)
                         {
                             // On equal scores the earlier inserted query is kept.
-                            if (match > matchingQuery2)
+                            if (score > bestScore)
                             {
-                                matchingQuery2 = match;
-                                maxMatch = query2;
+                                bestScore = score;
+                                bestMatch = query2;
                             }
                         }
                     }
                 }
-                if (maxMatch != null)
+                if (bestMatch != null)
                 {
-                    matchingQueries.Add((query1, maxMatch));
+                    matchingQueries.Add((query1, bestMatch));
                     // Removing the paired query keeps it from pairing with a later deleted query.
                     // Because matching is greedy, the order of the deleted queries decides the
                     // outcome.
-                    insertedQueries.Remove(maxMatch);
+                    insertedQueries.Remove(bestMatch);
                 }
             }
             // Deleted queries are removed only after the loop, because the loop is iterating over

@@ -77,9 +77,7 @@ public class RowColumnAnalysis
     private void DetermineUniqueRows()
     {
         // Trim the rows that are identical at the start and at the end
-        var (x, y) = ArrayUtility.GetTrimmedStartEndBounds(_data1.RowHashes, _data2.RowHashes);
-        var numTrimmedBefore = x;
-        var numTrimmedAfter = y;
+        var (numTrimmedBefore, numTrimmedAfter) = ArrayUtility.GetTrimmedStartEndBounds(_data1.RowHashes, _data2.RowHashes);
 
         // Both sheets lose the same prefix and suffix counts, so the middle sizes differ only by
         // the difference in sheet heights.
@@ -127,9 +125,7 @@ public class RowColumnAnalysis
     private void DetermineUniqueColumns()
     {
         // Columns are not trimmed first, so the LCS runs over the full column hash arrays.
-        var (item1, item2) = LongestCommonSubsequence.CalculateLCS(_data1.ColumnHashes, _data2.ColumnHashes);
-        var usedColumnsInLcs1 = item1;
-        var usedColumnsInLcs2 = item2;
+        var (usedColumnsInLcs1, usedColumnsInLcs2) = LongestCommonSubsequence.CalculateLCS(_data1.ColumnHashes, _data2.ColumnHashes);
 
         // Clear if all LCS columns are empty
         if (usedColumnsInLcs1.All(i => _data1.ColumnHashes[i] == 0))
@@ -272,23 +268,23 @@ public class RowColumnAnalysis
         var alignedSegments = 0;
         foreach (var segment in segments)
         {
-            var list1 = segment.List1;
-            var list2 = segment.List2;
+            var rows1 = segment.List1;
+            var rows2 = segment.List2;
 
             // A segment with rows on only one side is a plain deletion or insertion and needs no
             // cell alignment.
-            if (list1.Any() && !list2.Any())
+            if (rows1.Any() && !rows2.Any())
             {
-                _deletedRows.AddRange(list1);
+                _deletedRows.AddRange(rows1);
             }
-            else if (!list1.Any() && list2.Any())
+            else if (!rows1.Any() && rows2.Any())
             {
-                _insertedRows.AddRange(list2);
+                _insertedRows.AddRange(rows2);
             }
             else
             {
                 var result = new RowColAlign(_data1, _data2)
-                    .WithRowLookup(list1, list2)
+                    .WithRowLookup(rows1, rows2)
                     .RunAlgorithm();
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -335,21 +331,21 @@ public class RowColumnAnalysis
         var alignedSegments = 0;
         foreach (var segment in segments)
         {
-            var list1 = segment.List1;
-            var list2 = segment.List2;
+            var columns1 = segment.List1;
+            var columns2 = segment.List2;
 
-            if (list1.Any() && !list2.Any())
+            if (columns1.Any() && !columns2.Any())
             {
-                _deletedColumns.AddRange(list1);
+                _deletedColumns.AddRange(columns1);
             }
-            else if (!list1.Any() && list2.Any())
+            else if (!columns1.Any() && columns2.Any())
             {
-                _insertedColumns.AddRange(list2);
+                _insertedColumns.AddRange(columns2);
             }
             else
             {
                 var result = new RowColAlign(_data1, _data2)
-                    .WithColumnLookup(list1, list2)
+                    .WithColumnLookup(columns1, columns2)
                     .RunAlgorithm();
                 cancellationToken.ThrowIfCancellationRequested();
 

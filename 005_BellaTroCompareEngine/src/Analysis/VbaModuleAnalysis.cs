@@ -14,12 +14,9 @@ public class VbaModuleAnalysis
 
     public VbaModuleAnalysis(Workbook first, Workbook second)
     {
-        var workbook1 = first;
-        var workbook2 = second;
-
         // Every module is read once up front, so GetStructure works on these snapshots.
-        _modules1 = workbook1.VbaProject.Modules.Select(x => x.GetVbaModule(workbook1)).ToList();
-        _modules2 = workbook2.VbaProject.Modules.Select(x => x.GetVbaModule(workbook2)).ToList();
+        _modules1 = first.VbaProject.Modules.Select(x => x.GetVbaModule(first)).ToList();
+        _modules2 = second.VbaProject.Modules.Select(x => x.GetVbaModule(second)).ToList();
     }
 
     public VbaModuleStructure GetStructure(CancellationToken cancellationToken)
@@ -28,13 +25,13 @@ public class VbaModuleAnalysis
         // module with no lines is never counted as deleted, because its own line count satisfies
         // Any whenever the other list is not empty.
         var allDeletedModules = _modules1
-            .Where(m2 => !_modules2.Any(m1 => (m1.Name == m2.Name && m1.Type == m2.Type) || m2.LineCount == 0))
+            .Where(m1 => !_modules2.Any(m2 => (m2.Name == m1.Name && m2.Type == m1.Type) || m1.LineCount == 0))
             .OrderBy(x => (x.Type, x.Name))
             .ToList();
         // The same rule applies in reverse for inserted modules, and empty modules are skipped the
         // same way.
         var allInsertedModules = _modules2
-            .Where(m1 => !_modules1.Any(m2 => (m2.Name == m1.Name && m2.Type == m1.Type) || m1.LineCount == 0))
+            .Where(m2 => !_modules1.Any(m1 => (m1.Name == m2.Name && m1.Type == m2.Type) || m2.LineCount == 0))
             .OrderBy(x => (x.Type, x.Name))
             .ToList();
         cancellationToken.ThrowIfCancellationRequested();
@@ -42,8 +39,8 @@ public class VbaModuleAnalysis
         // Align modules with identical name and type that are not both empty
         var matchingModules = _modules1
             .SelectMany(_ => _modules2, (m1, m2) => (m1, m2))
-            .Where(m => m is { m1.Name: var name, m2.Name: var name2, m1.Type: var type, m2.Type: var type2 }
-             && name == name2 && type == type2 && (m.m1.LineCount != 0 || m.m2.LineCount != 0))
+            .Where(m => m is { m1.Name: var name1, m2.Name: var name2, m1.Type: var type1, m2.Type: var type2 }
+             && name1 == name2 && type1 == type2 && (m.m1.LineCount != 0 || m.m2.LineCount != 0))
             .ToList();
         cancellationToken.ThrowIfCancellationRequested();
 
@@ -82,9 +79,9 @@ public class VbaModuleAnalysis
 
         // Removing every matched first module also clears the fuzzy-matched ones from the deleted
         // list.
-        foreach (var el in matchingModules)
+        foreach (var match in matchingModules)
         {
-            allDeletedModules.Remove(el.m1);
+            allDeletedModules.Remove(match.m1);
         }
 
         cancellationToken.ThrowIfCancellationRequested();
