@@ -10,38 +10,38 @@ public static class DiffSequences
     /// </summary>
     public static IEnumerable<DiffSegment> GetSegments(bool[] modifiedA, bool[] modifiedB)
     {
-        int n = modifiedA.Length, m = modifiedB.Length, i = 0, i1 = 0;
+        int n = modifiedA.Length, m = modifiedB.Length, i = 0, j = 0;
 
-        while (i < n || i1 < m)
+        while (i < n || j < m)
         {
             // Move forward while the rows are unchanged
-            while (i < n && !modifiedA[i] && i1 < m && !modifiedB[i1])
+            while (i < n && !modifiedA[i] && j < m && !modifiedB[j])
             {
                 i++;
-                i1++;
+                j++;
             }
 
             // Stop to mark the next block of changed rows
-            var i2 = i;
-            int j2 = i1;
+            var startA = i;
+            int startB = j;
 
             // Once B is exhausted, every remaining row of A joins this segment.
-            while (i < n && (i1 >= m || modifiedA[i]))
+            while (i < n && (j >= m || modifiedA[i]))
             {
                 i++;
             }
 
-            while (i1 < m && (i >= n || modifiedB[i1]))
+            while (j < m && (i >= n || modifiedB[j]))
             {
-                i1++;
+                j++;
             }
 
             // Skips the empty segment produced when both arrays end right after unchanged rows.
-            if (i2 < i || j2 < i1)
+            if (startA < i || startB < j)
             {
                 yield return new()
                 {
-                    List1 = Enumerable.Range(i2, i - i2).ToList(), List2 = Enumerable.Range(j2, i1 - j2).ToList()
+                    List1 = Enumerable.Range(startA, i - startA).ToList(), List2 = Enumerable.Range(startB, j - startB).ToList()
                 };
             }
         }
