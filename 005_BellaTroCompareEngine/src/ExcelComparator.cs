@@ -169,8 +169,8 @@ namespace BellaTro.Compare.Engine
             var queryChanges = queryDetector.DetectChanges(cancellationToken);
 
             _logger.LogDebug("Detecting VBA module changes...");
-            var moduleModuleDetector = new VbaModuleChangeDetector(_vbaModuleStructure);
-            var vbaModuleChanges = moduleModuleDetector.DetectChanges(cancellationToken);
+            var vbaModuleDetector = new VbaModuleChangeDetector(_vbaModuleStructure);
+            var vbaModuleChanges = vbaModuleDetector.DetectChanges(cancellationToken);
 
             return worksheetChanges
                 .Concat(definedNameChanges)
@@ -210,13 +210,13 @@ namespace BellaTro.Compare.Engine
             foreach (var (worksheet1, worksheet2) in _workbookStructure.MatchingWorksheets)
             {
                 _logger.LogDebug("Detecting changes in worksheet '{Worksheet}'..", worksheet2.Name);
-                var detector = new CellChangeDetector(worksheet1, worksheet2, _worksheetStructures[worksheet2.Name], _formulaTransformer);
-                worksheetCellChanges.Add(worksheet2.Name, detector.DetectChanges(cancellationToken));
+                var cellDetector = new CellChangeDetector(worksheet1, worksheet2, _worksheetStructures[worksheet2.Name], _formulaTransformer);
+                worksheetCellChanges.Add(worksheet2.Name, cellDetector.DetectChanges(cancellationToken));
 
                 // This detector takes the cell changes just found for the same sheet, so it must
                 // run after the cell detector.
-                var detector2 = new RowColumnChangeDetector(worksheet1, worksheet2, _worksheetStructures[worksheet2.Name], worksheetCellChanges[worksheet2.Name]);
-                worksheetChanges.AddRange(detector2.DetectChanges(cancellationToken));
+                var rowColumnDetector = new RowColumnChangeDetector(worksheet1, worksheet2, _worksheetStructures[worksheet2.Name], worksheetCellChanges[worksheet2.Name]);
+                worksheetChanges.AddRange(rowColumnDetector.DetectChanges(cancellationToken));
 
                 cancellationToken.ThrowIfCancellationRequested();
             }
