@@ -5,8 +5,8 @@ public static class ArrayExtensions
     /// <summary>
     /// The positions of the items that match: [F, T, T] with x => x gives 1 and 2.
     /// </summary>
-    public static IEnumerable<int> FindIndices<T>(this IEnumerable<T> g, Func<T, bool> i)
+    public static IEnumerable<int> FindIndices<T>(this IEnumerable<T> source, Func<T, bool> predicate)
     {
-        return g.Select((item, index) => (item, index)).Where(x => i(x.item)).Select(x => x.index);
+        return source.Select((item, index) => (item, index)).Where(x => predicate(x.item)).Select(x => x.index);
     }
 }
