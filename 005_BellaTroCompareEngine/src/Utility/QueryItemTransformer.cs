@@ -84,17 +84,17 @@ public class QueryItemTransformer(List<PowerQueryFormulaItem> items1, List<Power
             .Select(x => (startIndex: x.Context.Start.StartIndex, stopIndex: x.Context.Start.StopIndex))
             .ToList();
 
-        var sb = formula;
+        var rewrittenFormula = formula;
         // Edits go from the highest start index down, so each replacement leaves the offsets of
         // earlier matches unchanged even when the new name differs in length.
         foreach (var result in resultsToReload.OrderByDescending(x => x.startIndex))
         {
             var length = result.stopIndex - result.startIndex + 1;
-            sb = sb.Remove(result.startIndex, length)
+            rewrittenFormula = rewrittenFormula.Remove(result.startIndex, length)
                 .Insert(result.startIndex, newQuoted);
         }
 
-        return sb;
+        return rewrittenFormula;
     }
 
     private string QuoteIdentifier(string value)
