@@ -28,9 +28,9 @@ namespace BellaTro.Compare.API.Response
         /// difference or change whose flags mark several kinds lands in each matching list and is
         /// counted once per kind.
         /// </summary>
-        public ComparisonResultExtractor(ComparisonResult m)
+        public ComparisonResultExtractor(ComparisonResult result)
         {
-            _result = m;
+            _result = result;
             _dataDifferences = _result.AllDifferences.Where(x => x.IsDataDifference).ToList();
             _formulaDifferences = _result.AllDifferences.Where(x => x.IsFormulaDifference).ToList();
             _structureDifferences = _result.AllDifferences.Where(x => x.IsStructureDifference).ToList();
@@ -103,12 +103,12 @@ namespace BellaTro.Compare.API.Response
         /// ArgumentOutOfRangeException, so adding a ChangeAction member needs a matching case here
         /// or statistics requests fail. Empty input yields all-zero counts.
         /// </summary>
-        public StatisticsCount CountInsertsEditsDeletes(IEnumerable<ICountable> m)
+        public StatisticsCount CountInsertsEditsDeletes(IEnumerable<ICountable> items)
         {
             var result = new StatisticsCount();
-            foreach (var i in m)
+            foreach (var item in items)
             {
-                switch (i.Action)
+                switch (item.Action)
                 {
                     case ChangeAction.Insert:
                         result.Insertions++;

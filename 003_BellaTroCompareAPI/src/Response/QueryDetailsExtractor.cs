@@ -41,14 +41,13 @@ public class QueryDetailsExtractor
 
     private IEnumerable<QueryDetails> GetQueryDetails(Workbook workbook)
     {
-        var file = workbook;
         // A workbook without a data mashup or formulas yields an empty list, not null.
-        var queries = (file.DataMashup?.PowerQueryFormulas?.ToList()) ?? [];
+        var queries = (workbook.DataMashup?.PowerQueryFormulas?.ToList()) ?? [];
         return queries.Select(query => new QueryDetails
         {
             Name = query.Name,
             Slug = query.Name + ".qry",
-            ConnectionName = file.DataConnections.Find(x => query.Equals(x.PowerQueryFormula))?.Name,
+            ConnectionName = workbook.DataConnections.Find(x => query.Equals(x.PowerQueryFormula))?.Name,
             QueryItems = query.PowerQueryFormulaItems.ToDictionary(item => item.Name, item => item.Value),
             Formula = query.FormulaDefinition,
             Type = (Compare.Model.DTO.QueryType)query.Type,

@@ -17,9 +17,9 @@ namespace BellaTro.Compare.API.Response
     {
         private readonly ComparisonResult _result;
 
-        public VbaModuleDetailsExtractor(ComparisonResult m)
+        public VbaModuleDetailsExtractor(ComparisonResult result)
         {
-            _result = m;
+            _result = result;
         }
 
         public (List<VbaModuleDetails> oldDetails, List<VbaModuleDetails> newDetails) GetDetails()
@@ -57,12 +57,12 @@ namespace BellaTro.Compare.API.Response
             };
         }
 
-        private string GetSlug(VbaModule m)
+        private string GetSlug(VbaModule module)
         {
-            return m.Name + ".vbs";
+            return module.Name + ".vbs";
         }
 
-        private void SetVbaModuleStatus(Dictionary<string, VbaModuleDetails> m, Dictionary<string, VbaModuleDetails> t)
+        private void SetVbaModuleStatus(Dictionary<string, VbaModuleDetails> oldDetails, Dictionary<string, VbaModuleDetails> newDetails)
         {
             // Changes are grouped by module name; a group holding an insert marks the new module,
             // one holding a delete marks the old one, anything else is an edit.
@@ -73,11 +73,11 @@ namespace BellaTro.Compare.API.Response
                 string moduleName = group.Key;
                 if (group.Any(x => x.Action == ChangeAction.Insert))
                 {
-                    t[moduleName].Status = VbaModuleStatus.Inserted;
+                    newDetails[moduleName].Status = VbaModuleStatus.Inserted;
                 }
                 else if (group.Any(x => x.Action == ChangeAction.Delete))
                 {
-                    m[moduleName].Status = VbaModuleStatus.Deleted;
+                    oldDetails[moduleName].Status = VbaModuleStatus.Deleted;
                 }
                 else
                 {
@@ -85,13 +85,13 @@ namespace BellaTro.Compare.API.Response
                     // own name, since a matched pair may have different names. Single throws if no
                     // pair or more than one pair matches.
                     var (module1, module2) = _result.VbaModuleStructure.MatchingVbaModules.Single(x => x.Item2.Name.Equals(moduleName));
-                    m[module1.Name].Status = VbaModuleStatus.Edited;
-                    t[module2.Name].Status = VbaModuleStatus.Edited;
+                    oldDetails[module1.Name].Status = VbaModuleStatus.Edited;
+                    newDetails[module2.Name].Status = VbaModuleStatus.Edited;
                 }
             }
         }
 
-        private void SetVbaModuleContentStatus(Dictionary<string, VbaModuleDetails> m, Dictionary<string, VbaModuleDetails> t)
+        private void SetVbaModuleContentStatus(Dictionary<string, VbaModuleDetails> oldDetails, Dictionary<string, VbaModuleDetails> newDetails)
         {
             foreach (var (oldModule, newModule) in _result.VbaModuleStructure.MatchingVbaModules)
             {
@@ -99,8 +99,8 @@ namespace BellaTro.Compare.API.Response
                 // name.
                 var diff = _result.VbaModuleDifferences[newModule.Name];
                 var content = GetContentStatus(diff);
-                m[oldModule.Name].ContentStatus = content;
-                t[newModule.Name].ContentStatus = content;
+                oldDetails[oldModule.Name].ContentStatus = content;
+                newDetails[newModule.Name].ContentStatus = content;
             }
 
             // A whole inserted or deleted module counts as one insertion or one deletion, not as
@@ -113,7 +113,7 @@ namespace BellaTro.Compare.API.Response
                     Edits = 0,
                     Deletions = 0
                 };
-                t[vbaModule.Name].ContentStatus = content;
+                newDetails[vbaModule.Name].ContentStatus = content;
             }
 
             foreach (var vbaModule in _result.VbaModuleStructure.DeletedVbaModules)
@@ -124,20 +124,20 @@ namespace BellaTro.Compare.API.Response
                     Edits = 0,
                     Deletions = 1
                 };
-                m[vbaModule.Name].ContentStatus = content;
+                oldDetails[vbaModule.Name].ContentStatus = content;
             }
         }
 
         /// <summary>
         /// Counts line differences by action; an empty list gives all zeros.
         /// </summary>
-        private static VbaModuleContentStatus GetContentStatus(List<ExcelDifference> m)
+        private static VbaModuleContentStatus GetContentStatus(List<ExcelDifference> differences)
         {
             return new VbaModuleContentStatus()
             {
-                Insertions = m.Count(x => x.Action == ChangeAction.Insert),
-                Edits = m.Count(x => x.Action == ChangeAction.Edit),
-                Deletions = m.Count(x => x.Action == ChangeAction.Delete)
+                Insertions = differences.Count(x => x.Action == ChangeAction.Insert),
+                Edits = differences.Count(x => x.Action == ChangeAction.Edit),
+                Deletions = differences.Count(x => x.Action == ChangeAction.Delete)
             };
         }
 

@@ -9,9 +9,9 @@ namespace BellaTro.Compare.API.Response
     {
         private readonly Workbook _file;
 
-        public WorkbookDetailsExtractor(Workbook m)
+        public WorkbookDetailsExtractor(Workbook workbook)
         {
-            _file = m;
+            _file = workbook;
         }
 
         public WorkbookDetails GetDetails()

@@ -27,15 +27,15 @@ public class WorksheetDetailsExtractor
     {
         // ToDictionary throws on a repeated key, so this relies on sheet names being unique within
         // a workbook.
-        var d1 = GetWorksheetDetails(_file1).ToDictionary(x => x.Name);
-        var d2 = GetWorksheetDetails(_file2).ToDictionary(x => x.Name);
+        var details1 = GetWorksheetDetails(_file1).ToDictionary(x => x.Name);
+        var details2 = GetWorksheetDetails(_file2).ToDictionary(x => x.Name);
         // Status runs before content status; the two steps set different properties, so neither
         // overwrites the other.
-        SetWorksheetStatus(d1, d2);
-        SetWorksheetContentStatus(d1, d2);
+        SetWorksheetStatus(details1, details2);
+        SetWorksheetContentStatus(details1, details2);
 
         // Values keep insertion order, which follows the workbook's own sheet order.
-        return (d1.Values.ToList(), d2.Values.ToList());
+        return (details1.Values.ToList(), details2.Values.ToList());
     }
 
     private IEnumerable<WorksheetDetails> GetWorksheetDetails(Workbook workbook)
@@ -82,22 +82,22 @@ public class WorksheetDetailsExtractor
 
             // The group key is matched against the second workbook's name; Single throws unless
             // exactly one pair matches.
-            var (s1, s2) = _result.WorkbookStructure.MatchingWorksheets.Single(x => x.Item2.Name.Equals(sheet));
+            var (sheet1, sheet2) = _result.WorkbookStructure.MatchingWorksheets.Single(x => x.Item2.Name.Equals(sheet));
             // A renamed sheet has different names on each side, so each side is looked up under
             // its own name.
-            details1[s1.Name].Status = WorksheetStatus.Edited;
-            details2[s2.Name].Status = WorksheetStatus.Edited;
+            details1[sheet1.Name].Status = WorksheetStatus.Edited;
+            details2[sheet2.Name].Status = WorksheetStatus.Edited;
         }
     }
 
     private void SetWorksheetContentStatus(Dictionary<string, WorksheetDetails> details1, Dictionary<string, WorksheetDetails> details2)
     {
         // Both sides share one status object, so a later change to one shows on the other.
-        foreach (var (item1, item2) in _result.WorkbookStructure.MatchingWorksheets)
+        foreach (var (sheet1, sheet2) in _result.WorkbookStructure.MatchingWorksheets)
         {
             // The lookup key is the second workbook's name; the indexer throws if the key is
             // missing.
-            var worksheetDifferences = _result.WorksheetDifferences[item2.Name];
+            var worksheetDifferences = _result.WorksheetDifferences[sheet2.Name];
 
             var status = new WorksheetContentStatus
             {
@@ -106,29 +106,29 @@ public class WorksheetDetailsExtractor
                 Deletions = worksheetDifferences.Count(x => x.Action == ChangeAction.Delete),
             };
 
-            details1[item1.Name].ContentStatus = status;
-            details2[item2.Name].ContentStatus = status;
+            details1[sheet1.Name].ContentStatus = status;
+            details2[sheet2.Name].ContentStatus = status;
         }
 
         foreach (var sheet in _result.WorkbookStructure.InsertedWorksheets)
         {
-            var worksheetDifferences =
+            var insertedDifference =
                 _result.WorkbookDifferences.OfType<WorksheetInserted>()
                     .FirstOrDefault(x => x.Worksheet.Equals(sheet.Name));
 
             // An inserted sheet counts as one insertion when a matching difference exists and zero
             // otherwise, not as the number of its cells.
-            details2[sheet.Name].ContentStatus = new WorksheetContentStatus { Insertions = worksheetDifferences != null ? 1 : 0, Edits = 0, Deletions = 0 };
+            details2[sheet.Name].ContentStatus = new WorksheetContentStatus { Insertions = insertedDifference != null ? 1 : 0, Edits = 0, Deletions = 0 };
         }
 
         foreach (var sheet in _result.WorkbookStructure.DeletedWorksheets)
         {
-            var worksheetDifferences =
+            var deletedDifference =
                 _result.WorkbookDifferences.OfType<WorksheetDeleted>()
                     .FirstOrDefault(x => x.Worksheet.Equals(sheet.Name));
 
             // The same rule applies to deleted sheets, counting one deletion or zero.
-            details1[sheet.Name].ContentStatus = new WorksheetContentStatus { Insertions = 0, Edits = 0, Deletions = worksheetDifferences != null ? 1 : 0 };
+            details1[sheet.Name].ContentStatus = new WorksheetContentStatus { Insertions = 0, Edits = 0, Deletions = deletedDifference != null ? 1 : 0 };
         }
     }
 
