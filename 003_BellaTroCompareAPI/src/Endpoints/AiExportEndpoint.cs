@@ -11,8 +11,8 @@ namespace BellaTro.Compare.API.Endpoints;
 /// </summary>
 public class AiExportEndpoint
 {
-    public static void Create(WebApplication m) =>
-        m.MapPost("/api/compare/{id}/ai-export", CreateAiExport);
+    public static void Create(WebApplication app) =>
+        app.MapPost("/api/compare/{id}/ai-export", CreateAiExport);
     
     public static IResult CreateAiExport(
         Guid id, [FromBody] AiExportRequest aiExportRequest, 

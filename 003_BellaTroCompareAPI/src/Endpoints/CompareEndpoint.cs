@@ -15,8 +15,8 @@ namespace BellaTro.Compare.API.Endpoints;
 /// </summary>
 public class CompareEndpoint
 {
-    public static void Create(WebApplication m) =>
-        m.MapGet("/api/compare", Compare);
+    public static void Create(WebApplication app) =>
+        app.MapGet("/api/compare", Compare);
 
     public static IResult Compare(
         string file1, string file2, string? mode, 

@@ -10,8 +10,8 @@ namespace BellaTro.Compare.API.Endpoints;
 /// </summary>
 public class ExportEndpoint
 {
-    public static void Create(WebApplication m) =>
-        m.MapPost("/api/compare/{id}/export", Export);
+    public static void Create(WebApplication app) =>
+        app.MapPost("/api/compare/{id}/export", Export);
     
     public static IResult Export(
         Guid id, [FromBody] ExportRequest exportRequest, 

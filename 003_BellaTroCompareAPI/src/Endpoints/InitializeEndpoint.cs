@@ -9,8 +9,8 @@ namespace BellaTro.Compare.API.Endpoints;
 /// </summary>
 public class InitializeEndpoint
 {
-    public static void Create(WebApplication m) =>
-        m.MapGet("/api/initialize", Initialize);
+    public static void Create(WebApplication app) =>
+        app.MapGet("/api/initialize", Initialize);
 
     public static IResult Initialize(
         ILogger<InitializeEndpoint> logger, LicenseHelper licenseHelper)

@@ -256,12 +256,12 @@ namespace BellaTro.Compare.API.Export
                         // then starts at row 4.
                         var firstDetailRow = detailId;
                         detailId += difference.Changes.Count;
-                        var lasDetailRow = detailId - 1;
+                        var lastDetailRow = detailId - 1;
 
                         var detailsCellName1 = CellsHelper.CellIndexToName(firstDetailRow, 0);
                         // Column 7 is the last column of the details table (H), so the link
                         // selects the whole width of the change rows.
-                        var detailsCellName2 = CellsHelper.CellIndexToName(lasDetailRow, 7);
+                        var detailsCellName2 = CellsHelper.CellIndexToName(lastDetailRow, 7);
                         // The sheet name is quoted so the reference still resolves if the name
                         // contains spaces.
                         var cellLink = $"'{ExcelExportConstants.WorksheetNameDetails}'!{detailsCellName1}:{detailsCellName2}";
