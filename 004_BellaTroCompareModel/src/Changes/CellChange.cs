@@ -70,12 +70,12 @@ namespace BellaTro.Compare.Model.Changes
         {
             // Parses a reference such as "BC12" into 0-based row and column. Both cells stay null
             // in this path.
-            ExcelUtility.LocationToRowColumn(cell, out int r, out int c);
+            ExcelUtility.LocationToRowColumn(cell, out int row, out int column);
             // The worksheet name is kept exactly as passed, unlike the other constructor, which
             // reads it from the cell.
             Worksheet = worksheet;
-            Row = r;
-            Column = c;
+            Row = row;
+            Column = column;
         }
 
         /// <inheritdoc />
