@@ -53,13 +53,13 @@ namespace BellaTro.Compare.Engine.Detections
                 // For example, with a width of 10, more than 9 changed cells are needed, and the
                 // run stops at the first row that fails.
                 int maxInsertedRow = ComputeLastRowColumnWithCells(_structure.CellRange1.LastRow, _structure.InsertedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange2.Width));
-                _changes.AddRange(_structure.InsertedRows.Where((int row) => row <= maxInsertedRow).Select((int i) => new RowInsert(_sheet2.Name, i)));
+                _changes.AddRange(_structure.InsertedRows.Where((int row) => row <= maxInsertedRow).Select((int row) => new RowInsert(_sheet2.Name, row)));
                 token.ThrowIfCancellationRequested();
             }
             if (_structure.DeletedRows.Any())
             {
                 int maxDeletedRow = ComputeLastRowColumnWithCells(_structure.CellRange2.LastRow, _structure.DeletedRows, (int row) => _cellChanges.GetChangesInRow(row).Count() > (int)(0.9 * _structure.CellRange1.Width));
-                _changes.AddRange(_structure.DeletedRows.Where((int row) => row <= maxDeletedRow).Select((int i) => new RowDelete(_sheet2.Name, i)));
+                _changes.AddRange(_structure.DeletedRows.Where((int row) => row <= maxDeletedRow).Select((int row) => new RowDelete(_sheet2.Name, row)));
                 token.ThrowIfCancellationRequested();
             }
             if (_structure.InsertedColumns.Any())
