@@ -40,8 +40,8 @@ namespace QlmControls.v10
             // This call is required by the Windows Form Designer.
             InitializeComponent();
             DoubleBuffered = true;
-            MessageLabel.Text = Msgs.EulaDescription;
-            ActionButton.Text = Msgs.AcceptEula;
+            MessageLabel.Text = "Please read the license agreement.";
+            ActionButton.Text = "I accept the terms";
         }
 
         #endregion
@@ -74,7 +74,7 @@ namespace QlmControls.v10
             // Without a parent the browser keeps its designer state and shows no agreement text.
             if (wizardParent is not null)
             {
-                MessageLabel.Text = Msgs.GetEulaDescription(wizardParent);
+                MessageLabel.Text = wizardParent.QlmEULACaption;
 
                 // Load EULA
                 EulaBrowser.DocumentText = wizardParent.EulaText;
@@ -114,7 +114,7 @@ namespace QlmControls.v10
             {
                 if (wizardParent.floatingLicenseCheckBoxVisible && wizardParent.welcomePage.backgroundPicture.Checked || !wizardParent.floatingLicenseCheckBoxVisible)
                 {
-                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.StatusError));
+                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.StatusError));
                     return;
                 }
             }
@@ -130,7 +130,7 @@ namespace QlmControls.v10
                     {
                         if (wizardParent.ActivationMethodChosen is false)
                         {
-                            wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.ActivationMethodPageIndex));
+                            PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.ActivationMethodPageIndex));
                             return;
                         }
                     }
@@ -142,13 +142,13 @@ namespace QlmControls.v10
             // user lands on when several settings are on.
             if (wizardParent.OnlineActivationRequired)
             {
-                wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.OnlineActivationPageIndex));
+                PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.OnlineActivationPageIndex));
                 return;
             }
 
             if (wizardParent.RegistrationRequired)
             {
-                wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.RegisterUserPageIndex));
+                PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.RegisterUserPageIndex));
                 return;
             }
 
@@ -156,7 +156,7 @@ namespace QlmControls.v10
             {
                 if (wizardParent.activationMethodPage.FloatingLicenseSelected)
                 {
-                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.FloatingLicensePageIndex));
+                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.FloatingLicensePageIndex));
                     return;
                 }
             }
@@ -167,13 +167,13 @@ namespace QlmControls.v10
             {
                 if (wizardParent.activationMethodPage.FloatingLicenseSelected is false)
                 {
-                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.DeactivationPageIndex));
+                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.DeactivationPageIndex));
                     return;
                 }
             }
 
-            // With no rule matched, the step is handed to the shared helper with this page itself.
-            wgFunc.NextPage(this);
+            // With no rule matched, this page itself is made the current one.
+            PageNavigation.ShowIfPresent(this);
         }
 
         [DebuggerNonUserCode()]
@@ -185,20 +185,20 @@ namespace QlmControls.v10
             {
                 // Acceptance alone does not finish the wizard: the button reads Finish only when
                 // this is the final page, otherwise Next.
-                if (wgFunc.IsFinalPage(wizardParent, this))
+                if (wizardParent.IsLastPage(this))
                 {
-                    wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonFinish, true);
+                    wizardParent.SetNextButton(this, "Finish", true);
                     SetFinishButtonAction(EFinishButtonAction.Finish);
                 }
                 else
                 {
-                    wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonNext, true);
+                    wizardParent.SetNextButton(this, "Next", true);
                     SetFinishButtonAction(EFinishButtonAction.Next);
                 }
             }
             else
             {
-                wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonCancel, true);
+                wizardParent.SetNextButton(this, "Cancel", true);
                 SetFinishButtonAction(EFinishButtonAction.Cancel);
             }
         }

@@ -30,10 +30,10 @@ namespace QlmControls.v10
 		{
 			InitializeComponent();
 			this.titleLabel.Text = string.Empty;
-			this.hintLabel.Text = HintTextSource.Get();
-			this.primaryButton.Text = PrimaryButtonTextSource.Get();
-			this.detailLabel.Text = DetailTextSource.Get();
-			this.primaryButton.Text = PrimaryButtonTextSource.Get();
+			this.hintLabel.Text = "Enter the license key to deactivate.";
+			this.primaryButton.Text = "Proxy settings";
+			this.detailLabel.Text = "Deactivating removes the license from this computer.";
+			this.primaryButton.Text = "Proxy settings";
 		}
 
 		protected override Control CardContentControl
@@ -57,13 +57,13 @@ namespace QlmControls.v10
 		{
 			// Every license-dependent step is skipped when the wizard has no license, but the page
 			// is still reset below in both cases.
-			if (WizardLicenseSource.Get(this) != null)
+			if (wizardParent != null)
 			{
-				messageLabel.Text = MessageTextSource.Get(wizardParent);
+				messageLabel.Text = wizardParent.QlmDeactivatePageCaption;
 				// Both icons are recoloured from their current images, so each call builds on
 				// whatever image the control holds at that moment.
-				statusIcon.Image = IconColorizer.Apply(WizardLicenseSource.Get(this), statusIcon.Image);
-				headerIcon.Image = IconColorizer.Apply(WizardLicenseSource.Get(this), headerIcon.Image);
+				statusIcon.Image = IconColorizer.Apply(wizardParent, statusIcon.Image);
+				headerIcon.Image = IconColorizer.Apply(wizardParent, headerIcon.Image);
 				// The footer icon is cleared only when a license exists; without one it keeps the
 				// designer image.
 				footerIcon.Image = null;
@@ -74,27 +74,27 @@ namespace QlmControls.v10
 
 		private void secondaryButton_Click(object sender, EventArgs e)
 		{
-			SecondaryActionHandler.Handle(WizardLicenseSource.Get(this), sender, e);
+			wizardParent.Deactivate(sender, e);
 			// The finish text is replaced only when the wizard shows finish text; otherwise the
 			// secondary action runs alone. The button then finishes, as its text says.
 			if (wizardParent.ShowFinishText)
 			{
-				FinishTextSetter.Set(wizardParent, this, SecondaryFinishTextSource.Get(), true);
-				FinishActionSetter.Set(this, QlmWizardPage.EFinishButtonAction.Finish);
+				wizardParent.SetNextButton(this, "Finish", true);
+				FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
 			}
 		}
 
 		public override void NextPage()
 		{
-			PageDeactivator.Deactivate(this);
+			wizardParent.Deactivate(this, EventArgs.Empty);
 		}
 
 		public override void SetFinishButton()
 		{
-			FinishTextSetter.Set(wizardParent, this, FinishTextSource.Get(), true);
+			wizardParent.SetNextButton(this, "Cancel", true);
 			// The finish button is switched to cancel, so finishing from this page cancels the
 			// wizard instead of completing it.
-			FinishActionSetter.Set(this, QlmWizardPage.EFinishButtonAction.Cancel);
+			FinishButtonAction = QlmWizardPage.EFinishButtonAction.Cancel;
 		}
 
 		private void wizardPageDeactivation_Reset(object sender, EventArgs e)
@@ -115,7 +115,7 @@ namespace QlmControls.v10
 
 		private void primaryButton_Click(object sender, EventArgs e)
 		{
-			PrimaryActionHandler.Handle(WizardLicenseSource.Get(this));
+			wizardParent.ShowProxySettings();
 		}
 
 		private void wizardPageDeactivation_Click(object sender, EventArgs e)
@@ -146,7 +146,7 @@ namespace QlmControls.v10
 			// headerIcon
 			// 
 			SingletonHolder570.Apply(this.headerIcon, false);
-			this.headerIcon.Image = HeaderImageSource.Get();
+			this.headerIcon.Image = QlmControlResourceBitmaps.deactivate_32x32_blue;
 			this.headerIcon.Location = new Point(13, 12);
 			this.headerIcon.Margin = new Padding(8, 12, 8, 8);
 			this.headerIcon.MinimumSize = new Size(32, 32);
@@ -170,39 +170,39 @@ namespace QlmControls.v10
 			// 
 			// primaryButton
 			// 
-			ButtonFlatSetter.Apply(this.primaryButton, false);
-			ButtonBackColorSetter.Apply(this.primaryButton, ButtonColors.Background());
+			this.primaryButton.FlatStyle = FlatStyle.Standard;
+			ButtonBackColorSetter.Apply(this.primaryButton, Color.RoyalBlue);
 			this.primaryButton.AutoSize = true;
-			this.primaryButton.BackColor = ButtonColors.Background();
+			this.primaryButton.BackColor = Color.RoyalBlue;
 			this.primaryButton.BackgroundImageLayout = ImageLayout.Stretch;
 			ButtonRadiusRenderer.Apply(this.primaryButton, 25);
-			ButtonCaptionSetter.Apply(this.primaryButton, StringResolver.Resolve(64421));
+			this.primaryButton.ButtonText = StringResolver.Resolve(64421);
 			this.tableLayoutPanel1.SetColumnSpan(this.primaryButton, 2);
-			PointerStyleSetter.Apply(this.primaryButton, ButtonPointerSource.Get());
-			ButtonBorderColorSetter.Apply(this.primaryButton, ColorDefaults.Foreground());
+			this.primaryButton.Cursor = Cursors.Hand;
+			this.primaryButton.BorderColor = ColorDefaults.Foreground();
 			this.primaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
-			ButtonAlignmentSetter.Apply(this.primaryButton, LabelAlignmentProvider.Get());
-			ButtonImageSetter.Apply(this.primaryButton, null);
-			ButtonHoverImageSetter.Apply(this.primaryButton, null);
-			ButtonPressedImageSetter.Apply(this.primaryButton, null);
-			ButtonDisabledImageSetter.Apply(this.primaryButton, null);
-			ButtonImageOffsetXSetter.Apply(this.primaryButton, 0);
-			ButtonImageOffsetYSetter.Apply(this.primaryButton, 0);
-			ButtonShadowSetter.Apply(this.primaryButton, true);
-			ButtonShadowDepthSetter.Apply(this.primaryButton, 0d);
-			ButtonGradientSetter.Apply(this.primaryButton, true);
-			ButtonGradientAngleSetter.Apply(this.primaryButton, 50d);
+			this.primaryButton.TextAlign = LabelAlignmentProvider.Get();
+			this.primaryButton.Image = null;
+			this.primaryButton.HoverImage = null;
+			this.primaryButton.PressedImage = null;
+			this.primaryButton.DisabledImage = null;
+			this.primaryButton.ImageOffsetX = 0;
+			this.primaryButton.ImageOffsetY = 0;
+			this.primaryButton.ShowShadow = true;
+			this.primaryButton.ShadowDepth = 0d;
+			this.primaryButton.UseGradient = true;
+			this.primaryButton.GradientAngle = 50d;
 			this.primaryButton.ImeMode = ImeMode.Off;
-			ButtonFocusCueSetter.Apply(this.primaryButton, false);
+			this.primaryButton.ShowFocusRectangle = false;
 			this.primaryButton.Location = new Point(9, 198);
 			this.primaryButton.Margin = new Padding(4, 5, 4, 5);
 			this.primaryButton.MaximumSize = new Size(0, 31);
 			this.primaryButton.MinimumSize = new Size(109, 31);
 			this.primaryButton.Name = StringResolver.Resolve(6077);
-			ButtonBackColorSyncer.Apply(this.primaryButton, ButtonColors.Background());
-			ButtonHoverBackColorSetter.Apply(this.primaryButton, HighlightColors.Get());
+			ButtonBackColorSyncer.Apply(this.primaryButton, Color.RoyalBlue);
+			ButtonHoverBackColorSetter.Apply(this.primaryButton, Color.DodgerBlue);
 			ButtonHoverForeColorSetter.Apply(this.primaryButton, ColorPalette.Light());
-			ButtonBorderSetter.Apply(this.primaryButton, false);
+			this.primaryButton.ShowBorder = false;
 			this.primaryButton.Size = new Size(139, 31);
 			this.primaryButton.TabIndex = 4;
 			this.primaryButton.Text = StringResolver.Resolve(64421);
@@ -215,31 +215,31 @@ namespace QlmControls.v10
 			// 
 			this.inputTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			this.inputTextBox.BackColor = ColorDefaults.Foreground();
-			TextFieldColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
-			BorderColorWriter.Apply(this.inputTextBox, ColorDefaults.Foreground());
-			TextBoxHoverColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
-			TextBoxBorderSizeSetter.Apply(this.inputTextBox, 1);
+			TextFieldColorSetter.Apply(this.inputTextBox, Color.DodgerBlue);
+			this.inputTextBox.BorderColor = ColorDefaults.Foreground();
+			this.inputTextBox.HoverColor = Color.DodgerBlue;
+			this.inputTextBox.BorderSize = 1;
 			this.tableLayoutPanel1.SetColumnSpan(this.inputTextBox, 4);
-			PointerStyleSetter.Apply(this.inputTextBox, TextBoxPointerSource.Get());
-			TextBoxMultilineSetter.Apply(this.inputTextBox, false);
+			this.inputTextBox.Cursor = Cursors.IBeam;
+			this.inputTextBox.Multiline = false;
 			TextBoxUnderlineSetter.Apply(this.inputTextBox, false);
 			this.inputTextBox.Location = new Point(8, 155);
-			TextBoxPlaceholderSetter.Apply(this.inputTextBox, "");
+			this.inputTextBox.PlaceholderText = "";
 			this.inputTextBox.Name = StringResolver.Resolve(10366);
-			TextBoxPasswordSetter.Apply(this.inputTextBox, false);
+			this.inputTextBox.isPassword = false;
 			this.inputTextBox.Size = new Size(512, 32);
 			this.inputTextBox.TabIndex = 3;
-			TextBoxTextAlignSetter.Apply(this.inputTextBox, HorizontalAlignment.Left);
-			TextBoxBackColorSetter.Apply(this.inputTextBox, SingletonHolder482.Get());
-			TextBoxBorderStyleSetter.Apply(this.inputTextBox, BorderStyle.None);
-			TextBoxHeightSetter.Apply(this.inputTextBox, 32);
-			TextBoxSizeSetter.Apply(this.inputTextBox, new Size(512, 32));
-			TextBoxEventBinder.Bind(this.inputTextBox, new EventHandler(this.inputTextBox_Changed));
+			this.inputTextBox.TextAlign = HorizontalAlignment.Left;
+			this.inputTextBox.TextBackColor = SystemColors.Window;
+			this.inputTextBox.TextBorderStyle = BorderStyle.None;
+			this.inputTextBox.TextFieldHeight = 32;
+			this.inputTextBox.TextFieldSize = new Size(512, 32);
+			this.inputTextBox.TextChanged += new EventHandler(this.inputTextBox_Changed);
 			// 
 			// statusIcon
 			// 
 			SingletonHolder570.Apply(this.statusIcon, false);
-			this.statusIcon.Image = StatusImageSource.Get();
+			this.statusIcon.Image = new Bitmap(48, 48);
 			this.statusIcon.Location = new Point(526, 160);
 			this.statusIcon.Margin = new Padding(3, 8, 3, 3);
 			this.statusIcon.MinimumSize = new Size(24, 24);
@@ -252,7 +252,7 @@ namespace QlmControls.v10
 			// footerIcon
 			// 
 			SingletonHolder570.Apply(this.footerIcon, false);
-			this.footerIcon.Image = FooterImageSource.Get();
+			this.footerIcon.Image = new Bitmap(24, 24);
 			this.footerIcon.Location = new Point(5, 254);
 			this.footerIcon.Margin = new Padding(0, 20, 0, 3);
 			this.footerIcon.Name = StringResolver.Resolve(10614);
@@ -335,39 +335,39 @@ namespace QlmControls.v10
 			// 
 			// secondaryButton
 			// 
-			ButtonFlatSetter.Apply(this.secondaryButton, false);
-			ButtonBackColorSetter.Apply(this.secondaryButton, ButtonColors.Background());
+			this.secondaryButton.FlatStyle = FlatStyle.Standard;
+			ButtonBackColorSetter.Apply(this.secondaryButton, Color.RoyalBlue);
 			this.secondaryButton.AutoSize = true;
-			this.secondaryButton.BackColor = ButtonColors.Background();
+			this.secondaryButton.BackColor = Color.RoyalBlue;
 			this.secondaryButton.BackgroundImageLayout = ImageLayout.Stretch;
 			ButtonRadiusRenderer.Apply(this.secondaryButton, 25);
-			ButtonCaptionSetter.Apply(this.secondaryButton, StringResolver.Resolve(64943));
+			this.secondaryButton.ButtonText = StringResolver.Resolve(64943);
 			this.tableLayoutPanel1.SetColumnSpan(this.secondaryButton, 2);
-			PointerStyleSetter.Apply(this.secondaryButton, ButtonPointerSource.Get());
-			ButtonBorderColorSetter.Apply(this.secondaryButton, ColorDefaults.Foreground());
+			this.secondaryButton.Cursor = Cursors.Hand;
+			this.secondaryButton.BorderColor = ColorDefaults.Foreground();
 			this.secondaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
-			ButtonAlignmentSetter.Apply(this.secondaryButton, LabelAlignmentProvider.Get());
-			ButtonImageSetter.Apply(this.secondaryButton, null);
-			ButtonHoverImageSetter.Apply(this.secondaryButton, null);
-			ButtonPressedImageSetter.Apply(this.secondaryButton, null);
-			ButtonDisabledImageSetter.Apply(this.secondaryButton, null);
-			ButtonImageOffsetXSetter.Apply(this.secondaryButton, 0);
-			ButtonImageOffsetYSetter.Apply(this.secondaryButton, 0);
-			ButtonShadowSetter.Apply(this.secondaryButton, true);
-			ButtonShadowDepthSetter.Apply(this.secondaryButton, 0d);
-			ButtonGradientSetter.Apply(this.secondaryButton, true);
-			ButtonGradientAngleSetter.Apply(this.secondaryButton, 50d);
+			this.secondaryButton.TextAlign = LabelAlignmentProvider.Get();
+			this.secondaryButton.Image = null;
+			this.secondaryButton.HoverImage = null;
+			this.secondaryButton.PressedImage = null;
+			this.secondaryButton.DisabledImage = null;
+			this.secondaryButton.ImageOffsetX = 0;
+			this.secondaryButton.ImageOffsetY = 0;
+			this.secondaryButton.ShowShadow = true;
+			this.secondaryButton.ShadowDepth = 0d;
+			this.secondaryButton.UseGradient = true;
+			this.secondaryButton.GradientAngle = 50d;
 			this.secondaryButton.ImeMode = ImeMode.Off;
-			ButtonFocusCueSetter.Apply(this.secondaryButton, false);
+			this.secondaryButton.ShowFocusRectangle = false;
 			this.secondaryButton.Location = new Point(169, 198);
 			this.secondaryButton.Margin = new Padding(4, 5, 4, 5);
 			this.secondaryButton.MaximumSize = new Size(0, 31);
 			this.secondaryButton.MinimumSize = new Size(109, 31);
 			this.secondaryButton.Name = StringResolver.Resolve(63457);
-			ButtonBackColorSyncer.Apply(this.secondaryButton, ButtonColors.Background());
-			ButtonHoverBackColorSetter.Apply(this.secondaryButton, HighlightColors.Get());
+			ButtonBackColorSyncer.Apply(this.secondaryButton, Color.RoyalBlue);
+			ButtonHoverBackColorSetter.Apply(this.secondaryButton, Color.DodgerBlue);
 			ButtonHoverForeColorSetter.Apply(this.secondaryButton, ColorPalette.Light());
-			ButtonBorderSetter.Apply(this.secondaryButton, false);
+			this.secondaryButton.ShowBorder = false;
 			this.secondaryButton.Size = new Size(139, 31);
 			this.secondaryButton.TabIndex = 54;
 			this.secondaryButton.Text = StringResolver.Resolve(64943);
@@ -385,7 +385,7 @@ namespace QlmControls.v10
 			this.Name = StringResolver.Resolve(3131);
 			this.Padding = new Padding(24, 20, 24, 56);
 			this.Size = new Size(598, 452);
-			PageEventBinder.Bind(this, new EventHandler(this.wizardPageDeactivation_Reset));
+			this.VisibleChanged += new EventHandler(this.wizardPageDeactivation_Reset);
 			ClickBinder2.Bind(this, new EventHandler(this.wizardPageDeactivation_Click));
 			((ISupportInitialize)(this.headerIcon)).EndInit();
 			((ISupportInitialize)(this.statusIcon)).EndInit();

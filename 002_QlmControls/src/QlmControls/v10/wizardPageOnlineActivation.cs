@@ -20,9 +20,9 @@ namespace QlmControls.v10
         {
             this.InitializeComponent();
 
-            instructionLabel.Text = WizardTexts.InstructionText;
-            requestButton.Text = WizardTexts.RequestButtonText;
-            headingLabel.Text = WizardTexts.HeadingText;
+            instructionLabel.Text = "Enter your license key and click Activate.";
+            requestButton.Text = "Request a key";
+            headingLabel.Text = "Online activation";
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace QlmControls.v10
 
         public override void NextPage()
         {
-            PageDeactivator.performActivation(this);
+            wizardParent.ActivateOnline();
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace QlmControls.v10
             // headerPicture
             // 
             this.headerPicture.Enabled = false;
-            this.headerPicture.Image = WizardTheme.HeaderImage;
+            this.headerPicture.Image = QlmControlResourceBitmaps.activate_32x32_blue;
             this.headerPicture.Location = new System.Drawing.Point(13, 12);
             this.headerPicture.Margin = new System.Windows.Forms.Padding(8, 12, 8, 8);
             this.headerPicture.MinimumSize = new System.Drawing.Size(32, 32);
@@ -357,9 +357,9 @@ namespace QlmControls.v10
             // 
             this.activationKeyBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
             this.activationKeyBox.BackColor = ColorDefaults.Default;
-            this.activationKeyBox.FocusColor = WizardTheme.HoverColor;
+            this.activationKeyBox.FocusColor = Color.DodgerBlue;
             this.activationKeyBox.BorderColor = ColorDefaults.Default;
-            this.activationKeyBox.HoverColor = WizardTheme.HoverColor;
+            this.activationKeyBox.HoverColor = Color.DodgerBlue;
             this.activationKeyBox.BorderSize = 1;
             this.activationKeyBox.ForeColor = BackgroundColorProvider.Color;
             this.mainTableLayoutPanel.SetColumnSpan(this.activationKeyBox, 4);
@@ -372,7 +372,7 @@ namespace QlmControls.v10
             this.activationKeyBox.Size = new System.Drawing.Size(522, 32);
             this.activationKeyBox.TabIndex = 3;
             this.activationKeyBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.activationKeyBox.TextBoxBackColor = WizardTheme.TextBoxBackColor;
+            this.activationKeyBox.TextBoxBackColor = SystemColors.Window;
             this.activationKeyBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.activationKeyBox.TextBoxHeight = 32;
             this.activationKeyBox.TextBoxSize = new System.Drawing.Size(522, 32);
@@ -387,16 +387,16 @@ namespace QlmControls.v10
             // requestButton
             // 
             this.requestButton.AutoEllipsis = false;
-            this.requestButton.ButtonBackColor = WizardTheme.ButtonBackColor;
+            this.requestButton.ButtonBackColor = Color.RoyalBlue;
             this.requestButton.AutoSize = true;
             this.requestButton.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
-            this.requestButton.BackColor = WizardTheme.ButtonBackColor;
+            this.requestButton.BackColor = Color.RoyalBlue;
             this.requestButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.requestButton.BorderColor = ColorDefaults.Default;
             this.requestButton.BorderRadius = 25;
             this.requestButton.ButtonText = StringResolver.GetString(6089);
             this.mainTableLayoutPanel.SetColumnSpan(this.requestButton, 2);
-            this.requestButton.DisabledBackColor = WizardTheme.PanelBackColor;
+            this.requestButton.DisabledBackColor = SystemColors.Window;
             this.requestButton.DisabledBorderColor = ColorDefaults.Default;
             this.requestButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.requestButton.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
@@ -421,8 +421,8 @@ namespace QlmControls.v10
             this.requestButton.MaximumSize = new System.Drawing.Size(0, 31);
             this.requestButton.MinimumSize = new System.Drawing.Size(109, 31);
             this.requestButton.Name = StringResolver.GetString(6128);
-            this.requestButton.NormalBackColor = WizardTheme.ButtonBackColor;
-            this.requestButton.OnHoverBackColor = WizardTheme.HoverColor;
+            this.requestButton.NormalBackColor = Color.RoyalBlue;
+            this.requestButton.OnHoverBackColor = Color.DodgerBlue;
             this.requestButton.OnHoverForeColor = ColorPalette.ButtonText;
             this.requestButton.ShowShadow = false;
             this.requestButton.Size = new System.Drawing.Size(124, 31);
@@ -438,8 +438,8 @@ namespace QlmControls.v10
             // 
             // iconPicture
             // 
-            this.iconPicture.BackColor = WizardTheme.PanelBackColor;
-            this.iconPicture.Image = WizardTheme.InfoImage;
+            this.iconPicture.BackColor = SystemColors.Window;
+            this.iconPicture.Image = QlmControlResourceBitmaps.cloud_check_24x24_blue;
             this.iconPicture.Location = new System.Drawing.Point(534, 162);
             this.iconPicture.Margin = new System.Windows.Forms.Padding(3, 10, 3, 3);
             this.iconPicture.MinimumSize = new System.Drawing.Size(24, 24);
@@ -452,8 +452,8 @@ namespace QlmControls.v10
             // 
             // sideImage
             // 
-            this.sideImage.BackColor = WizardTheme.PanelBackColor;
-            this.sideImage.Image = WizardTheme.SideImage;
+            this.sideImage.BackColor = SystemColors.Window;
+            this.sideImage.Image = QlmControlResourceBitmaps.user_auth_blue;
             this.sideImage.Location = new System.Drawing.Point(5, 250);
             this.sideImage.Margin = new System.Windows.Forms.Padding(0, 20, 0, 3);
             this.sideImage.MinimumSize = new System.Drawing.Size(45, 45);
@@ -479,16 +479,16 @@ namespace QlmControls.v10
             // activateButton
             // 
             this.activateButton.AutoEllipsis = false;
-            this.activateButton.ButtonBackColor = WizardTheme.ButtonBackColor;
+            this.activateButton.ButtonBackColor = Color.RoyalBlue;
             this.activateButton.AutoSize = true;
             this.activateButton.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
-            this.activateButton.BackColor = WizardTheme.ButtonBackColor;
+            this.activateButton.BackColor = Color.RoyalBlue;
             this.activateButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.activateButton.BorderColor = ColorDefaults.Default;
             this.activateButton.BorderRadius = 25;
             this.activateButton.ButtonText = StringResolver.GetString(5964);
             this.mainTableLayoutPanel.SetColumnSpan(this.activateButton, 2);
-            this.activateButton.DisabledBackColor = WizardTheme.PanelBackColor;
+            this.activateButton.DisabledBackColor = SystemColors.Window;
             this.activateButton.DisabledBorderColor = ColorDefaults.Default;
             this.activateButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.activateButton.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
@@ -513,8 +513,8 @@ namespace QlmControls.v10
             this.activateButton.MaximumSize = new System.Drawing.Size(0, 31);
             this.activateButton.MinimumSize = new System.Drawing.Size(109, 31);
             this.activateButton.Name = StringResolver.GetString(7720);
-            this.activateButton.NormalBackColor = WizardTheme.ButtonBackColor;
-            this.activateButton.OnHoverBackColor = WizardTheme.HoverColor;
+            this.activateButton.NormalBackColor = Color.RoyalBlue;
+            this.activateButton.OnHoverBackColor = Color.DodgerBlue;
             this.activateButton.OnHoverForeColor = ColorPalette.ButtonText;
             this.activateButton.ShowShadow = false;
             this.activateButton.Size = new System.Drawing.Size(109, 31);

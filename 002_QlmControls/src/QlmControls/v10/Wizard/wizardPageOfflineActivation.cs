@@ -52,7 +52,7 @@ namespace QlmControls.v10
         public override void SetFinishButton()
         {
             bool activated = wizardParent != null && wizardParent.IsActivated;
-            wgFunc.SetFinishButtonAppearance(wizardParent, this, activated ? Msgs.ButtonFinish : Msgs.ButtonCancel, true);
+            wizardParent.SetNextButton(this, activated ? "Finish" : "Cancel", true);
             SetFinishButtonAction(activated ? EFinishButtonAction.Finish : EFinishButtonAction.Cancel);
         }
 

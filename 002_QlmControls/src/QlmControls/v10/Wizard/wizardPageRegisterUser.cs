@@ -83,7 +83,7 @@ namespace QlmControls.v10
         public override void SetFinishButton()
         {
             SetFinishButtonAction(EFinishButtonAction.Next);
-            wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonNext, true);
+            wizardParent.SetNextButton(this, "Next", true);
         }
 
         private void TrialButton_Click(object sender, EventArgs e)
