@@ -464,7 +464,7 @@ namespace QlmControls
 
         private void InternalOnValueChanged(object sender, EventArgs eArgs)
         {
-            QlmDesign.updateHRBSettings(this);
+            Invalidate();
         }
 
         /// <summary>

@@ -682,10 +682,10 @@ namespace QlmControls
 				{
 					// The Continue caption depends on the selected option. The return keeps the
 					// second caption from replacing it.
-					btnContinue.Text = cgm.qea();
+					btnContinue.Text = "Start Evaluation";
 					return;
 				}
-				btnContinue.Text = cgn.qec();
+				btnContinue.Text = "Continue";
 			}
 		}
 
@@ -812,7 +812,7 @@ namespace QlmControls
 			// The stored key is loaded before validation so that the check runs on it. The
 			// TextChanged handler is attached only afterwards, which keeps the load from clearing
 			// the status it produced.
-			if (!DesignMode && FadeStateChecker.khu(this))
+			if (!DesignMode && Visible)
 			{
 				LoadData(sender, e);
 				ValidateLicenseKey(txtActivationKey.Text, false);
@@ -918,9 +918,9 @@ namespace QlmControls
 			// 
 			// pnlWeb
 			// 
-			this.pnlWeb.BackColor = SingletonHolder445.per();
-			this.pnlWeb.SecondaryColor = DefaultFontProvider.kvg();
-			this.pnlWeb.BorderColor = BackgroundColorProvider.pwu();
+			this.pnlWeb.BackColor = Color.White;
+			this.pnlWeb.SecondaryColor = Color.WhiteSmoke;
+			this.pnlWeb.BorderColor = Color.FromArgb(45, 45, 48);
 			this.pnlWeb.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.pnlWeb.Controls.Add(this.logoPanel);
 			this.pnlWeb.Controls.Add(this.pnlActivation);
@@ -936,16 +936,16 @@ namespace QlmControls
 			// 
 			// logoPanel
 			// 
-			this.logoPanel.BackColor = BackgroundColorProvider.pwu();
-			this.logoPanel.SecondaryColor = ColorDefaults.pxg();
-			this.logoPanel.BorderColor = BackgroundColorProvider.pwu();
+			this.logoPanel.BackColor = Color.FromArgb(45, 45, 48);
+			this.logoPanel.SecondaryColor = Color.FromArgb(0, 122, 204);
+			this.logoPanel.BorderColor = Color.FromArgb(45, 45, 48);
 			this.logoPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.logoPanel.Controls.Add(this.lblMessage);
 			this.logoPanel.Controls.Add(this.pbActivate);
 			this.logoPanel.CornerRadius = 8;
 			this.logoPanel.CornerCurves = CornerCurveMode.None;
 			resources.ApplyResources(this.logoPanel, StringResolver.jxd(22531));
-			this.logoPanel.ForeColor = ColorPalette.kgm();
+			this.logoPanel.ForeColor = Color.White;
 			this.logoPanel.GradientMode = LinearGradientMode.Vertical;
 			this.logoPanel.Name = StringResolver.jxd(22531);
 			// 
@@ -985,14 +985,14 @@ namespace QlmControls
 			// pbKey
 			// 
 			resources.ApplyResources(this.pbKey, StringResolver.jxd(22582));
-			this.pbKey.Image = cgx.qew();
+			this.pbKey.Image = new Bitmap(16, 16);
 			this.pbKey.Name = StringResolver.jxd(22582);
 			this.pbKey.TabStop = false;
 			// 
 			// lblInstruct
 			// 
 			resources.ApplyResources(this.lblInstruct, StringResolver.jxd(18050));
-			this.lblInstruct.ForeColor = DefaultColorProvider.kge();
+			this.lblInstruct.ForeColor = SystemColors.ControlText;
 			this.lblInstruct.Name = StringResolver.jxd(18050);
 			// 
 			// QlmExpressLicenseValidationControl

@@ -12,7 +12,7 @@ namespace QlmControls
     /// </summary>
     public class QlmSeparator : Label
     {
-        private Color m_lineColor = ColorPalette.LineColor;
+        private Color m_lineColor = Color.Gainsboro;
 
         /// <summary>
         /// Creates a new instance of a QlmSeparator control.

@@ -27,8 +27,8 @@ namespace QlmControls
         private float popupBorderWidth = 1.5f;
 
         // Border color properties
-        protected Color popupBorderColor = PopupBorderColorDefaults.GetColor();
-        protected Color borderColorButtons = ColorDefaults.GetButtonBorderColor();
+        protected Color popupBorderColor = Color.FromArgb(0, 122, 204);
+        protected Color borderColorButtons = Color.FromArgb(0, 122, 204);
 
         public wizardPopupForm()
         {

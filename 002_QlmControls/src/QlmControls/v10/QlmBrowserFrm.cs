@@ -9,7 +9,7 @@ namespace QlmControls.v10
   public class QlmBrowserFrm : wizardPopupForm
   {
     private string htmlText = string.Empty;
-    private WebClient webClient = cxl.rlx();
+    private WebClient webClient = new WebClient();
     private const string HtmlVersionMarker = "*** HTML VERSION ***";
     private const int ResizeGripSize = 16;
     private const int CaptionHeight = 32;
@@ -32,81 +32,81 @@ namespace QlmControls.v10
     {
       InitializeComponent();
       ApplyFirstAvailableSetting();
-      // -1 from the size helpers means "keep the designer size" for that dimension. Width and
+      // A width or height of -1 means "keep the designer size" for that dimension. Width and
       // height are applied independently.
-      if (WidthRounder.qum(ref sz) != -1)
-        cxo.rmd(this, WidthRounder.qum(ref sz));
-      if (HeightRounder.quu(ref sz) != -1)
-        HeightApplier.qvm(this, HeightRounder.quu(ref sz));
-      TextSetter.kga(this.titleLabel, title);
-      // When this check on the caption passes, the footer button takes a default caption instead
+      if (sz.Width != -1)
+        this.Width = sz.Width;
+      if (sz.Height != -1)
+        this.Height = sz.Height;
+      this.titleLabel.Text = title;
+      // When the caption is null or empty, the footer button takes a default caption instead
       // of the one passed in.
-      if (!FileChecker.kji(closeCaption))
-        TextSetter.kga(this.closeCaptionButton, closeCaption);
+      if (!string.IsNullOrEmpty(closeCaption))
+        this.closeCaptionButton.Text = closeCaption;
       else
-        TextSetter.kga(this.closeCaptionButton, cxp.rmf());
-      FormLayoutManager.rci(this, this.topPanel, null, null, null, this.titleLabel);
-      SingletonHolder435.pdx(this, ControlStyles.ResizeRedraw, true);
-      cxq.rmh(this.webView, UriFactory.lml(url));
+        this.closeCaptionButton.Text = StringResolver.jxd(54277);
+      this.InitControls(this.topPanel, null, null, null, this.titleLabel);
+      this.SetStyle(ControlStyles.ResizeRedraw, true);
+      cxq.rmh(this.webView, new Uri(url));
       // Layout runs once after sizing, because the resize handler only fires on later size
       // changes.
       LayoutControls();
     }
 
     /// <summary>
-    /// Tries four settings in a fixed order, and the first one that passes the check wins. If all
-    /// four fail the check, nothing is written.
+    /// Tries four environment variables in a fixed order, and the first one that is not empty
+    /// wins. If all four are empty, nothing is written.
     /// </summary>
     private void ApplyFirstAvailableSetting()
     {
-      string str = cxs.rml(StringResolver.jxd(56403));
-      if (FileChecker.kji(str))
+      string str = Environment.GetEnvironmentVariable(StringResolver.jxd(56403));
+      if (string.IsNullOrEmpty(str))
       {
-        str = cxs.rml(StringResolver.jxd(56504));
-        if (FileChecker.kji(str))
+        str = Environment.GetEnvironmentVariable(StringResolver.jxd(56504));
+        if (string.IsNullOrEmpty(str))
         {
-          str = cxs.rml(StringResolver.jxd(56508));
-          if (FileChecker.kji(str))
-            str = cxs.rml(StringResolver.jxd(56491));
+          str = Environment.GetEnvironmentVariable(StringResolver.jxd(56508));
+          if (string.IsNullOrEmpty(str))
+            str = Environment.GetEnvironmentVariable(StringResolver.jxd(56491));
         }
       }
-      if (FileChecker.kji(str))
+      if (string.IsNullOrEmpty(str))
         return;
-      cxt.rmn(StringResolver.jxd(56480), str);
+      Environment.SetEnvironmentVariable(StringResolver.jxd(56480), str);
     }
 
-    private void closeButton_Click(object sender, EventArgs e) => FormCloser2.lfn(this);
+    private void closeButton_Click(object sender, EventArgs e) => this.Close();
 
-    private void closeCaptionButton_Click(object sender, EventArgs e) => FormCloser2.lfn(this);
+    private void closeCaptionButton_Click(object sender, EventArgs e) => this.Close();
 
     protected override void WndProc(ref Message m)
     {
       // 132 is the Win32 hit-test message. Answering it makes the borderless form draggable and
       // resizable without a system frame.
-      if (cjm.qka(ref m) == 132)
+      if (m.Msg == 132)
       {
         Point point;
-        nint lParam = cxu.rmp(ref m);
-        point = new Point(cxv.rmr(ref lParam));
-        point = cxw.rmt(this, point);
+        nint lParam = m.LParam;
+        point = new Point(unchecked((int)((IntPtr)lParam).ToInt64()));
+        point = this.PointToClient(point);
         // Any point in the top 32 pixels reports caption (2), so the whole title strip drags the
         // window. This test runs first, so it wins over the grip test.
-        if (SingletonHolder477.phe(ref point) < CaptionHeight)
+        if (point.Y < CaptionHeight)
         {
-          cxx.rmv(ref m, IntPtrConverter.lsd(2));
+          m.Result = new IntPtr(2);
           return;
         }
-        int x = SingletonHolder476.phc(ref point);
-        Size size = cxy.rmx(this);
+        int x = point.X;
+        Size size = this.ClientSize;
         // Only a 16×16 square at the bottom-right reports the bottom-right sizing border (17).
         // Other edges fall through to default handling and cannot resize.
-        if (x >= WidthRounder.qum(ref size) - ResizeGripSize)
+        if (x >= size.Width - ResizeGripSize)
         {
-          int y = SingletonHolder477.phe(ref point);
-          size = cxy.rmx(this);
-          if (y >= HeightRounder.quu(ref size) - ResizeGripSize)
+          int y = point.Y;
+          size = this.ClientSize;
+          if (y >= size.Height - ResizeGripSize)
           {
-            cxx.rmv(ref m, IntPtrConverter.lsd(17));
+            m.Result = new IntPtr(17);
             return;
           }
         }
@@ -120,7 +120,7 @@ namespace QlmControls.v10
       try
       {
         // Failures when minimizing are swallowed without logging, unlike maximize.
-        cya.rnb(this, FormWindowState.Minimized);
+        this.WindowState = FormWindowState.Minimized;
       }
       catch
       {
@@ -132,14 +132,14 @@ namespace QlmControls.v10
       try
       {
         // Toggles between maximized and normal. A minimized state also goes back to normal.
-        if (cyb.rnd(this) == FormWindowState.Normal)
-          cya.rnb(this, FormWindowState.Maximized);
+        if (this.WindowState == FormWindowState.Normal)
+          this.WindowState = FormWindowState.Maximized;
         else
-          cya.rnb(this, FormWindowState.Normal);
+          this.WindowState = FormWindowState.Normal;
       }
       catch (Exception ex)
       {
-        LogWriter.knw(ExceptionFormatter.kmi(ex));
+        System.Diagnostics.Trace.WriteLine(ExceptionFormatter.kmi(ex));
       }
     }
 
@@ -170,8 +170,8 @@ namespace QlmControls.v10
     {
       set
       {
-        cyc.rnf(this, value);
-        ButtonBackColorApplier.rda(this.closeButton, value);
+        this.BackColor = value;
+        this.closeButton.BackColor = value;
       }
     }
 
@@ -221,198 +221,198 @@ namespace QlmControls.v10
     {
       // Vertical stack under the title bar with 8-pixel side margins. For example, with client
       // 707×489 and footer height 48, the view is 691 wide and 489-16-48-20 = 405 high.
-      cbt.puo(this.webView, cgq.qei(this.topPanel));
-      cbw.puu(this.webView, 8);
-      HeightSetter.qeq(this.webView, ControlHeightProvider.kii(this) - 16 - SingletonHolder455.pfm(this.bottomPanel) - 20);
-      cgs.qem(this.webView, ControlWidthProvider.kie(this) - 16);
-      cbt.puo(this.bottomPanel, cgq.qei(this.webView));
-      cbw.puu(this.bottomPanel, 8);
-      cgs.qem(this.bottomPanel, ControlWidthProvider.kie(this) - 16);
+      this.webView.Top = this.topPanel.Bottom;
+      this.webView.Left = 8;
+      this.webView.Height = this.ClientSize.Height - 16 - this.bottomPanel.Height - 20;
+      this.webView.Width = this.ClientSize.Width - 16;
+      this.bottomPanel.Top = this.webView.Bottom;
+      this.bottomPanel.Left = 8;
+      this.bottomPanel.Width = this.ClientSize.Width - 16;
       // Right-aligns the footer button with a 10-pixel gap. For example, 691-262-10 = 419.
-      cbw.puu(this.closeCaptionButton, LabelWidthProvider.kig(this.bottomPanel) - LabelWidthProvider.kig(this.closeCaptionButton) - 10);
+      this.closeCaptionButton.Left = this.bottomPanel.Width - this.closeCaptionButton.Width - 10;
     }
 
     protected override void Dispose(bool disposing)
     {
       if (disposing && this.components != null)
-        ComponentDisposer.kmq(this.components);
+        this.components.Dispose();
       base.Dispose(disposing);
     }
 
     private void InitializeComponent()
     {
       ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof (QlmBrowserFrm));
-      this.components = ContainerFactory.lgf();
-      this.topPanel = PanelFactory2.rgz();
-      this.minimizeButton = ButtonFactory2.rhf();
-      this.closeButton = ButtonFactory2.rhf();
-      this.maximizeButton = ButtonFactory2.rhf();
-      this.titleLabel = LabelFactory.kgu();
+      this.components = new Container();
+      this.topPanel = new Panel();
+      this.minimizeButton = new QlmButton();
+      this.closeButton = new QlmButton();
+      this.maximizeButton = new QlmButton();
+      this.titleLabel = new Label();
       this.webView = cyd.rnh();
-      this.bottomPanel = PanelFactory2.rgz();
-      this.closeCaptionButton = ButtonFactory2.rhf();
-      ControlDisposer.pvu(this.topPanel);
-      ControlEventDetacher.kva(this.minimizeButton);
-      ControlEventDetacher.kva(this.closeButton);
-      ControlEventDetacher.kva(this.maximizeButton);
-      ControlEventDetacher.kva(this.webView);
-      ControlDisposer.pvu(this.bottomPanel);
-      ControlEventDetacher.kva(this.closeCaptionButton);
-      ControlLayoutResetter.kvc(this);
+      this.bottomPanel = new Panel();
+      this.closeCaptionButton = new QlmButton();
+      this.topPanel.SuspendLayout();
+      ((ISupportInitialize)(this.minimizeButton)).BeginInit();
+      ((ISupportInitialize)(this.closeButton)).BeginInit();
+      ((ISupportInitialize)(this.maximizeButton)).BeginInit();
+      this.webView.BeginInit();
+      this.bottomPanel.SuspendLayout();
+      ((ISupportInitialize)(this.closeCaptionButton)).BeginInit();
+      this.SuspendLayout();
 
       // title bar panel
-      BackColorSetter3.kgk(this.topPanel, BackgroundColorProvider.pwu());
-      ControlAdder.khk(ControlsAccessor.pwo(this.topPanel), this.minimizeButton);
-      ControlAdder.khk(ControlsAccessor.pwo(this.topPanel), this.closeButton);
-      ControlAdder.khk(ControlsAccessor.pwo(this.topPanel), this.maximizeButton);
-      ControlAdder.khk(ControlsAccessor.pwo(this.topPanel), this.titleLabel);
-      DockSetter.kgq(this.topPanel, DockStyle.Top);
-      LocationSetter.kik(this.topPanel, new Point(0, 0));
-      TextSetter2.kvi(this.topPanel, StringResolver.jxd(55218));
-      SingletonHolder459.pfu(this.topPanel, new Size(707, 38));
-      TabIndexSetter.law(this.topPanel, 95);
+      this.topPanel.BackColor = Color.FromArgb(45, 45, 48);
+      this.topPanel.Controls.Add(this.minimizeButton);
+      this.topPanel.Controls.Add(this.closeButton);
+      this.topPanel.Controls.Add(this.maximizeButton);
+      this.topPanel.Controls.Add(this.titleLabel);
+      this.topPanel.Dock = DockStyle.Top;
+      this.topPanel.Location = new Point(0, 0);
+      this.topPanel.Name = StringResolver.jxd(55218);
+      this.topPanel.Size = new Size(707, 38);
+      this.topPanel.TabIndex = 95;
 
       // minimize button
-      AnchorSetter.qcc(this.minimizeButton, AnchorStyles.Top | AnchorStyles.Right);
-      BackColorSetter3.kgk(this.minimizeButton, LabelAlignmentProvider.kha());
-      cye.rnj(this.minimizeButton, (Image) oy.kvm(componentResourceManager, StringResolver.jxd(59385)));
-      cwl.rjx(this.minimizeButton, null);
-      LocationSetter.kik(this.minimizeButton, new Point(614, 3));
-      TextSetter2.kvi(this.minimizeButton, StringResolver.jxd(59371));
-      SingletonHolder459.pfu(this.minimizeButton, new Size(23, 47));
-      cwq.rkh(this.minimizeButton, PictureBoxSizeMode.Zoom);
-      TabIndexSetter.law(this.minimizeButton, 78);
-      cyf.rnl(this.minimizeButton, false);
-      cwt.rkn(this.minimizeButton, 10);
-      ClickBinder.pxi(this.minimizeButton, new EventHandler(this.minimizeButton_Click));
+      this.minimizeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.minimizeButton.BackColor = Color.Transparent;
+      this.minimizeButton.Image = (Image) componentResourceManager.GetObject(StringResolver.jxd(59385));
+      this.minimizeButton.ImageActive = null;
+      this.minimizeButton.Location = new Point(614, 3);
+      this.minimizeButton.Name = StringResolver.jxd(59371);
+      this.minimizeButton.Size = new Size(23, 47);
+      this.minimizeButton.SizeMode = PictureBoxSizeMode.Zoom;
+      this.minimizeButton.TabIndex = 78;
+      this.minimizeButton.TabStop = false;
+      this.minimizeButton.Zoom = 10;
+      this.minimizeButton.Click += new EventHandler(this.minimizeButton_Click);
 
       // close button
-      AnchorSetter.qcc(this.closeButton, AnchorStyles.Top | AnchorStyles.Right);
-      BackColorSetter3.kgk(this.closeButton, LabelAlignmentProvider.kha());
-      cye.rnj(this.closeButton, (Image) oy.kvm(componentResourceManager, StringResolver.jxd(58474)));
-      cwl.rjx(this.closeButton, null);
-      LocationSetter.kik(this.closeButton, new Point(672, 9));
-      TextSetter2.kvi(this.closeButton, StringResolver.jxd(55126));
-      SingletonHolder459.pfu(this.closeButton, new Size(23, 23));
-      cwq.rkh(this.closeButton, PictureBoxSizeMode.Zoom);
-      TabIndexSetter.law(this.closeButton, 77);
-      cyf.rnl(this.closeButton, false);
-      cwt.rkn(this.closeButton, 10);
-      ClickBinder.pxi(this.closeButton, new EventHandler(this.closeButton_Click));
+      this.closeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.closeButton.BackColor = Color.Transparent;
+      this.closeButton.Image = (Image) componentResourceManager.GetObject(StringResolver.jxd(58474));
+      this.closeButton.ImageActive = null;
+      this.closeButton.Location = new Point(672, 9);
+      this.closeButton.Name = StringResolver.jxd(55126);
+      this.closeButton.Size = new Size(23, 23);
+      this.closeButton.SizeMode = PictureBoxSizeMode.Zoom;
+      this.closeButton.TabIndex = 77;
+      this.closeButton.TabStop = false;
+      this.closeButton.Zoom = 10;
+      this.closeButton.Click += new EventHandler(this.closeButton_Click);
 
       // maximize button
-      AnchorSetter.qcc(this.maximizeButton, AnchorStyles.Top | AnchorStyles.Right);
-      BackColorSetter3.kgk(this.maximizeButton, LabelAlignmentProvider.kha());
-      cye.rnj(this.maximizeButton, (Image) oy.kvm(componentResourceManager, StringResolver.jxd(58459)));
-      cwl.rjx(this.maximizeButton, null);
-      LocationSetter.kik(this.maximizeButton, new Point(643, 9));
-      TextSetter2.kvi(this.maximizeButton, StringResolver.jxd(59359));
-      SingletonHolder459.pfu(this.maximizeButton, new Size(23, 23));
-      cwq.rkh(this.maximizeButton, PictureBoxSizeMode.Zoom);
-      TabIndexSetter.law(this.maximizeButton, 76);
-      cyf.rnl(this.maximizeButton, false);
-      cwt.rkn(this.maximizeButton, 10);
-      ClickBinder.pxi(this.maximizeButton, new EventHandler(this.maximizeButton_Click));
+      this.maximizeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.maximizeButton.BackColor = Color.Transparent;
+      this.maximizeButton.Image = (Image) componentResourceManager.GetObject(StringResolver.jxd(58459));
+      this.maximizeButton.ImageActive = null;
+      this.maximizeButton.Location = new Point(643, 9);
+      this.maximizeButton.Name = StringResolver.jxd(59359);
+      this.maximizeButton.Size = new Size(23, 23);
+      this.maximizeButton.SizeMode = PictureBoxSizeMode.Zoom;
+      this.maximizeButton.TabIndex = 76;
+      this.maximizeButton.TabStop = false;
+      this.maximizeButton.Zoom = 10;
+      this.maximizeButton.Click += new EventHandler(this.maximizeButton_Click);
 
       // title label
-      AutoSizeSetter.kgw(this.titleLabel, true);
-      FontWriter.khe(this.titleLabel, cyg.rnn(StringResolver.jxd(54468), 12f, FontStyle.Regular, GraphicsUnit.Point));
-      ColorWriter.kgo(this.titleLabel, ColorPalette.kgm());
-      LocationSetter.kik(this.titleLabel, new Point(6, 9));
-      TextSetter2.kvi(this.titleLabel, StringResolver.jxd(59278));
-      SingletonHolder459.pfu(this.titleLabel, new Size(66, 19));
-      TabIndexSetter.law(this.titleLabel, 58);
-      TextSetter.kga(this.titleLabel, StringResolver.jxd(58431));
+      this.titleLabel.AutoSize = true;
+      this.titleLabel.Font = new Font(StringResolver.jxd(54468), 12f, FontStyle.Regular, GraphicsUnit.Point);
+      this.titleLabel.ForeColor = Color.White;
+      this.titleLabel.Location = new Point(6, 9);
+      this.titleLabel.Name = StringResolver.jxd(59278);
+      this.titleLabel.Size = new Size(66, 19);
+      this.titleLabel.TabIndex = 58;
+      this.titleLabel.Text = StringResolver.jxd(58431);
 
       // browser view
-      AnchorSetter.qcc(this.webView, AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+      this.webView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       cyh.rnp(this.webView, null);
-      cyi.rnr(this.webView, ColorPalette.kgm());
-      LocationSetter.kik(this.webView, new Point(0, 38));
-      TextSetter2.kvi(this.webView, StringResolver.jxd(58397));
-      SingletonHolder459.pfu(this.webView, new Size(707, 398));
-      TabIndexSetter.law(this.webView, 98);
+      cyi.rnr(this.webView, Color.White);
+      this.webView.Location = new Point(0, 38);
+      this.webView.Name = StringResolver.jxd(58397);
+      this.webView.Size = new Size(707, 398);
+      this.webView.TabIndex = 98;
       cyj.rnt(this.webView, 1.0);
 
       // footer panel
-      BackColorSetter3.kgk(this.bottomPanel, BackgroundColorProvider.pwu());
-      ControlAdder.khk(ControlsAccessor.pwo(this.bottomPanel), this.closeCaptionButton);
-      LocationSetter.kik(this.bottomPanel, new Point(0, 438));
-      TextSetter2.kvi(this.bottomPanel, StringResolver.jxd(58480));
-      SingletonHolder459.pfu(this.bottomPanel, new Size(707, 48));
-      TabIndexSetter.law(this.bottomPanel, 99);
+      this.bottomPanel.BackColor = Color.FromArgb(45, 45, 48);
+      this.bottomPanel.Controls.Add(this.closeCaptionButton);
+      this.bottomPanel.Location = new Point(0, 438);
+      this.bottomPanel.Name = StringResolver.jxd(58480);
+      this.bottomPanel.Size = new Size(707, 48);
+      this.bottomPanel.TabIndex = 99;
 
       // footer close button
-      cvt.rin(this.closeCaptionButton, false);
-      ButtonBackColorSetter.rco(this.closeCaptionButton, cvu.rip());
-      AnchorSetter.qcc(this.closeCaptionButton, AnchorStyles.Top | AnchorStyles.Right);
-      cvv.rir(this.closeCaptionButton, AutoValidate.Disable);
-      BackColorSetter3.kgk(this.closeCaptionButton, cvu.rip());
-      cjz.qla(this.closeCaptionButton, ImageLayout.Stretch);
-      ButtonBackColorApplier.rda(this.closeCaptionButton, ColorDefaults.pxg());
-      ButtonRadiusRenderer.rbk(this.closeCaptionButton, 20);
-      cvw.rit(this.closeCaptionButton, StringResolver.jxd(54277));
-      cvy.rix(this.closeCaptionButton, cvx.riv());
-      cvz.riz(this.closeCaptionButton, ColorDefaults.pxg());
-      cke.qlk(this.closeCaptionButton, FlatStyle.Flat);
-      FontWriter.khe(this.closeCaptionButton, cyg.rnn(StringResolver.jxd(54468), 11f, FontStyle.Regular, GraphicsUnit.Point));
-      ColorWriter.kgo(this.closeCaptionButton, ColorPalette.kgm());
-      cwa.rjb(this.closeCaptionButton, LabelAlignmentProvider.kha());
-      cwb.rjd(this.closeCaptionButton, null);
-      cwc.rjf(this.closeCaptionButton, null);
-      cwd.rjh(this.closeCaptionButton, null);
-      cwe.rjj(this.closeCaptionButton, null);
-      cwf.rjl(this.closeCaptionButton, 0);
-      cwg.rjn(this.closeCaptionButton, 0);
-      cwh.rjp(this.closeCaptionButton, true);
-      cwi.rjr(this.closeCaptionButton, 0.0);
-      cwj.rjt(this.closeCaptionButton, true);
-      cwk.rjv(this.closeCaptionButton, 50.0);
-      cwl.rjx(this.closeCaptionButton, null);
-      cwm.rjz(this.closeCaptionButton, ContentAlignment.MiddleLeft);
-      cwn.rkb(this.closeCaptionButton, ImeMode.Off);
-      cwo.rkd(this.closeCaptionButton, false);
-      LocationSetter.kik(this.closeCaptionButton, new Point(438, 3));
-      ckd.qli(this.closeCaptionButton, new Padding(4, 5, 4, 5));
-      TextSetter2.kvi(this.closeCaptionButton, StringResolver.jxd(59367));
-      ButtonBackColorSyncer.rcq(this.closeCaptionButton, cvu.rip());
-      ButtonHoverBackColorSetter.rcu(this.closeCaptionButton, qo.kyq());
-      ButtonHoverForeColorSetter.rcw(this.closeCaptionButton, ColorPalette.kgm());
-      cwp.rkf(this.closeCaptionButton, false);
-      SingletonHolder459.pfu(this.closeCaptionButton, new Size(262, 40));
-      cwq.rkh(this.closeCaptionButton, PictureBoxSizeMode.Normal);
-      TabIndexSetter.law(this.closeCaptionButton, 56);
-      TextSetter.kga(this.closeCaptionButton, StringResolver.jxd(54277));
-      ButtonForeColorSetter.rcs(this.closeCaptionButton, ColorPalette.kgm());
-      ButtonFontWriter.rkj(this.closeCaptionButton, cyg.rnn(StringResolver.jxd(54468), 11f, FontStyle.Regular, GraphicsUnit.Point));
-      cws.rkl(this.closeCaptionButton, TextImageRelation.ImageBeforeText);
-      ButtonStyleSetter.pwk(this.closeCaptionButton, false);
-      cwt.rkn(this.closeCaptionButton, 0);
-      ClickBinder.pxi(this.closeCaptionButton, new EventHandler(this.closeCaptionButton_Click));
+      this.closeCaptionButton.Active = false;
+      this.closeCaptionButton.ActiveColor = Color.FromArgb(0, 122, 204);
+      this.closeCaptionButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.closeCaptionButton.AutoValidate = AutoValidate.Disable;
+      this.closeCaptionButton.BackColor = Color.FromArgb(0, 122, 204);
+      this.closeCaptionButton.BackgroundImageLayout = ImageLayout.Stretch;
+      this.closeCaptionButton.BackColor = Color.FromArgb(0, 122, 204);
+      this.closeCaptionButton.BorderRadius = 20;
+      this.closeCaptionButton.ButtonText = StringResolver.jxd(54277);
+      this.closeCaptionButton.Cursor = Cursors.Hand;
+      this.closeCaptionButton.BorderColor = Color.FromArgb(0, 122, 204);
+      this.closeCaptionButton.FlatStyle = FlatStyle.Flat;
+      this.closeCaptionButton.Font = new Font(StringResolver.jxd(54468), 11f, FontStyle.Regular, GraphicsUnit.Point);
+      this.closeCaptionButton.ForeColor = Color.White;
+      this.closeCaptionButton.GlowColor = Color.Transparent;
+      this.closeCaptionButton.HoverImage = null;
+      this.closeCaptionButton.IconDisabled = null;
+      this.closeCaptionButton.IconHover = null;
+      this.closeCaptionButton.IconNormal = null;
+      this.closeCaptionButton.IconOffsetX = 0;
+      this.closeCaptionButton.IconOffsetY = 0;
+      this.closeCaptionButton.IconOnLeft = true;
+      this.closeCaptionButton.IconRotation = 0.0;
+      this.closeCaptionButton.HoverEffect = true;
+      this.closeCaptionButton.HoverOpacity = 50.0;
+      this.closeCaptionButton.ImageActive = null;
+      this.closeCaptionButton.ImageAlign = ContentAlignment.MiddleLeft;
+      this.closeCaptionButton.ImeMode = ImeMode.Off;
+      this.closeCaptionButton.IsDefault = false;
+      this.closeCaptionButton.Location = new Point(438, 3);
+      this.closeCaptionButton.Margin = new Padding(4, 5, 4, 5);
+      this.closeCaptionButton.Name = StringResolver.jxd(59367);
+      this.closeCaptionButton.NormalColor = Color.FromArgb(0, 122, 204);
+      this.closeCaptionButton.HoverBackColor = Color.FromArgb(28, 151, 234);
+      this.closeCaptionButton.HoverForeColor = Color.White;
+      this.closeCaptionButton.ShowFocusRectangle = false;
+      this.closeCaptionButton.Size = new Size(262, 40);
+      this.closeCaptionButton.SizeMode = PictureBoxSizeMode.Normal;
+      this.closeCaptionButton.TabIndex = 56;
+      this.closeCaptionButton.Text = StringResolver.jxd(54277);
+      this.closeCaptionButton.TextColor = Color.White;
+      this.closeCaptionButton.TextFont = new Font(StringResolver.jxd(54468), 11f, FontStyle.Regular, GraphicsUnit.Point);
+      this.closeCaptionButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+      this.closeCaptionButton.UseVisualStyleBackColor = false;
+      this.closeCaptionButton.Zoom = 0;
+      this.closeCaptionButton.Click += new EventHandler(this.closeCaptionButton_Click);
 
       // form
-      AutoScaleSizeSetter.lgh(this, new SizeF(96f, 96f));
-      AutoScaleModeSetter.lgj(this, AutoScaleMode.Dpi);
-      ClientSizeSetter.lgl(this, new Size(707, 489));
-      ControlAdder.khk(BindingProvider.khi(this), this.bottomPanel);
-      ControlAdder.khk(BindingProvider.khi(this), this.webView);
-      ControlAdder.khk(BindingProvider.khi(this), this.topPanel);
-      FormBorderSetter.lgn(this, FormBorderStyle.None);
-      FormTextSetter.lgr(this, StringResolver.jxd(59217));
-      AutoScrollSetter.qcu(this, false);
-      StartPositionSetter.kpy(this, FormStartPosition.CenterParent);
-      TextSetter.kga(this, StringResolver.jxd(59254));
-      EventBinder.qcw(this, new EventHandler(this.QlmBrowserFrm_Load));
-      ClickBinder2.qwa(this, new EventHandler(this.QlmBrowserFrm_Resize));
-      EnabledSetter.pxs(this.topPanel, false);
-      ControlRefresher.pxu(this.topPanel);
-      PictureBoxDisposer.lbo(this.minimizeButton);
-      PictureBoxDisposer.lbo(this.closeButton);
-      PictureBoxDisposer.lbo(this.maximizeButton);
-      PictureBoxDisposer.lbo(this.webView);
-      EnabledSetter.pxs(this.bottomPanel, false);
-      PictureBoxDisposer.lbo(this.closeCaptionButton);
-      ControlVisibilitySetter.lbq(this, false);
+      this.AutoScaleDimensions = new SizeF(96f, 96f);
+      this.AutoScaleMode = AutoScaleMode.Dpi;
+      this.ClientSize = new Size(707, 489);
+      this.Controls.Add(this.bottomPanel);
+      this.Controls.Add(this.webView);
+      this.Controls.Add(this.topPanel);
+      this.FormBorderStyle = FormBorderStyle.None;
+      this.Name = StringResolver.jxd(59217);
+      this.AutoScroll = false;
+      this.StartPosition = FormStartPosition.CenterParent;
+      this.Text = StringResolver.jxd(59254);
+      this.Load += new EventHandler(this.QlmBrowserFrm_Load);
+      this.Resize += new EventHandler(this.QlmBrowserFrm_Resize);
+      this.topPanel.ResumeLayout(false);
+      this.topPanel.PerformLayout();
+      ((ISupportInitialize)(this.minimizeButton)).EndInit();
+      ((ISupportInitialize)(this.closeButton)).EndInit();
+      ((ISupportInitialize)(this.maximizeButton)).EndInit();
+      this.webView.EndInit();
+      this.bottomPanel.ResumeLayout(false);
+      ((ISupportInitialize)(this.closeCaptionButton)).EndInit();
+      this.ResumeLayout(false);
     }
   }
 }

@@ -100,7 +100,7 @@ namespace QlmControls.v10
             // and button text.
             lblModelNumberValue.Text = QlmControlsEng.GetSerialNumber();
             btnOK.Text = QlmControlsEng.GetOkText();
-            FormLayoutManager.ApplyLayout(this, pnlTop, null, pnlBottom, pnlMain, lblModelNumberValue);
+            InitControls(pnlTop, null, pnlBottom, pnlMain, lblModelNumberValue);
         }
 
         [DllImport("gdi32.dll")]

@@ -47,8 +47,8 @@ namespace QlmControls.v10
             computerName = string.Empty;
             computerDescription = string.Empty;
             floatingLicenseFilename = StringResolver.jxd(280);
-            borderColorButton = LabelAlignmentProvider.kha();
-            formBackColor = DefaultFontProvider.kvg();
+            borderColorButton = Color.Transparent;
+            formBackColor = Color.WhiteSmoke;
             applicationVersion = "";
             licenseBindingPerFeature = "";
             qlmVersion = StringResolver.jxd(264);
@@ -208,8 +208,8 @@ namespace QlmControls.v10
 		    computerName = string.Empty;
 		    computerDescription = string.Empty;
 		    floatingLicenseFilename = StringResolver.jxd(4890);
-		    borderColorButton = LabelAlignmentProvider.kha();
-		    formBackColor = DefaultFontProvider.kvg();
+		    borderColorButton = Color.Transparent;
+		    formBackColor = Color.WhiteSmoke;
 		    applicationVersion = "";
 		    licenseBindingPerFeature = "";
 		    qlmVersion = StringResolver.jxd(4874);
@@ -366,10 +366,10 @@ namespace QlmControls.v10
         {
             try {
                 dla.snb(this);
-                cwm.rjz(backButton, ContentAlignment.MiddleCenter);
-                ButtonBackColorApplier.rda(backButton, LabelAlignmentProvider.kha());
-                cwm.rjz(tryButton, ContentAlignment.MiddleCenter);
-                ButtonBackColorApplier.rda(tryButton, LabelAlignmentProvider.kha());
+                backButton.ImageAlign = ContentAlignment.MiddleCenter;
+                backButton.BackColor = Color.Transparent;
+                tryButton.ImageAlign = ContentAlignment.MiddleCenter;
+                tryButton.BackColor = Color.Transparent;
                 // These three handlers form one drag cycle: press starts it, move repositions the
                 // window, and release ends it.
                 dlb.snd(this, new MouseEventHandler(OnDragStart));
@@ -377,7 +377,7 @@ namespace QlmControls.v10
                 dld.snh(this, new MouseEventHandler(OnDragEnd));
             }
             catch (Exception ex) {
-                LogWriter.knw(ExceptionFormatter.kmi(ex));
+                Trace.WriteLine(ExceptionFormatter.kmi(ex));
             }
             BundleFileChangeNotifier.snj(this);
         }
@@ -405,7 +405,7 @@ namespace QlmControls.v10
                 // When the parent passes the Form type check, the parent form is moved and the
                 // method returns. Otherwise the control itself is repositioned.
                 if (FormAccessor.qmq(this) is object && dlf.snl(formType, TypeResolver.mch(FormAccessor.qmq(this)))) {
-                    LocationSetter.kik(FormAccessor.qmq(this), new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
+                    FormAccessor.qmq(this).Location = new Point(position.X - panelLocation.X, position.Y - panelLocation.Y);
                     return;
                 }
                 dlg.snn(this, new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
@@ -428,13 +428,13 @@ namespace QlmControls.v10
         {
             string errorMessage = default(string);
 
-            if (FileChecker.kji(licenseFilePath)) {
+            if (string.IsNullOrEmpty(licenseFilePath)) {
                 return false;
             }
 
-            // If the check on the path fails, the path is combined with a location derived from
+            // If the path has no directory part, it is combined with a location derived from
             // the executing assembly before reading.
-            if (FileChecker.kji(FilePathProvider.kuo(licenseFilePath))) {
+            if (string.IsNullOrEmpty(FilePathProvider.kuo(licenseFilePath))) {
                 licenseFilePath = PathCombiner.kmc(FilePathProvider.kuo(lq.kpe(Assembly.GetExecutingAssembly())), licenseFilePath);
             }
 
@@ -586,7 +586,7 @@ namespace QlmControls.v10
 
             // Both checks on the same host value must pass before StartPageIndex is used. That
             // path returns early and skips every show* flag below.
-            if (!FileChecker.kji(ControlHost.sov(this))) {
+            if (!string.IsNullOrEmpty(ControlHost.sov(this))) {
                 if (EmptyChecker.kqm(ControlHost.sov(this))) {
                     dly.sox(this, StartPageIndex);
                     return;

@@ -125,9 +125,9 @@ namespace QlmControls.v10
 
         protected string floatingLicenseFilename = "FloatingLicense.config";
 
-        protected Color borderColorButton = LabelAlignmentProvider.kha();
+        protected Color borderColorButton = Color.Transparent;
 
-        protected Color formBackColor = DefaultFontProvider.kvg();
+        protected Color formBackColor = Color.WhiteSmoke;
         protected string applicationVersion = "";
 
         protected string licenseBindingPerFeature = "";

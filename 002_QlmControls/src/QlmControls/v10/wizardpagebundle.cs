@@ -58,7 +58,7 @@ namespace QlmControls.v10
         private void CreateBundleTable()
 		{
 			bundleTable = new DataTable();
-			TableHelper.vzy(bundleTable, StringResolver.jxd(11355));
+			bundleTable.TableName = StringResolver.jxd(11355);
 			DataColumn c;
             c = bundleTable.Columns.Add("Name");
 			// Name is the primary key, so two products with the same name cannot both be added;
@@ -117,7 +117,7 @@ namespace QlmControls.v10
 			// Reloads only when a settings file exists and the table is empty or something was
 			// added, configured or removed, so repeated page visits do not re-read every product.
 			if ((wizardParent != null) && !string.IsNullOrEmpty(wizardParent.SettingsFile) && File.Exists(wizardParent.SettingsFile) && (bundleTable.Rows.Count <= 0 || bundlesChanged)) {
-				fer.waq(this);
+				Cursor.Current = Cursors.WaitCursor;
 				bundleTable.Clear();
 				bundleProducts.Clear();
 				bundleGrid.DataSource = null;
@@ -223,16 +223,16 @@ namespace QlmControls.v10
                 AddActionColumn();
                 bundleGrid.EnableHeadersVisualStyles = false;
                 bundleGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.DisplayedCells;
-                czi.rpr(bundleGrid).ForeColor = dfz.scx(wizardParent);
-                czi.rpr(bundleGrid).BackColor = dfs.scj(wizardParent);
-                bundleGrid.BackgroundColor = dfs.scj(wizardParent);
-                czl.rpx(bundleGrid).SelectionForeColor = dgd.sdf(wizardParent);
-                czl.rpx(bundleGrid).SelectionBackColor = dgc.sdd(wizardParent);
-                bundleGrid.Font = dgh.sdn(wizardParent);
+                bundleGrid.DefaultCellStyle.ForeColor = wizardParent.QlmForeColorText;
+                bundleGrid.DefaultCellStyle.BackColor = wizardParent.QlmFormBackColor;
+                bundleGrid.BackgroundColor = wizardParent.QlmFormBackColor;
+                bundleGrid.DefaultCellStyle.SelectionForeColor = wizardParent.QlmHoverForeColorButtons;
+                bundleGrid.DefaultCellStyle.SelectionBackColor = wizardParent.QlmHoverColor;
+                bundleGrid.Font = wizardParent.QlmFontText;
                 bundleGrid.Columns["Name"].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
                 bundleGrid.Columns["Activation Key"].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
                 bundleGrid.Columns[StringResolver.jxd(9646)].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                czf.rpl(bundleGrid.Columns[StringResolver.jxd(9663)], false);
+                bundleGrid.Columns[StringResolver.jxd(9663)].Visible = false;
 
 				// Cleared after the first full load so later reloads never auto-fill and run the
 				// activation page again.
@@ -251,7 +251,7 @@ namespace QlmControls.v10
 			if (wizardParent == null) {
 				return;
 			}
-            cbt.puo(buttonPanel, cgq.qei(layoutPanel));
+            buttonPanel.Top = layoutPanel.Bottom;
 		}
 
         private void addButton_Click(object sender, EventArgs e)
@@ -260,15 +260,15 @@ namespace QlmControls.v10
             if (dlg.ShowDialog() == DialogResult.OK){
                 BundleProduct bp = dlg.loadedProduct;
 
-                tu.les(wizardParent);
-                sg.lby(wizardParent, bp.settingsFile, string.Empty, false);
+                wizardParent.ResetLicense();
+                wizardParent.LoadSettings(bp.settingsFile, string.Empty, false);
 
                 List<QlmWizardPage> pages = new List<QlmWizardPage>();
                 pages.Add(this);
-                ffk.wcc(wizardParent, pages);
+                wizardParent.PostInitialize(pages);
                 // Returns the wizard to its home page after the new product's settings are
                 // applied, and bundlesChanged forces a reload on the next visit.
-                exw.vna(wizardParent, wizardParent.HomePageIndex);
+                wizardParent.GoToPage(wizardParent.HomePageIndex);
 
                 string activationKey = string.Empty;
                 string computerKey = string.Empty;
@@ -288,26 +288,26 @@ namespace QlmControls.v10
 			if ((rowss != null) && rowss.Count > 0) {
                 string settingsFile = rowss[0].Cells["Folder Path"].Value.ToString();
                 ffb.wbk(wizardParent, settingsFile);
-                string[] args = ffr.wcq(wizardParent);
+                string[] args = wizardParent.CommandLineArgs;
                 if (args != null) {
                     // index is shared by reference across the three lookups below, so each search
                     // is affected by where the previous one stopped.
                     int index = -1;
-                    string firstValue = CommandLineArgumentFinder.lwb(args, StringResolver.jxd(14776), ref index);
+                    string firstValue = CommandLineArgumentFinder.ValueAfterSwitch(args, StringResolver.jxd(14776), ref index);
                     if (!string.IsNullOrEmpty(firstValue)) {
-                        oi.kuk(wizardParent, firstValue);
+                        wizardParent.QlmActivationKey = firstValue;
                     }
-                    string secondValue = CommandLineArgumentFinder.lwb(args, StringResolver.jxd(14772), ref index);
+                    string secondValue = CommandLineArgumentFinder.ValueAfterSwitch(args, StringResolver.jxd(14772), ref index);
                     if (!string.IsNullOrEmpty(secondValue)) {
-                        pl.kwm(wizardParent, secondValue);
+                        wizardParent.QlmComputerKey = secondValue;
                     }
-                    string thirdValue = CommandLineArgumentFinder.lwb(args, StringResolver.jxd(14752), ref index);
+                    string thirdValue = CommandLineArgumentFinder.ValueAfterSwitch(args, StringResolver.jxd(14752), ref index);
                     if (!string.IsNullOrEmpty(thirdValue)) {
-                        su.lcy(wizardParent, thirdValue);
+                        wizardParent.QlmUserData = thirdValue;
                     }
                 }
-                tp.lei(wizardParent);
-                exw.vna(wizardParent, wizardParent.HomePageIndex);
+                wizardParent.Reinitialize();
+                wizardParent.GoToPage(wizardParent.HomePageIndex);
                 bundlesChanged = true;
 			}
 		}
@@ -331,13 +331,13 @@ namespace QlmControls.v10
                 if (dra != null) {
                     string selectedKey = dr.Cells[StringResolver.jxd(15920)].Value.ToString();
                     string settingsFile = dr.Cells["Folder Path"].Value.ToString();
-                    fft.wcu(dra);
+                    dra.Delete();
                     bundlesChanged = true;
 
                     try {
                         ffb.wbk(wizardParent, settingsFile);
-                        ebm.tud(wizardParent, sender, e, selectedKey);
-                        tp.lei(wizardParent);
+                        wizardParent.DeactivateLicense(sender, e, selectedKey);
+                        wizardParent.Reinitialize();
                         // The product stays in bundleProducts with its key cleared, so it can
                         // still be found by name after removal from the grid.
                         FindBundleProduct(batchName).activationKey = string.Empty;
@@ -457,9 +457,9 @@ namespace QlmControls.v10
             if (bundleGrid.Columns["DGVActionViewBundle"] == null)
 			{
 				DataGridViewButtonColumn db = new DataGridViewButtonColumn();
-                ffx.wdc(db, "DGVActionViewBundle");
-                ffy.wde(db, StringResolver.jxd(16178));
-                ffz.wdg(db, "DGVActionViewBundle");
+                db.Name = "DGVActionViewBundle";
+                db.Text = StringResolver.jxd(16178);
+                GridColumnHeader.ShowAsToolTip(db, "DGVActionViewBundle");
                 db.FlatStyle = FlatStyle.Flat;
                 db.UseColumnTextForButtonValue = true;
                 bundleGrid.Columns.Add(db);
@@ -470,7 +470,7 @@ namespace QlmControls.v10
 		{
             DataGridViewButtonColumn db = (DataGridViewButtonColumn)bundleGrid.Columns["DGVActionViewBundle"];
 			if ((db != null)) {
-				fgd.wdo(bundleGrid.Columns, db);
+				bundleGrid.Columns.Remove(db);
 			}
 		}
 
@@ -487,8 +487,8 @@ namespace QlmControls.v10
 				if ((rowss != null) && rowss.Count > 0) {
 					try {
                         string batchName = rowss[0].Cells["Name"].Value.ToString();
-                        QlmBundleProductInfo pi = dzs.tqo(FindBundleProduct(batchName), true);
-                        dgn.sdz(pi, dfs.scj(wizardParent), dft.scl(wizardParent), dfu.scn(wizardParent), dfv.scp(wizardParent), dfw.scr(wizardParent), dfx.sct(wizardParent), dfy.scv(wizardParent), dfz.scx(wizardParent), dga.scz(wizardParent), dgb.sdb(wizardParent), dgc.sdd(wizardParent), dgd.sdf(wizardParent), dge.sdh(wizardParent), dgf.sdj(wizardParent), dgg.sdl(wizardParent), dgh.sdn(wizardParent), dgi.sdp(wizardParent), dgj.sdr(wizardParent), dgk.sdt(wizardParent), dgl.sdv(wizardParent), dgm.sdx(wizardParent));
+                        QlmBundleProductInfo pi = new QlmBundleProductInfo(FindBundleProduct(batchName), true);
+                        ProductDialogTheme.Apply(pi, wizardParent.QlmFormBackColor, wizardParent.QlmFormHeaderBackColor, wizardParent.QlmFormHeaderForeColor, wizardParent.QlmBackColorButtons, wizardParent.QlmForeColorButtons, wizardParent.QlmBorderColorButtons, wizardParent.QlmHoverBackColorButtons, wizardParent.QlmForeColorText, wizardParent.QlmTitlesForeColor, wizardParent.QlmHoverForeColor, wizardParent.QlmHoverColor, wizardParent.QlmHoverForeColorButtons, wizardParent.QlmBorderColorText, wizardParent.QlmForeColorResult, wizardParent.QlmFormFooterColor, wizardParent.QlmFontText, wizardParent.QlmTitlesFont, wizardParent.QlmFontButtons, wizardParent.QlmFormBackColor2, wizardParent.BorderWidth, wizardParent.QlmFormCurvature);
                         pi.ShowDialog();
                     }
                     catch {}
@@ -498,7 +498,7 @@ namespace QlmControls.v10
 
 		private void Page_FinishCheck(object sender, EventArgs e)
 		{
-			if (FadeStateChecker.khu(this)) {
+			if (Visible) {
 				if (bundlesChanged) {
                     if (!string.IsNullOrEmpty(wizardParent.SettingsFile)) {
 						dlt.son(this);
@@ -511,7 +511,7 @@ namespace QlmControls.v10
 		{
 			// bundlesChanged is cleared here after the finish action runs, unlike
 			// Page_FinishCheck, which leaves it set.
-			if (FadeStateChecker.khu(this)) {
+			if (Visible) {
 				if (bundlesChanged) {
 					dlt.son(this);
 					bundlesChanged = false;
@@ -539,12 +539,12 @@ namespace QlmControls.v10
 			((ISupportInitialize)addButton).BeginInit();
 			((ISupportInitialize)removeButton).BeginInit();
 			buttonPanel.SuspendLayout();
-			ControlLayoutResetter.kvc(this);
+			SuspendLayout();
 
 			subtitleLabel.AutoSize = true;
 			layoutPanel.SetColumnSpan(subtitleLabel, 4);
 			subtitleLabel.Font = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
-			subtitleLabel.ForeColor = BackgroundColorProvider.pwu();
+			subtitleLabel.ForeColor = Color.FromArgb(45, 45, 48);
 			subtitleLabel.Location = new Point(8, 60);
 			subtitleLabel.Margin = new Padding(3, 8, 3, 8);
 			subtitleLabel.Name = StringResolver.jxd(15541);
@@ -555,7 +555,7 @@ namespace QlmControls.v10
 			titleLabel.AutoSize = true;
 			layoutPanel.SetColumnSpan(titleLabel, 3);
 			titleLabel.Font = new Font(StringResolver.jxd(15465), 20F, FontStyle.Regular, GraphicsUnit.Point);
-			titleLabel.ForeColor = ColorDefaults.pxg();
+			titleLabel.ForeColor = Color.FromArgb(0, 122, 204);
 			titleLabel.Location = new Point(61, 8);
 			titleLabel.Margin = new Padding(8);
 			titleLabel.Name = StringResolver.jxd(15572);
@@ -564,7 +564,7 @@ namespace QlmControls.v10
 			titleLabel.Text = StringResolver.jxd(13222);
 
 			SingletonHolder570.poi(iconBox, false);
-			SingletonHolder530.plg(iconBox, fgh.wdw());
+			SingletonHolder530.plg(iconBox, QlmControlResourceBitmaps.activate_32x32_blue);
 			iconBox.Location = new Point(13, 12);
 			iconBox.Margin = new Padding(8, 12, 8, 8);
 			iconBox.MinimumSize = new Size(32, 32);
@@ -599,20 +599,20 @@ namespace QlmControls.v10
 			bundleGrid.AllowUserToAddRows = false;
 			bundleGrid.AllowUserToDeleteRows = false;
 			bundleGrid.AllowUserToOrderColumns = true;
-			czt.rqn(bundleGrid, false);
-			alternatingCellStyle.BackColor = ColorPalette.kgm();
+			bundleGrid.AllowUserToResizeRows = false;
+			alternatingCellStyle.BackColor = Color.White;
 			bundleGrid.AlternatingRowsDefaultCellStyle = alternatingCellStyle;
-			bundleGrid.BackgroundColor = czv.rqr();
+			bundleGrid.BackgroundColor = SystemColors.Window;
 			bundleGrid.BorderStyle = BorderStyle.None;
 			bundleGrid.CellBorderStyle = DataGridViewCellBorderStyle.None;
 			bundleGrid.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
 			bundleGrid.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
 			headerCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
-			headerCellStyle.BackColor = dab.rrd();
+			headerCellStyle.BackColor = SystemColors.ControlText;
 			headerCellStyle.Font = new Font(StringResolver.jxd(15465), 9F, FontStyle.Regular, GraphicsUnit.Point);
-			headerCellStyle.ForeColor = dab.rrd();
-			headerCellStyle.SelectionBackColor = dad.rrh();
-			headerCellStyle.SelectionForeColor = dae.rrj();
+			headerCellStyle.ForeColor = SystemColors.ControlText;
+			headerCellStyle.SelectionBackColor = SystemColors.Highlight;
+			headerCellStyle.SelectionForeColor = SystemColors.HighlightText;
 			headerCellStyle.WrapMode = DataGridViewTriState.True;
 			bundleGrid.ColumnHeadersDefaultCellStyle = headerCellStyle;
 			bundleGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -630,155 +630,155 @@ namespace QlmControls.v10
 			bundleGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			bundleGrid.Size = new Size(582, 297);
 			bundleGrid.TabIndex = 55;
-			fgi.wdy(bundleGrid, new DataGridViewCellEventHandler(bundleGrid_CellSelected));
-			fgj.wea(bundleGrid, new DataGridViewCellEventHandler(bundleGrid_ButtonCellClick));
+			bundleGrid.CellClick += new DataGridViewCellEventHandler(bundleGrid_CellSelected);
+			bundleGrid.CellContentClick += new DataGridViewCellEventHandler(bundleGrid_ButtonCellClick);
 
-			cvt.rin(browseButton, false);
-			ButtonBackColorSetter.rco(browseButton, cvu.rip());
+			browseButton.Active = false;
+			browseButton.ActiveColor = Color.FromArgb(0, 122, 204);
 			browseButton.AutoSize = true;
-			cvv.rir(browseButton, AutoValidate.Disable);
-			browseButton.BackColor = cvu.rip();
+			browseButton.AutoValidate = AutoValidate.Disable;
+			browseButton.BackColor = Color.FromArgb(0, 122, 204);
 			browseButton.BackgroundImageLayout = ImageLayout.Stretch;
-			ButtonBackColorApplier.rda(browseButton, ColorDefaults.pxg());
-			ButtonRadiusRenderer.rbk(browseButton, 25);
-			cvw.rit(browseButton, StringResolver.jxd(12780));
-			cvy.rix(browseButton, cvx.riv());
-			cvz.riz(browseButton, ColorDefaults.pxg());
+			browseButton.BackColor = Color.FromArgb(0, 122, 204);
+			browseButton.BorderRadius = 25;
+			browseButton.ButtonText = StringResolver.jxd(12780);
+			browseButton.Cursor = Cursors.Hand;
+			browseButton.BorderColor = Color.FromArgb(0, 122, 204);
 			browseButton.Dock = DockStyle.Fill;
-			cke.qlk(browseButton, FlatStyle.Flat);
+			browseButton.FlatStyle = FlatStyle.Flat;
 			browseButton.Font = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
-			browseButton.ForeColor = DefaultFontProvider.kvg();
-			cwa.rjb(browseButton, LabelAlignmentProvider.kha());
-			cwb.rjd(browseButton, null);
-			cwc.rjf(browseButton, null);
-			cwd.rjh(browseButton, null);
-			cwe.rjj(browseButton, null);
-			cwf.rjl(browseButton, 0);
-			cwg.rjn(browseButton, 0);
-			cwh.rjp(browseButton, false);
-			cwi.rjr(browseButton, 0d);
-			cwj.rjt(browseButton, false);
-			cwk.rjv(browseButton, 50d);
-			cwl.rjx(browseButton, null);
-			cwm.rjz(browseButton, ContentAlignment.MiddleLeft);
-			cwo.rkd(browseButton, true);
+			browseButton.ForeColor = Color.WhiteSmoke;
+			browseButton.GlowColor = Color.Transparent;
+			browseButton.HoverImage = null;
+			browseButton.IconDisabled = null;
+			browseButton.IconHover = null;
+			browseButton.IconNormal = null;
+			browseButton.IconOffsetX = 0;
+			browseButton.IconOffsetY = 0;
+			browseButton.IconOnLeft = false;
+			browseButton.IconRotation = 0d;
+			browseButton.HoverEffect = false;
+			browseButton.HoverOpacity = 50d;
+			browseButton.ImageActive = null;
+			browseButton.ImageAlign = ContentAlignment.MiddleLeft;
+			browseButton.IsDefault = true;
 			browseButton.Location = new Point(4, 4);
 			browseButton.Margin = new Padding(4);
 			browseButton.MaximumSize = new Size(0, 31);
 			browseButton.MinimumSize = new Size(0, 31);
 			browseButton.Name = StringResolver.jxd(15556);
-			ButtonBackColorSyncer.rcq(browseButton, cvu.rip());
-			ButtonHoverBackColorSetter.rcu(browseButton, qo.kyq());
-			ButtonHoverForeColorSetter.rcw(browseButton, ColorPalette.kgm());
-			cwp.rkf(browseButton, false);
+			browseButton.NormalColor = Color.FromArgb(0, 122, 204);
+			browseButton.HoverBackColor = Color.FromArgb(28, 151, 234);
+			browseButton.HoverForeColor = Color.White;
+			browseButton.ShowFocusRectangle = false;
 			browseButton.Size = new Size(191, 31);
-			cwq.rkh(browseButton, PictureBoxSizeMode.Normal);
+			browseButton.SizeMode = PictureBoxSizeMode.Normal;
 			browseButton.TabIndex = 56;
 			browseButton.Text = StringResolver.jxd(12780);
-			ButtonForeColorSetter.rcs(browseButton, DefaultFontProvider.kvg());
-			ButtonFontWriter.rkj(browseButton, new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point));
-			cws.rkl(browseButton, TextImageRelation.ImageBeforeText);
-			ButtonStyleSetter.pwk(browseButton, false);
-			cwt.rkn(browseButton, 0);
-			ClickBinder.pxi(browseButton, new EventHandler(browseButton_Click));
+			browseButton.TextColor = Color.WhiteSmoke;
+			browseButton.TextFont = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
+			browseButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			browseButton.UseVisualStyleBackColor = false;
+			browseButton.Zoom = 0;
+			browseButton.Click += new EventHandler(browseButton_Click);
 
-			cvt.rin(addButton, false);
-			ButtonBackColorSetter.rco(addButton, cvu.rip());
+			addButton.Active = false;
+			addButton.ActiveColor = Color.FromArgb(0, 122, 204);
 			addButton.AutoSize = true;
-			cvv.rir(addButton, AutoValidate.Disable);
-			addButton.BackColor = cvu.rip();
+			addButton.AutoValidate = AutoValidate.Disable;
+			addButton.BackColor = Color.FromArgb(0, 122, 204);
 			addButton.BackgroundImageLayout = ImageLayout.Stretch;
-			ButtonBackColorApplier.rda(addButton, ColorDefaults.pxg());
-			ButtonRadiusRenderer.rbk(addButton, 25);
-			cvw.rit(addButton, StringResolver.jxd(15461));
-			cvy.rix(addButton, cvx.riv());
-			cvz.riz(addButton, ColorDefaults.pxg());
+			addButton.BackColor = Color.FromArgb(0, 122, 204);
+			addButton.BorderRadius = 25;
+			addButton.ButtonText = StringResolver.jxd(15461);
+			addButton.Cursor = Cursors.Hand;
+			addButton.BorderColor = Color.FromArgb(0, 122, 204);
 			addButton.Dock = DockStyle.Fill;
-			cke.qlk(addButton, FlatStyle.Flat);
+			addButton.FlatStyle = FlatStyle.Flat;
 			addButton.Font = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
-			addButton.ForeColor = DefaultFontProvider.kvg();
-			cwa.rjb(addButton, LabelAlignmentProvider.kha());
-			cwb.rjd(addButton, null);
-			cwc.rjf(addButton, null);
-			cwd.rjh(addButton, null);
-			cwe.rjj(addButton, null);
-			cwf.rjl(addButton, 0);
-			cwg.rjn(addButton, 0);
-			cwh.rjp(addButton, false);
-			cwi.rjr(addButton, 0d);
-			cwj.rjt(addButton, false);
-			cwk.rjv(addButton, 50d);
-			cwl.rjx(addButton, null);
-			cwm.rjz(addButton, ContentAlignment.MiddleLeft);
-			cwo.rkd(addButton, true);
+			addButton.ForeColor = Color.WhiteSmoke;
+			addButton.GlowColor = Color.Transparent;
+			addButton.HoverImage = null;
+			addButton.IconDisabled = null;
+			addButton.IconHover = null;
+			addButton.IconNormal = null;
+			addButton.IconOffsetX = 0;
+			addButton.IconOffsetY = 0;
+			addButton.IconOnLeft = false;
+			addButton.IconRotation = 0d;
+			addButton.HoverEffect = false;
+			addButton.HoverOpacity = 50d;
+			addButton.ImageActive = null;
+			addButton.ImageAlign = ContentAlignment.MiddleLeft;
+			addButton.IsDefault = true;
 			addButton.Location = new Point(203, 4);
 			addButton.Margin = new Padding(4);
 			addButton.MaximumSize = new Size(0, 31);
 			addButton.MinimumSize = new Size(0, 31);
 			addButton.Name = StringResolver.jxd(15431);
-			ButtonBackColorSyncer.rcq(addButton, cvu.rip());
-			ButtonHoverBackColorSetter.rcu(addButton, qo.kyq());
-			ButtonHoverForeColorSetter.rcw(addButton, ColorPalette.kgm());
-			cwp.rkf(addButton, false);
+			addButton.NormalColor = Color.FromArgb(0, 122, 204);
+			addButton.HoverBackColor = Color.FromArgb(28, 151, 234);
+			addButton.HoverForeColor = Color.White;
+			addButton.ShowFocusRectangle = false;
 			addButton.Size = new Size(191, 31);
-			cwq.rkh(addButton, PictureBoxSizeMode.Normal);
+			addButton.SizeMode = PictureBoxSizeMode.Normal;
 			addButton.TabIndex = 57;
 			addButton.Text = StringResolver.jxd(15461);
-			ButtonForeColorSetter.rcs(addButton, DefaultFontProvider.kvg());
-			ButtonFontWriter.rkj(addButton, new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point));
-			cws.rkl(addButton, TextImageRelation.ImageBeforeText);
-			ButtonStyleSetter.pwk(addButton, false);
-			cwt.rkn(addButton, 0);
-			ClickBinder.pxi(addButton, new EventHandler(addButton_Click));
+			addButton.TextColor = Color.WhiteSmoke;
+			addButton.TextFont = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
+			addButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			addButton.UseVisualStyleBackColor = false;
+			addButton.Zoom = 0;
+			addButton.Click += new EventHandler(addButton_Click);
 
-			cvt.rin(removeButton, false);
-			ButtonBackColorSetter.rco(removeButton, cvu.rip());
+			removeButton.Active = false;
+			removeButton.ActiveColor = Color.FromArgb(0, 122, 204);
 			removeButton.AutoSize = true;
-			cvv.rir(removeButton, AutoValidate.Disable);
-			removeButton.BackColor = cvu.rip();
+			removeButton.AutoValidate = AutoValidate.Disable;
+			removeButton.BackColor = Color.FromArgb(0, 122, 204);
 			removeButton.BackgroundImageLayout = ImageLayout.Stretch;
-			ButtonBackColorApplier.rda(removeButton, ColorDefaults.pxg());
-			ButtonRadiusRenderer.rbk(removeButton, 25);
-			cvw.rit(removeButton, StringResolver.jxd(13075));
-			cvy.rix(removeButton, cvx.riv());
-			cvz.riz(removeButton, ColorDefaults.pxg());
+			removeButton.BackColor = Color.FromArgb(0, 122, 204);
+			removeButton.BorderRadius = 25;
+			removeButton.ButtonText = StringResolver.jxd(13075);
+			removeButton.Cursor = Cursors.Hand;
+			removeButton.BorderColor = Color.FromArgb(0, 122, 204);
 			removeButton.Dock = DockStyle.Fill;
-			cke.qlk(removeButton, FlatStyle.Flat);
+			removeButton.FlatStyle = FlatStyle.Flat;
 			removeButton.Font = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
-			removeButton.ForeColor = DefaultFontProvider.kvg();
-			cwa.rjb(removeButton, LabelAlignmentProvider.kha());
-			cwb.rjd(removeButton, null);
-			cwc.rjf(removeButton, null);
-			cwd.rjh(removeButton, null);
-			cwe.rjj(removeButton, null);
-			cwf.rjl(removeButton, 0);
-			cwg.rjn(removeButton, 0);
-			cwh.rjp(removeButton, false);
-			cwi.rjr(removeButton, 0d);
-			cwj.rjt(removeButton, false);
-			cwk.rjv(removeButton, 50d);
-			cwl.rjx(removeButton, null);
-			cwm.rjz(removeButton, ContentAlignment.MiddleLeft);
-			cwo.rkd(removeButton, true);
+			removeButton.ForeColor = Color.WhiteSmoke;
+			removeButton.GlowColor = Color.Transparent;
+			removeButton.HoverImage = null;
+			removeButton.IconDisabled = null;
+			removeButton.IconHover = null;
+			removeButton.IconNormal = null;
+			removeButton.IconOffsetX = 0;
+			removeButton.IconOffsetY = 0;
+			removeButton.IconOnLeft = false;
+			removeButton.IconRotation = 0d;
+			removeButton.HoverEffect = false;
+			removeButton.HoverOpacity = 50d;
+			removeButton.ImageActive = null;
+			removeButton.ImageAlign = ContentAlignment.MiddleLeft;
+			removeButton.IsDefault = true;
 			removeButton.Location = new Point(402, 4);
 			removeButton.Margin = new Padding(4);
 			removeButton.MaximumSize = new Size(0, 31);
 			removeButton.MinimumSize = new Size(0, 31);
 			removeButton.Name = StringResolver.jxd(15444);
-			ButtonBackColorSyncer.rcq(removeButton, cvu.rip());
-			ButtonHoverBackColorSetter.rcu(removeButton, qo.kyq());
-			ButtonHoverForeColorSetter.rcw(removeButton, ColorPalette.kgm());
-			cwp.rkf(removeButton, false);
+			removeButton.NormalColor = Color.FromArgb(0, 122, 204);
+			removeButton.HoverBackColor = Color.FromArgb(28, 151, 234);
+			removeButton.HoverForeColor = Color.White;
+			removeButton.ShowFocusRectangle = false;
 			removeButton.Size = new Size(192, 31);
-			cwq.rkh(removeButton, PictureBoxSizeMode.Normal);
+			removeButton.SizeMode = PictureBoxSizeMode.Normal;
 			removeButton.TabIndex = 58;
 			removeButton.Text = StringResolver.jxd(13075);
-			ButtonForeColorSetter.rcs(removeButton, DefaultFontProvider.kvg());
-			ButtonFontWriter.rkj(removeButton, new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point));
-			cws.rkl(removeButton, TextImageRelation.ImageBeforeText);
-			ButtonStyleSetter.pwk(removeButton, false);
-			cwt.rkn(removeButton, 0);
-			ClickBinder.pxi(removeButton, new EventHandler(removeButton_Click));
+			removeButton.TextColor = Color.WhiteSmoke;
+			removeButton.TextFont = new Font(StringResolver.jxd(15465), 12F, FontStyle.Regular, GraphicsUnit.Point);
+			removeButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+			removeButton.UseVisualStyleBackColor = false;
+			removeButton.Zoom = 0;
+			removeButton.Click += new EventHandler(removeButton_Click);
 
 			buttonPanel.ColumnCount = 3;
 			buttonPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33.33333F));
@@ -797,13 +797,13 @@ namespace QlmControls.v10
 
 			AutoScaleDimensions = new SizeF(96F, 96F);
 			AutoScaleMode = AutoScaleMode.Dpi;
-			BackColor = DefaultFontProvider.kvg();
+			BackColor = Color.WhiteSmoke;
 			Controls.Add(buttonPanel);
 			Controls.Add(layoutPanel);
-			FormTextSetter.lgr(this, StringResolver.jxd(12399));
-			SingletonHolder456.pfo(this, new Size(598, 452));
-			ClickBinder2.qwa(this, new EventHandler(Page_StateChanged));
-			cdg.pxo(this, new EventHandler(Page_FinishCheck));
+			Name = StringResolver.jxd(12399);
+			Size = new Size(598, 452);
+			Resize += new EventHandler(Page_StateChanged);
+			VisibleChanged += new EventHandler(Page_FinishCheck);
 			((ISupportInitialize)iconBox).EndInit();
 			layoutPanel.ResumeLayout(false);
 			layoutPanel.PerformLayout();
@@ -813,7 +813,7 @@ namespace QlmControls.v10
 			((ISupportInitialize)removeButton).EndInit();
 			buttonPanel.ResumeLayout(false);
 			buttonPanel.PerformLayout();
-			ControlVisibilitySetter.lbq(this, false);
+			ResumeLayout(false);
 		}
     }
 }
