@@ -93,10 +93,10 @@ namespace QlmControls
         }
     }
 
-    internal static partial class LicenseSettings
+    internal static partial class AppSettingsFolder
     {
         /// <summary>A folder from the application's settings ("Updates" + "Folder"), else the default.</summary>
-        public static object AppSettingsFolderGet(string section, string key, string defaultValue)
+        public static object Get(string section, string key, string defaultValue)
         {
             string value = ConfigurationManager.AppSettings[section + key];
             return string.IsNullOrEmpty(value) ? defaultValue : value;

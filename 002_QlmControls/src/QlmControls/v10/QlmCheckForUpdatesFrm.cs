@@ -396,7 +396,7 @@ namespace QlmControls.v10
 
         private string GetDownloadsFolder()
         {
-            return Convert.ToString(LicenseSettings.AppSettingsFolderGet("Updates", "Folder", string.Empty));
+            return Convert.ToString(AppSettingsFolder.Get("Updates", "Folder", string.Empty));
         }
 
         private void LaunchInstaller(string fileName)
