@@ -472,7 +472,7 @@ namespace QlmControls.v10
 							QlmLicenseLogger.Write(4, 165, StringResolver.jxd(98335),
 									string.Format("Creating a QLM00432 browser. URL: {0}", url));
 
-							using (QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserMode, url, BrowserTitle, BrowserSize))
+							using (QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserTitle, url, BrowserSize, BrowserCloseCaption))
 							{
 								// FindForm() returns null when the control is not on a form. The
 								// resulting exception is caught and logged, and the session lookup

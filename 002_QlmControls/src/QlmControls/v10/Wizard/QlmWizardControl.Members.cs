@@ -168,19 +168,19 @@ namespace QlmControls.v10
         }
 
         /// <summary>The title of the embedded browser window.</summary>
-        internal string BrowserMode
+        internal string BrowserTitle
         {
             get { return eulaCaption; }
         }
 
         /// <summary>The size of the embedded browser window.</summary>
-        internal Size BrowserTitle
+        internal Size BrowserSize
         {
             get { return buyNowInAppWindowSize; }
         }
 
         /// <summary>The caption of the embedded browser's close button.</summary>
-        internal string BrowserSize
+        internal string BrowserCloseCaption
         {
             get { return buyNowInAppCloseCaption; }
         }
