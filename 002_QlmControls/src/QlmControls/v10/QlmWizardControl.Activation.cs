@@ -97,7 +97,7 @@ namespace QlmControls.v10
                     }
                     // A terminal-server session registers as computer type 2 and a local session
                     // as type 1, so the server can tell the two activations apart.
-                    QlmLicenseLib.EComputerType type1 = IsTerminalSession(GetSessionInfo()) ? ((QlmLicenseLib.EComputerType)2) : ((QlmLicenseLib.EComputerType)1);
+                    QlmLicenseLib.EComputerType type1 = IsTerminalSession(GetSessionId()) ? ((QlmLicenseLib.EComputerType)2) : ((QlmLicenseLib.EComputerType)1);
                     this.license.ActivateLicense(this.GetWebServiceUrl(), text7, userKey, text5, this.GetComputerName(), this.license.ServerPublicKey, this.GetUserData(), string.Empty, type1, true, flag3, this.GetOptionalData(), ref text6);
                 }
                 ILicenseInfo info1 = new LicenseInfo();

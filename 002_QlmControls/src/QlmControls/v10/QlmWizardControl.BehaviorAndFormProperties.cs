@@ -73,7 +73,7 @@ namespace QlmControls.v10
                 // The button is resized after the text changes so a longer caption still fits,
                 // using a factor of 1.25.
                 registerUserPage.TrialButton.Text = value;
-                FitButtonWithText(registerUserPage.TrialButton, 1.25);
+                ScaleButton(registerUserPage.TrialButton, 1.25);
             }
         }
 

@@ -40,7 +40,7 @@ namespace QlmControls.v10
 					return;
 				}
 			}
-			OnPageChanging(sender, e);
+			GoPreviousPage(sender, e);
 		}
 
 		/// <summary>
@@ -430,20 +430,20 @@ namespace QlmControls.v10
 		{
 			if (FinishButton.Visible && CancelButton.Visible)
 			{
-				AnimateButton(FinishButton, 1d);
-				AnimateButton(CancelButton, 1d);
+				ScaleButton(FinishButton, 1d);
+				ScaleButton(CancelButton, 1d);
 				return;
 			}
 
 			if (FinishButton.Visible)
 			{
-				AnimateButton(FinishButton, 1d);
+				ScaleButton(FinishButton, 1d);
 				return;
 			}
 
 			if (CancelButton.Visible)
 			{
-				AnimateButton(CancelButton, 1d);
+				ScaleButton(CancelButton, 1d);
 				CancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 				CancelButton.AutoSize = true;
 			}

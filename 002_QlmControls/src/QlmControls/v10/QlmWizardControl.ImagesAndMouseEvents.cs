@@ -177,7 +177,7 @@ namespace QlmControls.v10
             }
 			 
 			 // Listeners are notified even when no help link is set or it fails to open.
-			 LinkClick(sender, e);
+			 RaiseHowToGetComputerKey(sender, e);
 		}
 
 		

@@ -22,7 +22,7 @@ namespace QlmControls.v10
             ActivationKey = activationKey;
             ComputerKey = computerKey;
             customerEmail = email;
-            _SetAndLoadKeys(activationKey, computerKey, email);
+            LoadKeys(activationKey, computerKey, email);
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace QlmControls.v10
                 }
 
                 // Runs even when no license engine exists, with whatever keys the fields hold.
-                _SetAndLoadKeys(activationKey, computerKey, customerEmail);
+                LoadKeys(activationKey, computerKey, customerEmail);
 
                 UpdateKeysDisplay();
                 RefreshLicenseUi();

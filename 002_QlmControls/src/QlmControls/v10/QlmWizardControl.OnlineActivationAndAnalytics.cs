@@ -82,32 +82,32 @@ namespace QlmControls.v10
             {
                 if (!(ShowEulaPage() || ShowPrivacyPage() || ShowRegisterUserPage() || ShowActivationPage()
                     || ShowOnlineActivationPage() || ShowOfflineActivationPage()
-                    || ShowFloatingActivationPage() || ShowFinishPage()))
+                    || ShowFloatingActivationPage() || ShowDeactivationPage))
                     result = true;
             }
             else if (page == eulaPage)
             {
                 if (!(ShowPrivacyPage() || ShowRegisterUserPage() || ShowActivationPage()
                     || ShowOnlineActivationPage() || ShowOfflineActivationPage()
-                    || ShowFinishPage()))
+                    || ShowDeactivationPage))
                     result = true;
             }
             else if (page == activationMethodPage)
             {
                 if (!(ShowRegisterUserPage() || ShowActivationPage() || ShowOnlineActivationPage()
-                    || ShowOfflineActivationPage() || ShowFinishPage()))
+                    || ShowOfflineActivationPage() || ShowDeactivationPage))
                     result = true;
             }
             else if (page == offlineActivationPage)
                 result = true;
             else if (page == privacyPolicyPage)
             {
-                if (!(ShowActivationPage() || ShowOfflineActivationPage() || ShowFinishPage()))
+                if (!(ShowActivationPage() || ShowOfflineActivationPage() || ShowDeactivationPage))
                     result = true;
             }
             else if (page == registerUserPage)
             {
-                if (!(ShowActivationPage() || ShowFinishPage() || ShowRegisterUserPage()))
+                if (!(ShowActivationPage() || ShowDeactivationPage || ShowRegisterUserPage()))
                     result = true;
             }
             else if (page == onlineActivationPage)
@@ -210,7 +210,7 @@ namespace QlmControls.v10
                 }
                 else if (string.Compare(li.LicenseKey, this.activationKey.Replace(StringResolver.GetString(31718), ""), true) != 0)
                 {
-                    OnStatusChanged(li.LicenseKey);
+                    SetActivationKey(li.LicenseKey);
                 }
 
                 this.activationKey = li.LicenseKey;
@@ -320,7 +320,7 @@ namespace QlmControls.v10
         {
             // Does nothing unless usage reporting is enabled. All errors except the debugger
             // exception are swallowed, so analytics never stops the wizard.
-            if (EnableUsageReporting())
+            if (IsAnalyticsEnabled())
             {
                 try
                 {
@@ -340,13 +340,13 @@ namespace QlmControls.v10
                         // pending XML is sent as is.
                         if (string.IsNullOrEmpty(xml))
                         {
-                            if (a.PublishAnalytics(OnProductNameRequired(), a.QlmVersion, Environment.MachineName, GetComputerId(), activationKey, ComputerKey, isEval, this.license.ProductVersion, this.license.AppVersion, this.license.AppDeviceToken, ref xml))
+                            if (a.PublishAnalytics(GetProductName(), a.QlmVersion, Environment.MachineName, GetComputerId(), activationKey, ComputerKey, isEval, this.license.ProductVersion, this.license.AppVersion, this.license.AppDeviceToken, ref xml))
                             {
                                 a.ProcessXmlResult(xml, out instanceId);
                             }
                         }
                         else
-                            a.PublishAnalytics(xml, OnProductNameRequired(), a.QlmVersion, Environment.MachineName, GetComputerId(), activationKey, ComputerKey, isEval, this.license.ProductVersion, this.license.AppVersion, this.license.AppDeviceToken);
+                            a.PublishAnalytics(xml, GetProductName(), a.QlmVersion, Environment.MachineName, GetComputerId(), activationKey, ComputerKey, isEval, this.license.ProductVersion, this.license.AppVersion, this.license.AppDeviceToken);
                     }
                 }
                 catch (QlmLicenseLib.QlmExceptionDebugger dex)
@@ -367,7 +367,7 @@ namespace QlmControls.v10
         {
             // Unlike publishing, the XML is read and reset only after a successful ping, and
             // nothing is sent when it is empty.
-            if (EnableUsageReporting())
+            if (IsAnalyticsEnabled())
             {
                 try
                 {

@@ -800,7 +800,7 @@ namespace QlmControls.v10
         #region private events
         private void HandleLoad(object sender, EventArgs e)
         {
-            HandleWizardLoad();
+            RunFinishButtonAction();
         }
         private void HandleShown(object sender, EventArgs e)
         {

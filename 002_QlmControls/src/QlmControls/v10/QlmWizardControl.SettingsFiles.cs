@@ -198,9 +198,9 @@ namespace QlmControls.v10
                     ComputerID = computerId;
                     licenseModel = default;
                     LicenseGuard = applyLicenseGuard;
-                    // DelayActivation always follows the argument, whatever the settings file
+                    // DelayInitialization always follows the argument, whatever the settings file
                     // contained.
-                    DelayActivation = delayInitialization;
+                    DelayInitialization = delayInitialization;
                     // The proxy options, IsRedistributable and ValidateOnServer are restored only
                     // when the host had a proxy server name before the load. Otherwise the values
                     // from the file remain.

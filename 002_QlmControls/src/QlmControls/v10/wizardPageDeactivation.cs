@@ -75,9 +75,9 @@ namespace QlmControls.v10
 		private void secondaryButton_Click(object sender, EventArgs e)
 		{
 			SecondaryActionHandler.Handle(WizardLicenseSource.Get(this), sender, e);
-			// The finish text is replaced only when the wizard shows finish text; otherwise the
-			// secondary action runs alone. The button then finishes, as its text says.
-			if (wizardParent.ShowFinishText)
+			// The finish text is replaced only when the wizard closes its form on finish; otherwise
+			// the secondary action runs alone. The button then finishes, as its text says.
+			if (wizardParent.CloseFormOnFinish)
 			{
 				FinishTextSetter.Set(wizardParent, this, SecondaryFinishTextSource.Get(), true);
 				FinishActionSetter.Set(this, QlmWizardPage.EFinishButtonAction.Finish);

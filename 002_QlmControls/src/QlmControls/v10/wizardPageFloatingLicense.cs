@@ -211,12 +211,12 @@ namespace QlmControls.v10
             // enabled or disabled as the parent sets it.
             if (wizardParent.IsLastPage(this))
             {
-                wizardParent.SetNextButton(this, Properties.Resources.Finish, wizardParent.navigationEnabled);
+                wizardParent.SetNextButton(this, Properties.Resources.Finish, wizardParent.NextButtonEnabled);
                 SetButtonState(QlmWizardPage.EFinishButtonAction.Finish);
             }
             else
             {
-                wizardParent.SetNextButton(this, Properties.Resources.Next, wizardParent.navigationEnabled);
+                wizardParent.SetNextButton(this, Properties.Resources.Next, wizardParent.NextButtonEnabled);
                 SetButtonState(QlmWizardPage.EFinishButtonAction.Next);
             }
         }

@@ -108,7 +108,7 @@ namespace QlmControls.v10
             // The next button is shown only when there is something to deactivate or a floating
             // license to manage.
             this.nextButton.Visible = wizardParent.ShowDeactivationPage || wizardParent.ShowFloatingLicensePage;
-            this.finishButton.Visible = wizardParent.ShowFinishButton;
+            this.finishButton.Visible = wizardParent.ShowBuyNowButton;
         }
 
         // Post-initializes the control.
@@ -154,7 +154,7 @@ namespace QlmControls.v10
                 this.logoPicture.Image = ReloadCompanyLogoBackgroundImage(wizardParent, this.logoPicture.Image);
 
                 // Drop the status rows when no page needs them.
-                if (!wizardParent.ShowFloatingLicensePage && !wizardParent.ShowDeactivationPage && !wizardParent.ShowLicenseStatus && this.tblMainContent.RowCount == 7)
+                if (!wizardParent.ShowFloatingLicensePage && !wizardParent.ShowDeactivationPage && !wizardParent.ShowWizardVersion && this.tblMainContent.RowCount == 7)
                 {
                     // Removing row 3 twice drops two rows: after the first call the row that was 4
                     // moves up to 3. The RowCount == 7 check keeps this from running a second time
@@ -163,7 +163,7 @@ namespace QlmControls.v10
                     RemoveTableRow(this.tblMainContent, 3);
                 }
 
-                this.backgroundPicture.Visible = wizardParent.ShowStatusErrorPage && wizardParent.AllowStatusErrorChoice;
+                this.backgroundPicture.Visible = wizardParent.ShowFloatingLicensePage && wizardParent.ShowFloatingLicenseCheckBox;
                 AttachLogo();
             }
             // This runs after every PostInitialize, even when wizardParent is null.
@@ -372,7 +372,7 @@ namespace QlmControls.v10
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.BundlePageIndex));
                 return;
             }
-            if (wizardParent.ShowStatusErrorPage)
+            if (wizardParent.ShowFloatingLicensePage)
             {
                 // This reads as "the checkbox is hidden, or it is ticked". A visible but unticked
                 // box skips the error page here, but the final fallback can still reach it when no
@@ -411,7 +411,7 @@ namespace QlmControls.v10
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.FloatingLicensePageIndex));
                 return;
             }
-            if (wizardParent.ShowStatusErrorPage)
+            if (wizardParent.ShowFloatingLicensePage)
             {
                 NextPage(ReturnPage(this.wizardParent, this.wizardParent.StatusError));
                 return;
@@ -424,7 +424,7 @@ namespace QlmControls.v10
         {
             // Finish replaces Cancel only on the last page, or once activated while no error page
             // is pending.
-            if (wizardParent.IsLastPage(this) || (wizardParent.IsActivated && !wizardParent.ShowStatusErrorPage))
+            if (wizardParent.IsLastPage(this) || (wizardParent.IsActivated && !wizardParent.ShowFloatingLicensePage))
             {
                 ReturnButton(this.wizardParent, this, FinishButtonCaption(), true);
                 ReturnFinishButtonAction(this, QlmWizardPage.EFinishButtonAction.Finish);
@@ -456,7 +456,7 @@ namespace QlmControls.v10
             {
                 ControlHelper.webRequestSucceeded(wizardParent, false);
             }
-            NextPage(ReturnPage(this.wizardParent, this.wizardParent.CompletedPageIndex));
+            NextPage(ReturnPage(this.wizardParent, this.wizardParent.DeactivationPageIndex));
         }
 
         /// <summary>

@@ -116,17 +116,17 @@ namespace QlmControls.v10
 
 			// Reloads only when a settings file exists and the table is empty or something was
 			// added, configured or removed, so repeated page visits do not re-read every product.
-			if ((wizardParent != null) && !string.IsNullOrEmpty(wizardParent.SettingsFile) && File.Exists(wizardParent.SettingsFile) && (bundleTable.Rows.Count <= 0 || bundlesChanged)) {
+			if ((wizardParent != null) && !string.IsNullOrEmpty(wizardParent.BundleFile) && File.Exists(wizardParent.BundleFile) && (bundleTable.Rows.Count <= 0 || bundlesChanged)) {
 				fer.waq(this);
 				bundleTable.Clear();
 				bundleProducts.Clear();
 				bundleGrid.DataSource = null;
-				if (wizardParent.currentPage == this) {
+				if (wizardParent.CurrentPage == this) {
                     RemoveActionColumn();
 				}
 
                 System.Data.DataSet ds = new System.Data.DataSet();
-				ds.ReadXml(wizardParent.SettingsFile, System.Data.XmlReadMode.InferSchema);
+				ds.ReadXml(wizardParent.BundleFile, System.Data.XmlReadMode.InferSchema);
                 IEnumerator ienumeratorE = ds.Tables[0].Rows.GetEnumerator();
 				try {
                     while (ienumeratorE.MoveNext()) {
@@ -137,7 +137,7 @@ namespace QlmControls.v10
                         // are and the row is skipped.
                         if (!File.Exists(settingsFile)){
                             if (!Path.IsPathRooted(settingsFile)){
-                                settingsFile = Path.Combine(Path.GetDirectoryName(wizardParent.SettingsFile), settingsFile);
+                                settingsFile = Path.Combine(Path.GetDirectoryName(wizardParent.BundleFile), settingsFile);
                             }
                         }
                         if (File.Exists(settingsFile)){
@@ -500,7 +500,7 @@ namespace QlmControls.v10
 		{
 			if (FadeStateChecker.khu(this)) {
 				if (bundlesChanged) {
-                    if (!string.IsNullOrEmpty(wizardParent.SettingsFile)) {
+                    if (!string.IsNullOrEmpty(wizardParent.BundleFile)) {
 						dlt.son(this);
 					}
 				}

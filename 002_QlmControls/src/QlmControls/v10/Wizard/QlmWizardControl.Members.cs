@@ -145,7 +145,7 @@ namespace QlmControls.v10
             get { return proxyHost; }
         }
 
-        internal bool DelayActivation
+        internal bool DelayInitialization
         {
             get { return delayInitialization; }
             set { delayInitialization = value; }
@@ -326,15 +326,12 @@ namespace QlmControls.v10
 
         private bool ShowFloatingActivationPage() { return showFloatingLicencePage; }
 
-        /// <summary>A finish page follows when deactivation is offered.</summary>
-        private bool ShowFinishPage() { return showDeactivationPage; }
-
         private bool IsFloatingLicenseActive()
         {
             return floatingLicense != null && QlmLicense.IsFloatingLicenseValid(floatingLicense);
         }
 
-        private void OnPageChanging(object sender, EventArgs e)
+        private void GoPreviousPage(object sender, EventArgs e)
         {
             SetBusy(false);
             NavigateBack();
@@ -345,7 +342,7 @@ namespace QlmControls.v10
             SetBusy(false);
         }
 
-        private void LinkClick(object sender, EventArgs e)
+        private void RaiseHowToGetComputerKey(object sender, EventArgs e)
         {
             OnQlmHowToGetComputerKey(sender, e);
         }
@@ -368,12 +365,7 @@ namespace QlmControls.v10
                 ParentForm.Close();
         }
 
-        private void FitButtonWithText(Control button, double factor)
-        {
-            QlmUtils.ScaleControl(this, button, factor);
-        }
-
-        private void AnimateButton(Control button, double factor)
+        private void ScaleButton(Control button, double factor)
         {
             QlmUtils.ScaleControl(this, button, factor);
         }
@@ -485,7 +477,7 @@ namespace QlmControls.v10
         /// The footer's Next button does what the current page's Finish action says: Next moves the
         /// page on, Finish raises QlmClose and Cancel raises QlmCancel, and both then end the wizard.
         /// </summary>
-        private void HandleWizardLoad()
+        private void RunFinishButtonAction()
         {
             if (DesignMode || activePage == null)
                 return;
@@ -510,7 +502,7 @@ namespace QlmControls.v10
             licenseDefinitionDirty = true;
         }
 
-        private void OnStatusChanged(string licenseKey)
+        private void SetActivationKey(string licenseKey)
         {
             ActivationKey = licenseKey;
         }
@@ -545,11 +537,6 @@ namespace QlmControls.v10
         private void RefreshLicenseUi()
         {
             ShowLicenseResult(string.Empty, true);
-        }
-
-        private void _SetAndLoadKeys(string activationKey, string computerKey, string email)
-        {
-            LoadKeys(activationKey, computerKey, email);
         }
 
         /// <summary>Reads the keys of a licence file that the host downloaded.</summary>
@@ -624,7 +611,7 @@ namespace QlmControls.v10
             return sessionId > 0 && SystemInformation.TerminalServerSession;
         }
 
-        private static int GetSessionInfo()
+        private static int GetSessionId()
         {
             return Process.GetCurrentProcess().SessionId;
         }
@@ -644,12 +631,12 @@ namespace QlmControls.v10
             return computerID;
         }
 
-        private string OnProductNameRequired()
+        private string GetProductName()
         {
             return productName;
         }
 
-        private bool EnableUsageReporting()
+        private bool IsAnalyticsEnabled()
         {
             return enableAnalytics;
         }

@@ -235,33 +235,27 @@ namespace QlmControls.v10
             set { QlmEULA = value; }
         }
 
-        internal bool ShowFinishText { get { return closeFormOnFinish; } }
+        internal bool CloseFormOnFinish { get { return closeFormOnFinish; } }
 
         internal bool ShowDeactivationPage { get { return showDeactivationPage; } }
 
         internal bool ShowFloatingLicensePage { get { return showFloatingLicencePage; } }
 
-        internal bool ShowFinishButton { get { return showBuyNowButton != EShowButton.Never; } }
+        internal bool ShowBuyNowButton { get { return showBuyNowButton != EShowButton.Never; } }
 
         internal bool CheckForUpdates { get { return showCheckForUpdates; } }
 
-        internal bool ShowLicenseStatus { get { return showWizardVersion; } }
+        internal bool ShowWizardVersion { get { return showWizardVersion; } }
 
-        internal bool ShowStatusErrorPage { get { return showFloatingLicencePage; } }
-
-        internal bool AllowStatusErrorChoice { get { return floatingLicenseCheckBoxVisible; } }
+        internal bool ShowFloatingLicenseCheckBox { get { return floatingLicenseCheckBoxVisible; } }
 
         internal bool AlwaysShowDownloadLink { get { return showCheckForUpdates; } }
 
         internal bool ShowBundlePage { get { return !string.IsNullOrEmpty(bundleFile); } }
 
-        internal int CompletedPageIndex { get { return DeactivationPageIndex; } }
+        internal string BundleFile { get { return bundleFile; } }
 
-        internal string SettingsFile { get { return bundleFile; } }
-
-        internal QlmWizardPage currentPage { get { return activePage; } }
-
-        internal bool navigationEnabled { get { return NextButton.Enabled; } }
+        internal bool NextButtonEnabled { get { return NextButton.Enabled; } }
 
         internal string PrivacyPolicyTitle { get { return privacyPolicyCaption; } }
 
