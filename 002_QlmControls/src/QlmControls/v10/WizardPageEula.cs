@@ -80,7 +80,7 @@ namespace QlmControls.v10
                 EulaBrowser.DocumentText = wizardParent.EulaText;
                 // The current icon is passed in, which gives the parent the chance to keep it as a
                 // fallback.
-                IconPictureBox.Image = wizardParent.GetPageImage(IconPictureBox.Image);
+                IconPictureBox.Image = wizardParent.GetLogo(IconPictureBox.Image);
             }
 
             SetPageStatus();

@@ -181,23 +181,23 @@ namespace QlmControls.v10
             if ((wizardParent.IsActivationWizard && !wizardParent.IsEnableOfflinePackageWizard && !wizardParent.IsDisableOfflinePackageWizard)
                 || wizardParent.IsDeactivationWizard)
             {
-                wizardParent.GetPage(activationWizardS.activationPageName).ShowPage();
+                wizardParent.GetPage(activationWizardS.ActivationPageIndex).ShowPage();
             }
             else if (wizardParent.IsReadLicenseWizard)
             {
-                wizardParent.GetPage(activationWizardS.readLicensePageName).ShowPage();
+                wizardParent.GetPage(activationWizardS.ReadLicensePageIndex).ShowPage();
             }
             else if (wizardParent.IsLicenseWizard)
             {
-                wizardParent.GetPage(activationWizardS.licensePageName).ShowPage();
+                wizardParent.GetPage(activationWizardS.LicensePageIndex).ShowPage();
             }
             else if(wizardParent.IsEnableOfflinePackageWizard)
             {
-                wizardParent.GetPage(activationWizardS.enableOfflinePageName).ShowPage();
+                wizardParent.GetPage(activationWizardS.EnableOfflinePageIndex).ShowPage();
             }
             else if(wizardParent.IsDisableOfflinePackageWizard)
             {
-                wizardParent.GetPage(activationWizardS.disableOfflinePageName).ShowPage();
+                wizardParent.GetPage(activationWizardS.DisableOfflinePageIndex).ShowPage();
             }
             else
             {

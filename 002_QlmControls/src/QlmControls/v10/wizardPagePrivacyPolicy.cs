@@ -98,7 +98,7 @@ namespace QlmControls.v10
             {
                 // The licence data is refreshed only for an activated product. An unactivated one
                 // has nothing to reload yet.
-                this.wizardParent.ReloadEpDataFromSilentMode();
+                this.wizardParent.LoadPrivacyConsent();
             }
             this.Visible = false;
         }
@@ -141,10 +141,10 @@ namespace QlmControls.v10
             {
                 // Finish is offered only where the parent reports this page as the last step for
                 // the current mode. Otherwise Next moves on.
-                bool flag2 = this.wizardParent.CheckOperativeModeForPage(this);
+                bool flag2 = this.wizardParent.IsLastPage(this);
                 if (flag2)
                 {
-                    this.wizardParent.SetNextPageAndText(this, QlmLicensePage.FINISH, true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.FINISH, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
                     // Clearing the extra button keeps a button left over from an earlier page off
                     // the final step.
@@ -152,7 +152,7 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    this.wizardParent.SetNextPageAndText(this, QlmLicensePage.NEXT, true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.NEXT, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Next;
                 }
             }
@@ -161,12 +161,12 @@ namespace QlmControls.v10
                 bool isActivated = this.wizardParent.IsActivated;
                 if (isActivated)
                 {
-                    this.wizardParent.SetNextPageAndText(this, QlmLicensePage.FINISH, true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.FINISH, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
                 }
                 else
                 {
-                    this.wizardParent.SetNextPageAndText(this, QlmLicensePage.CANCEL, true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.CANCEL, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Cancel;
                 }
             }

@@ -31,15 +31,15 @@ namespace QlmControls.v10
         }
 
         /// <summary>The pages that follow the floating licence page, by the kind of run.</summary>
-        internal int activationPageName { get { return OnlineActivationPageIndex; } }
+        internal int ActivationPageIndex { get { return OnlineActivationPageIndex; } }
 
-        internal int readLicensePageName { get { return HomePageIndex; } }
+        internal int ReadLicensePageIndex { get { return HomePageIndex; } }
 
-        internal int licensePageName { get { return HomePageIndex; } }
+        internal int LicensePageIndex { get { return HomePageIndex; } }
 
-        internal int enableOfflinePageName { get { return OfflineActivationPageIndex; } }
+        internal int EnableOfflinePageIndex { get { return OfflineActivationPageIndex; } }
 
-        internal int disableOfflinePageName { get { return DeactivationPageIndex; } }
+        internal int DisableOfflinePageIndex { get { return DeactivationPageIndex; } }
 
         internal Color BackgroundColor { get { return formBackColor; } }
 

@@ -182,8 +182,6 @@ namespace QlmControls.v10
             NextButton.Enabled = enabled;
         }
 
-        internal void SetNextPageAndText(QlmWizardPage page, string caption, bool enabled) { SetNextButton(page, caption, enabled); }
-
         /// <summary>The extra footer button of a page: its caption and click action; null hides it.</summary>
         internal void SetExtraButton(string caption, EventHandler click)
         {
@@ -226,16 +224,11 @@ namespace QlmControls.v10
                 customerEmail = string.Empty;
         }
 
-        internal void ReloadEpDataFromSilentMode() { LoadPrivacyConsent(); }
-
         internal bool IsInTrialMode() { return IsTrialLicense((ELicenseStatus)licenseStatus); }
 
         internal bool IsInEvaluationMode() { return !IsActivated && !IsTrialLicense((ELicenseStatus)licenseStatus); }
 
         internal bool IsInActivatedMode() { return IsActivated; }
-
-        /// <summary>True when the page is the last one that the wizard's state leads to.</summary>
-        internal bool CheckOperativeModeForPage(QlmWizardPage page) { return IsLastPage(page); }
 
         internal void OpenPrivacyPolicy()
         {
@@ -251,8 +244,6 @@ namespace QlmControls.v10
 
         /// <summary>The wizard's logo, or the page's own image when the wizard has none.</summary>
         internal Image GetLogo(Image fallback) { return QlmWizardLogo ?? fallback; }
-
-        internal Image GetPageImage(Image fallback) { return QlmWizardLogo ?? fallback; }
 
         #endregion
     }
