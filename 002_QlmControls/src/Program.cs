@@ -7,8 +7,8 @@ internal static class Program
     /// </summary>
     static Program()
     {
-        StartupInitializer.jzc();
-        RuntimeInitializer.jyr();
+        StartupInitializer.CatchUiThreadExceptions();
+        RuntimeInitializer.ShowThreadExceptions();
     }
 
     /// <summary>
@@ -17,11 +17,11 @@ internal static class Program
     [STAThread]
     static void Main(string[] args)
     {
-        Bootstrapper.koa();
+        Bootstrapper.EnableVisualStyles();
 
-        ExitHandler.koc(false);
-        // Parsed arguments become the task that is then executed.
-        CommandRunner.kog(ArgumentParser.koe(args));
+        TextRendering.SetCompatibleDefault(false);
+        // The wizard window is built from the arguments and then run.
+        WizardRunner.Run(WizardFormFactory.Create(args));
     }
 
 }

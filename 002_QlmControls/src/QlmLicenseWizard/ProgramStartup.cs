@@ -10,7 +10,7 @@ using QlmLicenseWizard;
 /// </summary>
 internal static class StartupInitializer
 {
-    internal static void jzc()
+    internal static void CatchUiThreadExceptions()
     {
         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
     }
@@ -22,7 +22,7 @@ internal static class StartupInitializer
 /// </summary>
 internal static class RuntimeInitializer
 {
-    internal static void jyr()
+    internal static void ShowThreadExceptions()
     {
         Application.ThreadException += new ThreadExceptionEventHandler(OnThreadException);
     }
@@ -35,38 +35,38 @@ internal static class RuntimeInitializer
 
 internal static class Bootstrapper
 {
-    internal static void koa()
+    internal static void EnableVisualStyles()
     {
         Application.EnableVisualStyles();
     }
 }
 
-internal static class ExitHandler
+internal static class TextRendering
 {
-    internal static void koc(bool defaultValue)
+    internal static void SetCompatibleDefault(bool defaultValue)
     {
         Application.SetCompatibleTextRenderingDefault(defaultValue);
     }
 }
 
-internal static class ArgumentParser
+internal static class WizardFormFactory
 {
     /// <summary>
-    /// The wizard reads its own switches; the task is the wizard window built from them.
+    /// The wizard window, which reads its own switches from the arguments.
     /// </summary>
-    internal static Form koe(string[] args)
+    internal static Form Create(string[] args)
     {
         return new QlmLicenseWizard2(args);
     }
 }
 
-internal static class CommandRunner
+internal static class WizardRunner
 {
     /// <summary>
-    /// Runs the task as the main window. The wizard ends the process itself with its exit code; a
+    /// Runs the wizard window as the main window. The wizard ends the process itself with its exit code; a
     /// window closed otherwise (by the window manager) goes through the wizard's close handling too.
     /// </summary>
-    internal static void kog(Form mainForm)
+    internal static void Run(Form mainForm)
     {
         Application.Run(mainForm);
         ((QlmLicenseWizard2)mainForm).qlmWizardControl.OnQlmClose(mainForm, EventArgs.Empty);

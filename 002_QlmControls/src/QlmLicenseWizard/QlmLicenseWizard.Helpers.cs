@@ -86,7 +86,7 @@ namespace QlmControls.v10
             return wizard.QlmOnlineActivationCaption;
         }
 
-        internal static Image getCommonImage(QlmWizardControl wizard, Image image)
+        internal static Image scaleImageToDpi(QlmWizardControl wizard, Image image)
         {
             return wizard.ScaleImageToDpi(image);
         }

@@ -265,9 +265,9 @@ namespace QlmControls.v10
             {
                 introLabel.Text = QlmLicenseWizard.getOnlineActivationText(WizardParent);
 
-                this.iconPicture.Image = QlmLicenseWizard.getCommonImage(WizardParent, iconPicture.Image);
-                this.headerPicture.Image = QlmLicenseWizard.getCommonImage(WizardParent, headerPicture.Image);
-                this.sideImage.Image = QlmLicenseWizard.getCommonImage(WizardParent, sideImage.Image);
+                this.iconPicture.Image = QlmLicenseWizard.scaleImageToDpi(WizardParent, iconPicture.Image);
+                this.headerPicture.Image = QlmLicenseWizard.scaleImageToDpi(WizardParent, headerPicture.Image);
+                this.sideImage.Image = QlmLicenseWizard.scaleImageToDpi(WizardParent, sideImage.Image);
 
                 QlmLicenseWizard.setRegularFont(WizardParent, activateButton, 1.2);
             }
