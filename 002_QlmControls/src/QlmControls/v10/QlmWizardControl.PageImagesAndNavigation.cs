@@ -827,7 +827,7 @@ namespace QlmControls.v10
             {
                 try
                 {
-                    ((Form)ParentForm).Close();
+                    ParentForm.Close();
                 }
                 catch { }
             }
