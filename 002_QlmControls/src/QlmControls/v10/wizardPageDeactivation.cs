@@ -75,9 +75,9 @@ namespace QlmControls.v10
 		private void secondaryButton_Click(object sender, EventArgs e)
 		{
 			wizardParent.Deactivate(sender, e);
-			// The finish text is replaced only when the wizard shows finish text; otherwise the
-			// secondary action runs alone. The button then finishes, as its text says.
-			if (wizardParent.ShowFinishText)
+			// The finish text is replaced only when the wizard closes its form on finish; otherwise
+			// the secondary action runs alone. The button then finishes, as its text says.
+			if (wizardParent.CloseFormOnFinish)
 			{
 				wizardParent.SetNextButton(this, "Finish", true);
 				FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;

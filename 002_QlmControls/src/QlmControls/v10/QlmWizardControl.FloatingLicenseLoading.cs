@@ -40,7 +40,7 @@ namespace QlmControls.v10
 					return;
 				}
 			}
-			OnPageChanging(sender, e);
+			GoPreviousPage(sender, e);
 		}
 
 		/// <summary>
@@ -430,20 +430,20 @@ namespace QlmControls.v10
 		{
 			if (FinishButton.Visible && CancelButton.Visible)
 			{
-				AnimateButton(FinishButton, 1d);
-				AnimateButton(CancelButton, 1d);
+				ScaleButton(FinishButton, 1d);
+				ScaleButton(CancelButton, 1d);
 				return;
 			}
 
 			if (FinishButton.Visible)
 			{
-				AnimateButton(FinishButton, 1d);
+				ScaleButton(FinishButton, 1d);
 				return;
 			}
 
 			if (CancelButton.Visible)
 			{
-				AnimateButton(CancelButton, 1d);
+				ScaleButton(CancelButton, 1d);
 				CancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 				CancelButton.AutoSize = true;
 			}
@@ -472,7 +472,7 @@ namespace QlmControls.v10
 							QlmLicenseLogger.Write(4, 165, StringResolver.jxd(98335),
 									string.Format("Creating a QLM00432 browser. URL: {0}", url));
 
-							using (QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserMode, url, BrowserTitle, BrowserSize))
+							using (QlmBrowserFrm frmBrowser = new QlmBrowserFrm(this, BrowserTitle, url, BrowserSize, BrowserCloseCaption))
 							{
 								// FindForm() returns null when the control is not on a form. The
 								// resulting exception is caught and logged, and the session lookup

@@ -800,7 +800,7 @@ namespace QlmControls.v10
         #region private events
         private void HandleLoad(object sender, EventArgs e)
         {
-            HandleWizardLoad();
+            RunFinishButtonAction();
         }
         private void HandleShown(object sender, EventArgs e)
         {
@@ -827,7 +827,7 @@ namespace QlmControls.v10
             {
                 try
                 {
-                    ((Form)ParentForm).Close();
+                    ParentForm.Close();
                 }
                 catch { }
             }
