@@ -365,21 +365,21 @@ namespace QlmControls.v10
 		void WireUpControls()
         {
             try {
-                dla.snb(this);
+                PerformLayout();
                 cwm.rjz(backButton, ContentAlignment.MiddleCenter);
                 ButtonBackColorApplier.rda(backButton, LabelAlignmentProvider.kha());
                 cwm.rjz(tryButton, ContentAlignment.MiddleCenter);
                 ButtonBackColorApplier.rda(tryButton, LabelAlignmentProvider.kha());
                 // These three handlers form one drag cycle: press starts it, move repositions the
                 // window, and release ends it.
-                dlb.snd(this, new MouseEventHandler(OnDragStart));
-                dlc.snf(this, new MouseEventHandler(OnDragMove));
-                dld.snh(this, new MouseEventHandler(OnDragEnd));
+                MouseDown += new MouseEventHandler(OnDragStart);
+                MouseMove += new MouseEventHandler(OnDragMove);
+                MouseUp += new MouseEventHandler(OnDragEnd);
             }
             catch (Exception ex) {
                 LogWriter.knw(ExceptionFormatter.kmi(ex));
             }
-            BundleFileChangeNotifier.snj(this);
+            NotifyBundleFileChanged();
         }
 
         /// <summary>
@@ -390,7 +390,7 @@ namespace QlmControls.v10
         void OnDragStart(object sender, MouseEventArgs e)
         {
             isFormClosing = true;
-            panelLocation = csf.rbm(e);
+            panelLocation = e.Location;
         }
 
         void OnDragMove(object sender, MouseEventArgs e)
@@ -400,15 +400,15 @@ namespace QlmControls.v10
 
             // Move events outside a press-move-release cycle are ignored.
             if (isFormClosing) {
-                position = csg.rbo(this, csf.rbm(e));
-                formType = TypeHandleResolver.ktq(typeof(System.Windows.Forms.Form).TypeHandle);
+                position = PointToScreen(e.Location);
+                formType = Type.GetTypeFromHandle(typeof(System.Windows.Forms.Form).TypeHandle);
                 // When the parent passes the Form type check, the parent form is moved and the
                 // method returns. Otherwise the control itself is repositioned.
-                if (FormAccessor.qmq(this) is object && dlf.snl(formType, TypeResolver.mch(FormAccessor.qmq(this)))) {
-                    LocationSetter.kik(FormAccessor.qmq(this), new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
+                if (FindForm() is object && formType.IsAssignableFrom(FindForm().GetType())) {
+                    LocationSetter.kik(FindForm(), new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
                     return;
                 }
-                dlg.snn(this, new Point(position.X - panelLocation.X, position.Y - panelLocation.Y));
+                Location = new Point(position.X - panelLocation.X, position.Y - panelLocation.Y);
             }
         }
 
@@ -468,8 +468,8 @@ namespace QlmControls.v10
         {
             HtmlElement element = sender as HtmlElement;
             if (element is object) {
-                ShellLauncher.lvh(ddf.rxj(element, StringResolver.jxd(15184)), "", false, ProcessWindowStyle.Normal, true);
-                ddg.rxl(e, false);
+                ShellLauncher.Launch(element.GetAttribute(StringResolver.jxd(15184)), "", false, ProcessWindowStyle.Normal, true);
+                e.ReturnValue = false;
             }
         }
 
@@ -480,25 +480,25 @@ namespace QlmControls.v10
         /// </summary>
         public static void SetBrowserDocument(WebBrowser browser, string htmlContent)
         {
-            if (browser is null || dll.snx(browser)) {
+            if (browser is null || browser.IsDisposed) {
                 return;
             }
 
-            if (dda.rwz(dcz.rwx(browser), null)) {
-                ddb.rxb(browser, htmlContent);
+            if (browser.Document == null) {
+                browser.DocumentText = htmlContent;
             }
             else {
                 // Writes into the existing document, then attaches the click handler to every
                 // element in the collection. Links in HTML set through the first branch therefore
                 // get no handler.
-                ddc.rxd(dcz.rwx(browser), true);
-                ddd.rxf(dcz.rwx(browser), htmlContent);
-                IEnumerator links = ddi.rxp(ddh.rxn(dcz.rwx(browser), StringResolver.jxd(15171)));
+                browser.Document.OpenNew(true);
+                browser.Document.Write(htmlContent);
+                IEnumerator links = browser.Document.GetElementsByTagName(StringResolver.jxd(15171)).GetEnumerator();
                 // The enumerator is disposed in finally, so a handler that fails to attach still
                 // releases it.
                 try {
-                    while (EnumeratorAdvancer.lmf(links)) {
-                        ddj.rxr((HtmlElement)xj.llt(links), new HtmlElementEventHandler(OnHtmlLinkClicked));
+                    while (links.MoveNext()) {
+                        ((HtmlElement)links.Current).Click += new HtmlElementEventHandler(OnHtmlLinkClicked);
                     }
                 }
                 finally {
@@ -516,12 +516,12 @@ namespace QlmControls.v10
         /// </summary>
         public void Initialize()
         {
-            List<QlmWizardPage>.Enumerator pages = PageListEnumeratorProvider.snz(allPages);
+            List<QlmWizardPage>.Enumerator pages = allPages.GetEnumerator();
             try {
-                while (PageEnumeratorMoveNext.sof(ref pages)) {
-                    QlmWizardPage pane = PageEnumeratorCurrent.sob(ref pages);
+                while (pages.MoveNext()) {
+                    QlmWizardPage pane = pages.Current;
                     if (pane is object) {
-                        PageHostBinder.sod(pane, this);
+                        pane.Initialize(this);
                     }
                 }
             }
@@ -536,7 +536,7 @@ namespace QlmControls.v10
         /// </summary>
         public void PostInitialize()
         {
-            dlq.soh(this, null);
+            PostInitialize(null);
         }
 
         /// <summary>
@@ -548,22 +548,22 @@ namespace QlmControls.v10
         {
             // With no pages registered, delayed initialization is turned off and the bundle file
             // notification is re-run before anything else.
-            if (PageListCounter.soj(allPages) == 0) {
+            if (allPages.Count == 0) {
                 delayInitialization = false;
-                BundleFileChangeNotifier.snj(this);
+                NotifyBundleFileChanged();
             }
 
-            tx.lez(this);
+            RebuildPages();
 
-            List<QlmWizardPage>.Enumerator pages = PageListEnumeratorProvider.snz(allPages);
+            List<QlmWizardPage>.Enumerator pages = allPages.GetEnumerator();
             try {
-                while (PageEnumeratorMoveNext.sof(ref pages)) {
-                    QlmWizardPage pane = PageEnumeratorCurrent.sob(ref pages);
+                while (pages.MoveNext()) {
+                    QlmWizardPage pane = pages.Current;
                     // A null skip list processes every page. Otherwise only pages absent from the
                     // list are processed, and null entries in allPages are always skipped.
-                    if (pagesToSkip is null || (!dls.sol(pagesToSkip, pane))) {
+                    if (pagesToSkip is null || (!pagesToSkip.Contains(pane))) {
                         if (pane is object) {
-                            dlt.son(pane);
+                            pane.PostInitialize();
                         }
                     }
                 }
@@ -574,9 +574,9 @@ namespace QlmControls.v10
 
             // Applies the stored status as an ELicenseStatus. The constructors start it at 1, so a
             // changed default changes the initial state passed here.
-            dlu.sop(this, (QlmLicenseLib.ELicenseStatus)licenseStatus);
+            UpdateLicenseStatus((QlmLicenseLib.ELicenseStatus)licenseStatus);
 
-            dlw.sot(this, dlv.sor(this));
+            UpdatePages(GetLocalizedTitle());
 
             // With the method-choice page hidden, the user cannot pick online or offline, so the
             // activation method page takes its online flag from whether the online page is shown.
@@ -586,58 +586,58 @@ namespace QlmControls.v10
 
             // Both checks on the same host value must pass before StartPageIndex is used. That
             // path returns early and skips every show* flag below.
-            if (!FileChecker.kji(ControlHost.sov(this))) {
-                if (EmptyChecker.kqm(ControlHost.sov(this))) {
-                    dly.sox(this, StartPageIndex);
+            if (!FileChecker.kji(StartPageName)) {
+                if (EmptyChecker.kqm(StartPageName)) {
+                    GoToPage(StartPageIndex);
                     return;
                 }
             }
 
             if (showWelcomePage) {
-                dly.sox(this, HomePageIndex);
+                GoToPage(HomePageIndex);
                 return;
             }
 
             if (showEulaPage) {
-                dly.sox(this, BundlePageIndex);
+                GoToPage(BundlePageIndex);
                 return;
             }
 
             if (showFloatingLicencePage) {
-                dly.sox(this, StatusError);
+                GoToPage(StatusError);
                 return;
             }
 
             // The method-choice page is used when it is enabled, or when both online and offline
             // pages are enabled and a choice has to be made somewhere.
             if (showActivationMethodPage || (showOnlineActivationPage && showOfflineActivationPage)) {
-                dly.sox(this, ActivationMethodPageIndex);
+                GoToPage(ActivationMethodPageIndex);
                 return;
             }
 
             if (showPrivacyPolicyPage) {
-                dly.sox(this, allPages.IndexOf(privacyPolicyPage));
+                GoToPage(allPages.IndexOf(privacyPolicyPage));
                 return;
             }
 
-            if (dlz.soz(this)) {
-                dly.sox(this, RegisterUserPageIndex);
+            if (QlmShowUserRegistrationPage) {
+                GoToPage(RegisterUserPageIndex);
                 return;
             }
 
             if (showOnlineActivationPage) {
-                dly.sox(this, OnlineActivationPageIndex);
+                GoToPage(OnlineActivationPageIndex);
                 return;
             }
 
             if (showOfflineActivationPage) {
-                dly.sox(this, OfflineActivationPageIndex);
+                GoToPage(OfflineActivationPageIndex);
                 return;
             }
 
             // Last fallback. If this flag is also false, the method returns without navigating.
             if (showDeactivationPage) {
-                dly.sox(this, DeactivationPageIndex);
+                GoToPage(DeactivationPageIndex);
             }
         }
     }

@@ -501,7 +501,7 @@ namespace QlmControls.v10
 			if (FadeStateChecker.khu(this)) {
 				if (bundlesChanged) {
                     if (!string.IsNullOrEmpty(wizardParent.SettingsFile)) {
-						dlt.son(this);
+						PostInitialize();
 					}
 				}
 			}
@@ -513,7 +513,7 @@ namespace QlmControls.v10
 			// Page_FinishCheck, which leaves it set.
 			if (FadeStateChecker.khu(this)) {
 				if (bundlesChanged) {
-					dlt.son(this);
+					PostInitialize();
 					bundlesChanged = false;
 				}
 			}

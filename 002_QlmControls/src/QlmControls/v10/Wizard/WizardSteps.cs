@@ -79,47 +79,6 @@ namespace QlmControls.v10
 
     internal static class NextButtonEnabler { public static void Enable(QlmWizardControl w, bool enabled) { w.SetNextButtonEnabled(enabled); } }
 
-    internal static class dly { public static void sox(QlmWizardControl w, int index) { w.GoToPage(index); } }
-
-    internal static class dlz { public static bool soz(QlmWizardControl w) { return w.QlmShowUserRegistrationPage; } }
-
-    internal static class dlq { public static void soh(QlmWizardControl w, List<QlmWizardPage> pagesToSkip) { w.PostInitialize(pagesToSkip); } }
-
-    /// <summary>Builds the page order again (bundle page first or not).</summary>
-    internal static class tx { public static void lez(QlmWizardControl w) { w.RebuildPages(); } }
-
-    internal static class dls { public static bool sol(List<QlmWizardPage> pages, QlmWizardPage page) { return pages.Contains(page); } }
-
-    internal static class dlt { public static void son(QlmWizardPage page) { page.PostInitialize(); } }
-
-    internal static class dlu { public static void sop(QlmWizardControl w, ELicenseStatus status) { w.UpdateLicenseStatus(status); } }
-
-    internal static class dlv { public static string sor(QlmWizardControl w) { return w.GetLocalizedTitle(); } }
-
-    internal static class dlw { public static void sot(QlmWizardControl w, string title) { w.UpdatePages(title); } }
-
-    /// <summary>The start page that the host named, if any.</summary>
-    internal static class ControlHost { public static string sov(QlmWizardControl w) { return w.StartPageName; } }
-
-    internal static class PageListEnumeratorProvider
-    {
-        public static List<QlmWizardPage>.Enumerator snz(List<QlmWizardPage> pages) { return pages.GetEnumerator(); }
-    }
-
-    internal static class PageEnumeratorMoveNext
-    {
-        public static bool sof(ref List<QlmWizardPage>.Enumerator pages) { return pages.MoveNext(); }
-    }
-
-    internal static class PageEnumeratorCurrent
-    {
-        public static QlmWizardPage sob(ref List<QlmWizardPage>.Enumerator pages) { return pages.Current; }
-    }
-
-    internal static class PageHostBinder { public static void sod(QlmWizardPage page, QlmWizardControl w) { page.Initialize(w); } }
-
-    internal static class PageListCounter { public static int soj(List<QlmWizardPage> pages) { return pages.Count; } }
-
     internal static class WizardPageResetter
     {
         public static void Reset(QlmWizardControl w) { w.ShowWizardMessage(string.Empty, true); }
@@ -236,30 +195,6 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ mouse, forms, files and browser
 
-    internal static class dla { public static void snb(QlmWizardControl w) { w.PerformLayout(); } }
-
-    internal static class dlb { public static void snd(Control c, MouseEventHandler h) { c.MouseDown += h; } }
-
-    internal static class dlc { public static void snf(Control c, MouseEventHandler h) { c.MouseMove += h; } }
-
-    internal static class dld { public static void snh(Control c, MouseEventHandler h) { c.MouseUp += h; } }
-
-    internal static class BundleFileChangeNotifier { public static void snj(QlmWizardControl w) { w.NotifyBundleFileChanged(); } }
-
-    internal static class csf { public static Point rbm(MouseEventArgs e) { return e.Location; } }
-
-    internal static class csg { public static Point rbo(Control c, Point p) { return c.PointToScreen(p); } }
-
-    internal static class TypeHandleResolver { public static Type ktq(RuntimeTypeHandle handle) { return Type.GetTypeFromHandle(handle); } }
-
-    internal static class FormAccessor { public static Form qmq(Control c) { return c.FindForm(); } }
-
-    internal static class dlf { public static bool snl(Type type, Type other) { return type.IsAssignableFrom(other); } }
-
-    internal static class TypeResolver { public static Type mch(object o) { return o.GetType(); } }
-
-    internal static class dlg { public static void snn(Control c, Point p) { c.Location = p; } }
-
     internal static class FilePathProvider { public static string kuo(string path) { return Path.GetDirectoryName(path); } }
 
     internal static class PathCombiner { public static string kmc(string a, string b) { return Path.Combine(a, b); } }
@@ -302,39 +237,13 @@ namespace QlmControls.v10
 
     internal static class ShellLauncher
     {
-        public static void lvh(string file, string arguments, bool wait, ProcessWindowStyle style, bool shell)
+        public static void Launch(string file, string arguments, bool wait, ProcessWindowStyle style, bool shell)
         {
             Process p = Process.Start(new ProcessStartInfo(file, arguments) { WindowStyle = style, UseShellExecute = shell });
             if (wait && p != null)
                 p.WaitForExit();
         }
     }
-
-    internal static class ddf { public static string rxj(HtmlElement element, string attribute) { return element.GetAttribute(attribute); } }
-
-    internal static class ddg { public static void rxl(HtmlElementEventArgs e, bool value) { e.ReturnValue = value; } }
-
-    internal static class dll { public static bool snx(WebBrowser browser) { return browser.IsDisposed; } }
-
-    internal static class dcz { public static HtmlDocument rwx(WebBrowser browser) { return browser.Document; } }
-
-    internal static class dda { public static bool rwz(HtmlDocument a, HtmlDocument b) { return a == b; } }
-
-    internal static class ddb { public static void rxb(WebBrowser browser, string html) { browser.DocumentText = html; } }
-
-    internal static class ddc { public static void rxd(HtmlDocument doc, bool replace) { doc.OpenNew(replace); } }
-
-    internal static class ddd { public static void rxf(HtmlDocument doc, string html) { doc.Write(html); } }
-
-    internal static class ddh { public static HtmlElementCollection rxn(HtmlDocument doc, string tag) { return doc.GetElementsByTagName(tag); } }
-
-    internal static class ddi { public static IEnumerator rxp(HtmlElementCollection elements) { return elements.GetEnumerator(); } }
-
-    internal static class EnumeratorAdvancer { public static bool lmf(IEnumerator e) { return e.MoveNext(); } }
-
-    internal static class xj { public static object llt(IEnumerator e) { return e.Current; } }
-
-    internal static class ddj { public static void rxr(HtmlElement element, HtmlElementEventHandler handler) { element.Click += handler; } }
 
     // ------------------------------------------------------------------ settings files
 
