@@ -231,7 +231,7 @@ namespace QlmControls.v10
         public virtual void DisplayLicenseDetails()
         {
             QlmLicense qlmBundle = null;
-            BundleProduct bundleProductInfo = BundleProductFactory.Create();
+            BundleProduct bundleProductInfo = new BundleProduct();
             // Without an activation key the details dialog still opens, but it shows an empty
             // product record.
             if (!FileChecker.IsEmpty(ActivationKeyProvider.GetKey(this)))
@@ -266,14 +266,14 @@ namespace QlmControls.v10
                 UserLicenseFiller.Fill(bundleProductInfo, license, ScopeGetter.GetScope(this));
             }
 
-            QlmBundleProductInfo productInfo = BundleProductInfoFactory.Create(bundleProductInfo, true);
+            QlmBundleProductInfo productInfo = new QlmBundleProductInfo(bundleProductInfo, true);
             StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
                 BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                 ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
                 ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                 TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
-            LicenseDetailsDisplay.Show(productInfo);
+            productInfo.ShowDialog();
         }
 
         /// <summary>
@@ -439,9 +439,9 @@ namespace QlmControls.v10
         /// </summary>
         internal virtual void ShowPage(QlmWizardPage currentPage, string buttonText, bool buttonState)
         {
-            PageSelector.Select(this, currentPage);
+            ShowPage(currentPage);
             TextSetter.SetText(BackButton, buttonText);
-            ControlAnimator.Adjust(this, BackButton, 1d);
+            AdjustButtonWidth(BackButton, 1d);
             SingletonHolder570.Apply(BackButton, buttonState);
         }
 

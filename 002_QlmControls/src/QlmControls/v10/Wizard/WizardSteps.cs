@@ -73,10 +73,6 @@ namespace QlmControls.v10
 
     internal static class ComputerKeyCleaner { public static void Clear(QlmWizardControl w, string computerKey) { w.QlmComputerKey = string.Empty; } }
 
-    internal static class PageSelector { public static void Select(QlmWizardControl w, QlmWizardPage page) { w.ShowPage(page); } }
-
-    internal static class ControlAnimator { public static void Adjust(QlmWizardControl w, QlmButton button, double factor) { w.AdjustButtonWidth(button, factor); } }
-
     internal static class NextButtonEnabler { public static void Enable(QlmWizardControl w, bool enabled) { w.SetNextButtonEnabled(enabled); } }
 
     internal static class WizardPageResetter
@@ -302,8 +298,6 @@ namespace QlmControls.v10
         }
     }
 
-    internal static class BundleProductFactory { public static BundleProduct Create() { return new BundleProduct(); } }
-
     internal static class BundleLicenseGetter { public static QlmLicense GetBundle(QlmLicense license) { return license; } }
 
     internal static class ClientLicenseValidator
@@ -322,13 +316,6 @@ namespace QlmControls.v10
             product.expiryDate = ExpiryDateGetter.Get(license);
         }
     }
-
-    internal static class BundleProductInfoFactory
-    {
-        public static QlmBundleProductInfo Create(BundleProduct product, bool selectedFeaturesOnly) { return new QlmBundleProductInfo(product, selectedFeaturesOnly); }
-    }
-
-    internal static class LicenseDetailsDisplay { public static void Show(Form form) { form.ShowDialog(); } }
 
     internal static class AuthenticationFormFactory
     {
