@@ -83,7 +83,7 @@ namespace QlmControls.v10
 						if (MessageBox.Show(this, DialogCaptionProvider.GetCaption(), IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
 						{
 							languageCode = value;
-							LocaleReloader.Reload(this);
+							ApplySettingsDocument(computerName, this);
 						}
 
 						return;
@@ -92,20 +92,20 @@ namespace QlmControls.v10
 					// This looks up resources for the code that is still current (languageCode has
 					// not been assigned yet) and applies them before switching. The fourth
 					// argument is true here and false for the new code below.
-					string s2 = ResourceLookup2.Lookup(this, computerName, languageCode.ToString(), true);
-					ResourceApplier.Apply(this, s2, this);
+					string s2 = LocalizedSettingsFile.Lookup(this, computerName, languageCode.ToString(), true);
+					ApplySettingsDocument(s2, this);
 				}
 
 				// The code is stored before the lookup, so the getter reports the new value even
 				// when no resources come back for it.
 				languageCode = value;
-				string t = ResourceLookup2.Lookup(this, computerName, value.ToString(), false);
+				string t = LocalizedSettingsFile.Lookup(this, computerName, value.ToString(), false);
 
 				// Resources for the new code are applied only when EmptyChecker passes. Otherwise
 				// the field changes but the displayed text keeps its previous language.
 				if (EmptyChecker.Check(t))
 				{
-					ResourceSetter.Apply(this, t, this);
+					ApplySettingsDocument(t, this);
 				}
 			}
 		}
@@ -291,10 +291,9 @@ namespace QlmControls.v10
 			set
 			{
 				buyNowCaption = value;
-				// FinishButton serves as the Buy Now button. The refresh after it re-evaluates
-				// button state, which may depend on the licence type.
+				// FinishButton serves as the Buy Now button.
 				FinishButton.Text = value;
-				LicenseUiRefresher.Refresh(this);
+				ShowLicenseResult(string.Empty, true);
 			}
 		}
 
@@ -589,10 +588,9 @@ namespace QlmControls.v10
 			set
 			{
 				showTryButton = value;
-				// Trial and Always both make the button available here. The refresh that follows
-				// narrows Trial to trial licences only.
+				// Trial and Always both make the button available here.
 				ControlEnabler.Apply(CancelButton, value != EShowButton.Never);
-				LicenseUiRefresher.Refresh(this);
+				ShowLicenseResult(string.Empty, true);
 			}
 		}
 
@@ -624,11 +622,11 @@ namespace QlmControls.v10
 			{
 				showBuyNowButton = value;
 				// Unlike the Try button, this is null-checked, so setting visibility before
-				// FinishButton exists only stores the value and skips the refresh.
+				// FinishButton exists only stores the value.
 				if (FinishButton != null)
 				{
 					ControlEnabler.Apply(FinishButton, value != EShowButton.Never);
-					LicenseUiRefresher.Refresh(this);
+					ShowLicenseResult(string.Empty, true);
 				}
 			}
 		}

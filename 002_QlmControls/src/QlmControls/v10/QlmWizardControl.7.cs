@@ -262,8 +262,8 @@ namespace QlmControls.v10
 
             // The welcome buttons are enabled only when the license is active and neither status
             // flag 64 nor 512 is set.
-            WelcomeButtonUpdater.Update(this, isActive && !hasStatus512 && !hasStatus64);
-            SecondaryButtonUpdater.Update(this, status);
+            this.EnableWelcomeButtons(isActive && !hasStatus512 && !hasStatus64);
+            this.UpdateSecondary(status);
 
             // Design mode takes precedence over the configured Cancel mode so the button stays
             // visible in the designer.
@@ -291,7 +291,7 @@ namespace QlmControls.v10
                 ControlEnabler.SetEnabled(this.CancelButton, trialStatus && !hasStatus64);
             }
 
-            LicenseUiRefresher.Refresh(this);
+            this.ShowLicenseResult(string.Empty, true);
         }
 
         public void ClearLicenseStatus()
@@ -305,8 +305,8 @@ namespace QlmControls.v10
             // code survives the reset.
             TextSetter.SetText(this.offlineActivationPage.codeTextBox, string.Empty);
             WelcomePageResetter.Reset(this.welcomePage);
-            WizardResetter.Reset(this);
-            WizardTextSetter.SetText(this, string.Empty);
+            this.SetResultImages((Image)null, true);
+            this.StatusText = string.Empty;
         }
 
         private void UpdateAllPages(string title)
@@ -329,7 +329,7 @@ namespace QlmControls.v10
 
             // The reset runs before the welcome logo and title are set so that it cannot overwrite
             // them.
-            WizardResetter.Reset(this);
+            this.SetResultImages((Image)null, true);
             SingletonHolder530.SetImage(this.welcomePage.logoPicture, WelcomeImageProvider.GetImage(this));
             ControlEnabler.SetEnabled(this.welcomePage.progressBar, false);
             ControlEnabler.SetEnabled(this.welcomePage.noUpdateLabel, false);
@@ -346,8 +346,8 @@ namespace QlmControls.v10
             }
 
             TextSetter.SetText(this.offlineActivationPage.codeTextBox, string.Empty);
-            WelcomeButtonUpdater.Update(this, false);
-            LicenseUiRefresher.Refresh(this);
+            this.EnableWelcomeButtons(false);
+            this.ShowLicenseResult(string.Empty, true);
         }
 
         private string FormatText(string text)

@@ -44,8 +44,6 @@ namespace QlmControls.v10
 
     internal static class StateRefresher { public static void Refresh(QlmWizardControl w) { w.Refresh(); } }
 
-    internal static class LicenseUiRefresher { public static void Refresh(QlmWizardControl w) { w.ShowLicenseResult(string.Empty, true); } }
-
     internal static class ActivationCompletedNotifier
     {
         public static void Raise(QlmWizardControl w, object sender, EventArgs e) { w.OnQlmActivate(sender, e); }
@@ -57,8 +55,6 @@ namespace QlmControls.v10
     }
 
     internal static class StatusTextSetter { public static void Set(QlmWizardControl w, string text) { w.StatusText = text; } }
-
-    internal static class WizardTextSetter { public static void SetText(QlmWizardControl w, string text) { w.StatusText = text; } }
 
     internal static class DeactivationFinalizer
     {
@@ -89,9 +85,6 @@ namespace QlmControls.v10
         }
     }
 
-    /// <summary>Clears the result images of the pages.</summary>
-    internal static class WizardResetter { public static void Reset(QlmWizardControl w) { w.SetResultImages((Image)null, true); } }
-
     internal static class WizardTerminator
     {
         /// <summary>Ends the evaluation of an empty key: the wizard holds no key and no licence state.</summary>
@@ -115,8 +108,6 @@ namespace QlmControls.v10
     internal static class SecondaryButtonUpdater
     {
         public static void Update(QlmWizardControl w, string caption, bool visible) { w.welcomePage.finishButton.Text = caption; w.welcomePage.finishButton.Visible = visible; }
-
-        public static void Update(QlmWizardControl w, ELicenseStatus status) { w.UpdateSecondary(status); }
     }
 
     internal static class InvalidPrimaryCaption { public static string Get(QlmWizardControl w) { return w.QlmOnlineActivationCaption; } }
@@ -166,8 +157,6 @@ namespace QlmControls.v10
     }
 
     internal static class LicenseActivityChecker { public static bool Check(QlmWizardControl w, ELicenseStatus status) { return w.IsActive(status); } }
-
-    internal static class WelcomeButtonUpdater { public static void Update(QlmWizardControl w, bool enabled) { w.EnableWelcomeButtons(enabled); } }
 
     internal static class LicenseKeyLoader
     {
@@ -243,28 +232,12 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ settings files
 
-    internal static class ResourceLookup2
+    internal static class LocalizedSettingsFile
     {
         public static string Lookup(QlmWizardControl w, string settingsFile, string locale, bool create)
         {
             return string.IsNullOrEmpty(settingsFile) ? string.Empty : w.ResolveLocalizedFile(settingsFile, locale, create);
         }
-    }
-
-    internal static class ResourceSetter
-    {
-        public static void Apply(QlmWizardControl w, string file, QlmWizardControl target) { w.ApplySettingsDocument(file, target); }
-    }
-
-    internal static class ResourceApplier
-    {
-        public static void Apply(QlmWizardControl w, string file, QlmWizardControl target) { w.ApplySettingsDocument(file, target); }
-    }
-
-    internal static class LocaleReloader
-    {
-        /// <summary>Reads the texts of the main settings file again.</summary>
-        public static void Reload(QlmWizardControl w) { w.ApplySettingsDocument(w.computerName, w); }
     }
 
     internal static class QlmControlBase
