@@ -18,8 +18,8 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
     {
         PageNavigator.ShowResult(this, string.Empty, true);
         OnlineStatusPresenter.Show(this, string.Empty, true);
-        FloatingStatusPresenter.Show(this, string.Empty, true);
-        WizardPageResetter.Reset(this);
+        floatingLicensePage.DetailLabel.Text = string.Empty;
+        ShowWizardMessage(string.Empty, true);
 
         // The floating page title label may be null, so it is checked before clearing.
         if (floatingLicensePage.TitleLabel != null)
@@ -27,7 +27,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             TextSetter.SetText(floatingLicensePage.TitleLabel, string.Empty);
         }
 
-        DaysPanelToggler.Toggle(this, false);
+        welcomePage.progressBar.Visible = false;
     }
 
     private void RunDeactivation()
@@ -461,7 +461,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         // updated.
         if (LicenseStatusChecker.HasStatus(this, aStatus, ELicenseStatus.EKeyPermanent))
         {
-            DaysPanelToggler.Toggle(this, false);
+            welcomePage.progressBar.Visible = false;
             return;
         }
 
@@ -508,7 +508,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
         // The maximum is set before the progress value below, so a value larger than the old
         // maximum is not applied against a stale range.
-        MaximumDaysSetter.Set(this, aTotalDays);
+        SetProgressMaximum(aTotalDays);
 
         int aRemainingDays = RemainingDaysGetter.Get(aLicense);
         if (aRemainingDays > aTotalDays)

@@ -71,11 +71,6 @@ namespace QlmControls.v10
 
     internal static class NextButtonEnabler { public static void Enable(QlmWizardControl w, bool enabled) { w.SetNextButtonEnabled(enabled); } }
 
-    internal static class WizardPageResetter
-    {
-        public static void Reset(QlmWizardControl w) { w.ShowWizardMessage(string.Empty, true); }
-    }
-
     internal static class WelcomePageResetter
     {
         public static void Reset(wizardPageWelcome page)
@@ -127,18 +122,9 @@ namespace QlmControls.v10
         public static void Show(QlmWizardControl w, string text, bool clear) { w.onlineActivationPage.statusLabel.Text = text; }
     }
 
-    internal static class FloatingStatusPresenter
-    {
-        public static void Show(QlmWizardControl w, string text, bool clear) { w.floatingLicensePage.DetailLabel.Text = text; }
-    }
-
     internal static class EvaluationInfoUpdater { public static void Update(QlmWizardControl w, QlmLicense license) { w.UpdateDaysLeft(license); } }
 
     internal static class ProgressUpdater { public static void Update(QlmWizardControl w, int value) { w.UpdateProgressBar(value); } }
-
-    internal static class MaximumDaysSetter { public static void Set(QlmWizardControl w, int days) { w.SetProgressMaximum(days); } }
-
-    internal static class DaysPanelToggler { public static void Toggle(QlmWizardControl w, bool visible) { w.welcomePage.progressBar.Visible = visible; } }
 
     internal static class WizardStatusSetter { public static void Set(QlmWizardControl w, ELicenseStatus status) { w.UpdateLicenseStatus(status); } }
 
