@@ -501,7 +501,7 @@ namespace QlmControls.v10
 			if (Visible) {
 				if (bundlesChanged) {
                     if (!string.IsNullOrEmpty(wizardParent.BundleFile)) {
-						dlt.son(this);
+						PostInitialize();
 					}
 				}
 			}
@@ -513,7 +513,7 @@ namespace QlmControls.v10
 			// Page_FinishCheck, which leaves it set.
 			if (Visible) {
 				if (bundlesChanged) {
-					dlt.son(this);
+					PostInitialize();
 					bundlesChanged = false;
 				}
 			}
