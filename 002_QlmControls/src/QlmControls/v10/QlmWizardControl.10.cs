@@ -110,7 +110,7 @@ namespace QlmControls.v10
                 activationLog = string.Empty;
                 ActivationHelper.Prepare(this);
 
-                activationKey = KeyEncoder.Normalize(SingletonHolder520.GetText(offlineActivationPage.keyTextBox));
+                activationKey = KeyText.Normalize(SingletonHolder520.GetText(offlineActivationPage.keyTextBox));
                 IsActivated = false;
 
                 if (FileChecker.IsEmpty(activationKey) && WizardState.IsKeyRequired(this))
@@ -127,7 +127,7 @@ namespace QlmControls.v10
                 // if the key is already known to this product, only continue when reactivation is allowed
                 if (SettingChecker.IsSet(SettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
                 {
-                    PageNavigator.ShowMessage(this, ReactivationMessage.Get(), true);
+                    PageNavigator.ShowMessage(this, "This license key is already activated on this computer.", true);
                     FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
                     StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
                     return;
@@ -136,11 +136,11 @@ namespace QlmControls.v10
                 // The fingerprint and the computer key are both derived from the same codeTextBox
                 // text.
                 string _fingerprintString = FingerprintBuilder.Build(this, SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
-                string _computerKey = KeyEncoder.Normalize(SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
+                string _computerKey = KeyText.Normalize(SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
 
                 if (FileChecker.IsEmpty(_computerKey))
                 {
-                    PageNavigator.ShowMessage(this, SingletonHolder533.GetMessage(), true);
+                    PageNavigator.ShowMessage(this, "Please enter the computer key.", true);
                     FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
                     StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
                     return;
@@ -148,13 +148,13 @@ namespace QlmControls.v10
 
                 if (ComputerKeyChecker.IsInvalid(this, _computerKey))
                 {
-                    PageNavigator.ShowMessage(this, InvalidComputerKeyMessage.Get(), true);
+                    PageNavigator.ShowMessage(this, "The computer key is invalid.", true);
                     FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
                     StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
                     return;
                 }
 
-                activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31154), _computerKey));
+                activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31154), _computerKey));
 
                 string _message = string.Empty;
 
@@ -166,7 +166,7 @@ namespace QlmControls.v10
                     // the validator can report back; their values are not read afterwards.
                     if (KeyValidator.Validate(this, activationKey, true, true, true, ref _validateComputerKey, ref _message, ref _errorValidatingServerResult))
                     {
-                        activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31107), activationKey));
+                        activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31107), activationKey));
                     }
                     else
                     {
@@ -175,11 +175,11 @@ namespace QlmControls.v10
                         // carries flag 64. In that case it is logged and activation continues.
                         if (StatusFlagChecker.HasFlag(this, _status, 64))
                         {
-                            activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31196), activationKey));
+                            activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31196), activationKey));
                         }
                         else
                         {
-                            activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(32318), activationKey));
+                            activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32318), activationKey));
                             // Stops without putting a message on the page and without raising the
                             // completion notification. Only the log string records the reason, and
                             // it is never written out.
@@ -193,7 +193,7 @@ namespace QlmControls.v10
                 if (SingletonHolder536.Activate(license, activationKey, _computerKey, _fingerprintString, ref _errorMessage))
                 {
                     licenseStatus = (int)LicenseStatusGetter.GetStatus(license);
-                    activationLog = StringAppender.Append(activationLog, MessageBuilder.Format(StringResolver.Get(32266), _computerKey, _errorMessage));
+                    activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32266), _computerKey, _errorMessage));
 
                     string _resultMessage;
                     // The custom message replaces the standard success text only when the status
@@ -204,11 +204,11 @@ namespace QlmControls.v10
                     }
                     else
                     {
-                        _resultMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder537.GetMessage(), _errorMessage);
+                        _resultMessage = string.Format(StringResolver.Get(32275), SingletonHolder537.GetMessage(), _errorMessage);
                     }
                     PageNavigator.ShowMessage(this, _resultMessage, true);
 
-                    TextSetter.SetText(welcomePage.titleLabel, TextFormatter.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
+                    TextSetter.SetText(welcomePage.titleLabel, string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
                     PageUpdater.Update(this);
                     FooterImageSetter.Set(this, SuccessFooterImage.Get(this), true);
                     StatusImageSetter.Set(this, SuccessStatusImage.Get(this), true);
@@ -240,7 +240,7 @@ namespace QlmControls.v10
                         // _isFree is false, or when _isPro is false and ShouldNotify agrees.
                         if (!_isFree || (!_isPro && SingletonHolder539.ShouldNotify(license)))
                         {
-                            MessageDisplay.Show(this, _message1, CaptionProvider.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageDisplay.Show(this, _message1, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
 
@@ -256,22 +256,22 @@ namespace QlmControls.v10
                         // KeyStoreUpdater.Update(license, 0).
                         if (!KeyComparer.AreEqual(_option2, _computerKey))
                         {
-                            ActivityLogger.Log(this, MessageBuilder.Format(StringResolver.Get(32365), _option2, _computerKey));
+                            ActivityLogger.Log(this, string.Format(StringResolver.Get(32365), _option2, _computerKey));
                             KeyStoreUpdater.Update(license, 0);
                         }
                         else
                         {
-                            ActivityLogger.Log(this, MessageBuilder.Format(StringResolver.Get(32416), _option2, _computerKey));
+                            ActivityLogger.Log(this, string.Format(StringResolver.Get(32416), _option2, _computerKey));
                         }
                     }
                 }
                 else
                 {
-                    string _failureMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
+                    string _failureMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
                     PageNavigator.ShowMessage(this, _failureMessage, true);
                     FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
                     StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
-                    activationLog = StringAppender.Append(activationLog, MessageBuilder.Format(StringResolver.Get(32479), _computerKey, _errorMessage));
+                    activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32479), _computerKey, _errorMessage));
                 }
             }
             catch (Exception _ex)
@@ -279,7 +279,7 @@ namespace QlmControls.v10
                 // Any exception shows a generic failure on the page. Unlike the early returns,
                 // execution then falls through, so the log is still written and the completion
                 // event still raised.
-                string _exceptionMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
+                string _exceptionMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
                 PageNavigator.ShowMessage(this, _exceptionMessage, true);
                 FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
                 StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
@@ -311,7 +311,7 @@ namespace QlmControls.v10
         {
             // The typed key is normalized and stored in the field before deactivation, and
             // DeactivateLicense may then replace it with stored keys.
-            activationKey = KeyEncoder.Normalize(SingletonHolder520.GetText(deactivationPage.inputTextBox));
+            activationKey = KeyText.Normalize(SingletonHolder520.GetText(deactivationPage.inputTextBox));
 
             DeactivateLicense(sender, e, activationKey);
         }
@@ -381,12 +381,12 @@ namespace QlmControls.v10
                 if (StoredKeysChecker.UseStoredKeys(this))
                 {
                     var _computerKey = computerKey;
-                    KeyReader.ReadKeys(license, ref reg, ref _computerKey);
+                    license.ReadKeys(ref reg, ref _computerKey);
                 }
 
                 if (FileChecker.IsEmpty(reg))
                 {
-                    _message = MissingKeyMessage.Get();
+                    _message = "Please enter the activation key.";
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
                     SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
                     SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
@@ -400,7 +400,7 @@ namespace QlmControls.v10
                 {
                     // A failed key check does not stop deactivation. It only adds a note to the
                     // message shown at the end.
-                    _message = JoinMessage(_message, SingletonHolder535.GetMessage());
+                    _message = JoinMessage(_message, "The license key is invalid.");
                 }
 
                 string _serverMessage = null;
@@ -457,7 +457,7 @@ namespace QlmControls.v10
                             // The reference count for this key is removed only when the server
                             // response parses successfully.
                             ReferenceCountRemover.Remove(referenceCount, reg);
-                            _message = JoinMessage(_message, DeactivatedMessage.Get());
+                            _message = JoinMessage(_message, "The license was deactivated.");
                             TextSetter.SetText(deactivationPage.titleLabel, _message);
                             SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
                             SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
@@ -474,10 +474,10 @@ namespace QlmControls.v10
 
                         DeactivationFinalizer.Finish(this);
                     }
-                    else if (MessageDisplay.Show(this, OfflinePrompt.Get(), CaptionProvider.GetCaption(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    else if (MessageDisplay.Show(this, "The license server cannot be reached. Deactivate offline?", PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // show a form with the QR code
-                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, QrTitle.Get(), QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
+                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
                         FormStyler.Apply(frm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
                             ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
@@ -523,7 +523,7 @@ namespace QlmControls.v10
                     // deactivation succeeded.
                     if (FileChecker.IsEmpty(_message) && IsUnlicensed)
                     {
-                        _message = DeactivatedMessage.Get();
+                        _message = "The license was deactivated.";
                     }
 
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
@@ -534,7 +534,7 @@ namespace QlmControls.v10
                 {
                     // The local storages were deactivated but no server was involved, so a
                     // local-only message is shown.
-                    _message = JoinMessage(_message, LocalDeactivationMessage.Get());
+                    _message = JoinMessage(_message, "The license was removed from this computer.");
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
                     SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
                     SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
@@ -545,7 +545,7 @@ namespace QlmControls.v10
                 {
                     // The failure text is followed by the message from TryDeactivateAllStores, if
                     // there is one.
-                    _message = JoinMessage(DeactivationFailedMessage.Get(), _serverMessage);
+                    _message = JoinMessage("The deactivation failed.", _serverMessage);
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
                     SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
                     SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
@@ -585,7 +585,7 @@ namespace QlmControls.v10
                 }
                 // The option has the resolved substring removed and is normalized before being
                 // appended.
-                _strAdditionalParameters = StringAppender.Append(_strAdditionalParameters, KeyEncoder.Normalize(StringReplacer.Replace(option, StringResolver.Get(29413), "")));
+                _strAdditionalParameters = StringAppender.Append(_strAdditionalParameters, KeyText.Normalize(option.Replace(StringResolver.Get(29413), "")));
 
                 // Any exception while reading or writing parameters is swallowed, so one failing
                 // option does not stop the others or the deactivation.

@@ -80,7 +80,7 @@ namespace QlmControls.v10
 					{
 						// A No answer leaves languageCode unchanged, so the property grid keeps
 						// showing the old value.
-						if (MessageBox.Show(this, DialogCaptionProvider.GetCaption(), IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
+						if (MessageBox.Show(this, "Reset the texts of the wizard to their defaults?", IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
 						{
 							languageCode = value;
 							LocaleReloader.Reload(this);
@@ -103,7 +103,7 @@ namespace QlmControls.v10
 
 				// Resources for the new code are applied only when EmptyChecker passes. Otherwise
 				// the field changes but the displayed text keeps its previous language.
-				if (EmptyChecker.Check(t))
+				if (!string.IsNullOrEmpty(t))
 				{
 					ResourceSetter.Apply(this, t, this);
 				}

@@ -175,7 +175,7 @@ namespace QlmControls.v10
             sideImage = dhn.sgb();
             dkx.smv();
 
-            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(7671), BoolConverter2.kpk(ref delayInitialization)));
+            dkz.smz(this, string.Format(StringResolver.jxd(7671), delayInitialization.ToString()));
             this.delayInitialization = delayInitialization;
             BuildLayout();
         }
@@ -336,7 +336,7 @@ namespace QlmControls.v10
             // stores it after that call.
             this.delayInitialization = delayInitialization;
             isDeactivationShown = verbose;
-            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(15061), BoolConverter2.kpk(ref delayInitialization)));
+            dkz.smz(this, string.Format(StringResolver.jxd(15061), delayInitialization.ToString()));
             BuildLayout();
 		}
 
@@ -438,7 +438,7 @@ namespace QlmControls.v10
                 licenseFilePath = PathCombiner.kmc(FilePathProvider.kuo(lq.kpe(Assembly.GetExecutingAssembly())), licenseFilePath);
             }
 
-            if (EmptyChecker.kqm(licenseFilePath)) {
+            if (!string.IsNullOrEmpty(licenseFilePath)) {
                 string licenseContents = tq.lek(licenseFilePath, EncodingProvider.kme());
 
                 // If this check on the read contents fails, errorMessage is filled and the method
@@ -587,7 +587,7 @@ namespace QlmControls.v10
             // Both checks on the same host value must pass before StartPageIndex is used. That
             // path returns early and skips every show* flag below.
             if (!FileChecker.kji(ControlHost.sov(this))) {
-                if (EmptyChecker.kqm(ControlHost.sov(this))) {
+                if (!string.IsNullOrEmpty(ControlHost.sov(this))) {
                     dly.sox(this, StartPageIndex);
                     return;
                 }

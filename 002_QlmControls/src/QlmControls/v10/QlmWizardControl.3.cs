@@ -113,7 +113,7 @@ namespace QlmControls.v10
             bool loadedSettings = false;
             // The name is normalised first. An empty result returns false without touching any
             // wizard state.
-            filename = StringConvert.ToSafeValue_(filename);
+            filename = StringConvert.TrimBlanksAndQuotes(filename);
             if (!string.IsNullOrEmpty(filename))
             {
                 PrepareEvaluationKey();

@@ -200,14 +200,14 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             {
                 if (StatusFlagChecker.IsSet(this, licenseStatus, 4))
                 {
-                    LogHelper.WriteInfo(4, 45, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(21907), Array.Empty<object>()));
+                    LogHelper.WriteInfo(4, 45, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21907), Array.Empty<object>()));
                     EvaluationInfoUpdater.Update(this, license);
 
                     // When flag 4 is set, flag 64 selects the expired path. The progress bar is
                     // reset to 0, and IsCompleted stays false while Next remains enabled.
                     if (StatusFlagChecker.IsSet(this, licenseStatus, 64))
                     {
-                        LogHelper.WriteInfo(4, 50, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(22002), Array.Empty<object>()));
+                        LogHelper.WriteInfo(4, 50, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(22002), Array.Empty<object>()));
                         if (ProgressValueGetter.Get(welcomePage.progressBar) != 0)
                         {
                             ProgressUpdater.Update(this, 0);
@@ -243,11 +243,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                         IsCompleted = false;
                         NextButtonEnabler.Enable(this, true);
-                        LogHelper.WriteInfo(4, 55, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(21980), Array.Empty<object>()));
+                        LogHelper.WriteInfo(4, 55, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21980), Array.Empty<object>()));
                     }
                     else
                     {
-                        LogHelper.WriteInfo(4, 60, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(27185), Array.Empty<object>()));
+                        LogHelper.WriteInfo(4, 60, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27185), Array.Empty<object>()));
                         WizardStatusSetter.Set(this, (ELicenseStatus)licenseStatus);
 
                         // A non-empty evaluation message overrides the default description.
@@ -257,7 +257,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                         }
                         else
                         {
-                            aLicenseStatusDescription = TextFormatter.Format(SingletonHolder537.GetMessage(), Array.Empty<object>());
+                            aLicenseStatusDescription = string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>());
                         }
 
                         if (aSilentMode)
@@ -272,7 +272,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                         IsCompleted = true;
                         NextButtonEnabler.Enable(this, true);
-                        LogHelper.WriteInfo(4, 65, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(27171), Array.Empty<object>()));
+                        LogHelper.WriteInfo(4, 65, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27171), Array.Empty<object>()));
                     }
                 }
 
@@ -280,13 +280,13 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                 // the description through the info presenter.
                 if (LicenseTypeValidator.IsMatch(license, LicenseTypeGetter.GetLicenseType(license)))
                 {
-                    LogHelper.WriteInfo(4, 70, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(27148), Array.Empty<object>()));
+                    LogHelper.WriteInfo(4, 70, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27148), Array.Empty<object>()));
                     LicenseInfoPresenter.Show(this, aSilentMode, aShowActivationOptionsAndTerminateOnCancel, aKey, ref aLicenseStatusDescription);
                 }
                 else if (StatusFlagChecker.IsSet(this, licenseStatus, 2))
                 {
                     aAppropriateActivation = false;
-                    LogHelper.WriteInfo(4, 75, QlmConstants.LogCategory, TextFormatter.Format(StringResolver.Resolve(27241), Array.Empty<object>()));
+                    LogHelper.WriteInfo(4, 75, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27241), Array.Empty<object>()));
 
                     if (aSilentMode)
                     {
@@ -533,11 +533,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         {
             if (string.IsNullOrEmpty(DaysLeftFormatGetter.Get(this)))
             {
-                TextSetter.SetText(welcomePage.noUpdateLabel, MessageBuilder.Format(DefaultDaysLeftFormat.Get(), aRemainingDays, aTotalDays));
+                TextSetter.SetText(welcomePage.noUpdateLabel, string.Format("{0} of {1} days left", aRemainingDays, aTotalDays));
                 return;
             }
 
-            TextSetter.SetText(welcomePage.noUpdateLabel, MessageBuilder.Format(DaysLeftFormatGetter.Get(this), aRemainingDays, aTotalDays));
+            TextSetter.SetText(welcomePage.noUpdateLabel, string.Format(DaysLeftFormatGetter.Get(this), aRemainingDays, aTotalDays));
         }
     }
 

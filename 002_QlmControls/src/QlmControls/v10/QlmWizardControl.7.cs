@@ -338,7 +338,7 @@ namespace QlmControls.v10
             // passed in.
             if (FileChecker.IsEmpty(this.activationKey) || FileChecker.IsEmpty(title))
             {
-                TextSetter.SetText(this.welcomePage.titleLabel, DefaultTitleProvider.GetTitle());
+                TextSetter.SetText(this.welcomePage.titleLabel, "License Wizard");
             }
             else
             {
@@ -353,12 +353,12 @@ namespace QlmControls.v10
         private string FormatText(string text)
         {
             // Formatting arguments are applied only when the option is on and the text has no '@';
-            // otherwise only the encoded text is returned.
+            // otherwise only the trimmed text is returned.
             if (EmailFormatChecker.IsEnabled(this) && !CharSearcher.Contains(text, '@'))
             {
-                return TextFormatter.Format(KeyEncoder.Encode(text), FormatArgumentReader.GetFirst(this), FormatArgumentReader2.GetSecond(this));
+                return string.Format(KeyText.Normalize(text), FormatArgumentReader.GetFirst(this), FormatArgumentReader2.GetSecond(this));
             }
-            return KeyEncoder.Encode(text);
+            return KeyText.Normalize(text);
         }
 
         private bool StatusContains(ELicenseStatus status, ELicenseStatus flag)

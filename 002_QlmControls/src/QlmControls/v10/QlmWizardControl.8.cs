@@ -243,13 +243,13 @@ namespace QlmControls.v10
                 // from the customer number and the customer name on the license.
                 if (FileChecker.IsEmpty(LicensedCustomerNameGetter.Get(this)))
                 {
-                    name = MessageBuilder.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
+                    name = string.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
                 }
                 else
                 {
                     name = LicensedCustomerNameGetter.Get(this);
                 }
-                bundleProductInfo.name = MessageBuilder.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
+                bundleProductInfo.name = string.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
 
                 // A limit above one is taken from the license itself. Otherwise the bundle license
                 // is validated first and its limit is shown instead.
@@ -387,7 +387,7 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    MessageShower.Show(this, response, CaptionGetter.Get(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageShower.Show(this, response, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))

@@ -222,7 +222,7 @@ namespace QlmControls.v10
                 // and handed to the other pages.
                 this._lastMail = activationKeyBox.Text;
 
-                string activationKey = KeyEncoder.Encode(this._lastMail);
+                string activationKey = KeyText.Normalize(this._lastMail);
                 bool needsActivation = false;
                 string errorMessage = string.Empty;
                 // Cleared before validation so an activation from an earlier key does not survive

@@ -79,10 +79,10 @@ namespace QlmControls.v10
 			DataRow dr = table.NewRow();
 			// Values pass through krq before storage, so grid cells hold the transformed text
 			// rather than the raw argument.
-			dr["Name"] = KeyEncoder.krq(name);
-			dr["Activation Key"] = KeyEncoder.krq(ak);
-			dr["Version"] = KeyEncoder.krq(version);
-			dr["Expiry Date"] = KeyEncoder.krq(expiryDate);
+			dr["Name"] = KeyText.OrEmpty(name);
+			dr["Activation Key"] = KeyText.OrEmpty(ak);
+			dr["Version"] = KeyText.OrEmpty(version);
+			dr["Expiry Date"] = KeyText.OrEmpty(expiryDate);
 			table.Rows.Add(dr);
 		}
 
@@ -90,13 +90,13 @@ namespace QlmControls.v10
 		{
 			try {
 				DataRow dr = table.NewRow();
-                dr["Name"] = KeyEncoder.krq(bp.name);
+                dr["Name"] = KeyText.OrEmpty(bp.name);
                 // DateTime.MinValue marks a product with no expiry; its cell stays empty instead
                 // of showing that date.
                 if (bp.expiryDate != DateTime.MinValue){
                     dr["Expiry Date"] = bp.expiryDate.ToString();
                 }
-                dr["Activation Key"] = KeyEncoder.krq(bp.activationKey);
+                dr["Activation Key"] = KeyText.OrEmpty(bp.activationKey);
                 // The folder path column holds the resolved settings file; configure and remove
                 // reload the product from it.
                 dr["Folder Path"] = bp.settingsFile;

@@ -20,15 +20,13 @@ namespace QlmControls.v10
 {
     // ------------------------------------------------------------------ texts and messages
 
-    internal static class KeyEncoder
+    internal static class KeyText
     {
         /// <summary>A key as typed, without surrounding blanks.</summary>
         public static string Normalize(string key) { return (key ?? string.Empty).Trim(); }
 
-        public static string Encode(string key) { return Normalize(key); }
-
         /// <summary>A value for a table cell: never null.</summary>
-        public static string krq(string value) { return value ?? string.Empty; }
+        public static string OrEmpty(string value) { return value ?? string.Empty; }
     }
 
     internal static class StringAppender
@@ -41,28 +39,6 @@ namespace QlmControls.v10
         }
     }
 
-    internal static class MessageFormatter
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-
-        public static string kpm(string format, object arg) { return string.Format(format, arg); }
-    }
-
-    internal static class MessageBuilder
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-    }
-
-    internal static class TextFormatter
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-    }
-
-    internal static class StringReplacer
-    {
-        public static string Replace(string text, string oldValue, string newValue) { return text.Replace(oldValue, newValue); }
-    }
-
     internal static class StringSplitter2
     {
         public static string[] Split(string text, char[] separators, StringSplitOptions options) { return text.Split(separators, options); }
@@ -73,69 +49,24 @@ namespace QlmControls.v10
         public static bool Contains(string text, char c) { return text != null && text.IndexOf(c) >= 0; }
     }
 
-    internal static class EmptyChecker
-    {
-        public static bool Check(string text) { return !string.IsNullOrEmpty(text); }
-
-        public static bool kqm(string text) { return !string.IsNullOrEmpty(text); }
-    }
-
     internal static class StringConvert
     {
         /// <summary>A file name with surrounding blanks and quotes removed.</summary>
-        public static string ToSafeValue_(string value) { return (value ?? string.Empty).Trim().Trim('"'); }
+        public static string TrimBlanksAndQuotes(string value) { return (value ?? string.Empty).Trim().Trim('"'); }
     }
 
     internal static class KeyComparer
     {
-        public static bool AreEqual(string a, string b) { return string.Equals(KeyEncoder.Normalize(a), KeyEncoder.Normalize(b), StringComparison.OrdinalIgnoreCase); }
+        public static bool AreEqual(string a, string b) { return string.Equals(KeyText.Normalize(a), KeyText.Normalize(b), StringComparison.OrdinalIgnoreCase); }
     }
-
-    internal static class BoolConverter2
-    {
-        public static string kpk(ref bool value) { return value.ToString(); }
-    }
-
-    /// <summary>The messages that the wizard shows under fixed names.</summary>
-    internal static class ReactivationMessage { public static string Get() { return "This license key is already activated on this computer."; } }
-
-    internal static class InvalidComputerKeyMessage { public static string Get() { return "The computer key is invalid."; } }
-
-    internal static class MissingKeyMessage { public static string Get() { return "Please enter the activation key."; } }
 
     internal static class EmptyKeyMessage { public static string Get() { return "The license key is empty."; } }
-
-    internal static class DeactivatedMessage { public static string Get() { return "The license was deactivated."; } }
-
-    internal static class LocalDeactivationMessage { public static string Get() { return "The license was removed from this computer."; } }
-
-    internal static class DeactivationFailedMessage { public static string Get() { return "The deactivation failed."; } }
-
-    internal static class OfflinePrompt { public static string Get() { return "The license server cannot be reached. Deactivate offline?"; } }
-
-    internal static class QrTitle { public static string Get() { return "Scan the QR code to deactivate"; } }
-
-    internal static class CaptionProvider { public static string GetCaption() { return IsAppName.Name; } }
-
-    internal static class CaptionGetter { public static string Get() { return IsAppName.Name; } }
-
-    internal static class DialogCaptionProvider { public static string GetCaption() { return "Reset the texts of the wizard to their defaults?"; } }
-
-    internal static class DefaultTitleProvider { public static string GetTitle() { return "License Wizard"; } }
-
-    internal static class DefaultDaysLeftFormat { public static string Get() { return "{0} of {1} days left"; } }
-
-    internal static class IsAppName { public static string Name { get { return PelreBex.IsApp.PRODUCT_NAME; } } }
 
     /// <summary>Reads the keys stored for the product.</summary>
     internal static class KeyReader
     {
         public static void ReadKeys(QlmLicense license, ref string activationKey, ref string computerKey) { license.ReadKeys(ref activationKey, ref computerKey); }
     }
-
-    internal static class SingletonHolder533 { public static string GetMessage() { return "Please enter the computer key."; } }
-
-    internal static class SingletonHolder535 { public static string GetMessage() { return "The license key is invalid."; } }
 
     // ------------------------------------------------------------------ message boxes and dialogs
 
