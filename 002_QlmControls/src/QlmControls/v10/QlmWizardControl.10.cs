@@ -116,8 +116,8 @@ namespace QlmControls.v10
                 if (FileChecker.IsEmpty(activationKey) && WizardState.IsKeyRequired(this))
                 {
                     PageNavigator.ShowMessage(this, SingletonHolder527.GetMessage(), true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     // This return leaves the try block, so the activation log and completion
                     // notification at the end of the method are skipped. The same holds for every
                     // early return below.
@@ -128,8 +128,8 @@ namespace QlmControls.v10
                 if (SettingChecker.IsSet(SettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
                 {
                     PageNavigator.ShowMessage(this, "This license key is already activated on this computer.", true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
@@ -141,16 +141,16 @@ namespace QlmControls.v10
                 if (FileChecker.IsEmpty(_computerKey))
                 {
                     PageNavigator.ShowMessage(this, "Please enter the computer key.", true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
                 if (ComputerKeyChecker.IsInvalid(this, _computerKey))
                 {
                     PageNavigator.ShowMessage(this, "The computer key is invalid.", true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
@@ -210,8 +210,8 @@ namespace QlmControls.v10
 
                     TextSetter.SetText(welcomePage.titleLabel, string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
                     PageUpdater.Update(this);
-                    FooterImageSetter.Set(this, SuccessFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, SuccessStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.SuccessBitmap24, true);
+                    StatusImageSetter.Set(this, this.SuccessBitmap48, true);
                     // Set only after the page and images are updated. Any exception before this
                     // point leaves IsActivated false, because it was cleared at the start of the
                     // method.
@@ -240,7 +240,7 @@ namespace QlmControls.v10
                         // _isFree is false, or when _isPro is false and ShouldNotify agrees.
                         if (!_isFree || (!_isPro && SingletonHolder539.ShouldNotify(license)))
                         {
-                            MessageDisplay.Show(this, _message1, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(this, _message1, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
 
@@ -256,12 +256,12 @@ namespace QlmControls.v10
                         // KeyStoreUpdater.Update(license, 0).
                         if (!KeyComparer.AreEqual(_option2, _computerKey))
                         {
-                            ActivityLogger.Log(this, string.Format(StringResolver.Get(32365), _option2, _computerKey));
+                            QlmLicenseLogger.Write(4, 0, this.Name, string.Format(StringResolver.Get(32365), _option2, _computerKey));
                             KeyStoreUpdater.Update(license, 0);
                         }
                         else
                         {
-                            ActivityLogger.Log(this, string.Format(StringResolver.Get(32416), _option2, _computerKey));
+                            QlmLicenseLogger.Write(4, 0, this.Name, string.Format(StringResolver.Get(32416), _option2, _computerKey));
                         }
                     }
                 }
@@ -269,8 +269,8 @@ namespace QlmControls.v10
                 {
                     string _failureMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
                     PageNavigator.ShowMessage(this, _failureMessage, true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32479), _computerKey, _errorMessage));
                 }
             }
@@ -281,11 +281,11 @@ namespace QlmControls.v10
                 // event still raised.
                 string _exceptionMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
                 PageNavigator.ShowMessage(this, _exceptionMessage, true);
-                FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                StatusImageSetter.Set(this, this.ErrorBitmap48, true);
             }
 
-            ActivityLogger.Log(this, activationLog);
+            QlmLicenseLogger.Write(4, 0, this.Name, activationLog);
             ActivationCompletedNotifier.Raise(this, sender, e);
         }
 
@@ -388,8 +388,8 @@ namespace QlmControls.v10
                 {
                     _message = "Please enter the activation key.";
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                    deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                     // An empty key ends deactivation here, before any storage is touched and
                     // without raising the completion notification.
                     return;
@@ -459,8 +459,8 @@ namespace QlmControls.v10
                             ReferenceCountRemover.Remove(referenceCount, reg);
                             _message = JoinMessage(_message, "The license was deactivated.");
                             TextSetter.SetText(deactivationPage.titleLabel, _message);
-                            SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                            SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                            deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                            deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                             IsUnlicensed = true;
                             IsActivated = false;
                         }
@@ -468,22 +468,22 @@ namespace QlmControls.v10
                         {
                             _message = JoinMessage(_message, activationKeyMessage);
                             TextSetter.SetText(deactivationPage.titleLabel, _message);
-                            SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                            SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                            deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                            deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                         }
 
                         DeactivationFinalizer.Finish(this);
                     }
-                    else if (MessageDisplay.Show(this, "The license server cannot be reached. Deactivate offline?", PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    else if (MessageBox.Show(this, "The license server cannot be reached. Deactivate offline?", PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // show a form with the QR code
                         QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
                         FormStyler.Apply(frm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
                             ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
+                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
                             new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
-                        DialogShower.Show(frm, this);
+                        frm.ShowDialog(this);
 
                         // The license is marked unlicensed once the QR form is dismissed, without
                         // any server confirmation.
@@ -501,9 +501,9 @@ namespace QlmControls.v10
                         FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
                             ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
+                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
                             new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
-                        DialogShower.Show(verificationFrm, this);
+                        verificationFrm.ShowDialog(this);
 
                         // As with the QR path, completing the dialog is treated as deactivated.
                         IsUnlicensed = true;
@@ -527,8 +527,8 @@ namespace QlmControls.v10
                     }
 
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                    deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                 }
                 else if (isReachable)
                 {
@@ -536,8 +536,8 @@ namespace QlmControls.v10
                     // local-only message is shown.
                     _message = JoinMessage(_message, "The license was removed from this computer.");
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                    deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                     IsUnlicensed = true;
                     ComputerKeyCleaner.Clear(this, computerKey);
                 }
@@ -547,8 +547,8 @@ namespace QlmControls.v10
                     // there is one.
                     _message = JoinMessage("The deactivation failed.", _serverMessage);
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                    deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                 }
             }
             catch (Exception _ex)
@@ -556,8 +556,8 @@ namespace QlmControls.v10
                 // Exceptions are shown on the page, and the completion notification below still
                 // fires.
                 TextSetter.SetText(deactivationPage.titleLabel, ExceptionFormatter.Format(_ex));
-                SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                deactivationPage.footerIcon.Image = this.ErrorBitmap24;
             }
 
             DeactivationCompletedNotifier.Raise(this, sender, e);

@@ -97,7 +97,7 @@ namespace QlmControls.v10
 					}
 					if (string.IsNullOrEmpty(oldPath))
 					{
-						if (QlmMessageBox.Show(this, QlmResourceStrings.QlmWizardConnectDifferentDatabase, QlmResourceStrings.QlmLicenseWizardCaption,
+						if (MessageBox.Show(this, QlmResourceStrings.QlmWizardConnectDifferentDatabase, QlmResourceStrings.QlmLicenseWizardCaption,
 							MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 						{
 							inc = QlmResourceStrings.QlmWizardConnectDifferentDatabase;
@@ -118,7 +118,7 @@ namespace QlmControls.v10
 					string message = string.Format(QlmResourceStrings.FloatingDatabaseNotFound, fullPathToKey);
 					inc = message;
 					RefreshStatus(null, null);
-					QlmMessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+					MessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 					return false;
 				}
 			}
@@ -166,7 +166,7 @@ namespace QlmControls.v10
 					catch (Exception exp)
 					{
 						errorMessage = Utils.GetExceptionMessage(exp);
-						QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 				}
@@ -256,7 +256,7 @@ namespace QlmControls.v10
 			{
 				inc = Utils.GetExceptionMessage(exp);
 				RefreshStatus(null, null);
-				QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 				errorMessage = Utils.GetExceptionMessage(exp);
 			}
 
@@ -304,7 +304,7 @@ namespace QlmControls.v10
 			{
 				inc = Utils.GetExceptionMessage(exp);
 				RefreshStatus(null, null);
-				QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 				errorMessage = Utils.GetExceptionMessage(exp);
 			}
 			return ret;
@@ -563,7 +563,7 @@ namespace QlmControls.v10
 		{
 			if (DisplayMessages)
 			{
-				QlmMessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
 	}

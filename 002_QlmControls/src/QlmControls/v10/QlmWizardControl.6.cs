@@ -37,8 +37,8 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         try
         {
             TextSetter.SetText(deactivationPage.titleLabel, string.Empty);
-            SingletonHolder530.SetImage(deactivationPage.statusIcon, null);
-            SingletonHolder530.SetImage(deactivationPage.footerIcon, null);
+            deactivationPage.statusIcon.Image = null;
+            deactivationPage.footerIcon.Image = null;
         }
         catch
         {
@@ -131,25 +131,25 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         // in the invalid state.
         WizardStatusSetter.Set(this, ELicenseStatus.EKeyInvalid);
 
-        LogHelper.WriteInfo(4, 15, QlmConstants.LogCategory, "Start to determine license status");
+        QlmLicenseLogger.Write(4, 15, QlmConstants.LogCategory, "Start to determine license status");
         try
         {
             // An empty key ends the wizard at once, and nothing is loaded or shown.
             if (string.IsNullOrEmpty(aKey))
             {
-                LogHelper.WriteInfo(4, 20, QlmConstants.LogCategory, "Activation key is empty, terminating ");
+                QlmLicenseLogger.Write(4, 20, QlmConstants.LogCategory, "Activation key is empty, terminating ");
                 WizardTerminator.Terminate(this);
                 return false;
             }
 
-            LogHelper.WriteInfo(4, 25, QlmConstants.LogCategory, "Activation key is not empty");
+            QlmLicenseLogger.Write(4, 25, QlmConstants.LogCategory, "Activation key is not empty");
             ActivationHelper.Prepare(this);
-            LogHelper.WriteInfo(4, 30, QlmConstants.LogCategory, StringResolver.Resolve(21763));
+            QlmLicenseLogger.Write(4, 30, QlmConstants.LogCategory, StringResolver.Resolve(21763));
             LicenseKeyLoader.Load(this, license, aKey, false, false);
             licenseStatus = (int)LicenseStatusGetter.GetStatus(license);
 
             aLicenseStatusDescription = SingletonHolder551.DescribeStatus(license, aKey, licenseStatus);
-            LogHelper.WriteInfo(4, 35, QlmConstants.LogCategory, $"license status:{licenseStatus} -{aLicenseStatusDescription}");
+            QlmLicenseLogger.Write(4, 35, QlmConstants.LogCategory, $"license status:{licenseStatus} -{aLicenseStatusDescription}");
 
             // Info is shown directly only when flag 32 is set, flag 16 is not set and the license
             // type matches. Flag 16 wins over 32 and falls through to the next branch.
@@ -159,7 +159,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                 LicenseTypeValidator.IsMatch(license, LicenseTypeGetter.GetLicenseType(license)))
             {
                 LicenseInfoPresenter.Show(this, aSilentMode, aShowActivationOptionsAndTerminateOnCancel, aKey, ref aLicenseStatusDescription);
-                LogHelper.WriteInfo(4, 40, QlmConstants.LogCategory, "Check info");
+                QlmLicenseLogger.Write(4, 40, QlmConstants.LogCategory, "Check info");
             }
             else if (StatusFlagChecker.IsSet(this, licenseStatus, 8) ||
                 StatusFlagChecker.IsSet(this, licenseStatus, 16) ||
@@ -200,14 +200,14 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             {
                 if (StatusFlagChecker.IsSet(this, licenseStatus, 4))
                 {
-                    LogHelper.WriteInfo(4, 45, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21907), Array.Empty<object>()));
+                    QlmLicenseLogger.Write(4, 45, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21907), Array.Empty<object>()));
                     EvaluationInfoUpdater.Update(this, license);
 
                     // When flag 4 is set, flag 64 selects the expired path. The progress bar is
                     // reset to 0, and IsCompleted stays false while Next remains enabled.
                     if (StatusFlagChecker.IsSet(this, licenseStatus, 64))
                     {
-                        LogHelper.WriteInfo(4, 50, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(22002), Array.Empty<object>()));
+                        QlmLicenseLogger.Write(4, 50, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(22002), Array.Empty<object>()));
                         if (ProgressValueGetter.Get(welcomePage.progressBar) != 0)
                         {
                             ProgressUpdater.Update(this, 0);
@@ -243,11 +243,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                         IsCompleted = false;
                         NextButtonEnabler.Enable(this, true);
-                        LogHelper.WriteInfo(4, 55, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21980), Array.Empty<object>()));
+                        QlmLicenseLogger.Write(4, 55, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(21980), Array.Empty<object>()));
                     }
                     else
                     {
-                        LogHelper.WriteInfo(4, 60, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27185), Array.Empty<object>()));
+                        QlmLicenseLogger.Write(4, 60, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27185), Array.Empty<object>()));
                         WizardStatusSetter.Set(this, (ELicenseStatus)licenseStatus);
 
                         // A non-empty evaluation message overrides the default description.
@@ -272,7 +272,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                         IsCompleted = true;
                         NextButtonEnabler.Enable(this, true);
-                        LogHelper.WriteInfo(4, 65, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27171), Array.Empty<object>()));
+                        QlmLicenseLogger.Write(4, 65, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27171), Array.Empty<object>()));
                     }
                 }
 
@@ -280,13 +280,13 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                 // the description through the info presenter.
                 if (LicenseTypeValidator.IsMatch(license, LicenseTypeGetter.GetLicenseType(license)))
                 {
-                    LogHelper.WriteInfo(4, 70, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27148), Array.Empty<object>()));
+                    QlmLicenseLogger.Write(4, 70, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27148), Array.Empty<object>()));
                     LicenseInfoPresenter.Show(this, aSilentMode, aShowActivationOptionsAndTerminateOnCancel, aKey, ref aLicenseStatusDescription);
                 }
                 else if (StatusFlagChecker.IsSet(this, licenseStatus, 2))
                 {
                     aAppropriateActivation = false;
-                    LogHelper.WriteInfo(4, 75, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27241), Array.Empty<object>()));
+                    QlmLicenseLogger.Write(4, 75, QlmConstants.LogCategory, string.Format(StringResolver.Resolve(27241), Array.Empty<object>()));
 
                     if (aSilentMode)
                     {
@@ -306,15 +306,15 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                     IsCompleted = true;
                     NextButtonEnabler.Enable(this, true);
-                    LogHelper.WriteInfo(4, 80, QlmConstants.LogCategory, "Floating License Server Connection Failed");
+                    QlmLicenseLogger.Write(4, 80, QlmConstants.LogCategory, "Floating License Server Connection Failed");
                 }
             }
             
-            LogHelper.WriteInfo(4, 85, QlmConstants.LogCategory, "Check is refresh line");
+            QlmLicenseLogger.Write(4, 85, QlmConstants.LogCategory, "Check is refresh line");
             if (welcomePage != null)
                 ProgressRefresher.Refresh(welcomePage.progressBar);
 
-            LogHelper.WriteInfo(4, 90, QlmConstants.LogCategory, "Update result");
+            QlmLicenseLogger.Write(4, 90, QlmConstants.LogCategory, "Update result");
             StatusResultUpdater.Update(this, aLicenseStatusDescription, aShowActivationOptionsAndTerminateOnCancel);
             // In silent mode the result page gets the description. Otherwise both status areas are
             // cleared.
@@ -332,7 +332,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         {
             // Any failure is shown to the user with its stack trace, and the method still returns
             // the current IsCompleted.
-            SingletonHolder550.Show(StringAppender.Append(ex.Message, ex.StackTrace), StringResolver.Resolve(27270), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(StringAppender.Append(ex.Message, ex.StackTrace), StringResolver.Resolve(27270), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         return IsCompleted;
@@ -396,7 +396,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         catch (Exception ex)
         {
             anError = ex.Message;
-            SingletonHolder550.Show(ex.Message, StringResolver.Resolve(28338), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(ex.Message, StringResolver.Resolve(28338), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         return isValid;
     }

@@ -46,34 +46,34 @@ namespace QlmControls.v10
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, null);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, null);
-                        SingletonHolder530.SetImage(this.deactivationPage.footerIcon, null);
-                        SingletonHolder530.SetImage(this.floatingLicensePage.LogoPicture, null);
+                        this.onlineActivationPage.sideImage.Image = null;
+                        this.offlineActivationPage.statusIcon.Image = null;
+                        this.deactivationPage.footerIcon.Image = null;
+                        this.floatingLicensePage.LogoPicture.Image = null;
                     }
 
                     // Unlike the non-null branch, this line has no null check on welcomePage; if
                     // it throws, the catch below reports the error.
-                    SingletonHolder530.SetImage(this.welcomePage.logoPicture, null);
+                    this.welcomePage.logoPicture.Image = null;
                 }
                 else
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, image);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, image);
+                        this.onlineActivationPage.sideImage.Image = image;
+                        this.offlineActivationPage.statusIcon.Image = image;
                     }
 
                     if (this.welcomePage != null)
                     {
-                        SingletonHolder530.SetImage(this.welcomePage.logoPicture, image);
+                        this.welcomePage.logoPicture.Image = image;
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 130, StringResolver.Resolve(27665), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 130, StringResolver.Resolve(27665), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -86,31 +86,31 @@ namespace QlmControls.v10
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, null);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, null);
-                        SingletonHolder530.SetImage(this.deactivationPage.footerIcon, null);
-                        SingletonHolder530.SetImage(this.floatingLicensePage.LogoPicture, null);
+                        this.onlineActivationPage.sideImage.Image = null;
+                        this.offlineActivationPage.statusIcon.Image = null;
+                        this.deactivationPage.footerIcon.Image = null;
+                        this.floatingLicensePage.LogoPicture.Image = null;
                     }
 
-                    SingletonHolder530.SetImage(this.welcomePage.logoPicture, null);
+                    this.welcomePage.logoPicture.Image = null;
                 }
                 else
                 {
                     if (updateStatusOfAllPages)
                     {
-                        ImageListLoader.SetImage(this, this.onlineActivationPage.sideImage, this.largeImageList, image);
-                        ImageListLoader.SetImage(this, this.offlineActivationPage.statusIcon, this.largeImageList, image);
+                        this.SetPictureFromImageList(this.onlineActivationPage.sideImage, this.largeImageList, image);
+                        this.SetPictureFromImageList(this.offlineActivationPage.statusIcon, this.largeImageList, image);
                     }
 
                     // Named images are resolved through largeImageList, whereas the activation
                     // overloads use activationImageList.
-                    ImageListLoader.SetImage(this, this.welcomePage.logoPicture, this.largeImageList, image);
+                    this.SetPictureFromImageList(this.welcomePage.logoPicture, this.largeImageList, image);
                 }
 
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 135, StringResolver.Resolve(26300), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 135, StringResolver.Resolve(26300), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -126,17 +126,17 @@ namespace QlmControls.v10
                 }
                 if (FileChecker.IsEmpty(image))
                 {
-                    SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, null);
-                    SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, null);
+                    this.onlineActivationPage.iconPicture.Image = null;
+                    this.offlineActivationPage.logoPicture.Image = null;
                     return;
                 }
 
-                ImageListLoader.SetImage(this, this.onlineActivationPage.iconPicture, this.activationImageList, image);
-                ImageListLoader.SetImage(this, this.offlineActivationPage.logoPicture, this.activationImageList, image);
+                this.SetPictureFromImageList(this.onlineActivationPage.iconPicture, this.activationImageList, image);
+                this.SetPictureFromImageList(this.offlineActivationPage.logoPicture, this.activationImageList, image);
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 140, StringResolver.Resolve(26247), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 140, StringResolver.Resolve(26247), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -150,17 +150,17 @@ namespace QlmControls.v10
                 }
                 if (image == null)
                 {
-                    SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, null);
-                    SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, null);
+                    this.onlineActivationPage.iconPicture.Image = null;
+                    this.offlineActivationPage.logoPicture.Image = null;
                     return;
                 }
 
-                SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, image);
-                SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, image);
+                this.onlineActivationPage.iconPicture.Image = image;
+                this.offlineActivationPage.logoPicture.Image = image;
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 145, StringResolver.Resolve(26409), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 145, StringResolver.Resolve(26409), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -330,7 +330,7 @@ namespace QlmControls.v10
             // The reset runs before the welcome logo and title are set so that it cannot overwrite
             // them.
             WizardResetter.Reset(this);
-            SingletonHolder530.SetImage(this.welcomePage.logoPicture, WelcomeImageProvider.GetImage(this));
+            this.welcomePage.logoPicture.Image = this.QlmProductImage;
             ControlEnabler.SetEnabled(this.welcomePage.progressBar, false);
             ControlEnabler.SetEnabled(this.welcomePage.noUpdateLabel, false);
 

@@ -93,7 +93,7 @@ namespace QlmControls.v10
                         // and composite cases report only when the value is empty.
                         if (!FileChecker.IsEmpty(componentDetail))
                         {
-                            ErrorReporter.Report(4, 175, StringResolver.Get(26450), componentDetail);
+                            QlmLicenseLogger.Write(4, 175, StringResolver.Get(26450), componentDetail);
                         }
 
                         break;
@@ -104,7 +104,7 @@ namespace QlmControls.v10
                         bindingValue = BundleKeyReader.GetKey(hardwareInfo, ref bundleDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 5, StringResolver.Get(26450), bundleDetail);
+                            QlmLicenseLogger.Write(2, 5, StringResolver.Get(26450), bundleDetail);
                         }
 
                         break;
@@ -115,7 +115,7 @@ namespace QlmControls.v10
                         bindingValue = DeviceKeyReader.GetKey(hardwareInfo, ref deviceDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 10, StringResolver.Get(26450), deviceDetail);
+                            QlmLicenseLogger.Write(2, 10, StringResolver.Get(26450), deviceDetail);
                         }
 
                         break;
@@ -126,7 +126,7 @@ namespace QlmControls.v10
                         bindingValue = CompositeKeyReader.GetKey(hardwareInfo, ref compositeDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 150, StringResolver.Get(26450), compositeDetail);
+                            QlmLicenseLogger.Write(2, 150, StringResolver.Get(26450), compositeDetail);
                         }
 
                         break;
@@ -137,7 +137,7 @@ namespace QlmControls.v10
                         bindingValue = EnhancedKeyReader.GetKey(hardwareInfo);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 155, StringResolver.Get(26450), StringResolver.Get(26437));
+                            QlmLicenseLogger.Write(2, 155, StringResolver.Get(26450), StringResolver.Get(26437));
                         }
 
                         break;
@@ -148,7 +148,7 @@ namespace QlmControls.v10
                         bindingValue = ExtendedKeyReader.GetKey(hardwareInfo);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 160, StringResolver.Get(26450), StringResolver.Get(26509));
+                            QlmLicenseLogger.Write(2, 160, StringResolver.Get(26450), StringResolver.Get(26509));
                         }
 
                         break;
@@ -334,14 +334,14 @@ namespace QlmControls.v10
                 UserIdSetter.Set(frm, userId);
                 // A cancelled dialog returns at once, so the form is not disposed on this path and
                 // nothing is activated.
-                if (DialogShower.Show(frm, this) == DialogResult.Cancel)
+                if (frm.ShowDialog(this) == DialogResult.Cancel)
                 {
                     return;
                 }
                 success = AuthSuccessGetter.Get(frm);
                 eAuthProvider = AuthProviderGetter.Get(frm);
                 authToken = AuthTokenGetter.Get(frm);
-                FormDisposer.Dispose(frm);
+                frm.Dispose();
             }
             else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2) && FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
             {
@@ -354,14 +354,14 @@ namespace QlmControls.v10
                     null, BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                 // The same cancel rule applies here. This dialog gets no product license in its
                 // styling and is not pre-filled with stored credentials.
-                if (DialogShower.Show(frm, this) == DialogResult.Cancel)
+                if (frm.ShowDialog(this) == DialogResult.Cancel)
                 {
                     return;
                 }
                 success = AuthSuccessGetter.Get(frm);
                 eAuthProvider = AuthProviderGetter.Get(frm);
                 authToken = AuthTokenGetter.Get(frm);
-                FormDisposer.Dispose(frm);
+                frm.Dispose();
             }
             else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2))
             {
@@ -378,7 +378,7 @@ namespace QlmControls.v10
                         ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                         TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
                         ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
-                    if (DialogShower.Show(frm2, this) == DialogResult.OK)
+                    if (frm2.ShowDialog(this) == DialogResult.OK)
                     {
                         authToken = AuthorizationCodeGetter.Get(frm2);
                         // A dialog closed with OK but left blank does not count as success.
@@ -387,7 +387,7 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    MessageShower.Show(this, response, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(this, response, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
@@ -426,7 +426,7 @@ namespace QlmControls.v10
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
             // The license is activated only when the dialog is confirmed. Cancel returns false,
             // just as a failed activation does.
-            if (DialogShower.Show(frm, this) == DialogResult.OK)
+            if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 result = LicenseActivator.Activate(this, EActivationMethod.UserCredentials, userName, UserNameGetter.Get(frm), PasswordGetter.Get(frm));
             }

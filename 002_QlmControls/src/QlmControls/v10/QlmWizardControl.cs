@@ -334,12 +334,12 @@ namespace QlmControls.v10
         internal string enforcedProperties = string.Empty;
         internal int productKeyIndex = -1;
 
-        internal Image ErrorBitmap48 = dkq.smh();
-        internal Image WarningBitmap48 = dkr.smj();
-        internal Image SuccessBitmap48 = dks.sml();
-        internal Image ErrorBitmap24 = dkt.smn();
-        internal Image WarningBitmap24 = dku.smp();
-        internal Image SuccessBitmap24 = dkv.smr();
+        internal Image ErrorBitmap48 = QlmControlResourceBitmaps.shield_error_48x48_blue;
+        internal Image WarningBitmap48 = QlmControlResourceBitmaps.cloud_alert_48x48_blue;
+        internal Image SuccessBitmap48 = QlmControlResourceBitmaps.cloud_check_48x48_blue;
+        internal Image ErrorBitmap24 = QlmControlResourceBitmaps.shield_error_24x24_blue;
+        internal Image WarningBitmap24 = QlmControlResourceBitmaps.cloud_alert_24x24_blue;
+        internal Image SuccessBitmap24 = QlmControlResourceBitmaps.cloud_check_24x24_blue;
 
         /// <summary>
         /// A public mutable field, so callers can change the status without any notification to the
@@ -406,7 +406,7 @@ namespace QlmControls.v10
         private string activationKeyMessage = string.Empty;
         private string statusDetails = string.Empty;
         private bool closeFormOnFinish = true;
-        private Color borderColorHighlight = qm.kym();
+        private Color borderColorHighlight = Color.FromArgb(0, 122, 204);
         private string authToken = string.Empty;
         private string lastStatusMessage = "";
         private DateTime creationDateUtc = DateTime.MinValue;
@@ -449,8 +449,8 @@ namespace QlmControls.v10
         private QlmDeactivateHandler deactivateHandler = null;
         private QlmRegisterFloatingLicenseHandler registerFloatingLicenseHandler = null;
 
-        private Image headerImage = dhj.sft();
-        private Image sideImage = dhn.sgb();
+        private Image headerImage = QlmControlResourceBitmaps.send_blue;
+        private Image sideImage = QlmControlResourceBitmaps.user_auth_blue;
 
         #endregion
 
@@ -508,7 +508,6 @@ namespace QlmControls.v10
 
         public QlmWizardControl()
         {
-            dkx.smv();
             BuildLayout();
         }
 

@@ -564,7 +564,7 @@ namespace QlmControls.v10
 			titleLabel.Text = StringResolver.jxd(13222);
 
 			SingletonHolder570.poi(iconBox, false);
-			SingletonHolder530.plg(iconBox, fgh.wdw());
+			iconBox.Image = fgh.wdw();
 			iconBox.Location = new Point(13, 12);
 			iconBox.Margin = new Padding(8, 12, 8, 8);
 			iconBox.MinimumSize = new Size(32, 32);

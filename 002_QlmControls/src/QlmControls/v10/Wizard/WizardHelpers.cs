@@ -70,53 +70,6 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ message boxes and dialogs
 
-    internal static class MessageDisplay
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-    }
-
-    internal static class MessageShower
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-    }
-
-    internal static class SingletonHolder550
-    {
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(text, caption, buttons, icon);
-        }
-    }
-
-    internal static class QlmMessageBox
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton);
-        }
-    }
-
-    internal static class DialogShower
-    {
-        public static DialogResult Show(Form form, IWin32Window owner) { return form.ShowDialog(owner); }
-    }
-
-    internal static class FormDisposer
-    {
-        public static void Dispose(Form form) { form.Dispose(); }
-    }
-
     internal static class CenterForms
     {
         /// <summary>Places the form over the middle of the control and shows it.</summary>
@@ -147,97 +100,10 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ logging
 
-    internal static class LogHelper
-    {
-        public static void WriteInfo(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
-    }
-
-    internal static class ErrorReporter
-    {
-        public static void Report(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
-    }
-
-    internal static class ActivityLogger
-    {
-        public static void Log(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, wizard.Name, message); }
-    }
-
     internal static class LogLevelGetter
     {
         /// <summary>The log level of the licence object: -1 when logging is off.</summary>
         public static int Get(QlmWizardControl wizard) { return wizard.license != null && wizard.license.LogEnabled ? 4 : -1; }
-    }
-
-    // ------------------------------------------------------------------ images
-
-    internal static class SingletonHolder530
-    {
-        public static void SetImage(PictureBox box, Image image) { box.Image = image; }
-
-        public static void plg(PictureBox box, Image image) { box.Image = image; }
-    }
-
-    internal static class ErrorFooterImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap24; } }
-
-    internal static class ErrorStatusImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap48; } }
-
-    internal static class SuccessFooterImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap24; } }
-
-    internal static class SuccessStatusImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap48; } }
-
-    internal static class WelcomeImageProvider { public static Image GetImage(QlmWizardControl w) { return w.QlmProductImage; } }
-
-    internal static class LogoImageGetter { public static Image Get(QlmWizardControl w) { return w.QlmWizardLogo; } }
-
-    internal static class ImageListLoader
-    {
-        /// <summary>Shows the image, scaled to the wizard's DPI.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = IconColorizer.Apply(wizard, image); }
-
-        /// <summary>Shows the image of the list under the key.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, string key) { wizard.SetPictureFromImageList(box, list, key); }
-    }
-
-    internal static class dkq { public static Image smh() { return QlmControlResourceBitmaps.shield_error_48x48_blue; } }
-
-    internal static class dkr { public static Image smj() { return QlmControlResourceBitmaps.cloud_alert_48x48_blue; } }
-
-    internal static class dks { public static Image sml() { return QlmControlResourceBitmaps.cloud_check_48x48_blue; } }
-
-    internal static class dkt { public static Image smn() { return QlmControlResourceBitmaps.shield_error_24x24_blue; } }
-
-    internal static class dku { public static Image smp() { return QlmControlResourceBitmaps.cloud_alert_24x24_blue; } }
-
-    internal static class dkv { public static Image smr() { return QlmControlResourceBitmaps.cloud_check_24x24_blue; } }
-
-    internal static class dhj { public static Image sft() { return QlmControlResourceBitmaps.send_blue; } }
-
-    internal static class dhn { public static Image sgb() { return QlmControlResourceBitmaps.user_auth_blue; } }
-
-    // ------------------------------------------------------------------ field defaults of the constructors
-
-    internal static class dko
-    {
-        public static Dictionary<string, ReferenceCount> smd() { return new Dictionary<string, ReferenceCount>(StringComparer.CurrentCultureIgnoreCase); }
-    }
-
-    internal static class dkp { public static QlmHardware smf() { return new QlmHardware(); } }
-
-    internal static class dkw { public static List<QlmWizardPage> smt() { return new List<QlmWizardPage>(); } }
-
-    internal static class anq { public static SecureString msd() { return new SecureString(); } }
-
-    internal static class qm { public static Color kym() { return Color.FromArgb(0, 122, 204); } }
-
-    internal static class djq { public static string skh() { return Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text; } }
-
-    /// <summary>The constructor's step after the field defaults: they are already set, so nothing is left to do.</summary>
-    internal static class dkx { public static void smv() { } }
-
-    internal static class dkz
-    {
-        /// <summary>Writes the constructor's trace line.</summary>
-        public static void smz(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, "QlmWizardControl", message); }
     }
 
     // ------------------------------------------------------------------ wizard settings read under short names

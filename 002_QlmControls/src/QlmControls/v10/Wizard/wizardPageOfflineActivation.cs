@@ -72,8 +72,8 @@ namespace QlmControls.v10
         private void purchaseLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             if (wizardParent != null)
-                DialogShower.Show(QrFormFactory.Create(wizardParent, wizardParent.QlmScanQRCodeCaption, QrUrlBuilder.Build(wizardParent), StringResolver.Get(31919),
-                    FirstOptionChecker.IsEnabled(wizardParent), SecondOptionChecker.IsEnabled(wizardParent)), wizardParent);
+                QrFormFactory.Create(wizardParent, wizardParent.QlmScanQRCodeCaption, QrUrlBuilder.Build(wizardParent), StringResolver.Get(31919),
+                    FirstOptionChecker.IsEnabled(wizardParent), SecondOptionChecker.IsEnabled(wizardParent)).ShowDialog(wizardParent);
         }
 
         private void InitializeComponent()
