@@ -24,7 +24,7 @@ namespace QlmControls.v10
             {
                 // True either when the designer hosts this control or when the license usage mode
                 // reports design time.
-                return SingletonHolder440.IsInDesignMode(this) || UsageModeGetter.Get() == LicenseUsageMode.Designtime;
+                return DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime;
             }
         }
         #endregion
@@ -327,7 +327,7 @@ namespace QlmControls.v10
             try
             {
                 // This is the only call whose message and return value reach the caller.
-                isOnline = LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref _activationKeyMessage);
+                isOnline = LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref _activationKeyMessage);
 
                 // deactivate the keys in every other storage as well
                 if (origStorage != (EStoreKeysTo)0)
@@ -337,19 +337,19 @@ namespace QlmControls.v10
                     // minus the original) is switched to in turn and deactivated too. Their
                     // results go to a local that is discarded, so only the first call's outcome is
                     // returned.
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
 
                 if (origStorage != (EStoreKeysTo)2)
                 {
                     StoreKeysSetter.Set(license, (EStoreKeysTo)2);
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
 
                 if (origStorage != (EStoreKeysTo)1)
                 {
                     StoreKeysSetter.Set(license, (EStoreKeysTo)1);
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
             }
             catch
@@ -378,7 +378,7 @@ namespace QlmControls.v10
 
                 // With stored keys enabled, the keys saved in the license overwrite the passed-in
                 // key. The computer key read here goes to a local and is not kept.
-                if (StoredKeysChecker.UseStoredKeys(this))
+                if ((int)this.QlmStoreKeysLocation != 0)
                 {
                     var _computerKey = computerKey;
                     license.ReadKeys(ref reg, ref _computerKey);
@@ -424,13 +424,13 @@ namespace QlmControls.v10
                 // type applies.
                 bool isReachable = TryDeactivateAllStores(out _serverMessage);
 
-                if (FirstOptionChecker.IsEnabled(this))
+                if (this.QlmDownloadLicenseFile)
                 {
                     ValidateStoredLicense(StringResolver.Get(31750));
                     ValidateStoredLicense(StringResolver.Get(31871));
                 }
 
-                if (SecondOptionChecker.IsEnabled(this))
+                if (this.QlmDownloadProductProperties)
                 {
                     ValidateStoredLicense(StringResolver.Get(31816));
                     ValidateStoredLicense(StringResolver.Get(31809));
@@ -448,7 +448,7 @@ namespace QlmControls.v10
                     // generates an offline deactivation code.
                     if (ConnectionTester.Ping(license, string.Empty, ref _response, ref _serverDate))
                     {
-                        bool _userBound = UserKeyChecker.IsUserBound(this);
+                        bool _userBound = this.QlmLicenseBinding == ELicenseBinding.UserDefined;
                         OnlineDeactivator.Deactivate(license, string.Empty, reg, FingerprintBuilder.Build(this, reg), string.Empty, !_userBound, _userBound, ref _response);
 
                         ILicenseInfo _licenseInfo = LicenseInfoFactory.Create();
@@ -477,12 +477,12 @@ namespace QlmControls.v10
                     else if (MessageBox.Show(this, "The license server cannot be reached. Deactivate offline?", PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // show a form with the QR code
-                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
-                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
+                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), this.QlmDownloadLicenseFile, this.QlmDownloadProductProperties);
+                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
                             PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
-                            new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
+                            new int?(4), new int?(2));
                         frm.ShowDialog(this);
 
                         // The license is marked unlicensed once the QR form is dismissed, without
@@ -498,11 +498,11 @@ namespace QlmControls.v10
                         string _deactivationCode = DeactivationCodeGenerator.Generate(license, reg, _fingerprint, (ELicenseBinding)(-1));
 
                         QlmDeactivationVerificationFrm verificationFrm = VerificationFormFactory.Create(VerificationTitleGetter.Get(this), _fingerprint, _deactivationCode, false);
-                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
+                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
                             PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
-                            new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
+                            new int?(4), new int?(2));
                         verificationFrm.ShowDialog(this);
 
                         // As with the QR path, completing the dialog is treated as deactivated.

@@ -74,7 +74,7 @@ namespace QlmControls.v10
 				// In design mode, choosing none asks the user to confirm with Yes/No, defaulting
 				// to No. Only Yes stores the value and reloads the locale; either answer returns
 				// before the lookup below.
-				if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+				if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
 				{
 					if (value == ESupportedLocales.none)
 					{
@@ -101,7 +101,7 @@ namespace QlmControls.v10
 				languageCode = value;
 				string t = ResourceLookup2.Lookup(this, computerName, value.ToString(), false);
 
-				// Resources for the new code are applied only when EmptyChecker passes. Otherwise
+				// Resources for the new code are applied only when the lookup returns text. Otherwise
 				// the field changes but the displayed text keeps its previous language.
 				if (!string.IsNullOrEmpty(t))
 				{

@@ -213,9 +213,9 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                             ProgressUpdater.Update(this, 0);
                         }
 
-                        // The expired-wizard option decides whether the expired status goes to the
+                        // The Buy Now button setting decides whether the expired status goes to the
                         // general wizard status or only to the expired status.
-                        if (ExpiredWizardOption.IsEnabled(this))
+                        if (this.QlmShowBuyNowButton)
                         {
                             WizardStatusSetter.Set(this, (ELicenseStatus)licenseStatus);
                         }
@@ -236,9 +236,9 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                         // A custom expired message replaces the label text only when it is
                         // non-empty.
-                        if (!string.IsNullOrEmpty(ExpiredMessageGetter.Get(this)))
+                        if (!string.IsNullOrEmpty(this.QlmMessageExpired))
                         {
-                            TextSetter.SetText(welcomePage.noUpdateLabel, ExpiredMessageGetter.Get(this));
+                            TextSetter.SetText(welcomePage.noUpdateLabel, this.QlmMessageExpired);
                         }
 
                         IsCompleted = false;
@@ -251,9 +251,9 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                         WizardStatusSetter.Set(this, (ELicenseStatus)licenseStatus);
 
                         // A non-empty evaluation message overrides the default description.
-                        if (!string.IsNullOrEmpty(EvaluationMessageGetter.Get(this)))
+                        if (!string.IsNullOrEmpty(this.QlmMessageTrial))
                         {
-                            aLicenseStatusDescription = EvaluationMessageGetter.Get(this);
+                            aLicenseStatusDescription = this.QlmMessageTrial;
                         }
                         else
                         {
@@ -531,13 +531,13 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
         if (welcomePage != null)
         {
-            if (string.IsNullOrEmpty(DaysLeftFormatGetter.Get(this)))
+            if (string.IsNullOrEmpty(this.QlmMessageRemainingDays))
             {
                 TextSetter.SetText(welcomePage.noUpdateLabel, string.Format("{0} of {1} days left", aRemainingDays, aTotalDays));
                 return;
             }
 
-            TextSetter.SetText(welcomePage.noUpdateLabel, string.Format(DaysLeftFormatGetter.Get(this), aRemainingDays, aTotalDays));
+            TextSetter.SetText(welcomePage.noUpdateLabel, string.Format(this.QlmMessageRemainingDays, aRemainingDays, aTotalDays));
         }
     }
 

@@ -167,23 +167,23 @@ namespace QlmControls.v10
         private void UpdateSecondaryButton(ELicenseStatus status)
         {
             // Only Never, Always and Trial are handled; any other mode leaves Finish as it was.
-            if (FinishButtonModeReader.Read(this) == EShowButton.Never)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Never)
             {
                 ControlEnabler.SetEnabled(this.FinishButton, false);
                 return;
             }
 
-            if (FinishButtonModeReader.Read(this) == EShowButton.Always)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Always)
             {
                 ControlEnabler.SetEnabled(this.FinishButton, true);
                 return;
             }
 
-            if (FinishButtonModeReader.Read(this) == EShowButton.Trial)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Trial)
             {
                 // In the designer Finish is always enabled, so trial evaluation never runs against
                 // design-time state.
-                if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+                if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
                 {
                     ControlEnabler.SetEnabled(this.FinishButton, true);
                     return;
@@ -267,24 +267,24 @@ namespace QlmControls.v10
 
             // Design mode takes precedence over the configured Cancel mode so the button stays
             // visible in the designer.
-            if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+            if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, true);
             }
-            else if (CancelButtonModeReader.Read(this) == EShowButton.Never)
+            else if (this.QlmTryButtonVisibility == EShowButton.Never)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, false);
             }
-            else if (CancelButtonModeReader.Read(this) == EShowButton.Always)
+            else if (this.QlmTryButtonVisibility == EShowButton.Always)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, true);
             }
-            else if (TrialModeChecker.Check(this))
+            else if (this.QlmAllowOfflineActivationOfTrialLicense)
             {
                 // The single & operators evaluate all three operands without short-circuiting, so
-                // TrialStartChecker.Check runs even when hasStatus64 or trialStatus is already
+                // the try-button setting is read even when hasStatus64 or trialStatus is already
                 // false.
-                ControlEnabler.SetEnabled(this.CancelButton, FileChecker.IsEmpty(this.activationKey) || (TrialStartChecker.Check(this) & hasStatus64 & trialStatus));
+                ControlEnabler.SetEnabled(this.CancelButton, FileChecker.IsEmpty(this.activationKey) || (this.QlmUseTryButtonToCreateTrialKey & hasStatus64 & trialStatus));
             }
             else
             {
@@ -311,15 +311,15 @@ namespace QlmControls.v10
 
         private void UpdateAllPages(string title)
         {
-            ControlEnabler.SetEnabled(this.FinishButton, FinishButtonModeReader.Read(this) != EShowButton.Never);
+            ControlEnabler.SetEnabled(this.FinishButton, this.QlmBuyNowButtonVisibility != EShowButton.Never);
 
             bool showCancel;
             // With trial mode off, or Cancel set to Never, the button shows only for Always;
             // otherwise trial mode shows it, so a Trial setting on Cancel is handled through this
             // branch.
-            if (!TrialModeChecker.Check(this) || CancelButtonModeReader.Read(this) == EShowButton.Never)
+            if (!this.QlmAllowOfflineActivationOfTrialLicense || this.QlmTryButtonVisibility == EShowButton.Never)
             {
-                showCancel = CancelButtonModeReader.Read(this) == EShowButton.Always;
+                showCancel = this.QlmTryButtonVisibility == EShowButton.Always;
             }
             else
             {
@@ -354,9 +354,9 @@ namespace QlmControls.v10
         {
             // Formatting arguments are applied only when the option is on and the text has no '@';
             // otherwise only the trimmed text is returned.
-            if (EmailFormatChecker.IsEnabled(this) && !CharSearcher.Contains(text, '@'))
+            if (this.QlmFormatLicenseKey && !CharSearcher.Contains(text, '@'))
             {
-                return string.Format(KeyText.Normalize(text), FormatArgumentReader.GetFirst(this), FormatArgumentReader2.GetSecond(this));
+                return string.Format(KeyText.Normalize(text), this.QlmFormatLicenseKeyGroupSize, this.QlmFormatLicenseKeyMaxGroupSize);
             }
             return KeyText.Normalize(text);
         }

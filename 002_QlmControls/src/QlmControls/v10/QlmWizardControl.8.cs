@@ -234,20 +234,20 @@ namespace QlmControls.v10
             BundleProduct bundleProductInfo = BundleProductFactory.Create();
             // Without an activation key the details dialog still opens, but it shows an empty
             // product record.
-            if (!FileChecker.IsEmpty(ActivationKeyProvider.GetKey(this)))
+            if (!FileChecker.IsEmpty(this.QlmActivationKey))
             {
-                bundleProductInfo.activationKey = ActivationKeyProvider.GetKey(this);
+                bundleProductInfo.activationKey = this.QlmActivationKey;
                 bundleProductInfo.expiryDate = ExpiryDateGetter.GetExpiryDate(license);
                 string name = string.Empty;
                 // An explicit licensed customer name takes precedence. Otherwise a name is built
                 // from the customer number and the customer name on the license.
-                if (FileChecker.IsEmpty(LicensedCustomerNameGetter.Get(this)))
+                if (FileChecker.IsEmpty(LicenseEmailGetter.Get(this)))
                 {
                     name = string.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
                 }
                 else
                 {
-                    name = LicensedCustomerNameGetter.Get(this);
+                    name = LicenseEmailGetter.Get(this);
                 }
                 bundleProductInfo.name = string.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
 
@@ -263,15 +263,15 @@ namespace QlmControls.v10
                     ClientLicenseValidator.TryValidate(this, qlmBundle, ActivationKeyProvider.GetKey(this), true, true);
                     bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(qlmBundle);
                 }
-                UserLicenseFiller.Fill(bundleProductInfo, license, ScopeGetter.GetScope(this));
+                UserLicenseFiller.Fill(bundleProductInfo, license, this.QlmEvaluationPerUser);
             }
 
             QlmBundleProductInfo productInfo = BundleProductInfoFactory.Create(bundleProductInfo, true);
-            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
+                this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
             LicenseDetailsDisplay.Show(productInfo);
         }
@@ -298,7 +298,7 @@ namespace QlmControls.v10
             // a token from an earlier attempt, which the activation check below would otherwise
             // accept.
             authToken = string.Empty;
-            clientId = ClientIdGetter.Get(this);
+            clientId = this.QlmComputerID;
             success = false;
             eAuthProvider = EAuthProvider.EAuthLicenseServer;
             response = string.Empty;
@@ -314,15 +314,15 @@ namespace QlmControls.v10
             // The providers are checked in priority order. Flag 8 applies only when at least one
             // stored token or code is present. Without one, the code falls through to the flag 2
             // and flag 4 checks.
-            if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 8)
+            if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 8)
                 && !(FileChecker.IsEmpty(accessToken) && FileChecker.IsEmpty(refreshToken) && FileChecker.IsEmpty(oAuthCode)))
             {
-                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                    TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
+                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
+                    this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                     ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                 AccessTokenSetter.Set(frm, accessToken);
                 AuthFormTextSetter.Set(frm, StringResolver.Get(31634));
@@ -343,14 +343,14 @@ namespace QlmControls.v10
                 authToken = AuthTokenGetter.Get(frm);
                 frm.Dispose();
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2) && FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 2) && FlagTester.IsSet(this.QlmAllowedActivationMethods, 4))
             {
-                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                    TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
+                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
+                    this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                     null, BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                 // The same cancel rule applies here. This dialog gets no product license in its
                 // styling and is not pre-filled with stored credentials.
@@ -363,20 +363,20 @@ namespace QlmControls.v10
                 authToken = AuthTokenGetter.Get(frm);
                 frm.Dispose();
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 2))
             {
                 // The empty argument stands for no password. This path asks the server to send an
                 // authorization code, then asks the user to type it in.
-                AuthRequestSender.Send(license, ServiceAddressGetter.Get(this), email, "", clientId, ref responseMessage);
+                AuthRequestSender.Send(license, this.QlmWebServiceUrl, email, "", clientId, ref responseMessage);
                 ILicenseInfo info = LicenseInfoFactory.Create();
                 if (AuthorizationCodeRequester.Request(license, responseMessage, ref info, ref response))
                 {
                     QlmAuthorizationCodeFrm frm2 = AuthorizationCodeFormFactory.Create(response);
-                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                        BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                        ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                        ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                        TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
+                        this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                        this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                        this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                        this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                         ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                     if (frm2.ShowDialog(this) == DialogResult.OK)
                     {
@@ -390,7 +390,7 @@ namespace QlmControls.v10
                     MessageBox.Show(this, response, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 4))
             {
                 success = CompanyServerAuthenticator.Authenticate(this, email, clientId);
                 eAuthProvider = EAuthProvider.EAuthCompanyServer;
@@ -418,11 +418,11 @@ namespace QlmControls.v10
         {
             bool result = false;
             QlmUserPwdFrm frm = UserPasswordFormFactory.Create(userName);
-            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
+                this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
             // The license is activated only when the dialog is confirmed. Cancel returns false,
             // just as a failed activation does.

@@ -77,8 +77,7 @@ namespace QlmControls.v10
         public void AddRow(DataTable table, string name, string version, string ak, string expiryDate)
 		{
 			DataRow dr = table.NewRow();
-			// Values pass through krq before storage, so grid cells hold the transformed text
-			// rather than the raw argument.
+			// A null value is stored as an empty cell.
 			dr["Name"] = KeyText.OrEmpty(name);
 			dr["Activation Key"] = KeyText.OrEmpty(ak);
 			dr["Version"] = KeyText.OrEmpty(version);
@@ -176,12 +175,12 @@ namespace QlmControls.v10
                                 // binding is UserDefined; otherwise the ID comes from the license
                                 // for the current binding.
                                 string computerID = null;
-                                if (string.IsNullOrEmpty(ComputerIdProvider.qqq(wizardParent)) || tv.lev(wizardParent) != ELicenseBinding.UserDefined)
+                                if (string.IsNullOrEmpty(ComputerIdProvider.Get(wizardParent)) || tv.lev(wizardParent) != ELicenseBinding.UserDefined)
                                 {
                                     computerID = jg.kkk(wizardParent.license, tv.lev(wizardParent));
                                 }
                                 else{
-                                    computerID = ComputerIdProvider.qqq(wizardParent);
+                                    computerID = ComputerIdProvider.Get(wizardParent);
                                 }
                                 bool needsActivation = false;
                                 string validateMsg = string.Empty;

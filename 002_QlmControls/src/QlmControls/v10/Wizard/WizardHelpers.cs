@@ -136,37 +136,7 @@ namespace QlmControls.v10
 
     internal static class CustomMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
 
-    internal static class ExpiredMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageExpired; } }
-
-    internal static class EvaluationMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
-
-    internal static class DaysLeftFormatGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageRemainingDays; } }
-
     internal static class DefaultDaysGetter { public static int Get(QlmWizardControl w) { return w.QlmTrialKeyDuration; } }
-
-    internal static class FirstOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadLicenseFile; } }
-
-    internal static class SecondOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadProductProperties; } }
-
-    internal static class StoredKeysChecker { public static bool UseStoredKeys(QlmWizardControl w) { return (int)w.QlmStoreKeysLocation != 0; } }
-
-    internal static class UserKeyChecker { public static bool IsUserBound(QlmWizardControl w) { return w.QlmLicenseBinding == ELicenseBinding.UserDefined; } }
-
-    internal static class EmailFormatChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmFormatLicenseKey; } }
-
-    internal static class FormatArgumentReader { public static int GetFirst(QlmWizardControl w) { return w.QlmFormatLicenseKeyGroupSize; } }
-
-    internal static class FormatArgumentReader2 { public static int GetSecond(QlmWizardControl w) { return w.QlmFormatLicenseKeyMaxGroupSize; } }
-
-    internal static class FinishButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmBuyNowButtonVisibility; } }
-
-    internal static class CancelButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmTryButtonVisibility; } }
-
-    internal static class TrialModeChecker { public static bool Check(QlmWizardControl w) { return w.QlmAllowOfflineActivationOfTrialLicense; } }
-
-    internal static class TrialStartChecker { public static bool Check(QlmWizardControl w) { return w.QlmUseTryButtonToCreateTrialKey; } }
-
-    internal static class ExpiredWizardOption { public static bool IsEnabled(QlmWizardControl w) { return w.QlmShowBuyNowButton; } }
 
     internal static class ProductIdGetter { public static int Get(QlmWizardControl w) { return w.QlmProductID; } }
 
@@ -182,79 +152,23 @@ namespace QlmControls.v10
 
     internal static class LicenseSourceGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
 
-    internal static class ServiceAddressGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
-
-    internal static class ClientIdGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerID; } }
-
-    internal static class AuthProvidersGetter { public static int Get(QlmWizardControl w) { return w.QlmAllowedActivationMethods; } }
-
-    internal static class ScopeGetter { public static bool GetScope(QlmWizardControl w) { return w.QlmEvaluationPerUser; } }
-
     internal static class ActivationKeyProvider { public static string GetKey(QlmWizardControl w) { return w.QlmActivationKey; } }
 
-    internal static class LicensedCustomerNameGetter { public static string Get(QlmWizardControl w) { return w.license != null ? w.license.EmailAddress : string.Empty; } }
-
-    internal static class LocalComputerKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerKey; } }
+    internal static class LicenseEmailGetter { public static string Get(QlmWizardControl w) { return w.license != null ? w.license.EmailAddress : string.Empty; } }
 
     internal static class ComputerIdProvider
     {
         public static string Get(QlmWizardControl w, string activationKey) { return w.QlmComputerID; }
 
-        public static string qqq(QlmWizardControl w) { return w.QlmComputerID; }
-    }
-
-    internal static class QrModuleSizeGetter { public static int Get(QlmWizardControl w) { return 4; } }
-
-    internal static class QrMarginGetter { public static int Get(QlmWizardControl w) { return 2; } }
-
-    internal static class UsageModeGetter { public static LicenseUsageMode Get() { return LicenseManager.UsageMode; } }
-
-    internal static class SingletonHolder440
-    {
-        public static bool IsInDesignMode(Control control) { return control.Site != null && control.Site.DesignMode; }
+        public static string Get(QlmWizardControl w) { return w.QlmComputerID; }
     }
 
     internal static class DesignModeChecker
     {
-        public static bool Check(QlmWizardControl w) { return w.Site != null && w.Site.DesignMode; }
-    }
-
-    internal static class DesignModeChecker2
-    {
-        public static bool Check(QlmWizardControl w) { return LicenseManager.UsageMode == LicenseUsageMode.Designtime; }
+        public static bool IsInDesignMode(Control control) { return control.Site != null && control.Site.DesignMode; }
     }
 
     // ------------------------------------------------------------------ colours and fonts of the theme
-
-    internal static class TitleFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmTitlesFont; } }
-
-    internal static class WizardFontGetter { public static Font Get(QlmWizardControl w) { return w.Font; } }
-
-    internal static class TextFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontText; } }
-
-    internal static class ButtonFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontButtons; } }
-
-    internal static class ForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
-
-    internal static class TextColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
-
-    internal static class BackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
-
-    internal static class BackgroundColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
-
-    internal static class ButtonBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
-
-    internal static class ButtonColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
-
-    internal static class ButtonForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorButtons; } }
-
-    internal static class ButtonBorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorButtons; } }
-
-    internal static class TitleColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmTitlesForeColor; } }
-
-    internal static class LicenseSourceProvider { public static Color Get(QlmWizardControl w) { return w.QlmProductForeColor; } }
-
-    internal static class BorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorText; } }
 
     internal static class HoverColorGetter
     {

@@ -73,7 +73,7 @@ namespace QlmControls.v10
         {
             if (wizardParent != null)
                 QrFormFactory.Create(wizardParent, wizardParent.QlmScanQRCodeCaption, QrUrlBuilder.Build(wizardParent), StringResolver.Get(31919),
-                    FirstOptionChecker.IsEnabled(wizardParent), SecondOptionChecker.IsEnabled(wizardParent)).ShowDialog(wizardParent);
+                    wizardParent.QlmDownloadLicenseFile, wizardParent.QlmDownloadProductProperties).ShowDialog(wizardParent);
         }
 
         private void InitializeComponent()
