@@ -125,7 +125,7 @@ namespace QlmControls.v10
                 }
 
                 // if the key is already known to this product, only continue when reactivation is allowed
-                if (SettingChecker.IsSet(SettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
+                if (SettingChecker.IsSet(KeyValidationSettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
                 {
                     PageNavigator.ShowMessage(this, "This license key is already activated on this computer.", true);
                     FooterImageSetter.Set(this, this.ErrorBitmap24, true);

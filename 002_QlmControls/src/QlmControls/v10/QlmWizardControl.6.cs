@@ -431,11 +431,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
     /// </summary>
     private int ActivateAndGetDays()
     {
-        var aLicense = LicenseFactory.Create(LicenseSourceGetter.Get(this));
+        var aLicense = LicenseFactory.Create(WebServiceUrlGetter.Get(this));
         ProductDefiner.Define(aLicense, ProductIdGetter.Get(this), ProductNameGetter.Get(this),
             MajorVersionGetter.Get(this), MinorVersionGetter.Get(this), encryptionKey, persistenceKey);
-        FirstLicenseSetting.Apply(aLicense, FirstSettingGetter.Get(this));
-        SecondLicenseSetting.Apply(aLicense, SecondSettingGetter.Get(this));
+        FirstLicenseSetting.Apply(aLicense, PublicKeyGetter.Get(this));
+        SecondLicenseSetting.Apply(aLicense, RsaPublicKeyGetter.Get(this));
         // The engine library is set after the product definition and both settings have been
         // applied.
         EngineLibrarySetter.Set(aLicense, ELicenseEngineLibrary.QlmCore);

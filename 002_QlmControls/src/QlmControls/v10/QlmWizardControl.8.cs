@@ -188,7 +188,7 @@ namespace QlmControls.v10
                 {
                     string macList = MacListReader.GetAll(hardwareInfo, true);
                     separators = new char[] { ';' };
-                    macAddresses = StringSplitter2.Split(macList, separators, StringSplitOptions.RemoveEmptyEntries);
+                    macAddresses = StringSplitter.Split(macList, separators, StringSplitOptions.RemoveEmptyEntries);
                     // Each candidate address is tried in list order while the status stays
                     // invalid, so the loop stops at the first one that yields a status that is not
                     // invalid. Empty entries are dropped by the split, so a list such as "A;;B;"

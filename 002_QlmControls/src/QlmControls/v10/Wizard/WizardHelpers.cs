@@ -39,7 +39,7 @@ namespace QlmControls.v10
         }
     }
 
-    internal static class StringSplitter2
+    internal static class StringSplitter
     {
         public static string[] Split(string text, char[] separators, StringSplitOptions options) { return text.Split(separators, options); }
     }
@@ -114,7 +114,7 @@ namespace QlmControls.v10
         public static bool IsKeyRequired(QlmWizardControl w) { return (w.QlmAllowedActivationMethods & 1) != 0 || w.QlmAllowedActivationMethods == 0; }
     }
 
-    internal static class SettingGetter { public static bool Get(QlmWizardControl w) { return w.QlmEnableActivationKeyValidation; } }
+    internal static class KeyValidationSettingGetter { public static bool Get(QlmWizardControl w) { return w.QlmEnableActivationKeyValidation; } }
 
     internal static class SettingChecker { public static bool IsSet(bool value) { return value; } }
 
@@ -146,11 +146,11 @@ namespace QlmControls.v10
 
     internal static class MinorVersionGetter { public static int Get(QlmWizardControl w) { return w.QlmMinorVersion; } }
 
-    internal static class FirstSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmPublicKey; } }
+    internal static class PublicKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmPublicKey; } }
 
-    internal static class SecondSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmRSAPublicKey; } }
+    internal static class RsaPublicKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmRSAPublicKey; } }
 
-    internal static class LicenseSourceGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
+    internal static class WebServiceUrlGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
 
     internal static class ActivationKeyProvider { public static string GetKey(QlmWizardControl w) { return w.QlmActivationKey; } }
 
