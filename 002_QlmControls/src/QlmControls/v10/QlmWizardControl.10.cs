@@ -479,7 +479,7 @@ namespace QlmControls.v10
                         // show a form with the QR code
                         QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), this.QlmDownloadLicenseFile, this.QlmDownloadProductProperties);
                         FormStyler.Apply(frm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
-                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
                             PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
                             new int?(4), new int?(2));
@@ -499,7 +499,7 @@ namespace QlmControls.v10
 
                         QlmDeactivationVerificationFrm verificationFrm = VerificationFormFactory.Create(VerificationTitleGetter.Get(this), _fingerprint, _deactivationCode, false);
                         FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
-                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
                             PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
                             new int?(4), new int?(2));

@@ -268,7 +268,7 @@ namespace QlmControls.v10
 
             QlmBundleProductInfo productInfo = BundleProductInfoFactory.Create(bundleProductInfo, true);
             StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                 this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
                 this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                 this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
@@ -319,7 +319,7 @@ namespace QlmControls.v10
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
                 StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                    this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                     this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
                     this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                     this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
@@ -347,7 +347,7 @@ namespace QlmControls.v10
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
                 StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                    this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                     this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
                     this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                     this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
@@ -373,7 +373,7 @@ namespace QlmControls.v10
                 {
                     QlmAuthorizationCodeFrm frm2 = AuthorizationCodeFormFactory.Create(response);
                     StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                        this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                        BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                         this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
                         this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                         this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
@@ -419,7 +419,7 @@ namespace QlmControls.v10
             bool result = false;
             QlmUserPwdFrm frm = UserPasswordFormFactory.Create(userName);
             StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                this.QlmBorderColorText, HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
+                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
                 this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
                 this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
                 this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,

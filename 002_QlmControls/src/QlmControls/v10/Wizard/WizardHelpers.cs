@@ -170,6 +170,8 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ colours and fonts of the theme
 
+    internal static class BorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorText; } }
+
     internal static class HoverColorGetter
     {
         public static Color Get(QlmWizardControl w) { return w.QlmHoverColor; }
