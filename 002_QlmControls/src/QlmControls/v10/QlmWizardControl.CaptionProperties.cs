@@ -74,13 +74,13 @@ namespace QlmControls.v10
 				// In design mode, choosing none asks the user to confirm with Yes/No, defaulting
 				// to No. Only Yes stores the value and reloads the locale; either answer returns
 				// before the lookup below.
-				if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+				if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
 				{
 					if (value == ESupportedLocales.none)
 					{
 						// A No answer leaves languageCode unchanged, so the property grid keeps
 						// showing the old value.
-						if (MessageBox.Show(this, DialogCaptionProvider.GetCaption(), IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
+						if (MessageBox.Show(this, "Reset the texts of the wizard to their defaults?", IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
 						{
 							languageCode = value;
 							ApplySettingsDocument(computerName, this);
@@ -101,9 +101,9 @@ namespace QlmControls.v10
 				languageCode = value;
 				string t = LocalizedSettingsFile.Lookup(this, computerName, value.ToString(), false);
 
-				// Resources for the new code are applied only when EmptyChecker passes. Otherwise
+				// Resources for the new code are applied only when the lookup returns text. Otherwise
 				// the field changes but the displayed text keeps its previous language.
-				if (EmptyChecker.Check(t))
+				if (!string.IsNullOrEmpty(t))
 				{
 					ApplySettingsDocument(t, this);
 				}

@@ -28,7 +28,7 @@ namespace QlmControls.v10
             proxyUser = string.Empty;
             proxyDomain = string.Empty;
             proxyHost = string.Empty;
-            proxyPwd = anq.msd();
+            proxyPwd = new System.Security.SecureString();
             proxyPort = 80;
             qlmUserData = string.Empty;
             activationKey = string.Empty;
@@ -82,7 +82,7 @@ namespace QlmControls.v10
             buyNowCaption = StringResolver.jxd(1146);
             buyNowInAppCloseCaption = StringResolver.jxd(1234);
             tryButtonCaption = StringResolver.jxd(1507);
-            scanQRCodeCaption = djq.skh();
+            scanQRCodeCaption = Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text;
             buyNowUrl = StringResolver.jxd(7213);
             howToGetComputerKeyUrl = StringResolver.jxd(7199);
             howToGetComputerKeyCaption = StringResolver.jxd(7242);
@@ -125,33 +125,33 @@ namespace QlmControls.v10
             messageExpired = "";
             messageTrial = string.Empty;
             persistenceKey = StringResolver.jxd(7533);
-            referenceCount = dko.smd();
+            referenceCount = new Dictionary<string, ReferenceCount>(StringComparer.CurrentCultureIgnoreCase);
             communicationEncryptionKey = StringResolver.jxd(7605);
             floatingDbPassword = StringResolver.jxd(7562);
             floatingLicenseMaxOfflineDuration = 24;
             computerID = string.Empty;
             licenseDefinitionDirty = true;
             floatingLicenseCheckBoxCaption = StringResolver.jxd(7556);
-            hardwareInfo = dkp.smf();
+            hardwareInfo = new QlmHardware();
             cachedKey = string.Empty;
             hardwareIndex = -1;
             isHardwareValid = true;
             featuresDefinition = string.Empty;
             enforcedProperties = string.Empty;
             productKeyIndex = -1;
-            ErrorBitmap48 = dkq.smh();
-            WarningBitmap48 = dkr.smj();
-            SuccessBitmap48 = dks.sml();
-            ErrorBitmap24 = dkt.smn();
-            WarningBitmap24 = dku.smp();
-            SuccessBitmap24 = dkv.smr();
+            ErrorBitmap48 = QlmControlResourceBitmaps.shield_error_48x48_blue;
+            WarningBitmap48 = QlmControlResourceBitmaps.cloud_alert_48x48_blue;
+            SuccessBitmap48 = QlmControlResourceBitmaps.cloud_check_48x48_blue;
+            ErrorBitmap24 = QlmControlResourceBitmaps.shield_error_24x24_blue;
+            WarningBitmap24 = QlmControlResourceBitmaps.cloud_alert_24x24_blue;
+            SuccessBitmap24 = QlmControlResourceBitmaps.cloud_check_24x24_blue;
             allowedActivationMethods = 3;
             allowOfflineTrialActivation = true;
             activationLog = string.Empty;
             activationKeyMessage = string.Empty;
             inc = string.Empty;
             closeFormOnFinish = true;
-            borderColorHighlight = qm.kym();
+            borderColorHighlight = Color.FromArgb(0, 122, 204);
             authToken = string.Empty;
             lastStatusMessage = "";
             creationDateUtc = DateTime.MinValue;
@@ -169,13 +169,12 @@ namespace QlmControls.v10
             StatusError = 8;
             CodeDefault = 99;
             CodeAlternate = 100;
-            allPages = dkw.smt();
-            pageHistory = dkw.smt();
-            headerImage = dhj.sft();
-            sideImage = dhn.sgb();
-            dkx.smv();
+            allPages = new List<QlmWizardPage>();
+            pageHistory = new List<QlmWizardPage>();
+            headerImage = QlmControlResourceBitmaps.send_blue;
+            sideImage = QlmControlResourceBitmaps.user_auth_blue;
 
-            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(7671), BoolConverter2.kpk(ref delayInitialization)));
+            QlmLicenseLogger.Write(4, 0, "QlmWizardControl", string.Format(StringResolver.jxd(7671), delayInitialization.ToString()));
             this.delayInitialization = delayInitialization;
             BuildLayout();
         }
@@ -189,7 +188,7 @@ namespace QlmControls.v10
 		    proxyUser = string.Empty;
 		    proxyDomain = string.Empty;
 		    proxyHost = string.Empty;
-		    proxyPwd = anq.msd();
+		    proxyPwd = new System.Security.SecureString();
 		    proxyPort = 80;
 		    qlmUserData = string.Empty;
 		    activationKey = string.Empty;
@@ -243,7 +242,7 @@ namespace QlmControls.v10
 		    buyNowCaption = StringResolver.jxd(4217);
 		    buyNowInAppCloseCaption = StringResolver.jxd(4209);
 		    tryButtonCaption = StringResolver.jxd(4214);
-		    scanQRCodeCaption = djq.skh();
+		    scanQRCodeCaption = Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text;
 		    buyNowUrl = StringResolver.jxd(5332);
 		    howToGetComputerKeyUrl = StringResolver.jxd(5318);
 		    howToGetComputerKeyCaption = StringResolver.jxd(8234);
@@ -284,33 +283,33 @@ namespace QlmControls.v10
 		    messageExpired = "";
 		    messageTrial = string.Empty;
 		    persistenceKey = StringResolver.jxd(14923);
-		    referenceCount = dko.smd();
+		    referenceCount = new Dictionary<string, ReferenceCount>(StringComparer.CurrentCultureIgnoreCase);
 		    communicationEncryptionKey = StringResolver.jxd(14995);
 		    floatingDbPassword = StringResolver.jxd(15080);
 		    floatingLicenseMaxOfflineDuration = 24;
 		    computerID = string.Empty;
 		    licenseDefinitionDirty = true;
 		    floatingLicenseCheckBoxCaption = StringResolver.jxd(15074);
-		    hardwareInfo = dkp.smf();
+		    hardwareInfo = new QlmHardware();
 		    cachedKey = string.Empty;
 		    hardwareIndex = -1;
 		    isHardwareValid = true;
 		    featuresDefinition = string.Empty;
 		    enforcedProperties = string.Empty;
 		    productKeyIndex = -1;
-		    ErrorBitmap48 = dkq.smh();
-		    WarningBitmap48 = dkr.smj();
-		    SuccessBitmap48 = dks.sml();
-		    ErrorBitmap24 = dkt.smn();
-		    WarningBitmap24 = dku.smp();
-		    SuccessBitmap24 = dkv.smr();
+		    ErrorBitmap48 = QlmControlResourceBitmaps.shield_error_48x48_blue;
+		    WarningBitmap48 = QlmControlResourceBitmaps.cloud_alert_48x48_blue;
+		    SuccessBitmap48 = QlmControlResourceBitmaps.cloud_check_48x48_blue;
+		    ErrorBitmap24 = QlmControlResourceBitmaps.shield_error_24x24_blue;
+		    WarningBitmap24 = QlmControlResourceBitmaps.cloud_alert_24x24_blue;
+		    SuccessBitmap24 = QlmControlResourceBitmaps.cloud_check_24x24_blue;
 		    allowedActivationMethods = 3;
 		    allowOfflineTrialActivation = true;
 		    activationLog = string.Empty;
 		    activationKeyMessage = string.Empty;
 		    inc = string.Empty;
 		    closeFormOnFinish = true;
-		    borderColorHighlight = qm.kym();
+		    borderColorHighlight = Color.FromArgb(0, 122, 204);
 		    authToken = string.Empty;
 		    lastStatusMessage = "";
 		    creationDateUtc = DateTime.MinValue;
@@ -326,17 +325,16 @@ namespace QlmControls.v10
 		    StatusError = 8;
 		    CodeDefault = 99;
 		    CodeAlternate = 100;
-		    allPages = dkw.smt();
-		    pageHistory = dkw.smt();
-		    headerImage = dhj.sft();
-		    sideImage = dhn.sgb();
-		    dkx.smv();
+		    allPages = new List<QlmWizardPage>();
+		    pageHistory = new List<QlmWizardPage>();
+		    headerImage = QlmControlResourceBitmaps.send_blue;
+		    sideImage = QlmControlResourceBitmaps.user_auth_blue;
 
             // Here delayInitialization is stored before the hosting call. The first constructor
             // stores it after that call.
             this.delayInitialization = delayInitialization;
             isDeactivationShown = verbose;
-            dkz.smz(this, MessageFormatter.kpm(StringResolver.jxd(15061), BoolConverter2.kpk(ref delayInitialization)));
+            QlmLicenseLogger.Write(4, 0, "QlmWizardControl", string.Format(StringResolver.jxd(15061), delayInitialization.ToString()));
             BuildLayout();
 		}
 
@@ -438,7 +436,7 @@ namespace QlmControls.v10
                 licenseFilePath = PathCombiner.kmc(FilePathProvider.kuo(lq.kpe(Assembly.GetExecutingAssembly())), licenseFilePath);
             }
 
-            if (EmptyChecker.kqm(licenseFilePath)) {
+            if (!string.IsNullOrEmpty(licenseFilePath)) {
                 string licenseContents = tq.lek(licenseFilePath, EncodingProvider.kme());
 
                 // If this check on the read contents fails, errorMessage is filled and the method
@@ -587,7 +585,7 @@ namespace QlmControls.v10
             // Both checks on the same host value must pass before StartPageIndex is used. That
             // path returns early and skips every show* flag below.
             if (!string.IsNullOrEmpty(StartPageName)) {
-                if (EmptyChecker.kqm(StartPageName)) {
+                if (!string.IsNullOrEmpty(StartPageName)) {
                     GoToPage(StartPageIndex);
                     return;
                 }

@@ -93,7 +93,7 @@ namespace QlmControls.v10
                         // and composite cases report only when the value is empty.
                         if (!FileChecker.IsEmpty(componentDetail))
                         {
-                            ErrorReporter.Report(4, 175, StringResolver.Get(26450), componentDetail);
+                            QlmLicenseLogger.Write(4, 175, StringResolver.Get(26450), componentDetail);
                         }
 
                         break;
@@ -104,7 +104,7 @@ namespace QlmControls.v10
                         bindingValue = BundleKeyReader.GetKey(hardwareInfo, ref bundleDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 5, StringResolver.Get(26450), bundleDetail);
+                            QlmLicenseLogger.Write(2, 5, StringResolver.Get(26450), bundleDetail);
                         }
 
                         break;
@@ -115,7 +115,7 @@ namespace QlmControls.v10
                         bindingValue = DeviceKeyReader.GetKey(hardwareInfo, ref deviceDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 10, StringResolver.Get(26450), deviceDetail);
+                            QlmLicenseLogger.Write(2, 10, StringResolver.Get(26450), deviceDetail);
                         }
 
                         break;
@@ -126,7 +126,7 @@ namespace QlmControls.v10
                         bindingValue = CompositeKeyReader.GetKey(hardwareInfo, ref compositeDetail);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 150, StringResolver.Get(26450), compositeDetail);
+                            QlmLicenseLogger.Write(2, 150, StringResolver.Get(26450), compositeDetail);
                         }
 
                         break;
@@ -137,7 +137,7 @@ namespace QlmControls.v10
                         bindingValue = EnhancedKeyReader.GetKey(hardwareInfo);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 155, StringResolver.Get(26450), StringResolver.Get(26437));
+                            QlmLicenseLogger.Write(2, 155, StringResolver.Get(26450), StringResolver.Get(26437));
                         }
 
                         break;
@@ -148,7 +148,7 @@ namespace QlmControls.v10
                         bindingValue = ExtendedKeyReader.GetKey(hardwareInfo);
                         if (FileChecker.IsEmpty(bindingValue))
                         {
-                            ErrorReporter.Report(2, 160, StringResolver.Get(26450), StringResolver.Get(26509));
+                            QlmLicenseLogger.Write(2, 160, StringResolver.Get(26450), StringResolver.Get(26509));
                         }
 
                         break;
@@ -188,7 +188,7 @@ namespace QlmControls.v10
                 {
                     string macList = MacListReader.GetAll(hardwareInfo, true);
                     separators = new char[] { ';' };
-                    macAddresses = StringSplitter2.Split(macList, separators, StringSplitOptions.RemoveEmptyEntries);
+                    macAddresses = StringSplitter.Split(macList, separators, StringSplitOptions.RemoveEmptyEntries);
                     // Each candidate address is tried in list order while the status stays
                     // invalid, so the loop stops at the first one that yields a status that is not
                     // invalid. Empty entries are dropped by the split, so a list such as "A;;B;"
@@ -234,22 +234,22 @@ namespace QlmControls.v10
             BundleProduct bundleProductInfo = new BundleProduct();
             // Without an activation key the details dialog still opens, but it shows an empty
             // product record.
-            if (!FileChecker.IsEmpty(ActivationKeyProvider.GetKey(this)))
+            if (!FileChecker.IsEmpty(this.QlmActivationKey))
             {
-                bundleProductInfo.activationKey = ActivationKeyProvider.GetKey(this);
+                bundleProductInfo.activationKey = this.QlmActivationKey;
                 bundleProductInfo.expiryDate = ExpiryDateGetter.GetExpiryDate(license);
                 string name = string.Empty;
                 // An explicit licensed customer name takes precedence. Otherwise a name is built
                 // from the customer number and the customer name on the license.
-                if (FileChecker.IsEmpty(LicensedCustomerNameGetter.Get(this)))
+                if (FileChecker.IsEmpty(LicenseEmailGetter.Get(this)))
                 {
-                    name = MessageBuilder.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
+                    name = string.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
                 }
                 else
                 {
-                    name = LicensedCustomerNameGetter.Get(this);
+                    name = LicenseEmailGetter.Get(this);
                 }
-                bundleProductInfo.name = MessageBuilder.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
+                bundleProductInfo.name = string.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
 
                 // A limit above one is taken from the license itself. Otherwise the bundle license
                 // is validated first and its limit is shown instead.
@@ -263,15 +263,15 @@ namespace QlmControls.v10
                     ClientLicenseValidator.TryValidate(this, qlmBundle, ActivationKeyProvider.GetKey(this), true, true);
                     bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(qlmBundle);
                 }
-                UserLicenseFiller.Fill(bundleProductInfo, license, ScopeGetter.GetScope(this));
+                UserLicenseFiller.Fill(bundleProductInfo, license, this.QlmEvaluationPerUser);
             }
 
             QlmBundleProductInfo productInfo = new QlmBundleProductInfo(bundleProductInfo, true);
-            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
                 BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
             productInfo.ShowDialog();
         }
@@ -298,7 +298,7 @@ namespace QlmControls.v10
             // a token from an earlier attempt, which the activation check below would otherwise
             // accept.
             authToken = string.Empty;
-            clientId = ClientIdGetter.Get(this);
+            clientId = this.QlmComputerID;
             success = false;
             eAuthProvider = EAuthProvider.EAuthLicenseServer;
             response = string.Empty;
@@ -314,15 +314,15 @@ namespace QlmControls.v10
             // The providers are checked in priority order. Flag 8 applies only when at least one
             // stored token or code is present. Without one, the code falls through to the flag 2
             // and flag 4 checks.
-            if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 8)
+            if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 8)
                 && !(FileChecker.IsEmpty(accessToken) && FileChecker.IsEmpty(refreshToken) && FileChecker.IsEmpty(oAuthCode)))
             {
-                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
+                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
                     BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                    TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                     ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                 AccessTokenSetter.Set(frm, accessToken);
                 AuthFormTextSetter.Set(frm, StringResolver.Get(31634));
@@ -334,51 +334,51 @@ namespace QlmControls.v10
                 UserIdSetter.Set(frm, userId);
                 // A cancelled dialog returns at once, so the form is not disposed on this path and
                 // nothing is activated.
-                if (DialogShower.Show(frm, this) == DialogResult.Cancel)
+                if (frm.ShowDialog(this) == DialogResult.Cancel)
                 {
                     return;
                 }
                 success = AuthSuccessGetter.Get(frm);
                 eAuthProvider = AuthProviderGetter.Get(frm);
                 authToken = AuthTokenGetter.Get(frm);
-                FormDisposer.Dispose(frm);
+                frm.Dispose();
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2) && FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 2) && FlagTester.IsSet(this.QlmAllowedActivationMethods, 4))
             {
-                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
+                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
                     BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                    TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                     null, BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
                 // The same cancel rule applies here. This dialog gets no product license in its
                 // styling and is not pre-filled with stored credentials.
-                if (DialogShower.Show(frm, this) == DialogResult.Cancel)
+                if (frm.ShowDialog(this) == DialogResult.Cancel)
                 {
                     return;
                 }
                 success = AuthSuccessGetter.Get(frm);
                 eAuthProvider = AuthProviderGetter.Get(frm);
                 authToken = AuthTokenGetter.Get(frm);
-                FormDisposer.Dispose(frm);
+                frm.Dispose();
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 2))
             {
                 // The empty argument stands for no password. This path asks the server to send an
                 // authorization code, then asks the user to type it in.
-                AuthRequestSender.Send(license, ServiceAddressGetter.Get(this), email, "", clientId, ref responseMessage);
+                AuthRequestSender.Send(license, this.QlmWebServiceUrl, email, "", clientId, ref responseMessage);
                 ILicenseInfo info = LicenseInfoFactory.Create();
                 if (AuthorizationCodeRequester.Request(license, responseMessage, ref info, ref response))
                 {
                     QlmAuthorizationCodeFrm frm2 = AuthorizationCodeFormFactory.Create(response);
-                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
                         BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                        ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                        ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                        TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                        this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                        this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                        this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                         ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
-                    if (DialogShower.Show(frm2, this) == DialogResult.OK)
+                    if (frm2.ShowDialog(this) == DialogResult.OK)
                     {
                         authToken = AuthorizationCodeGetter.Get(frm2);
                         // A dialog closed with OK but left blank does not count as success.
@@ -387,10 +387,10 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    MessageShower.Show(this, response, CaptionGetter.Get(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(this, response, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
+            else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 4))
             {
                 success = CompanyServerAuthenticator.Authenticate(this, email, clientId);
                 eAuthProvider = EAuthProvider.EAuthCompanyServer;
@@ -418,15 +418,15 @@ namespace QlmControls.v10
         {
             bool result = false;
             QlmUserPwdFrm frm = UserPasswordFormFactory.Create(userName);
-            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
                 BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
-                TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
+                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
                 ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
             // The license is activated only when the dialog is confirmed. Cancel returns false,
             // just as a failed activation does.
-            if (DialogShower.Show(frm, this) == DialogResult.OK)
+            if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 result = LicenseActivator.Activate(this, EActivationMethod.UserCredentials, userName, UserNameGetter.Get(frm), PasswordGetter.Get(frm));
             }

@@ -24,7 +24,7 @@ namespace QlmControls.v10
             {
                 // True either when the designer hosts this control or when the license usage mode
                 // reports design time.
-                return SingletonHolder440.IsInDesignMode(this) || UsageModeGetter.Get() == LicenseUsageMode.Designtime;
+                return DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime;
             }
         }
         #endregion
@@ -110,14 +110,14 @@ namespace QlmControls.v10
                 activationLog = string.Empty;
                 ActivationHelper.Prepare(this);
 
-                activationKey = KeyEncoder.Normalize(SingletonHolder520.GetText(offlineActivationPage.keyTextBox));
+                activationKey = KeyText.Normalize(SingletonHolder520.GetText(offlineActivationPage.keyTextBox));
                 IsActivated = false;
 
                 if (FileChecker.IsEmpty(activationKey) && WizardState.IsKeyRequired(this))
                 {
                     PageNavigator.ShowMessage(this, SingletonHolder527.GetMessage(), true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     // This return leaves the try block, so the activation log and completion
                     // notification at the end of the method are skipped. The same holds for every
                     // early return below.
@@ -125,36 +125,36 @@ namespace QlmControls.v10
                 }
 
                 // if the key is already known to this product, only continue when reactivation is allowed
-                if (SettingChecker.IsSet(SettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
+                if (SettingChecker.IsSet(KeyValidationSettingGetter.Get(this)) && KeyChecker.IsKnown(license, activationKey) && !ReactivationPolicy.IsAllowed(this))
                 {
-                    PageNavigator.ShowMessage(this, ReactivationMessage.Get(), true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    PageNavigator.ShowMessage(this, "This license key is already activated on this computer.", true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
                 // The fingerprint and the computer key are both derived from the same codeTextBox
                 // text.
                 string _fingerprintString = FingerprintBuilder.Build(this, SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
-                string _computerKey = KeyEncoder.Normalize(SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
+                string _computerKey = KeyText.Normalize(SingletonHolder520.GetText(offlineActivationPage.codeTextBox));
 
                 if (FileChecker.IsEmpty(_computerKey))
                 {
-                    PageNavigator.ShowMessage(this, SingletonHolder533.GetMessage(), true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    PageNavigator.ShowMessage(this, "Please enter the computer key.", true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
                 if (ComputerKeyChecker.IsInvalid(this, _computerKey))
                 {
-                    PageNavigator.ShowMessage(this, InvalidComputerKeyMessage.Get(), true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                    PageNavigator.ShowMessage(this, "The computer key is invalid.", true);
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     return;
                 }
 
-                activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31154), _computerKey));
+                activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31154), _computerKey));
 
                 string _message = string.Empty;
 
@@ -166,7 +166,7 @@ namespace QlmControls.v10
                     // the validator can report back; their values are not read afterwards.
                     if (KeyValidator.Validate(this, activationKey, true, true, true, ref _validateComputerKey, ref _message, ref _errorValidatingServerResult))
                     {
-                        activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31107), activationKey));
+                        activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31107), activationKey));
                     }
                     else
                     {
@@ -175,11 +175,11 @@ namespace QlmControls.v10
                         // carries flag 64. In that case it is logged and activation continues.
                         if (StatusFlagChecker.HasFlag(this, _status, 64))
                         {
-                            activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(31196), activationKey));
+                            activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(31196), activationKey));
                         }
                         else
                         {
-                            activationLog = StringAppender.Append(activationLog, MessageFormatter.Format(StringResolver.Get(32318), activationKey));
+                            activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32318), activationKey));
                             // Stops without putting a message on the page and without raising the
                             // completion notification. Only the log string records the reason, and
                             // it is never written out.
@@ -193,7 +193,7 @@ namespace QlmControls.v10
                 if (SingletonHolder536.Activate(license, activationKey, _computerKey, _fingerprintString, ref _errorMessage))
                 {
                     licenseStatus = (int)LicenseStatusGetter.GetStatus(license);
-                    activationLog = StringAppender.Append(activationLog, MessageBuilder.Format(StringResolver.Get(32266), _computerKey, _errorMessage));
+                    activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32266), _computerKey, _errorMessage));
 
                     string _resultMessage;
                     // The custom message replaces the standard success text only when the status
@@ -204,14 +204,14 @@ namespace QlmControls.v10
                     }
                     else
                     {
-                        _resultMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder537.GetMessage(), _errorMessage);
+                        _resultMessage = string.Format(StringResolver.Get(32275), SingletonHolder537.GetMessage(), _errorMessage);
                     }
                     PageNavigator.ShowMessage(this, _resultMessage, true);
 
-                    TextSetter.SetText(welcomePage.titleLabel, TextFormatter.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
+                    TextSetter.SetText(welcomePage.titleLabel, string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
                     PageUpdater.Update(this);
-                    FooterImageSetter.Set(this, SuccessFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, SuccessStatusImage.Get(this), true);
+                    FooterImageSetter.Set(this, this.SuccessBitmap24, true);
+                    StatusImageSetter.Set(this, this.SuccessBitmap48, true);
                     // Set only after the page and images are updated. Any exception before this
                     // point leaves IsActivated false, because it was cleared at the start of the
                     // method.
@@ -240,7 +240,7 @@ namespace QlmControls.v10
                         // _isFree is false, or when _isPro is false and ShouldNotify agrees.
                         if (!_isFree || (!_isPro && SingletonHolder539.ShouldNotify(license)))
                         {
-                            MessageDisplay.Show(this, _message1, CaptionProvider.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(this, _message1, PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
 
@@ -256,22 +256,22 @@ namespace QlmControls.v10
                         // KeyStoreUpdater.Update(license, 0).
                         if (!KeyComparer.AreEqual(_option2, _computerKey))
                         {
-                            ActivityLogger.Log(this, MessageBuilder.Format(StringResolver.Get(32365), _option2, _computerKey));
+                            QlmLicenseLogger.Write(4, 0, this.Name, string.Format(StringResolver.Get(32365), _option2, _computerKey));
                             KeyStoreUpdater.Update(license, 0);
                         }
                         else
                         {
-                            ActivityLogger.Log(this, MessageBuilder.Format(StringResolver.Get(32416), _option2, _computerKey));
+                            QlmLicenseLogger.Write(4, 0, this.Name, string.Format(StringResolver.Get(32416), _option2, _computerKey));
                         }
                     }
                 }
                 else
                 {
-                    string _failureMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
+                    string _failureMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
                     PageNavigator.ShowMessage(this, _failureMessage, true);
-                    FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                    StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
-                    activationLog = StringAppender.Append(activationLog, MessageBuilder.Format(StringResolver.Get(32479), _computerKey, _errorMessage));
+                    FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                    StatusImageSetter.Set(this, this.ErrorBitmap48, true);
+                    activationLog = StringAppender.Append(activationLog, string.Format(StringResolver.Get(32479), _computerKey, _errorMessage));
                 }
             }
             catch (Exception _ex)
@@ -279,13 +279,13 @@ namespace QlmControls.v10
                 // Any exception shows a generic failure on the page. Unlike the early returns,
                 // execution then falls through, so the log is still written and the completion
                 // event still raised.
-                string _exceptionMessage = MessageBuilder.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
+                string _exceptionMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
                 PageNavigator.ShowMessage(this, _exceptionMessage, true);
-                FooterImageSetter.Set(this, ErrorFooterImage.Get(this), true);
-                StatusImageSetter.Set(this, ErrorStatusImage.Get(this), true);
+                FooterImageSetter.Set(this, this.ErrorBitmap24, true);
+                StatusImageSetter.Set(this, this.ErrorBitmap48, true);
             }
 
-            ActivityLogger.Log(this, activationLog);
+            QlmLicenseLogger.Write(4, 0, this.Name, activationLog);
             ActivationCompletedNotifier.Raise(this, sender, e);
         }
 
@@ -311,7 +311,7 @@ namespace QlmControls.v10
         {
             // The typed key is normalized and stored in the field before deactivation, and
             // DeactivateLicense may then replace it with stored keys.
-            activationKey = KeyEncoder.Normalize(SingletonHolder520.GetText(deactivationPage.inputTextBox));
+            activationKey = KeyText.Normalize(SingletonHolder520.GetText(deactivationPage.inputTextBox));
 
             DeactivateLicense(sender, e, activationKey);
         }
@@ -327,7 +327,7 @@ namespace QlmControls.v10
             try
             {
                 // This is the only call whose message and return value reach the caller.
-                isOnline = LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref _activationKeyMessage);
+                isOnline = LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref _activationKeyMessage);
 
                 // deactivate the keys in every other storage as well
                 if (origStorage != (EStoreKeysTo)0)
@@ -337,19 +337,19 @@ namespace QlmControls.v10
                     // minus the original) is switched to in turn and deactivated too. Their
                     // results go to a local that is discarded, so only the first call's outcome is
                     // returned.
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
 
                 if (origStorage != (EStoreKeysTo)2)
                 {
                     StoreKeysSetter.Set(license, (EStoreKeysTo)2);
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
 
                 if (origStorage != (EStoreKeysTo)1)
                 {
                     StoreKeysSetter.Set(license, (EStoreKeysTo)1);
-                    LocalDeactivator.Deactivate(license, LocalComputerKeyGetter.Get(this), true, false, true, ref result);
+                    LocalDeactivator.Deactivate(license, this.QlmComputerKey, true, false, true, ref result);
                 }
             }
             catch
@@ -378,18 +378,18 @@ namespace QlmControls.v10
 
                 // With stored keys enabled, the keys saved in the license overwrite the passed-in
                 // key. The computer key read here goes to a local and is not kept.
-                if (StoredKeysChecker.UseStoredKeys(this))
+                if ((int)this.QlmStoreKeysLocation != 0)
                 {
                     var _computerKey = computerKey;
-                    KeyReader.ReadKeys(license, ref reg, ref _computerKey);
+                    license.ReadKeys(ref reg, ref _computerKey);
                 }
 
                 if (FileChecker.IsEmpty(reg))
                 {
-                    _message = MissingKeyMessage.Get();
+                    _message = "Please enter the activation key.";
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                    deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                     // An empty key ends deactivation here, before any storage is touched and
                     // without raising the completion notification.
                     return;
@@ -400,7 +400,7 @@ namespace QlmControls.v10
                 {
                     // A failed key check does not stop deactivation. It only adds a note to the
                     // message shown at the end.
-                    _message = JoinMessage(_message, SingletonHolder535.GetMessage());
+                    _message = JoinMessage(_message, "The license key is invalid.");
                 }
 
                 string _serverMessage = null;
@@ -424,13 +424,13 @@ namespace QlmControls.v10
                 // type applies.
                 bool isReachable = TryDeactivateAllStores(out _serverMessage);
 
-                if (FirstOptionChecker.IsEnabled(this))
+                if (this.QlmDownloadLicenseFile)
                 {
                     ValidateStoredLicense(StringResolver.Get(31750));
                     ValidateStoredLicense(StringResolver.Get(31871));
                 }
 
-                if (SecondOptionChecker.IsEnabled(this))
+                if (this.QlmDownloadProductProperties)
                 {
                     ValidateStoredLicense(StringResolver.Get(31816));
                     ValidateStoredLicense(StringResolver.Get(31809));
@@ -448,7 +448,7 @@ namespace QlmControls.v10
                     // generates an offline deactivation code.
                     if (ConnectionTester.Ping(license, string.Empty, ref _response, ref _serverDate))
                     {
-                        bool _userBound = UserKeyChecker.IsUserBound(this);
+                        bool _userBound = this.QlmLicenseBinding == ELicenseBinding.UserDefined;
                         OnlineDeactivator.Deactivate(license, string.Empty, reg, FingerprintBuilder.Build(this, reg), string.Empty, !_userBound, _userBound, ref _response);
 
                         ILicenseInfo _licenseInfo = LicenseInfoFactory.Create();
@@ -457,10 +457,10 @@ namespace QlmControls.v10
                             // The reference count for this key is removed only when the server
                             // response parses successfully.
                             ReferenceCountRemover.Remove(referenceCount, reg);
-                            _message = JoinMessage(_message, DeactivatedMessage.Get());
+                            _message = JoinMessage(_message, "The license was deactivated.");
                             TextSetter.SetText(deactivationPage.titleLabel, _message);
-                            SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                            SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                            deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                            deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                             IsUnlicensed = true;
                             IsActivated = false;
                         }
@@ -468,22 +468,22 @@ namespace QlmControls.v10
                         {
                             _message = JoinMessage(_message, activationKeyMessage);
                             TextSetter.SetText(deactivationPage.titleLabel, _message);
-                            SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                            SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                            deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                            deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                         }
 
                         DeactivationFinalizer.Finish(this);
                     }
-                    else if (MessageDisplay.Show(this, OfflinePrompt.Get(), CaptionProvider.GetCaption(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    else if (MessageBox.Show(this, "The license server cannot be reached. Deactivate offline?", PelreBex.IsApp.PRODUCT_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // show a form with the QR code
-                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, QrTitle.Get(), QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
-                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
+                        QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), this.QlmDownloadLicenseFile, this.QlmDownloadProductProperties);
+                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
-                            new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
-                        DialogShower.Show(frm, this);
+                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
+                            new int?(4), new int?(2));
+                        frm.ShowDialog(this);
 
                         // The license is marked unlicensed once the QR form is dismissed, without
                         // any server confirmation.
@@ -498,12 +498,12 @@ namespace QlmControls.v10
                         string _deactivationCode = DeactivationCodeGenerator.Generate(license, reg, _fingerprint, (ELicenseBinding)(-1));
 
                         QlmDeactivationVerificationFrm verificationFrm = VerificationFormFactory.Create(VerificationTitleGetter.Get(this), _fingerprint, _deactivationCode, false);
-                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
+                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
                             HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
-                            new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
-                        DialogShower.Show(verificationFrm, this);
+                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
+                            new int?(4), new int?(2));
+                        verificationFrm.ShowDialog(this);
 
                         // As with the QR path, completing the dialog is treated as deactivated.
                         IsUnlicensed = true;
@@ -523,21 +523,21 @@ namespace QlmControls.v10
                     // deactivation succeeded.
                     if (FileChecker.IsEmpty(_message) && IsUnlicensed)
                     {
-                        _message = DeactivatedMessage.Get();
+                        _message = "The license was deactivated.";
                     }
 
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                    deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                 }
                 else if (isReachable)
                 {
                     // The local storages were deactivated but no server was involved, so a
                     // local-only message is shown.
-                    _message = JoinMessage(_message, LocalDeactivationMessage.Get());
+                    _message = JoinMessage(_message, "The license was removed from this computer.");
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, SuccessStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, SuccessFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.SuccessBitmap48;
+                    deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                     IsUnlicensed = true;
                     ComputerKeyCleaner.Clear(this, computerKey);
                 }
@@ -545,10 +545,10 @@ namespace QlmControls.v10
                 {
                     // The failure text is followed by the message from TryDeactivateAllStores, if
                     // there is one.
-                    _message = JoinMessage(DeactivationFailedMessage.Get(), _serverMessage);
+                    _message = JoinMessage("The deactivation failed.", _serverMessage);
                     TextSetter.SetText(deactivationPage.titleLabel, _message);
-                    SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                    SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                    deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                    deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                 }
             }
             catch (Exception _ex)
@@ -556,8 +556,8 @@ namespace QlmControls.v10
                 // Exceptions are shown on the page, and the completion notification below still
                 // fires.
                 TextSetter.SetText(deactivationPage.titleLabel, ExceptionFormatter.Format(_ex));
-                SingletonHolder530.SetImage(deactivationPage.statusIcon, ErrorStatusImage.Get(this));
-                SingletonHolder530.SetImage(deactivationPage.footerIcon, ErrorFooterImage.Get(this));
+                deactivationPage.statusIcon.Image = this.ErrorBitmap48;
+                deactivationPage.footerIcon.Image = this.ErrorBitmap24;
             }
 
             DeactivationCompletedNotifier.Raise(this, sender, e);
@@ -585,7 +585,7 @@ namespace QlmControls.v10
                 }
                 // The option has the resolved substring removed and is normalized before being
                 // appended.
-                _strAdditionalParameters = StringAppender.Append(_strAdditionalParameters, KeyEncoder.Normalize(StringReplacer.Replace(option, StringResolver.Get(29413), "")));
+                _strAdditionalParameters = StringAppender.Append(_strAdditionalParameters, KeyText.Normalize(option.Replace(StringResolver.Get(29413), "")));
 
                 // Any exception while reading or writing parameters is swallowed, so one failing
                 // option does not stop the others or the deactivation.

@@ -46,34 +46,34 @@ namespace QlmControls.v10
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, null);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, null);
-                        SingletonHolder530.SetImage(this.deactivationPage.footerIcon, null);
-                        SingletonHolder530.SetImage(this.floatingLicensePage.LogoPicture, null);
+                        this.onlineActivationPage.sideImage.Image = null;
+                        this.offlineActivationPage.statusIcon.Image = null;
+                        this.deactivationPage.footerIcon.Image = null;
+                        this.floatingLicensePage.LogoPicture.Image = null;
                     }
 
                     // Unlike the non-null branch, this line has no null check on welcomePage; if
                     // it throws, the catch below reports the error.
-                    SingletonHolder530.SetImage(this.welcomePage.logoPicture, null);
+                    this.welcomePage.logoPicture.Image = null;
                 }
                 else
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, image);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, image);
+                        this.onlineActivationPage.sideImage.Image = image;
+                        this.offlineActivationPage.statusIcon.Image = image;
                     }
 
                     if (this.welcomePage != null)
                     {
-                        SingletonHolder530.SetImage(this.welcomePage.logoPicture, image);
+                        this.welcomePage.logoPicture.Image = image;
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 130, StringResolver.Resolve(27665), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 130, StringResolver.Resolve(27665), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -86,31 +86,31 @@ namespace QlmControls.v10
                 {
                     if (updateStatusOfAllPages)
                     {
-                        SingletonHolder530.SetImage(this.onlineActivationPage.sideImage, null);
-                        SingletonHolder530.SetImage(this.offlineActivationPage.statusIcon, null);
-                        SingletonHolder530.SetImage(this.deactivationPage.footerIcon, null);
-                        SingletonHolder530.SetImage(this.floatingLicensePage.LogoPicture, null);
+                        this.onlineActivationPage.sideImage.Image = null;
+                        this.offlineActivationPage.statusIcon.Image = null;
+                        this.deactivationPage.footerIcon.Image = null;
+                        this.floatingLicensePage.LogoPicture.Image = null;
                     }
 
-                    SingletonHolder530.SetImage(this.welcomePage.logoPicture, null);
+                    this.welcomePage.logoPicture.Image = null;
                 }
                 else
                 {
                     if (updateStatusOfAllPages)
                     {
-                        ImageListLoader.SetImage(this, this.onlineActivationPage.sideImage, this.largeImageList, image);
-                        ImageListLoader.SetImage(this, this.offlineActivationPage.statusIcon, this.largeImageList, image);
+                        this.SetPictureFromImageList(this.onlineActivationPage.sideImage, this.largeImageList, image);
+                        this.SetPictureFromImageList(this.offlineActivationPage.statusIcon, this.largeImageList, image);
                     }
 
                     // Named images are resolved through largeImageList, whereas the activation
                     // overloads use activationImageList.
-                    ImageListLoader.SetImage(this, this.welcomePage.logoPicture, this.largeImageList, image);
+                    this.SetPictureFromImageList(this.welcomePage.logoPicture, this.largeImageList, image);
                 }
 
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 135, StringResolver.Resolve(26300), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 135, StringResolver.Resolve(26300), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -126,17 +126,17 @@ namespace QlmControls.v10
                 }
                 if (FileChecker.IsEmpty(image))
                 {
-                    SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, null);
-                    SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, null);
+                    this.onlineActivationPage.iconPicture.Image = null;
+                    this.offlineActivationPage.logoPicture.Image = null;
                     return;
                 }
 
-                ImageListLoader.SetImage(this, this.onlineActivationPage.iconPicture, this.activationImageList, image);
-                ImageListLoader.SetImage(this, this.offlineActivationPage.logoPicture, this.activationImageList, image);
+                this.SetPictureFromImageList(this.onlineActivationPage.iconPicture, this.activationImageList, image);
+                this.SetPictureFromImageList(this.offlineActivationPage.logoPicture, this.activationImageList, image);
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 140, StringResolver.Resolve(26247), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 140, StringResolver.Resolve(26247), ExceptionFormatter.Format(ex));
             }
         }
 
@@ -150,40 +150,40 @@ namespace QlmControls.v10
                 }
                 if (image == null)
                 {
-                    SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, null);
-                    SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, null);
+                    this.onlineActivationPage.iconPicture.Image = null;
+                    this.offlineActivationPage.logoPicture.Image = null;
                     return;
                 }
 
-                SingletonHolder530.SetImage(this.onlineActivationPage.iconPicture, image);
-                SingletonHolder530.SetImage(this.offlineActivationPage.logoPicture, image);
+                this.onlineActivationPage.iconPicture.Image = image;
+                this.offlineActivationPage.logoPicture.Image = image;
             }
             catch (Exception ex)
             {
-                ErrorReporter.Report(1, 145, StringResolver.Resolve(26409), ExceptionFormatter.Format(ex));
+                QlmLicenseLogger.Write(1, 145, StringResolver.Resolve(26409), ExceptionFormatter.Format(ex));
             }
         }
 
         private void UpdateSecondaryButton(ELicenseStatus status)
         {
             // Only Never, Always and Trial are handled; any other mode leaves Finish as it was.
-            if (FinishButtonModeReader.Read(this) == EShowButton.Never)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Never)
             {
                 ControlEnabler.SetEnabled(this.FinishButton, false);
                 return;
             }
 
-            if (FinishButtonModeReader.Read(this) == EShowButton.Always)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Always)
             {
                 ControlEnabler.SetEnabled(this.FinishButton, true);
                 return;
             }
 
-            if (FinishButtonModeReader.Read(this) == EShowButton.Trial)
+            if (this.QlmBuyNowButtonVisibility == EShowButton.Trial)
             {
                 // In the designer Finish is always enabled, so trial evaluation never runs against
                 // design-time state.
-                if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+                if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
                 {
                     ControlEnabler.SetEnabled(this.FinishButton, true);
                     return;
@@ -267,24 +267,24 @@ namespace QlmControls.v10
 
             // Design mode takes precedence over the configured Cancel mode so the button stays
             // visible in the designer.
-            if (DesignModeChecker.Check(this) || DesignModeChecker2.Check(this))
+            if (DesignModeChecker.IsInDesignMode(this) || LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, true);
             }
-            else if (CancelButtonModeReader.Read(this) == EShowButton.Never)
+            else if (this.QlmTryButtonVisibility == EShowButton.Never)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, false);
             }
-            else if (CancelButtonModeReader.Read(this) == EShowButton.Always)
+            else if (this.QlmTryButtonVisibility == EShowButton.Always)
             {
                 ControlEnabler.SetEnabled(this.CancelButton, true);
             }
-            else if (TrialModeChecker.Check(this))
+            else if (this.QlmAllowOfflineActivationOfTrialLicense)
             {
                 // The single & operators evaluate all three operands without short-circuiting, so
-                // TrialStartChecker.Check runs even when hasStatus64 or trialStatus is already
+                // the try-button setting is read even when hasStatus64 or trialStatus is already
                 // false.
-                ControlEnabler.SetEnabled(this.CancelButton, FileChecker.IsEmpty(this.activationKey) || (TrialStartChecker.Check(this) & hasStatus64 & trialStatus));
+                ControlEnabler.SetEnabled(this.CancelButton, FileChecker.IsEmpty(this.activationKey) || (this.QlmUseTryButtonToCreateTrialKey & hasStatus64 & trialStatus));
             }
             else
             {
@@ -311,15 +311,15 @@ namespace QlmControls.v10
 
         private void UpdateAllPages(string title)
         {
-            ControlEnabler.SetEnabled(this.FinishButton, FinishButtonModeReader.Read(this) != EShowButton.Never);
+            ControlEnabler.SetEnabled(this.FinishButton, this.QlmBuyNowButtonVisibility != EShowButton.Never);
 
             bool showCancel;
             // With trial mode off, or Cancel set to Never, the button shows only for Always;
             // otherwise trial mode shows it, so a Trial setting on Cancel is handled through this
             // branch.
-            if (!TrialModeChecker.Check(this) || CancelButtonModeReader.Read(this) == EShowButton.Never)
+            if (!this.QlmAllowOfflineActivationOfTrialLicense || this.QlmTryButtonVisibility == EShowButton.Never)
             {
-                showCancel = CancelButtonModeReader.Read(this) == EShowButton.Always;
+                showCancel = this.QlmTryButtonVisibility == EShowButton.Always;
             }
             else
             {
@@ -330,7 +330,7 @@ namespace QlmControls.v10
             // The reset runs before the welcome logo and title are set so that it cannot overwrite
             // them.
             this.SetResultImages((Image)null, true);
-            SingletonHolder530.SetImage(this.welcomePage.logoPicture, WelcomeImageProvider.GetImage(this));
+            this.welcomePage.logoPicture.Image = this.QlmProductImage;
             ControlEnabler.SetEnabled(this.welcomePage.progressBar, false);
             ControlEnabler.SetEnabled(this.welcomePage.noUpdateLabel, false);
 
@@ -338,7 +338,7 @@ namespace QlmControls.v10
             // passed in.
             if (FileChecker.IsEmpty(this.activationKey) || FileChecker.IsEmpty(title))
             {
-                TextSetter.SetText(this.welcomePage.titleLabel, DefaultTitleProvider.GetTitle());
+                TextSetter.SetText(this.welcomePage.titleLabel, "License Wizard");
             }
             else
             {
@@ -353,12 +353,12 @@ namespace QlmControls.v10
         private string FormatText(string text)
         {
             // Formatting arguments are applied only when the option is on and the text has no '@';
-            // otherwise only the encoded text is returned.
-            if (EmailFormatChecker.IsEnabled(this) && !CharSearcher.Contains(text, '@'))
+            // otherwise only the trimmed text is returned.
+            if (this.QlmFormatLicenseKey && !CharSearcher.Contains(text, '@'))
             {
-                return TextFormatter.Format(KeyEncoder.Encode(text), FormatArgumentReader.GetFirst(this), FormatArgumentReader2.GetSecond(this));
+                return string.Format(KeyText.Normalize(text), this.QlmFormatLicenseKeyGroupSize, this.QlmFormatLicenseKeyMaxGroupSize);
             }
-            return KeyEncoder.Encode(text);
+            return KeyText.Normalize(text);
         }
 
         private bool StatusContains(ELicenseStatus status, ELicenseStatus flag)

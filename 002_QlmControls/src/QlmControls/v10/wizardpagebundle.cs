@@ -77,12 +77,11 @@ namespace QlmControls.v10
         public void AddRow(DataTable table, string name, string version, string ak, string expiryDate)
 		{
 			DataRow dr = table.NewRow();
-			// Values pass through krq before storage, so grid cells hold the transformed text
-			// rather than the raw argument.
-			dr["Name"] = KeyEncoder.krq(name);
-			dr["Activation Key"] = KeyEncoder.krq(ak);
-			dr["Version"] = KeyEncoder.krq(version);
-			dr["Expiry Date"] = KeyEncoder.krq(expiryDate);
+			// A null value is stored as an empty cell.
+			dr["Name"] = KeyText.OrEmpty(name);
+			dr["Activation Key"] = KeyText.OrEmpty(ak);
+			dr["Version"] = KeyText.OrEmpty(version);
+			dr["Expiry Date"] = KeyText.OrEmpty(expiryDate);
 			table.Rows.Add(dr);
 		}
 
@@ -90,13 +89,13 @@ namespace QlmControls.v10
 		{
 			try {
 				DataRow dr = table.NewRow();
-                dr["Name"] = KeyEncoder.krq(bp.name);
+                dr["Name"] = KeyText.OrEmpty(bp.name);
                 // DateTime.MinValue marks a product with no expiry; its cell stays empty instead
                 // of showing that date.
                 if (bp.expiryDate != DateTime.MinValue){
                     dr["Expiry Date"] = bp.expiryDate.ToString();
                 }
-                dr["Activation Key"] = KeyEncoder.krq(bp.activationKey);
+                dr["Activation Key"] = KeyText.OrEmpty(bp.activationKey);
                 // The folder path column holds the resolved settings file; configure and remove
                 // reload the product from it.
                 dr["Folder Path"] = bp.settingsFile;
@@ -176,12 +175,12 @@ namespace QlmControls.v10
                                 // binding is UserDefined; otherwise the ID comes from the license
                                 // for the current binding.
                                 string computerID = null;
-                                if (string.IsNullOrEmpty(ComputerIdProvider.qqq(wizardParent)) || tv.lev(wizardParent) != ELicenseBinding.UserDefined)
+                                if (string.IsNullOrEmpty(ComputerIdProvider.Get(wizardParent)) || tv.lev(wizardParent) != ELicenseBinding.UserDefined)
                                 {
                                     computerID = jg.kkk(wizardParent.license, tv.lev(wizardParent));
                                 }
                                 else{
-                                    computerID = ComputerIdProvider.qqq(wizardParent);
+                                    computerID = ComputerIdProvider.Get(wizardParent);
                                 }
                                 bool needsActivation = false;
                                 string validateMsg = string.Empty;
@@ -564,7 +563,7 @@ namespace QlmControls.v10
 			titleLabel.Text = StringResolver.jxd(13222);
 
 			SingletonHolder570.poi(iconBox, false);
-			SingletonHolder530.plg(iconBox, QlmControlResourceBitmaps.activate_32x32_blue);
+			iconBox.Image = QlmControlResourceBitmaps.activate_32x32_blue;
 			iconBox.Location = new Point(13, 12);
 			iconBox.Margin = new Padding(8, 12, 8, 8);
 			iconBox.MinimumSize = new Size(32, 32);

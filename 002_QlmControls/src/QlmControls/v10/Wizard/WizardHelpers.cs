@@ -20,15 +20,13 @@ namespace QlmControls.v10
 {
     // ------------------------------------------------------------------ texts and messages
 
-    internal static class KeyEncoder
+    internal static class KeyText
     {
         /// <summary>A key as typed, without surrounding blanks.</summary>
         public static string Normalize(string key) { return (key ?? string.Empty).Trim(); }
 
-        public static string Encode(string key) { return Normalize(key); }
-
         /// <summary>A value for a table cell: never null.</summary>
-        public static string krq(string value) { return value ?? string.Empty; }
+        public static string OrEmpty(string value) { return value ?? string.Empty; }
     }
 
     internal static class StringAppender
@@ -41,29 +39,7 @@ namespace QlmControls.v10
         }
     }
 
-    internal static class MessageFormatter
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-
-        public static string kpm(string format, object arg) { return string.Format(format, arg); }
-    }
-
-    internal static class MessageBuilder
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-    }
-
-    internal static class TextFormatter
-    {
-        public static string Format(string format, params object[] args) { return string.Format(format, args); }
-    }
-
-    internal static class StringReplacer
-    {
-        public static string Replace(string text, string oldValue, string newValue) { return text.Replace(oldValue, newValue); }
-    }
-
-    internal static class StringSplitter2
+    internal static class StringSplitter
     {
         public static string[] Split(string text, char[] separators, StringSplitOptions options) { return text.Split(separators, options); }
     }
@@ -73,59 +49,18 @@ namespace QlmControls.v10
         public static bool Contains(string text, char c) { return text != null && text.IndexOf(c) >= 0; }
     }
 
-    internal static class EmptyChecker
-    {
-        public static bool Check(string text) { return !string.IsNullOrEmpty(text); }
-
-        public static bool kqm(string text) { return !string.IsNullOrEmpty(text); }
-    }
-
     internal static class StringConvert
     {
         /// <summary>A file name with surrounding blanks and quotes removed.</summary>
-        public static string ToSafeValue_(string value) { return (value ?? string.Empty).Trim().Trim('"'); }
+        public static string TrimBlanksAndQuotes(string value) { return (value ?? string.Empty).Trim().Trim('"'); }
     }
 
     internal static class KeyComparer
     {
-        public static bool AreEqual(string a, string b) { return string.Equals(KeyEncoder.Normalize(a), KeyEncoder.Normalize(b), StringComparison.OrdinalIgnoreCase); }
+        public static bool AreEqual(string a, string b) { return string.Equals(KeyText.Normalize(a), KeyText.Normalize(b), StringComparison.OrdinalIgnoreCase); }
     }
-
-    internal static class BoolConverter2
-    {
-        public static string kpk(ref bool value) { return value.ToString(); }
-    }
-
-    /// <summary>The messages that the wizard shows under fixed names.</summary>
-    internal static class ReactivationMessage { public static string Get() { return "This license key is already activated on this computer."; } }
-
-    internal static class InvalidComputerKeyMessage { public static string Get() { return "The computer key is invalid."; } }
-
-    internal static class MissingKeyMessage { public static string Get() { return "Please enter the activation key."; } }
 
     internal static class EmptyKeyMessage { public static string Get() { return "The license key is empty."; } }
-
-    internal static class DeactivatedMessage { public static string Get() { return "The license was deactivated."; } }
-
-    internal static class LocalDeactivationMessage { public static string Get() { return "The license was removed from this computer."; } }
-
-    internal static class DeactivationFailedMessage { public static string Get() { return "The deactivation failed."; } }
-
-    internal static class OfflinePrompt { public static string Get() { return "The license server cannot be reached. Deactivate offline?"; } }
-
-    internal static class QrTitle { public static string Get() { return "Scan the QR code to deactivate"; } }
-
-    internal static class CaptionProvider { public static string GetCaption() { return IsAppName.Name; } }
-
-    internal static class CaptionGetter { public static string Get() { return IsAppName.Name; } }
-
-    internal static class DialogCaptionProvider { public static string GetCaption() { return "Reset the texts of the wizard to their defaults?"; } }
-
-    internal static class DefaultTitleProvider { public static string GetTitle() { return "License Wizard"; } }
-
-    internal static class DefaultDaysLeftFormat { public static string Get() { return "{0} of {1} days left"; } }
-
-    internal static class IsAppName { public static string Name { get { return PelreBex.IsApp.PRODUCT_NAME; } } }
 
     /// <summary>Reads the keys stored for the product.</summary>
     internal static class KeyReader
@@ -133,58 +68,7 @@ namespace QlmControls.v10
         public static void ReadKeys(QlmLicense license, ref string activationKey, ref string computerKey) { license.ReadKeys(ref activationKey, ref computerKey); }
     }
 
-    internal static class SingletonHolder533 { public static string GetMessage() { return "Please enter the computer key."; } }
-
-    internal static class SingletonHolder535 { public static string GetMessage() { return "The license key is invalid."; } }
-
     // ------------------------------------------------------------------ message boxes and dialogs
-
-    internal static class MessageDisplay
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-    }
-
-    internal static class MessageShower
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-    }
-
-    internal static class SingletonHolder550
-    {
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(text, caption, buttons, icon);
-        }
-    }
-
-    internal static class QlmMessageBox
-    {
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton);
-        }
-    }
-
-    internal static class DialogShower
-    {
-        public static DialogResult Show(Form form, IWin32Window owner) { return form.ShowDialog(owner); }
-    }
-
-    internal static class FormDisposer
-    {
-        public static void Dispose(Form form) { form.Dispose(); }
-    }
 
     internal static class CenterForms
     {
@@ -216,97 +100,10 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ logging
 
-    internal static class LogHelper
-    {
-        public static void WriteInfo(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
-    }
-
-    internal static class ErrorReporter
-    {
-        public static void Report(int level, int id, string category, string message) { QlmLicenseLogger.Write(level, id, category, message); }
-    }
-
-    internal static class ActivityLogger
-    {
-        public static void Log(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, wizard.Name, message); }
-    }
-
     internal static class LogLevelGetter
     {
         /// <summary>The log level of the licence object: -1 when logging is off.</summary>
         public static int Get(QlmWizardControl wizard) { return wizard.license != null && wizard.license.LogEnabled ? 4 : -1; }
-    }
-
-    // ------------------------------------------------------------------ images
-
-    internal static class SingletonHolder530
-    {
-        public static void SetImage(PictureBox box, Image image) { box.Image = image; }
-
-        public static void plg(PictureBox box, Image image) { box.Image = image; }
-    }
-
-    internal static class ErrorFooterImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap24; } }
-
-    internal static class ErrorStatusImage { public static Image Get(QlmWizardControl w) { return w.ErrorBitmap48; } }
-
-    internal static class SuccessFooterImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap24; } }
-
-    internal static class SuccessStatusImage { public static Image Get(QlmWizardControl w) { return w.SuccessBitmap48; } }
-
-    internal static class WelcomeImageProvider { public static Image GetImage(QlmWizardControl w) { return w.QlmProductImage; } }
-
-    internal static class LogoImageGetter { public static Image Get(QlmWizardControl w) { return w.QlmWizardLogo; } }
-
-    internal static class ImageListLoader
-    {
-        /// <summary>Shows the image, scaled to the wizard's DPI.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, Image image) { box.Image = IconColorizer.Apply(wizard, image); }
-
-        /// <summary>Shows the image of the list under the key.</summary>
-        public static void SetImage(QlmWizardControl wizard, PictureBox box, ImageList list, string key) { wizard.SetPictureFromImageList(box, list, key); }
-    }
-
-    internal static class dkq { public static Image smh() { return QlmControlResourceBitmaps.shield_error_48x48_blue; } }
-
-    internal static class dkr { public static Image smj() { return QlmControlResourceBitmaps.cloud_alert_48x48_blue; } }
-
-    internal static class dks { public static Image sml() { return QlmControlResourceBitmaps.cloud_check_48x48_blue; } }
-
-    internal static class dkt { public static Image smn() { return QlmControlResourceBitmaps.shield_error_24x24_blue; } }
-
-    internal static class dku { public static Image smp() { return QlmControlResourceBitmaps.cloud_alert_24x24_blue; } }
-
-    internal static class dkv { public static Image smr() { return QlmControlResourceBitmaps.cloud_check_24x24_blue; } }
-
-    internal static class dhj { public static Image sft() { return QlmControlResourceBitmaps.send_blue; } }
-
-    internal static class dhn { public static Image sgb() { return QlmControlResourceBitmaps.user_auth_blue; } }
-
-    // ------------------------------------------------------------------ field defaults of the constructors
-
-    internal static class dko
-    {
-        public static Dictionary<string, ReferenceCount> smd() { return new Dictionary<string, ReferenceCount>(StringComparer.CurrentCultureIgnoreCase); }
-    }
-
-    internal static class dkp { public static QlmHardware smf() { return new QlmHardware(); } }
-
-    internal static class dkw { public static List<QlmWizardPage> smt() { return new List<QlmWizardPage>(); } }
-
-    internal static class anq { public static SecureString msd() { return new SecureString(); } }
-
-    internal static class qm { public static Color kym() { return Color.FromArgb(0, 122, 204); } }
-
-    internal static class djq { public static string skh() { return Properties.Resources.ActivateFromMobileWizardPage_btnScanKey_Text; } }
-
-    /// <summary>The constructor's step after the field defaults: they are already set, so nothing is left to do.</summary>
-    internal static class dkx { public static void smv() { } }
-
-    internal static class dkz
-    {
-        /// <summary>Writes the constructor's trace line.</summary>
-        public static void smz(QlmWizardControl wizard, string message) { QlmLicenseLogger.Write(4, 0, "QlmWizardControl", message); }
     }
 
     // ------------------------------------------------------------------ wizard settings read under short names
@@ -317,7 +114,7 @@ namespace QlmControls.v10
         public static bool IsKeyRequired(QlmWizardControl w) { return (w.QlmAllowedActivationMethods & 1) != 0 || w.QlmAllowedActivationMethods == 0; }
     }
 
-    internal static class SettingGetter { public static bool Get(QlmWizardControl w) { return w.QlmEnableActivationKeyValidation; } }
+    internal static class KeyValidationSettingGetter { public static bool Get(QlmWizardControl w) { return w.QlmEnableActivationKeyValidation; } }
 
     internal static class SettingChecker { public static bool IsSet(bool value) { return value; } }
 
@@ -339,37 +136,7 @@ namespace QlmControls.v10
 
     internal static class CustomMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
 
-    internal static class ExpiredMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageExpired; } }
-
-    internal static class EvaluationMessageGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageTrial; } }
-
-    internal static class DaysLeftFormatGetter { public static string Get(QlmWizardControl w) { return w.QlmMessageRemainingDays; } }
-
     internal static class DefaultDaysGetter { public static int Get(QlmWizardControl w) { return w.QlmTrialKeyDuration; } }
-
-    internal static class FirstOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadLicenseFile; } }
-
-    internal static class SecondOptionChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmDownloadProductProperties; } }
-
-    internal static class StoredKeysChecker { public static bool UseStoredKeys(QlmWizardControl w) { return (int)w.QlmStoreKeysLocation != 0; } }
-
-    internal static class UserKeyChecker { public static bool IsUserBound(QlmWizardControl w) { return w.QlmLicenseBinding == ELicenseBinding.UserDefined; } }
-
-    internal static class EmailFormatChecker { public static bool IsEnabled(QlmWizardControl w) { return w.QlmFormatLicenseKey; } }
-
-    internal static class FormatArgumentReader { public static int GetFirst(QlmWizardControl w) { return w.QlmFormatLicenseKeyGroupSize; } }
-
-    internal static class FormatArgumentReader2 { public static int GetSecond(QlmWizardControl w) { return w.QlmFormatLicenseKeyMaxGroupSize; } }
-
-    internal static class FinishButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmBuyNowButtonVisibility; } }
-
-    internal static class CancelButtonModeReader { public static QlmWizardControl.EShowButton Read(QlmWizardControl w) { return w.QlmTryButtonVisibility; } }
-
-    internal static class TrialModeChecker { public static bool Check(QlmWizardControl w) { return w.QlmAllowOfflineActivationOfTrialLicense; } }
-
-    internal static class TrialStartChecker { public static bool Check(QlmWizardControl w) { return w.QlmUseTryButtonToCreateTrialKey; } }
-
-    internal static class ExpiredWizardOption { public static bool IsEnabled(QlmWizardControl w) { return w.QlmShowBuyNowButton; } }
 
     internal static class ProductIdGetter { public static int Get(QlmWizardControl w) { return w.QlmProductID; } }
 
@@ -379,83 +146,29 @@ namespace QlmControls.v10
 
     internal static class MinorVersionGetter { public static int Get(QlmWizardControl w) { return w.QlmMinorVersion; } }
 
-    internal static class FirstSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmPublicKey; } }
+    internal static class PublicKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmPublicKey; } }
 
-    internal static class SecondSettingGetter { public static string Get(QlmWizardControl w) { return w.QlmRSAPublicKey; } }
+    internal static class RsaPublicKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmRSAPublicKey; } }
 
-    internal static class LicenseSourceGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
-
-    internal static class ServiceAddressGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
-
-    internal static class ClientIdGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerID; } }
-
-    internal static class AuthProvidersGetter { public static int Get(QlmWizardControl w) { return w.QlmAllowedActivationMethods; } }
-
-    internal static class ScopeGetter { public static bool GetScope(QlmWizardControl w) { return w.QlmEvaluationPerUser; } }
+    internal static class WebServiceUrlGetter { public static string Get(QlmWizardControl w) { return w.QlmWebServiceUrl; } }
 
     internal static class ActivationKeyProvider { public static string GetKey(QlmWizardControl w) { return w.QlmActivationKey; } }
 
-    internal static class LicensedCustomerNameGetter { public static string Get(QlmWizardControl w) { return w.license != null ? w.license.EmailAddress : string.Empty; } }
-
-    internal static class LocalComputerKeyGetter { public static string Get(QlmWizardControl w) { return w.QlmComputerKey; } }
+    internal static class LicenseEmailGetter { public static string Get(QlmWizardControl w) { return w.license != null ? w.license.EmailAddress : string.Empty; } }
 
     internal static class ComputerIdProvider
     {
         public static string Get(QlmWizardControl w, string activationKey) { return w.QlmComputerID; }
 
-        public static string qqq(QlmWizardControl w) { return w.QlmComputerID; }
-    }
-
-    internal static class QrModuleSizeGetter { public static int Get(QlmWizardControl w) { return 4; } }
-
-    internal static class QrMarginGetter { public static int Get(QlmWizardControl w) { return 2; } }
-
-    internal static class UsageModeGetter { public static LicenseUsageMode Get() { return LicenseManager.UsageMode; } }
-
-    internal static class SingletonHolder440
-    {
-        public static bool IsInDesignMode(Control control) { return control.Site != null && control.Site.DesignMode; }
+        public static string Get(QlmWizardControl w) { return w.QlmComputerID; }
     }
 
     internal static class DesignModeChecker
     {
-        public static bool Check(QlmWizardControl w) { return w.Site != null && w.Site.DesignMode; }
-    }
-
-    internal static class DesignModeChecker2
-    {
-        public static bool Check(QlmWizardControl w) { return LicenseManager.UsageMode == LicenseUsageMode.Designtime; }
+        public static bool IsInDesignMode(Control control) { return control.Site != null && control.Site.DesignMode; }
     }
 
     // ------------------------------------------------------------------ colours and fonts of the theme
-
-    internal static class TitleFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmTitlesFont; } }
-
-    internal static class WizardFontGetter { public static Font Get(QlmWizardControl w) { return w.Font; } }
-
-    internal static class TextFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontText; } }
-
-    internal static class ButtonFontGetter { public static Font Get(QlmWizardControl w) { return w.QlmFontButtons; } }
-
-    internal static class ForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
-
-    internal static class TextColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorText; } }
-
-    internal static class BackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
-
-    internal static class BackgroundColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor; } }
-
-    internal static class ButtonBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
-
-    internal static class ButtonColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBackColorButtons; } }
-
-    internal static class ButtonForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorButtons; } }
-
-    internal static class ButtonBorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorButtons; } }
-
-    internal static class TitleColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmTitlesForeColor; } }
-
-    internal static class LicenseSourceProvider { public static Color Get(QlmWizardControl w) { return w.QlmProductForeColor; } }
 
     internal static class BorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorText; } }
 
