@@ -478,10 +478,10 @@ namespace QlmControls.v10
                     {
                         // show a form with the QR code
                         QlmScanQrCodeFrm frm = QrFormFactory.Create(this, QrTitle.Get(), QrUrlBuilder.Build(this), StringResolver.Get(31919), FirstOptionChecker.IsEnabled(this), SecondOptionChecker.IsEnabled(this));
-                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
-                            HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
+                        FormStyler.Apply(frm, this.QlmWizardTitleIcon, WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
+                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), this.QlmBorderColorText,
+                            this.QlmHoverColor, this.QlmGlowColor, this.QlmHoverBackColorButtons, this.QlmFormHeaderBackColor, this.QlmFormHeaderForeColor,
+                            this.QlmFormLeftPanelColor, this.QlmFormFooterColor, LogoImageGetter.Get(this), new Color?(this.QlmFormBackColor2),
                             new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
                         DialogShower.Show(frm, this);
 
@@ -498,10 +498,10 @@ namespace QlmControls.v10
                         string _deactivationCode = DeactivationCodeGenerator.Generate(license, reg, _fingerprint, (ELicenseBinding)(-1));
 
                         QlmDeactivationVerificationFrm verificationFrm = VerificationFormFactory.Create(VerificationTitleGetter.Get(this), _fingerprint, _deactivationCode, false);
-                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
-                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), BorderColorGetter.Get(this),
-                            HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), LogoImageGetter.Get(this), new Color?(ProductLicenseProvider.Get(this)),
+                        FormStyler.Apply(verificationFrm, this.QlmWizardTitleIcon, WizardFontGetter.Get(this), TitleFontGetter.Get(this), ForeColorGetter.Get(this), BackColorGetter.Get(this),
+                            ButtonBackColorGetter.Get(this), ButtonForeColorGetter.Get(this), TitleColorGetter.Get(this), LicenseSourceProvider.Get(this), this.QlmBorderColorText,
+                            this.QlmHoverColor, this.QlmGlowColor, this.QlmHoverBackColorButtons, this.QlmFormHeaderBackColor, this.QlmFormHeaderForeColor,
+                            this.QlmFormLeftPanelColor, this.QlmFormFooterColor, LogoImageGetter.Get(this), new Color?(this.QlmFormBackColor2),
                             new int?(QrModuleSizeGetter.Get(this)), new int?(QrMarginGetter.Get(this)));
                         DialogShower.Show(verificationFrm, this);
 

@@ -13,7 +13,7 @@ namespace QlmControls.v10
             // The value is read back from a single welcome-page label, so it reflects the setter
             // only while the welcome page exists. Without that page, the default colour is
             // returned instead of the last value set.
-            get => (welcomePage == null) ? DefaultColorProvider.GetDefaultForeColor() : ColorReader.GetForeColor(welcomePage.noUpdateLabel);
+            get => (welcomePage == null) ? DefaultColorProvider.GetDefaultForeColor() : welcomePage.noUpdateLabel.ForeColor;
             set
             {
                 try
@@ -190,15 +190,15 @@ namespace QlmControls.v10
 
         /// <summary>
         /// This property is hidden from the property grid and is not serialized by the designer, so
-        /// it is set only at run time. Both accessors delegate entirely to external helpers.
+        /// it is set only at run time. Both accessors pass through to FinishButtonHoverColor.
         /// </summary>
         [DefaultValue(typeof(Color), "255,173,216,255")]
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Color QlmHoverColorButtons
         {
-            get { return HoverColorGetter.GetHoverColor(this); }
-            set { HoverColorSetter.SetHoverColor(this, value); }
+            get { return this.FinishButtonHoverColor; }
+            set { this.FinishButtonHoverColor = value; }
         }
         /// <summary>
         /// This property is not browsable, but unlike QlmHoverColorButtons it is still serialized
@@ -210,8 +210,8 @@ namespace QlmControls.v10
         [Browsable(false)]
         public Color QlmHoverBackColorButtons
         {
-            get { return HoverBackColorGetter.GetHoverBackColor(this); }
-            set { HoverBackColorSetter.SetHoverBackColor(this, value); }
+            get { return this.FinishButtonHoverBackColor; }
+            set { this.FinishButtonHoverBackColor = value; }
         }
 
         [Category("1. QLM License Wizard - GUI Properties")]
@@ -221,7 +221,7 @@ namespace QlmControls.v10
         {
             // The reported hover colour is the Finish button's, so the getter reflects the setter
             // only when that button was updated.
-            get { return ControlHoverColorGetter.GetHoverColor(FinishButton); }
+            get { return FinishButton.HoverBackColor; }
             set
             {
                 try
@@ -291,8 +291,8 @@ namespace QlmControls.v10
         [Browsable(false)]
         public Color QlmHoverForeColorButtons
         {
-            get { return HoverForeColorButtonsGetter.GetHoverForeColorButtons(this); }
-            set { HoverForeColorButtonsSetter.SetHoverForeColorButtons(this, value); }
+            get { return this.FinishButtonHoverForeColor; }
+            set { this.FinishButtonHoverForeColor = value; }
         }
 
         [Category("1. QLM License Wizard - GUI Properties")]
@@ -301,7 +301,7 @@ namespace QlmControls.v10
         public Color QlmHoverForeColor
         {
             // Like QlmHoverColor, this reads back only the Finish button's hover foreground.
-            get { return ControlHoverForeColorGetter.GetHoverForeColor(FinishButton); }
+            get { return FinishButton.HoverForeColor; }
             set
             {
                 try

@@ -267,12 +267,12 @@ namespace QlmControls.v10
             }
 
             QlmBundleProductInfo productInfo = BundleProductInfoFactory.Create(bundleProductInfo, true);
-            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+            StyleApplier.Apply(productInfo, this.QlmWizardTitleIcon, TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), this.QlmHoverColor,
+                ButtonBorderColorGetter.Get(this), this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                 TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
-                ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
             LicenseDetailsDisplay.Show(productInfo);
         }
 
@@ -318,12 +318,12 @@ namespace QlmControls.v10
                 && !(FileChecker.IsEmpty(accessToken) && FileChecker.IsEmpty(refreshToken) && FileChecker.IsEmpty(oAuthCode)))
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                StyleApplier.Apply(frm, this.QlmWizardTitleIcon, TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                    this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), this.QlmHoverColor,
+                    ButtonBorderColorGetter.Get(this), this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                     TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
-                    ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                    this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
                 AccessTokenSetter.Set(frm, accessToken);
                 AuthFormTextSetter.Set(frm, StringResolver.Get(31634));
                 RefreshTokenSetter.Set(frm, refreshToken);
@@ -346,12 +346,12 @@ namespace QlmControls.v10
             else if (FlagTester.IsSet(AuthProvidersGetter.Get(this), 2) && FlagTester.IsSet(AuthProvidersGetter.Get(this), 4))
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, ServiceAddressGetter.Get(this), email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                    ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                StyleApplier.Apply(frm, this.QlmWizardTitleIcon, TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                    this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                    ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), this.QlmHoverColor,
+                    ButtonBorderColorGetter.Get(this), this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                     TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
-                    null, BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                    null, this.BorderWidth, this.QlmFormCurvature);
                 // The same cancel rule applies here. This dialog gets no product license in its
                 // styling and is not pre-filled with stored credentials.
                 if (DialogShower.Show(frm, this) == DialogResult.Cancel)
@@ -372,12 +372,12 @@ namespace QlmControls.v10
                 if (AuthorizationCodeRequester.Request(license, responseMessage, ref info, ref response))
                 {
                     QlmAuthorizationCodeFrm frm2 = AuthorizationCodeFormFactory.Create(response);
-                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                        BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                        ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                        ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    StyleApplier.Apply(frm2, this.QlmWizardTitleIcon, TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                        this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                        ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), this.QlmHoverColor,
+                        ButtonBorderColorGetter.Get(this), this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                         TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
-                        ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                        this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
                     if (DialogShower.Show(frm2, this) == DialogResult.OK)
                     {
                         authToken = AuthorizationCodeGetter.Get(frm2);
@@ -418,12 +418,12 @@ namespace QlmControls.v10
         {
             bool result = false;
             QlmUserPwdFrm frm = UserPasswordFormFactory.Create(userName);
-            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), HoverColorGetter.Get(this),
-                ButtonBorderColorGetter.Get(this), HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+            StyleApplier.Apply(frm, this.QlmWizardTitleIcon, TextColorGetter.Get(this), BackgroundColorGetter.Get(this),
+                this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                ButtonColorGetter.Get(this), LicenseSourceProvider.Get(this), ButtonBackColorGetter.Get(this), this.QlmHoverColor,
+                ButtonBorderColorGetter.Get(this), this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                 TitleFontGetter.Get(this), TextFontGetter.Get(this), ButtonFontGetter.Get(this),
-                ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
             // The license is activated only when the dialog is confirmed. Cancel returns false,
             // just as a failed activation does.
             if (DialogShower.Show(frm, this) == DialogResult.OK)
