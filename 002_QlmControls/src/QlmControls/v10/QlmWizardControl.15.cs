@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -59,11 +60,11 @@ namespace QlmControls.v10
                     // The links on the offline page use the same colour as plain text.
                     // QlmHoverForeColor later sets these same links again, so whichever property
                     // is set last decides their colour.
-                    LinkColorSetter.SetLinkColor(offlineActivationPage.helpLink, value);
-                    LinkColorSetter.SetLinkColor(offlineActivationPage.purchaseLink, value);
+                    offlineActivationPage.helpLink.ActiveLinkColor = value;
+                    offlineActivationPage.purchaseLink.ActiveLinkColor = value;
 
                     // The refresh runs only when every assignment above has succeeded.
-                    ControlRefresher2.Refresh(this);
+                    this.Refresh();
                 }
                 catch
                 {
@@ -90,38 +91,38 @@ namespace QlmControls.v10
                     // The third argument is each button's base radius. The value 25 keeps
                     // rectangular action buttons at the requested radius, 60 enlarges it for the
                     // round activation-method buttons, and 16 reduces it for the smaller buttons.
-                    RadiusApplier.Apply(FinishButton, value, 25);
-                    RadiusApplier.Apply(CancelButton, value, 25);
-                    RadiusApplier.Apply(NextButton, value, 25);
-                    RadiusApplier.Apply(BackButton, value, 25);
+                    FinishButton.BorderRadius = Math.Min(value, 25);
+                    CancelButton.BorderRadius = Math.Min(value, 25);
+                    NextButton.BorderRadius = Math.Min(value, 25);
+                    BackButton.BorderRadius = Math.Min(value, 25);
 
                     // The welcome page is the only page checked for null here. If any other page
                     // is null, the exception is swallowed, the remaining buttons keep their old
                     // radius, and the control is not refreshed.
                     if (welcomePage != null)
                     {
-                        RadiusApplier.Apply(welcomePage.nextButton, value, 60);
-                        RadiusApplier.Apply(welcomePage.finishButton, value, 60);
+                        welcomePage.nextButton.BorderRadius = Math.Min(value, 60);
+                        welcomePage.finishButton.BorderRadius = Math.Min(value, 60);
                     }
-                    RadiusApplier.Apply(activationMethodPage.buttonOnline, value, 60);
-                    RadiusApplier.Apply(activationMethodPage.buttonOffline, value, 60);
-                    RadiusApplier.Apply(onlineActivationPage.activateButton, value, 25);
-                    RadiusApplier.Apply(onlineActivationPage.requestButton, value, 25);
-                    RadiusApplier.Apply(offlineActivationPage.nextButton, value, 25);
-                    RadiusApplier.Apply(offlineActivationPage.actionButton, value, 16);
-                    RadiusApplier.Apply(floatingLicensePage.ChooseDatabaseButton, value, 16);
-                    RadiusApplier.Apply(floatingLicensePage.TestConnectionButton, value, 25);
-                    RadiusApplier.Apply(deactivationPage.secondaryButton, value, 25);
-                    RadiusApplier.Apply(deactivationPage.primaryButton, value, 25);
-                    RadiusApplier.Apply(registerUserPage.SupportButton, value, 25);
-                    RadiusApplier.Apply(registerUserPage.TrialButton, value, 25);
-                    RadiusApplier.Apply(privacyPolicyPage.acceptButton, value, 25);
-                    RadiusApplier.Apply(privacyPolicyPage.policyButton, value, 25);
-                    RadiusApplier.Apply(eulaPage.ActionButton, value, 25);
+                    activationMethodPage.buttonOnline.BorderRadius = Math.Min(value, 60);
+                    activationMethodPage.buttonOffline.BorderRadius = Math.Min(value, 60);
+                    onlineActivationPage.activateButton.BorderRadius = Math.Min(value, 25);
+                    onlineActivationPage.requestButton.BorderRadius = Math.Min(value, 25);
+                    offlineActivationPage.nextButton.BorderRadius = Math.Min(value, 25);
+                    offlineActivationPage.actionButton.BorderRadius = Math.Min(value, 16);
+                    floatingLicensePage.ChooseDatabaseButton.BorderRadius = Math.Min(value, 16);
+                    floatingLicensePage.TestConnectionButton.BorderRadius = Math.Min(value, 25);
+                    deactivationPage.secondaryButton.BorderRadius = Math.Min(value, 25);
+                    deactivationPage.primaryButton.BorderRadius = Math.Min(value, 25);
+                    registerUserPage.SupportButton.BorderRadius = Math.Min(value, 25);
+                    registerUserPage.TrialButton.BorderRadius = Math.Min(value, 25);
+                    privacyPolicyPage.acceptButton.BorderRadius = Math.Min(value, 25);
+                    privacyPolicyPage.policyButton.BorderRadius = Math.Min(value, 25);
+                    eulaPage.ActionButton.BorderRadius = Math.Min(value, 25);
 
                     // The control is refreshed once, after every button is updated, so the whole
                     // wizard is redrawn with the new shape in one pass.
-                    ControlRefresher2.Refresh(this);
+                    this.Refresh();
                 }
                 catch
                 {
@@ -143,10 +144,10 @@ namespace QlmControls.v10
             // The divisor 25 matches the base used for ordinary action buttons, so for those
             // buttons the requested radius passes through unchanged.
             double scale = baseRadius / 25d;
-            int scaledRadius = (int)MathRounder.Round(radius * scale);
+            int scaledRadius = (int)Math.Round(radius * scale);
             // A negative requested radius yields a negative scaled value, so it is clamped to zero
             // here.
-            ButtonRadiusRenderer.SetBorderRadius(button, MathMaxHelper.Max(0, scaledRadius));
+            ButtonRadiusRenderer.SetBorderRadius(button, Math.Max(0, scaledRadius));
         }
 
         [Category("1. QLM License Wizard - GUI Properties")]
@@ -180,7 +181,7 @@ namespace QlmControls.v10
                     TextBoxBorderRadiusSetter.SetBorderRadius(offlineActivationPage.codeTextBox, value);
                     TextBoxBorderRadiusSetter.SetBorderRadius(floatingLicensePage.PathTextBox, value);
 
-                    ControlRefresher2.Refresh(this);
+                    this.Refresh();
                 }
                 catch
                 {
@@ -238,8 +239,8 @@ namespace QlmControls.v10
                         // On the welcome page the hover colour also becomes the progress bar's
                         // background and the colour of the background picture, not just a hover
                         // state.
-                        BackgroundSetter.SetBackColor(welcomePage.progressBar, value);
-                        ProgressBarColorSetter.SetColor(welcomePage.backgroundPicture, value);
+                        welcomePage.progressBar.BackColor = value;
+                        welcomePage.backgroundPicture.ForeColor = value;
                     }
                     ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOnline, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOffline, value);
@@ -251,9 +252,9 @@ namespace QlmControls.v10
                     ButtonBackColorSetter.SetBackColor(offlineActivationPage.actionButton, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.ChooseDatabaseButton, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.TestConnectionButton, value);
-                    // The drop-downs take the hover colour through the link-field setter rather
-                    // than the text-field setter.
-                    LinkFieldColorSetter.SetHoverColor(floatingLicensePage.DatabaseTypeDropDown, value);
+                    // The drop-downs take the hover colour as their OnHoverColor rather than
+                    // through the text-field setter.
+                    floatingLicensePage.DatabaseTypeDropDown.OnHoverColor = value;
                     ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.secondaryButton, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.primaryButton, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(registerUserPage.SupportButton, value);
@@ -263,7 +264,7 @@ namespace QlmControls.v10
                     TextFieldColorSetter.SetHoverColor(registerUserPage.ConfirmPasswordBox, value);
                     TextFieldColorSetter.SetHoverColor(registerUserPage.EmailBox, value);
                     TextFieldColorSetter.SetHoverColor(registerUserPage.UserNameBox, value);
-                    LinkFieldColorSetter.SetHoverColor(registerUserPage.CountryDropDown, value);
+                    registerUserPage.CountryDropDown.OnHoverColor = value;
                     TextFieldColorSetter.SetHoverColor(onlineActivationPage.activationKeyBox, value);
                     TextFieldColorSetter.SetHoverColor(offlineActivationPage.keyTextBox, value);
                     TextFieldColorSetter.SetHoverColor(deactivationPage.inputTextBox, value);
@@ -277,7 +278,7 @@ namespace QlmControls.v10
                     ButtonHoverBackColorSetter.SetHoverBackColor(privacyPolicyPage.policyButton, value);
                     ButtonHoverBackColorSetter.SetHoverBackColor(eulaPage.ActionButton, value);
 
-                    ControlRefresher2.Refresh(this);
+                    this.Refresh();
                 }
                 catch
                 {
@@ -329,9 +330,9 @@ namespace QlmControls.v10
                     // The help and purchase links and the EULA link take the hover foreground as
                     // their link colour. This overrides whatever QlmForeColorControls set on the
                     // same links.
-                    LinkLabelColorSetter.SetLinkColor(offlineActivationPage.helpLink, value);
-                    LinkLabelColorSetter.SetLinkColor(offlineActivationPage.purchaseLink, value);
-                    LinkLabelColorSetter.SetLinkColor(linkEULA, value);
+                    offlineActivationPage.helpLink.LinkColor = value;
+                    offlineActivationPage.purchaseLink.LinkColor = value;
+                    linkEULA.LinkColor = value;
 
                     ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.SupportButton, value);
                     ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.TrialButton, value);
@@ -340,7 +341,7 @@ namespace QlmControls.v10
                     ButtonHoverForeColorSetter.SetHoverForeColor(eulaPage.ActionButton, value);
 
                     // As in the other setters, this refresh runs only if no step above has thrown.
-                    ControlRefresher2.Refresh(this);
+                    this.Refresh();
                 }
                 catch
                 {

@@ -45,7 +45,7 @@ namespace QlmControls.v10
 					eulaPage.MessageLabel.Font = value;
 					privacyPolicyPage.titleLabel.Font = value;
 					// The refresh runs only after every label has been assigned.
-					ControlRefresher2.Refresh(this);
+					this.Refresh();
 				}
 				catch { } 
 			}
@@ -149,7 +149,7 @@ namespace QlmControls.v10
 				try
 				{
 					activationMethodPage.labelTitle.ForeColor = value;
-					ControlRefresher2.Refresh(this);
+					this.Refresh();
 				}
 				catch { }
 			}
@@ -170,7 +170,7 @@ namespace QlmControls.v10
 				try
 				{
 					activationMethodPage.labelTitle.Font = value;
-					ControlRefresher2.Refresh(this);
+					this.Refresh();
 				}
 				catch { }
 			}
@@ -212,7 +212,7 @@ namespace QlmControls.v10
 				try
 				{
 					activationMethodPage.labelDescription.ForeColor = value;
-					ControlRefresher2.Refresh(this);
+					this.Refresh();
 				}
 				catch { }
 			}
@@ -233,7 +233,7 @@ namespace QlmControls.v10
 				try
 				{
 					activationMethodPage.labelDescription.Font = value;
-					ControlRefresher2.Refresh(this);
+					this.Refresh();
 				}
 				catch { }
 			}
@@ -275,7 +275,7 @@ namespace QlmControls.v10
 				// The offline page's purchaseLink shows the QR code caption. The page is reset
 				// afterwards so the new text takes effect.
 				offlineActivationPage.purchaseLink.Text = value;
-				PageResetter.Reset(offlineActivationPage);
+				offlineActivationPage.Refresh();
 			}
 		}
 
@@ -514,10 +514,10 @@ namespace QlmControls.v10
 				privacyPolicy = value;
 				if (privacyPolicyPage.policyBrowser != null)
 				{
-					// The browser is enabled before the HTML is written, so the new policy can be
+					// The browser is made visible before the HTML is written, so the new policy can be
 					// shown.
-					ControlEnabler.Apply(privacyPolicyPage.policyBrowser, true);
-					HtmlSetter.Write(privacyPolicyPage.policyBrowser, value);
+					privacyPolicyPage.policyBrowser.Visible = true;
+					privacyPolicyPage.policyBrowser.DocumentText = value ?? string.Empty;
 				}
 			}
 		}
@@ -539,7 +539,7 @@ namespace QlmControls.v10
 				// nothing new until the HTML is written again.
 				if (eulaPage.EulaBrowser != null)
 				{
-					HtmlSetter.Write(eulaPage.EulaBrowser, value);
+					eulaPage.EulaBrowser.DocumentText = value ?? string.Empty;
 				}
 			}
 		}
@@ -560,7 +560,7 @@ namespace QlmControls.v10
 				// hides it and leaves the old text in place.
 				if (TitleLabel != null)
 				{
-					ControlEnabler.Apply(TitleLabel, value);
+					TitleLabel.Visible = value;
 
 					if (value)
 					{
@@ -591,7 +591,7 @@ namespace QlmControls.v10
 				showTryButton = value;
 				// Trial and Always both make the button available here. The refresh that follows
 				// narrows Trial to trial licences only.
-				ControlEnabler.Apply(CancelButton, value != EShowButton.Never);
+				CancelButton.Visible = value != EShowButton.Never;
 				LicenseUiRefresher.Refresh(this);
 			}
 		}
@@ -627,7 +627,7 @@ namespace QlmControls.v10
 				// FinishButton exists only stores the value and skips the refresh.
 				if (FinishButton != null)
 				{
-					ControlEnabler.Apply(FinishButton, value != EShowButton.Never);
+					FinishButton.Visible = value != EShowButton.Never;
 					LicenseUiRefresher.Refresh(this);
 				}
 			}

@@ -57,11 +57,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             {
                 // The maximum is forced to at least 1 first, because a bar with a maximum of 0
                 // would reject any value.
-                if (ProgressMaximumGetter.Get(welcomePage.progressBar) <= 0)
+                if (welcomePage.progressBar.Maximum <= 0)
                 {
                     try
                     {
-                        ProgressMaximumSetter.Set(welcomePage.progressBar, 1);
+                        welcomePage.progressBar.Maximum = 1;
                     }
                     catch
                     {
@@ -70,11 +70,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                 // The maximum is raised to the activation count when needed, so setting the value
                 // below stays within range.
-                if (ProgressMaximumGetter.Get(welcomePage.progressBar) < aNumberOfActivations)
+                if (welcomePage.progressBar.Maximum < aNumberOfActivations)
                 {
                     try
                     {
-                        ProgressMaximumSetter.Set(welcomePage.progressBar, aNumberOfActivations);
+                        welcomePage.progressBar.Maximum = aNumberOfActivations;
                     }
                     catch
                     {
@@ -102,7 +102,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             // A missing welcome page leaves the progress bar untouched.
             if (welcomePage == null) return;
             
-            ProgressMaximumSetter.Set(welcomePage.progressBar, aNumberOfMaxActivations);
+            welcomePage.progressBar.Maximum = aNumberOfMaxActivations;
         }
         catch
         {
@@ -312,7 +312,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             
             LogHelper.WriteInfo(4, 85, QlmConstants.LogCategory, "Check is refresh line");
             if (welcomePage != null)
-                ProgressRefresher.Refresh(welcomePage.progressBar);
+                welcomePage.progressBar.Refresh();
 
             LogHelper.WriteInfo(4, 90, QlmConstants.LogCategory, "Update result");
             StatusResultUpdater.Update(this, aLicenseStatusDescription, aShowActivationOptionsAndTerminateOnCancel);

@@ -19,8 +19,8 @@ namespace QlmControls.v10
                 {
                     TextSetter.SetText(this.onlineActivationPage.statusLabel, text);
                     TextSetter.SetText(this.offlineActivationPage.titleLabel, text);
-                    SingletonHolder531.SetToolTip(this.toolTip, this.onlineActivationPage.iconPicture, text);
-                    SingletonHolder531.SetToolTip(this.toolTip, this.offlineActivationPage.logoPicture, text);
+                    this.toolTip.SetToolTip(this.onlineActivationPage.iconPicture, text);
+                    this.toolTip.SetToolTip(this.offlineActivationPage.logoPicture, text);
                 }
 
                 // welcomePage is checked for null, but the activation pages above are used without

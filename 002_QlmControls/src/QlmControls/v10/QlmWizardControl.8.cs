@@ -442,7 +442,7 @@ namespace QlmControls.v10
             PageSelector.Select(this, currentPage);
             TextSetter.SetText(BackButton, buttonText);
             ControlAnimator.Adjust(this, BackButton, 1d);
-            SingletonHolder570.Apply(BackButton, buttonState);
+            BackButton.Enabled = buttonState;
         }
 
         /// <param name="button">The button control.</param>

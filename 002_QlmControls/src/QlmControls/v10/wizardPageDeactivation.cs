@@ -69,7 +69,7 @@ namespace QlmControls.v10
 				footerIcon.Image = null;
 			}
 
-			PageResetter.Reset(this);
+			this.Refresh();
 		}
 
 		private void secondaryButton_Click(object sender, EventArgs e)
@@ -99,7 +99,7 @@ namespace QlmControls.v10
 
 		private void wizardPageDeactivation_Reset(object sender, EventArgs e)
 		{
-			PageResetter.Reset(this);
+			this.Refresh();
 		}
 
 		public override void PositionControls()
@@ -120,7 +120,7 @@ namespace QlmControls.v10
 
 		private void wizardPageDeactivation_Click(object sender, EventArgs e)
 		{
-			PageResetter.Reset(this);
+			this.Refresh();
 		}
 
 		private void InitializeComponent()
@@ -145,7 +145,7 @@ namespace QlmControls.v10
 			// 
 			// headerIcon
 			// 
-			SingletonHolder570.Apply(this.headerIcon, false);
+			this.headerIcon.Enabled = false;
 			this.headerIcon.Image = HeaderImageSource.Get();
 			this.headerIcon.Location = new Point(13, 12);
 			this.headerIcon.Margin = new Padding(8, 12, 8, 8);
@@ -215,7 +215,7 @@ namespace QlmControls.v10
 			// 
 			this.inputTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			this.inputTextBox.BackColor = ColorDefaults.Foreground();
-			TextFieldColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
+			this.inputTextBox.BorderFocusColor = HighlightColors.Get();
 			BorderColorWriter.Apply(this.inputTextBox, ColorDefaults.Foreground());
 			TextBoxHoverColorSetter.Apply(this.inputTextBox, HighlightColors.Get());
 			TextBoxBorderSizeSetter.Apply(this.inputTextBox, 1);
@@ -238,7 +238,7 @@ namespace QlmControls.v10
 			// 
 			// statusIcon
 			// 
-			SingletonHolder570.Apply(this.statusIcon, false);
+			this.statusIcon.Enabled = false;
 			this.statusIcon.Image = StatusImageSource.Get();
 			this.statusIcon.Location = new Point(526, 160);
 			this.statusIcon.Margin = new Padding(3, 8, 3, 3);
@@ -251,7 +251,7 @@ namespace QlmControls.v10
 			// 
 			// footerIcon
 			// 
-			SingletonHolder570.Apply(this.footerIcon, false);
+			this.footerIcon.Enabled = false;
 			this.footerIcon.Image = FooterImageSource.Get();
 			this.footerIcon.Location = new Point(5, 254);
 			this.footerIcon.Margin = new Padding(0, 20, 0, 3);

@@ -180,7 +180,7 @@ namespace QlmControls.v10
 
         private void wizardPageOnlineActivation_Load(object sender, EventArgs e)
         {
-            PageResetter.performNextFinish(this);
+            this.SetFinishButton();
         }
 
         public override void PositionControls()
@@ -254,7 +254,7 @@ namespace QlmControls.v10
 
         private void wizardPageOnlineActivation_Click(object sender, EventArgs e)
         {
-            PageResetter.performNextFinish(this);
+            this.SetFinishButton();
         }
 
         public override void PostInitialize()
@@ -272,7 +272,7 @@ namespace QlmControls.v10
                 QlmLicenseWizard.setRegularFont(WizardParent, activateButton, 1.2);
             }
 
-            PageResetter.performNextFinish(this);
+            this.SetFinishButton();
         }
 
         private void iconPicture_Click(object sender, EventArgs e)

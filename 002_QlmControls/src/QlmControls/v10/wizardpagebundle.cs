@@ -242,7 +242,7 @@ namespace QlmControls.v10
 
 		private void Page_StateChanged(object sender, EventArgs e)
 		{
-			PageResetter.uah(this);
+			this.SetFinishButton();
 		}
 
 		public override void PositionControls()
@@ -563,7 +563,7 @@ namespace QlmControls.v10
 			titleLabel.TabIndex = 0;
 			titleLabel.Text = StringResolver.jxd(13222);
 
-			SingletonHolder570.poi(iconBox, false);
+			iconBox.Enabled = false;
 			SingletonHolder530.plg(iconBox, fgh.wdw());
 			iconBox.Location = new Point(13, 12);
 			iconBox.Margin = new Padding(8, 12, 8, 8);

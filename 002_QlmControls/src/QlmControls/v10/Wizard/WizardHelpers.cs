@@ -554,30 +554,6 @@ namespace QlmControls.v10
 
     internal static class SingletonHolder520 { public static string GetText(Control c) { return c.Text; } }
 
-    internal static class SingletonHolder531
-    {
-        public static void SetToolTip(ToolTip toolTip, Control control, string text) { toolTip.SetToolTip(control, text); }
-    }
-
-    internal static class SingletonHolder570
-    {
-        public static void Apply(Control c, bool enabled) { c.Enabled = enabled; }
-
-        public static void poi(Control c, bool enabled) { c.Enabled = enabled; }
-    }
-
-    internal static class RadiusApplier
-    {
-        /// <summary>Sets the button's corner radius, never above the given limit.</summary>
-        public static void Apply(QlmButton button, int radius, int limit) { button.BorderRadius = Math.Min(radius, limit); }
-    }
-
-    internal static class ControlRefresher2 { public static void Refresh(Control c) { c.Refresh(); } }
-
-    internal static class MathRounder { public static double Round(double value) { return Math.Round(value); } }
-
-    internal static class MathMaxHelper { public static int Max(int a, int b) { return Math.Max(a, b); } }
-
     internal static class TextBoxBorderRadiusSetter
     {
         public static void SetBorderRadius(Control box, int radius)
@@ -599,54 +575,16 @@ namespace QlmControls.v10
             if (activation != null)
                 activation.HoverColor = color;
         }
-
-        public static void Apply(ActivationTextBox box, Color color) { box.BorderFocusColor = color; }
     }
-
-    internal static class LinkFieldColorSetter
-    {
-        public static void SetHoverColor(QlmCustomComboBox field, Color color) { field.OnHoverColor = color; }
-    }
-
-    internal static class LinkLabelColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.LinkColor = color; } }
-
-    internal static class LinkColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.ActiveLinkColor = color; } }
-
-    internal static class BackgroundSetter { public static void SetBackColor(Control c, Color color) { c.BackColor = color; } }
-
-    internal static class ProgressBarColorSetter { public static void SetColor(Control c, Color color) { c.ForeColor = color; } }
 
     internal static class ControlEnabler
     {
-        public static void Apply(Control c, bool visible) { c.Visible = visible; }
-
         public static void SetEnabled(Control c, bool enabled) { c.Enabled = enabled; }
     }
-
-    internal static class HtmlSetter
-    {
-        public static void Write(WebBrowser browser, string html) { browser.DocumentText = html ?? string.Empty; }
-    }
-
-    internal static class PageResetter
-    {
-        public static void Reset(Control page) { page.Refresh(); }
-
-        /// <summary>Sets the wizard's buttons for the page again.</summary>
-        public static void performNextFinish(QlmWizardPage page) { page.SetFinishButton(); }
-
-        public static void uah(QlmWizardPage page) { page.SetFinishButton(); }
-    }
-
-    internal static class ProgressMaximumGetter { public static int Get(QlmProgressBar bar) { return bar.Maximum; } }
-
-    internal static class ProgressMaximumSetter { public static void Set(QlmProgressBar bar, int value) { bar.Maximum = value; } }
 
     internal static class ProgressValueGetter { public static int Get(QlmProgressBar bar) { return bar.Value; } }
 
     internal static class ProgressValueSetter { public static void Set(QlmProgressBar bar, int value) { bar.Value = Math.Min(value, bar.Maximum); } }
-
-    internal static class ProgressRefresher { public static void Refresh(Control bar) { bar.Refresh(); } }
 
     // ------------------------------------------------------------------ licence object
 
