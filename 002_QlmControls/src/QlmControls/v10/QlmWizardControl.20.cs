@@ -81,7 +81,7 @@ namespace QlmControls.v10
 
 			// Only file databases go through the stored-path and file-existence checks. Other
 			// paths are accepted as given.
-			if (Misc.IsFileDatabase(this, fullPathToKey))
+			if (fullPathToKey.IndexOf('=') < 0)
 			{
 				if (!string.Equals(fullPathToKey, StringResolver.jxd(28912)))
 				{
@@ -147,7 +147,7 @@ namespace QlmControls.v10
 			}
 
 			//Use floating license model
-			if (Misc.IsAccessDatabase(this, fullPathToKey))
+			if (DatabasePath.IsAccessDatabase(this, fullPathToKey))
 			{
 				floatingLicense = QlmFloatingAccess.FloatingLicenseOpen(fullPathToKey, floatingDbPassword, QlmSecureSettings.GetStoredComputerID(this, fullPathToKey), license, computerID);
 			}
@@ -159,7 +159,7 @@ namespace QlmControls.v10
 				{
 					try
 					{
-						QlmSql.CreateFloatingLicenseDatabase(Misc.GetDSNConnectionString(), fullPathToKey);
+						QlmSql.CreateFloatingLicenseDatabase(string.Empty, fullPathToKey);
 						QlmLicenseLogger.Write(4, 185, "QlmWizardControl",
 							String.Format("Created floating license database \"{0}\"", fullPathToKey));
 					}
@@ -283,7 +283,7 @@ namespace QlmControls.v10
 
 				fullPathToKey = QlmSecureSettings.ExpandEnvVars(fullPathToKey);
 
-				if (Misc.IsAccessDatabase(this, fullPathToKey))
+				if (DatabasePath.IsAccessDatabase(this, fullPathToKey))
 				{
 					//Use floating license model
 					floatingLicense = QlmFloatingAccess.FloatingLicenseOpen(fullPathToKey, floatingDbPassword,
@@ -361,7 +361,7 @@ namespace QlmControls.v10
 
 			// File databases choose a name by process bitness: IntPtr.Size is 8 in a 64-bit
 			// process, giving 64.
-			if (Misc.IsFileDatabase(this, path))
+			if (path.IndexOf('=') < 0)
 			{
 				if (IntPtr.Size * 8 == 64)
 				{

@@ -482,7 +482,7 @@ namespace QlmControls.v10
                         if (!string.IsNullOrEmpty(f))
                         {
                             LocaleFiles.Read(f, StringResolver.GetString(23477), ref text);
-                            LocaleFiles.Remove(f);
+                            File.Delete(f);
                         }
                     }
                 }

@@ -237,31 +237,31 @@ namespace QlmControls.v10
             if (!FileChecker.IsEmpty(ActivationKeyProvider.GetKey(this)))
             {
                 bundleProductInfo.activationKey = ActivationKeyProvider.GetKey(this);
-                bundleProductInfo.expiryDate = ExpiryDateGetter.GetExpiryDate(license);
+                bundleProductInfo.expiryDate = license.ExpiryDate;
                 string name = string.Empty;
                 // An explicit licensed customer name takes precedence. Otherwise a name is built
                 // from the customer number and the customer name on the license.
                 if (FileChecker.IsEmpty(LicensedCustomerNameGetter.Get(this)))
                 {
-                    name = MessageBuilder.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
+                    name = MessageBuilder.Format(StringResolver.Get(25983), license.LicOrderId, license.EmailAddress);
                 }
                 else
                 {
                     name = LicensedCustomerNameGetter.Get(this);
                 }
-                bundleProductInfo.name = MessageBuilder.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
+                bundleProductInfo.name = MessageBuilder.Format(StringResolver.Get(25954), license.GetCompanyName(), name);
 
                 // A limit above one is taken from the license itself. Otherwise the bundle license
                 // is validated first and its limit is shown instead.
-                if (LicenseLimitGetter.GetLimit(license) > 1)
+                if (license.NumberOfLicenses > 1)
                 {
-                    bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(license);
+                    bundleProductInfo.numLicenses = license.NumberOfLicenses;
                 }
                 else
                 {
                     qlmBundle = BundleLicenseGetter.GetBundle(license);
                     ClientLicenseValidator.TryValidate(this, qlmBundle, ActivationKeyProvider.GetKey(this), true, true);
-                    bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(qlmBundle);
+                    bundleProductInfo.numLicenses = qlmBundle.NumberOfLicenses;
                 }
                 UserLicenseFiller.Fill(bundleProductInfo, license, ScopeGetter.GetScope(this));
             }

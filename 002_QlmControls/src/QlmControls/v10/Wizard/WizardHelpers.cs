@@ -811,8 +811,6 @@ namespace QlmControls.v10
     internal static class ExpiryDateGetter
     {
         public static DateTime Get(QlmLicense license) { return license.ExpiryDate; }
-
-        public static DateTime GetExpiryDate(QlmLicense license) { return Get(license); }
     }
 
     internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ActivationDate; } }
@@ -907,12 +905,6 @@ namespace QlmControls.v10
             return Enum.TryParse(binding, true, out value) ? value : license.LicenseBinding;
         }
     }
-
-    internal static class CustomerNameGetter { public static string Get(QlmLicense license) { return license.EmailAddress; } }
-
-    internal static class CustomerNumberGetter { public static string Get(QlmLicense license) { return license.LicOrderId; } }
-
-    internal static class CompanyNameGetter { public static string Get(QlmLicense license) { return license.GetCompanyName(); } }
 
     internal static class LicenseInfoReader
     {
@@ -1042,24 +1034,14 @@ namespace QlmControls.v10
             XmlNode node = doc.SelectSingleNode(xpath);
             text = node != null ? node.InnerText : text;
         }
-
-        public static void Remove(string path) { File.Delete(path); }
     }
 
-    internal static class Misc
+    internal static class DatabasePath
     {
         public static bool IsAccessDatabase(QlmWizardControl w, string path)
         {
             string ext = Path.GetExtension(path).ToLowerInvariant();
             return ext == ".mdb" || ext == ".accdb";
         }
-
-        /// <summary>A file database (XML or Access) rather than a server connection string.</summary>
-        public static bool IsFileDatabase(QlmWizardControl w, string path)
-        {
-            return path.IndexOf('=') < 0;
-        }
-
-        public static string GetDSNConnectionString() { return string.Empty; }
     }
 }
