@@ -237,42 +237,42 @@ namespace QlmControls.v10
             if (!FileChecker.IsEmpty(this.QlmActivationKey))
             {
                 bundleProductInfo.activationKey = this.QlmActivationKey;
-                bundleProductInfo.expiryDate = ExpiryDateGetter.GetExpiryDate(license);
+                bundleProductInfo.expiryDate = license.ExpiryDate;
                 string name = string.Empty;
                 // An explicit licensed customer name takes precedence. Otherwise a name is built
                 // from the customer number and the customer name on the license.
                 if (FileChecker.IsEmpty(LicenseEmailGetter.Get(this)))
                 {
-                    name = string.Format(StringResolver.Get(25983), CustomerNumberGetter.Get(license), CustomerNameGetter.Get(license));
+                    name = string.Format(StringResolver.Get(25983), license.LicOrderId, license.EmailAddress);
                 }
                 else
                 {
                     name = LicenseEmailGetter.Get(this);
                 }
-                bundleProductInfo.name = string.Format(StringResolver.Get(25954), CompanyNameGetter.Get(license), name);
+                bundleProductInfo.name = string.Format(StringResolver.Get(25954), license.GetCompanyName(), name);
 
                 // A limit above one is taken from the license itself. Otherwise the bundle license
                 // is validated first and its limit is shown instead.
-                if (LicenseLimitGetter.GetLimit(license) > 1)
+                if (license.NumberOfLicenses > 1)
                 {
-                    bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(license);
+                    bundleProductInfo.numLicenses = license.NumberOfLicenses;
                 }
                 else
                 {
                     qlmBundle = BundleLicenseGetter.GetBundle(license);
                     ClientLicenseValidator.TryValidate(this, qlmBundle, ActivationKeyProvider.GetKey(this), true, true);
-                    bundleProductInfo.numLicenses = LicenseLimitGetter.GetLimit(qlmBundle);
+                    bundleProductInfo.numLicenses = qlmBundle.NumberOfLicenses;
                 }
                 UserLicenseFiller.Fill(bundleProductInfo, license, this.QlmEvaluationPerUser);
             }
 
             QlmBundleProductInfo productInfo = new QlmBundleProductInfo(bundleProductInfo, true);
-            StyleApplier.Apply(productInfo, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
-                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+            StyleApplier.Apply(productInfo, this.QlmWizardTitleIcon, this.QlmForeColorText, this.QlmFormBackColor,
+                this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, this.QlmHoverColor,
+                this.QlmBorderColorButtons, this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                 this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
-                ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
             productInfo.ShowDialog();
         }
 
@@ -318,12 +318,12 @@ namespace QlmControls.v10
                 && !(FileChecker.IsEmpty(accessToken) && FileChecker.IsEmpty(refreshToken) && FileChecker.IsEmpty(oAuthCode)))
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
-                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                StyleApplier.Apply(frm, this.QlmWizardTitleIcon, this.QlmForeColorText, this.QlmFormBackColor,
+                    this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, this.QlmHoverColor,
+                    this.QlmBorderColorButtons, this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                     this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
-                    ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                    this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
                 AccessTokenSetter.Set(frm, accessToken);
                 AuthFormTextSetter.Set(frm, StringResolver.Get(31634));
                 RefreshTokenSetter.Set(frm, refreshToken);
@@ -346,12 +346,12 @@ namespace QlmControls.v10
             else if (FlagTester.IsSet(this.QlmAllowedActivationMethods, 2) && FlagTester.IsSet(this.QlmAllowedActivationMethods, 4))
             {
                 QlmAuthenticationFrm frm = AuthenticationFormFactory.Create(this, license, this.QlmWebServiceUrl, email, clientId);
-                StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                    BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
-                    this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                StyleApplier.Apply(frm, this.QlmWizardTitleIcon, this.QlmForeColorText, this.QlmFormBackColor,
+                    this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                    this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, this.QlmHoverColor,
+                    this.QlmBorderColorButtons, this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                     this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
-                    null, BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                    null, this.BorderWidth, this.QlmFormCurvature);
                 // The same cancel rule applies here. This dialog gets no product license in its
                 // styling and is not pre-filled with stored credentials.
                 if (frm.ShowDialog(this) == DialogResult.Cancel)
@@ -372,12 +372,12 @@ namespace QlmControls.v10
                 if (AuthorizationCodeRequester.Request(license, responseMessage, ref info, ref response))
                 {
                     QlmAuthorizationCodeFrm frm2 = AuthorizationCodeFormFactory.Create(response);
-                    StyleApplier.Apply(frm2, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                        BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                        this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
-                        this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+                    StyleApplier.Apply(frm2, this.QlmWizardTitleIcon, this.QlmForeColorText, this.QlmFormBackColor,
+                        this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                        this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, this.QlmHoverColor,
+                        this.QlmBorderColorButtons, this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                         this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
-                        ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                        this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
                     if (frm2.ShowDialog(this) == DialogResult.OK)
                     {
                         authToken = AuthorizationCodeGetter.Get(frm2);
@@ -418,12 +418,12 @@ namespace QlmControls.v10
         {
             bool result = false;
             QlmUserPwdFrm frm = UserPasswordFormFactory.Create(userName);
-            StyleApplier.Apply(frm, TrialLicenseProvider.Get(this), this.QlmForeColorText, this.QlmFormBackColor,
-                BorderColorGetter.Get(this), HeaderColorGetter.Get(this), HeaderBackColorGetter.Get(this), LinkColorGetter.Get(this),
-                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, HoverColorGetter.Get(this),
-                this.QlmBorderColorButtons, HoverBackColorGetter.Get(this), ErrorColorGetter.Get(this), SuccessColorGetter.Get(this),
+            StyleApplier.Apply(frm, this.QlmWizardTitleIcon, this.QlmForeColorText, this.QlmFormBackColor,
+                this.QlmBorderColorText, this.QlmFormHeaderColor, this.QlmFormHeaderBackColor, this.QlmGlowColor,
+                this.QlmBackColorButtons, this.QlmProductForeColor, this.QlmBackColorButtons, this.QlmHoverColor,
+                this.QlmBorderColorButtons, this.QlmHoverBackColorButtons, this.ThemeErrorColor, this.QlmForeColorResult,
                 this.QlmTitlesFont, this.QlmFontText, this.QlmFontButtons,
-                ProductLicenseProvider.Get(this), BorderWidthGetter.Get(this), CornerRadiusGetter.Get(this));
+                this.QlmFormBackColor2, this.BorderWidth, this.QlmFormCurvature);
             // The license is activated only when the dialog is confirmed. Cancel returns false,
             // just as a failed activation does.
             if (frm.ShowDialog(this) == DialogResult.OK)
@@ -442,7 +442,7 @@ namespace QlmControls.v10
             ShowPage(currentPage);
             TextSetter.SetText(BackButton, buttonText);
             AdjustButtonWidth(BackButton, 1d);
-            SingletonHolder570.Apply(BackButton, buttonState);
+            BackButton.Enabled = buttonState;
         }
 
         /// <param name="button">The button control.</param>

@@ -478,10 +478,10 @@ namespace QlmControls.v10
                     {
                         // show a form with the QR code
                         QlmScanQrCodeFrm frm = QrFormFactory.Create(this, "Scan the QR code to deactivate", QrUrlBuilder.Build(this), StringResolver.Get(31919), this.QlmDownloadLicenseFile, this.QlmDownloadProductProperties);
-                        FormStyler.Apply(frm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
-                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
-                            HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
+                        FormStyler.Apply(frm, this.QlmWizardTitleIcon, this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
+                            this.QlmHoverColor, this.QlmGlowColor, this.QlmHoverBackColorButtons, this.QlmFormHeaderBackColor, this.QlmFormHeaderForeColor,
+                            this.QlmFormLeftPanelColor, this.QlmFormFooterColor, this.QlmWizardLogo, new Color?(this.QlmFormBackColor2),
                             new int?(4), new int?(2));
                         frm.ShowDialog(this);
 
@@ -498,10 +498,10 @@ namespace QlmControls.v10
                         string _deactivationCode = DeactivationCodeGenerator.Generate(license, reg, _fingerprint, (ELicenseBinding)(-1));
 
                         QlmDeactivationVerificationFrm verificationFrm = VerificationFormFactory.Create(VerificationTitleGetter.Get(this), _fingerprint, _deactivationCode, false);
-                        FormStyler.Apply(verificationFrm, TrialLicenseProvider.Get(this), this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
-                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, BorderColorGetter.Get(this),
-                            HoverColorGetter.Get(this), LinkColorGetter.Get(this), HoverBackColorGetter.Get(this), HeaderBackColorGetter.Get(this), HeaderForeColorGetter.Get(this),
-                            PanelBackColorGetter.Get(this), AccentColorGetter.Get(this), this.QlmWizardLogo, new Color?(ProductLicenseProvider.Get(this)),
+                        FormStyler.Apply(verificationFrm, this.QlmWizardTitleIcon, this.Font, this.QlmTitlesFont, this.QlmForeColorText, this.QlmFormBackColor,
+                            this.QlmBackColorButtons, this.QlmForeColorButtons, this.QlmTitlesForeColor, this.QlmProductForeColor, this.QlmBorderColorText,
+                            this.QlmHoverColor, this.QlmGlowColor, this.QlmHoverBackColorButtons, this.QlmFormHeaderBackColor, this.QlmFormHeaderForeColor,
+                            this.QlmFormLeftPanelColor, this.QlmFormFooterColor, this.QlmWizardLogo, new Color?(this.QlmFormBackColor2),
                             new int?(4), new int?(2));
                         verificationFrm.ShowDialog(this);
 

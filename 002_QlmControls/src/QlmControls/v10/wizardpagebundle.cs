@@ -241,7 +241,7 @@ namespace QlmControls.v10
 
 		private void Page_StateChanged(object sender, EventArgs e)
 		{
-			PageResetter.uah(this);
+			this.SetFinishButton();
 		}
 
 		public override void PositionControls()
@@ -562,7 +562,7 @@ namespace QlmControls.v10
 			titleLabel.TabIndex = 0;
 			titleLabel.Text = StringResolver.jxd(13222);
 
-			SingletonHolder570.poi(iconBox, false);
+			iconBox.Enabled = false;
 			iconBox.Image = QlmControlResourceBitmaps.activate_32x32_blue;
 			iconBox.Location = new Point(13, 12);
 			iconBox.Margin = new Padding(8, 12, 8, 8);

@@ -170,71 +170,6 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ colours and fonts of the theme
 
-    internal static class BorderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmBorderColorText; } }
-
-    internal static class HoverColorGetter
-    {
-        public static Color Get(QlmWizardControl w) { return w.QlmHoverColor; }
-
-        public static Color GetHoverColor(QlmWizardControl w) { return w.FinishButtonHoverColor; }
-    }
-
-    internal static class HoverBackColorGetter
-    {
-        public static Color Get(QlmWizardControl w) { return w.QlmHoverBackColorButtons; }
-
-        public static Color GetHoverBackColor(QlmWizardControl w) { return w.FinishButtonHoverBackColor; }
-    }
-
-    internal static class LinkColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmGlowColor; } }
-
-    internal static class HeaderColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderColor; } }
-
-    internal static class HeaderBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderBackColor; } }
-
-    internal static class HeaderForeColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormHeaderForeColor; } }
-
-    internal static class PanelBackColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormLeftPanelColor; } }
-
-    internal static class AccentColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmFormFooterColor; } }
-
-    internal static class ProductLicenseProvider { public static Color Get(QlmWizardControl w) { return w.QlmFormBackColor2; } }
-
-    internal static class ErrorColorGetter { public static Color Get(QlmWizardControl w) { return w.ThemeErrorColor; } }
-
-    internal static class SuccessColorGetter { public static Color Get(QlmWizardControl w) { return w.QlmForeColorResult; } }
-
-    internal static class BorderWidthGetter { public static int Get(QlmWizardControl w) { return w.BorderWidth; } }
-
-    internal static class CornerRadiusGetter { public static int Get(QlmWizardControl w) { return w.QlmFormCurvature; } }
-
-    internal static class TrialLicenseProvider { public static Icon Get(QlmWizardControl w) { return w.QlmWizardTitleIcon; } }
-
-    internal static class HoverColorSetter
-    {
-        public static void SetHoverColor(QlmWizardControl w, Color color) { w.FinishButtonHoverColor = color; }
-    }
-
-    internal static class HoverBackColorSetter
-    {
-        public static void SetHoverBackColor(QlmWizardControl w, Color color) { w.FinishButtonHoverBackColor = color; }
-    }
-
-    internal static class HoverForeColorButtonsGetter
-    {
-        public static Color GetHoverForeColorButtons(QlmWizardControl w) { return w.FinishButtonHoverForeColor; }
-    }
-
-    internal static class HoverForeColorButtonsSetter
-    {
-        public static void SetHoverForeColorButtons(QlmWizardControl w, Color color) { w.FinishButtonHoverForeColor = color; }
-    }
-
-    internal static class ControlHoverColorGetter { public static Color GetHoverColor(QlmButton b) { return b.HoverBackColor; } }
-
-    internal static class ControlHoverForeColorGetter { public static Color GetHoverForeColor(QlmButton b) { return b.HoverForeColor; } }
-
-    internal static class ColorReader { public static Color GetForeColor(Control c) { return c.ForeColor; } }
 
     /// <summary>Applies the wizard's theme to a dialog that it opens.</summary>
     internal static class FormStyler
@@ -333,30 +268,6 @@ namespace QlmControls.v10
 
     internal static class SingletonHolder520 { public static string GetText(Control c) { return c.Text; } }
 
-    internal static class SingletonHolder531
-    {
-        public static void SetToolTip(ToolTip toolTip, Control control, string text) { toolTip.SetToolTip(control, text); }
-    }
-
-    internal static class SingletonHolder570
-    {
-        public static void Apply(Control c, bool enabled) { c.Enabled = enabled; }
-
-        public static void poi(Control c, bool enabled) { c.Enabled = enabled; }
-    }
-
-    internal static class RadiusApplier
-    {
-        /// <summary>Sets the button's corner radius, never above the given limit.</summary>
-        public static void Apply(QlmButton button, int radius, int limit) { button.BorderRadius = Math.Min(radius, limit); }
-    }
-
-    internal static class ControlRefresher2 { public static void Refresh(Control c) { c.Refresh(); } }
-
-    internal static class MathRounder { public static double Round(double value) { return Math.Round(value); } }
-
-    internal static class MathMaxHelper { public static int Max(int a, int b) { return Math.Max(a, b); } }
-
     internal static class TextBoxBorderRadiusSetter
     {
         public static void SetBorderRadius(Control box, int radius)
@@ -378,54 +289,16 @@ namespace QlmControls.v10
             if (activation != null)
                 activation.HoverColor = color;
         }
-
-        public static void Apply(ActivationTextBox box, Color color) { box.BorderFocusColor = color; }
     }
-
-    internal static class LinkFieldColorSetter
-    {
-        public static void SetHoverColor(QlmCustomComboBox field, Color color) { field.OnHoverColor = color; }
-    }
-
-    internal static class LinkLabelColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.LinkColor = color; } }
-
-    internal static class LinkColorSetter { public static void SetLinkColor(LinkLabel link, Color color) { link.ActiveLinkColor = color; } }
-
-    internal static class BackgroundSetter { public static void SetBackColor(Control c, Color color) { c.BackColor = color; } }
-
-    internal static class ProgressBarColorSetter { public static void SetColor(Control c, Color color) { c.ForeColor = color; } }
 
     internal static class ControlEnabler
     {
-        public static void Apply(Control c, bool visible) { c.Visible = visible; }
-
         public static void SetEnabled(Control c, bool enabled) { c.Enabled = enabled; }
     }
-
-    internal static class HtmlSetter
-    {
-        public static void Write(WebBrowser browser, string html) { browser.DocumentText = html ?? string.Empty; }
-    }
-
-    internal static class PageResetter
-    {
-        public static void Reset(Control page) { page.Refresh(); }
-
-        /// <summary>Sets the wizard's buttons for the page again.</summary>
-        public static void performNextFinish(QlmWizardPage page) { page.SetFinishButton(); }
-
-        public static void uah(QlmWizardPage page) { page.SetFinishButton(); }
-    }
-
-    internal static class ProgressMaximumGetter { public static int Get(QlmProgressBar bar) { return bar.Maximum; } }
-
-    internal static class ProgressMaximumSetter { public static void Set(QlmProgressBar bar, int value) { bar.Maximum = value; } }
 
     internal static class ProgressValueGetter { public static int Get(QlmProgressBar bar) { return bar.Value; } }
 
     internal static class ProgressValueSetter { public static void Set(QlmProgressBar bar, int value) { bar.Value = Math.Min(value, bar.Maximum); } }
-
-    internal static class ProgressRefresher { public static void Refresh(Control bar) { bar.Refresh(); } }
 
     // ------------------------------------------------------------------ licence object
 
@@ -652,8 +525,6 @@ namespace QlmControls.v10
     internal static class ExpiryDateGetter
     {
         public static DateTime Get(QlmLicense license) { return license.ExpiryDate; }
-
-        public static DateTime GetExpiryDate(QlmLicense license) { return Get(license); }
     }
 
     internal static class ActivationDateGetter { public static DateTime Get(QlmLicense license) { return license.ActivationDate; } }
@@ -748,12 +619,6 @@ namespace QlmControls.v10
             return Enum.TryParse(binding, true, out value) ? value : license.LicenseBinding;
         }
     }
-
-    internal static class CustomerNameGetter { public static string Get(QlmLicense license) { return license.EmailAddress; } }
-
-    internal static class CustomerNumberGetter { public static string Get(QlmLicense license) { return license.LicOrderId; } }
-
-    internal static class CompanyNameGetter { public static string Get(QlmLicense license) { return license.GetCompanyName(); } }
 
     internal static class LicenseInfoReader
     {
@@ -883,24 +748,14 @@ namespace QlmControls.v10
             XmlNode node = doc.SelectSingleNode(xpath);
             text = node != null ? node.InnerText : text;
         }
-
-        public static void Remove(string path) { File.Delete(path); }
     }
 
-    internal static class Misc
+    internal static class DatabasePath
     {
         public static bool IsAccessDatabase(QlmWizardControl w, string path)
         {
             string ext = Path.GetExtension(path).ToLowerInvariant();
             return ext == ".mdb" || ext == ".accdb";
         }
-
-        /// <summary>A file database (XML or Access) rather than a server connection string.</summary>
-        public static bool IsFileDatabase(QlmWizardControl w, string path)
-        {
-            return path.IndexOf('=') < 0;
-        }
-
-        public static string GetDSNConnectionString() { return string.Empty; }
     }
 }
