@@ -305,7 +305,7 @@ namespace QlmControls
                 //prompt the user if no license key could be found
                 if (string.IsNullOrEmpty(activationKey))
 				{
-					UpdateStatus(statusImages.Images[StringResolver.jxd(20102)], SingletonHolder527.pla());
+					UpdateStatus(statusImages.Images[StringResolver.jxd(20102)], EnterKeyMessage.GetMessage());
 					return;
 				}
 
@@ -317,7 +317,7 @@ namespace QlmControls
 					//create friendly license status message
 					if (string.IsNullOrEmpty(errMsg))
 					{
-						lblMessage.Text = SingletonHolder537.plu();
+						lblMessage.Text = ValidKeyMessage.GetMessage();
 					}
 					else
 					{
@@ -344,23 +344,23 @@ namespace QlmControls
 						}
 					}
 
-					toolTip.SetToolTip(pbValidate, SingletonHolder537.plu());
+					toolTip.SetToolTip(pbValidate, ValidKeyMessage.GetMessage());
 				}
 				else
 				{
 					// The failure text joins the generic error message with errMsg from
 					// IsValidLicenseKey, which may be empty.
-					UpdateStatus(statusImages.Images[StringResolver.jxd(20102)], MessageFormatter2.ljh(SingletonHolder542.pme(), StringResolver.jxd(19495), errMsg));
+					UpdateStatus(statusImages.Images[StringResolver.jxd(20102)], MessageFormatter2.Join(InvalidKeyMessage.GetMessage(), StringResolver.jxd(19495), errMsg));
 
-					toolTip.SetToolTip(pbValidate, SingletonHolder542.pme());
+					toolTip.SetToolTip(pbValidate, InvalidKeyMessage.GetMessage());
 				}
 			}
 			catch (Exception ex)
 			{
 				//let user know something happened.
-				lblMessage.Text = MessageFormatter2.ljh(SingletonHolder542.pme(), StringResolver.jxd(19495), ExceptionFormatter.kmi(ex));
+				lblMessage.Text = MessageFormatter2.Join(InvalidKeyMessage.GetMessage(), StringResolver.jxd(19495), ExceptionFormatter.Format(ex));
 
-				toolTip.SetToolTip(pbValidate, SingletonHolder542.pme());
+				toolTip.SetToolTip(pbValidate, InvalidKeyMessage.GetMessage());
 			}
 			
 			// Raised after success, validation failure or exception alike. Only the empty-key path
@@ -414,7 +414,7 @@ namespace QlmControls
 
 				status = (int)baseProps.license.LicenseStatus;
 
-				activationResultMessage = SingletonHolder551.pmw(baseProps.license, licenseKey, status);
+				activationResultMessage = LicenseStatusMessage.DescribeStatus(baseProps.license, licenseKey, status);
 				toolTip.SetToolTip(pbValidate, activationResultMessage);
 
 				// Any one of flags 8, 16, 32, 128 or 256 marks the key as unusable, whatever other
@@ -471,7 +471,7 @@ namespace QlmControls
 					{
 						pbActivate.Image = statusImages.Images[StringResolver.jxd(16434)];
 					}
-					activationResultMessage = SingletonHolder537.plu();
+					activationResultMessage = ValidKeyMessage.GetMessage();
 					returnResult = true;
 				}
 
@@ -490,7 +490,7 @@ namespace QlmControls
 			{
 				// returnResult keeps whatever value it held when the exception was thrown. That
 				// value is false unless a branch had already set it.
-				MessageBox.Show(ExceptionFormatter.kmi(ex), StringResolver.jxd(16399), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				MessageBox.Show(ExceptionFormatter.Format(ex), StringResolver.jxd(16399), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 			}
 
 			return returnResult;

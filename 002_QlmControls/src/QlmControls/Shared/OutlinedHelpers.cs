@@ -29,31 +29,31 @@ namespace QlmControls
 
     internal static partial class ExceptionFormatter
     {
-        public static string kmi(Exception ex) { return ex.Message; }
+        public static string Format(Exception ex) { return ex.Message; }
     }
 
     internal static partial class MessageFormatter2
     {
-        public static string ljh(string first, string separator, string second)
+        public static string Join(string first, string separator, string second)
         {
             return string.Concat(first, separator, second);
         }
     }
 
     /// <summary>QlmExpressLicenseValidationControl's result messages.</summary>
-    internal static partial class SingletonHolder527
+    internal static partial class EnterKeyMessage
     {
-        public static string pla() { return "Please enter a license key."; }
+        public static string GetMessage() { return "Please enter a license key."; }
     }
 
-    internal static partial class SingletonHolder537
+    internal static partial class ValidKeyMessage
     {
-        public static string plu() { return "The license key is valid."; }
+        public static string GetMessage() { return "The license key is valid."; }
     }
 
-    internal static partial class SingletonHolder542
+    internal static partial class InvalidKeyMessage
     {
-        public static string pme() { return "The license key is not valid."; }
+        public static string GetMessage() { return "The license key is not valid."; }
     }
 
     internal static partial class SingletonHolder539
@@ -62,20 +62,20 @@ namespace QlmControls
         public static bool ply(QlmLicense license) { return license.DaysLeft <= 0; }
     }
 
-    internal static partial class SingletonHolder551
+    internal static partial class LicenseStatusMessage
     {
         /// <summary>The message for the status that the licence reports for a key.</summary>
-        public static string pmw(QlmLicense license, string licenseKey, int status)
+        public static string DescribeStatus(QlmLicense license, string licenseKey, int status)
         {
             if ((status & (8 | 16 | 32 | 128 | 256)) != 0)
-                return SingletonHolder542.pme();
+                return InvalidKeyMessage.GetMessage();
             if ((status & 64) == 64)
                 return "The license has expired.";
             if ((status & 512) == 512)
                 return "The license must be activated.";
             if ((status & 4) == 4)
                 return string.Format("Evaluation license: {0} days left.", license.DaysLeft);
-            return SingletonHolder537.plu();
+            return ValidKeyMessage.GetMessage();
         }
     }
 

@@ -139,7 +139,7 @@ namespace QlmControls.v10
       }
       catch (Exception ex)
       {
-        System.Diagnostics.Trace.WriteLine(ExceptionFormatter.kmi(ex));
+        System.Diagnostics.Trace.WriteLine(ExceptionFormatter.Format(ex));
       }
     }
 

@@ -375,7 +375,7 @@ namespace QlmControls.v10
                 MouseUp += new MouseEventHandler(OnDragEnd);
             }
             catch (Exception ex) {
-                Trace.WriteLine(ExceptionFormatter.kmi(ex));
+                Trace.WriteLine(ExceptionFormatter.Format(ex));
             }
             NotifyBundleFileChanged();
         }
@@ -502,7 +502,7 @@ namespace QlmControls.v10
                 finally {
                     IDisposable disposable = links as IDisposable;
                     if (disposable is not null) {
-                        ComponentDisposer.kmq(disposable);
+                        disposable.Dispose();
                     }
                 }
             }

@@ -148,7 +148,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             LicenseKeyLoader.Load(this, license, aKey, false, false);
             licenseStatus = (int)LicenseStatusGetter.GetStatus(license);
 
-            aLicenseStatusDescription = SingletonHolder551.DescribeStatus(license, aKey, licenseStatus);
+            aLicenseStatusDescription = LicenseStatusMessage.DescribeStatus(license, aKey, licenseStatus);
             QlmLicenseLogger.Write(4, 35, QlmConstants.LogCategory, $"license status:{licenseStatus} -{aLicenseStatusDescription}");
 
             // Info is shown directly only when flag 32 is set, flag 16 is not set and the license
@@ -257,7 +257,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                         }
                         else
                         {
-                            aLicenseStatusDescription = string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>());
+                            aLicenseStatusDescription = string.Format(ValidKeyMessage.GetMessage(), Array.Empty<object>());
                         }
 
                         if (aSilentMode)
@@ -298,7 +298,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                         SecondaryButtonUpdater.Update(this, ActiveSecondaryCaption.Get(this), aShowActivationOptionsAndTerminateOnCancel);
                     }
 
-                    aLicenseStatusDescription = SingletonHolder537.GetMessage();
+                    aLicenseStatusDescription = ValidKeyMessage.GetMessage();
 
                     // The offline activation code is only built for non-Generic license types.
                     if (LicenseTypeGetter.GetLicenseType(license) != ELicenseType.Generic)
@@ -418,7 +418,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
             SecondaryButtonUpdater.Update(this, ActiveSecondaryCaption.Get(this), aShowInfo);
         }
 
-        anError = SingletonHolder551.DescribeStatus(license, aMessage, 512);
+        anError = LicenseStatusMessage.DescribeStatus(license, aMessage, 512);
 
         IsCompleted = true;
         isProcessing = true;

@@ -115,7 +115,7 @@ namespace QlmControls.v10
 
                 if (FileChecker.IsEmpty(activationKey) && WizardState.IsKeyRequired(this))
                 {
-                    PageNavigator.ShowMessage(this, SingletonHolder527.GetMessage(), true);
+                    PageNavigator.ShowMessage(this, EnterKeyMessage.GetMessage(), true);
                     FooterImageSetter.Set(this, this.ErrorBitmap24, true);
                     StatusImageSetter.Set(this, this.ErrorBitmap48, true);
                     // This return leaves the try block, so the activation log and completion
@@ -204,11 +204,11 @@ namespace QlmControls.v10
                     }
                     else
                     {
-                        _resultMessage = string.Format(StringResolver.Get(32275), SingletonHolder537.GetMessage(), _errorMessage);
+                        _resultMessage = string.Format(StringResolver.Get(32275), ValidKeyMessage.GetMessage(), _errorMessage);
                     }
                     PageNavigator.ShowMessage(this, _resultMessage, true);
 
-                    TextSetter.SetText(welcomePage.titleLabel, string.Format(SingletonHolder537.GetMessage(), Array.Empty<object>()));
+                    TextSetter.SetText(welcomePage.titleLabel, string.Format(ValidKeyMessage.GetMessage(), Array.Empty<object>()));
                     PageUpdater.Update(this);
                     FooterImageSetter.Set(this, this.SuccessBitmap24, true);
                     StatusImageSetter.Set(this, this.SuccessBitmap48, true);
@@ -267,7 +267,7 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    string _failureMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), _errorMessage);
+                    string _failureMessage = string.Format(StringResolver.Get(32275), InvalidKeyMessage.GetMessage(), _errorMessage);
                     PageNavigator.ShowMessage(this, _failureMessage, true);
                     FooterImageSetter.Set(this, this.ErrorBitmap24, true);
                     StatusImageSetter.Set(this, this.ErrorBitmap48, true);
@@ -279,7 +279,7 @@ namespace QlmControls.v10
                 // Any exception shows a generic failure on the page. Unlike the early returns,
                 // execution then falls through, so the log is still written and the completion
                 // event still raised.
-                string _exceptionMessage = string.Format(StringResolver.Get(32275), SingletonHolder542.GetMessage(), ExceptionFormatter.Format(_ex));
+                string _exceptionMessage = string.Format(StringResolver.Get(32275), InvalidKeyMessage.GetMessage(), ExceptionFormatter.Format(_ex));
                 PageNavigator.ShowMessage(this, _exceptionMessage, true);
                 FooterImageSetter.Set(this, this.ErrorBitmap24, true);
                 StatusImageSetter.Set(this, this.ErrorBitmap48, true);

@@ -31,8 +31,6 @@ namespace QlmControls
 
     internal static partial class ExceptionFormatter
     {
-        public static string Format(Exception ex) { return ex.Message; }
-
         /// <summary>The messages of the exception and of each inner exception, one a line.</summary>
         public static string FlattenException(Exception ex)
         {
@@ -47,39 +45,9 @@ namespace QlmControls
         }
     }
 
-    internal static partial class MessageFormatter2
-    {
-        public static string Join(string first, string separator, string second) { return ljh(first, separator, second); }
-    }
-
-    internal static partial class ComponentDisposer
-    {
-        public static void kmq(IDisposable disposable) { disposable.Dispose(); }
-    }
-
-    internal static partial class SingletonHolder527
-    {
-        public static string GetMessage() { return pla(); }
-    }
-
-    internal static partial class SingletonHolder537
-    {
-        public static string GetMessage() { return plu(); }
-    }
-
-    internal static partial class SingletonHolder542
-    {
-        public static string GetMessage() { return pme(); }
-    }
-
     internal static partial class SingletonHolder539
     {
         public static bool ShouldNotify(QlmLicense license) { return ply(license); }
-    }
-
-    internal static partial class SingletonHolder551
-    {
-        public static string DescribeStatus(QlmLicense license, string licenseKey, int status) { return pmw(license, licenseKey, status); }
     }
 
     internal static partial class EncodingProvider

@@ -160,7 +160,7 @@ namespace QlmControls.v10
     {
         public static void Show(QlmWizardControl w, bool silent, bool showOptions, string key, ref string description)
         {
-            description = SingletonHolder551.DescribeStatus(w.license, key, w.licenseStatus);
+            description = LicenseStatusMessage.DescribeStatus(w.license, key, w.licenseStatus);
         }
     }
 
