@@ -24,38 +24,38 @@ namespace QlmControls.v10
                     // empty catch.
                     if (welcomePage != null)
                     {
-                        ColorWriter.SetForeColor(welcomePage.introLabel, value);
-                        ColorWriter.SetForeColor(welcomePage.noUpdateLabel, value);
-                        ColorWriter.SetForeColor(welcomePage.updateLabel, value);
-                        ColorWriter.SetForeColor(welcomePage.statusLabel, value);
-                        ColorWriter.SetForeColor(welcomePage.detailLabel, value);
-                        ColorWriter.SetForeColor(welcomePage.hintLabel, value);
+                        welcomePage.introLabel.ForeColor = value;
+                        welcomePage.noUpdateLabel.ForeColor = value;
+                        welcomePage.updateLabel.ForeColor = value;
+                        welcomePage.statusLabel.ForeColor = value;
+                        welcomePage.detailLabel.ForeColor = value;
+                        welcomePage.hintLabel.ForeColor = value;
                     }
 
-                    ColorWriter.SetForeColor(activationMethodPage.labelDescription, value);
+                    activationMethodPage.labelDescription.ForeColor = value;
 
-                    ColorWriter.SetForeColor(onlineActivationPage.introLabel, value);
-                    ColorWriter.SetForeColor(onlineActivationPage.instructionLabel, value);
+                    onlineActivationPage.introLabel.ForeColor = value;
+                    onlineActivationPage.instructionLabel.ForeColor = value;
 
-                    ColorWriter.SetForeColor(offlineActivationPage.introLabel, value);
-                    ColorWriter.SetForeColor(offlineActivationPage.footerLabel, value);
-                    ColorWriter.SetForeColor(offlineActivationPage.hintLabel, value);
-                    ColorWriter.SetForeColor(offlineActivationPage.noteLabel, value);
+                    offlineActivationPage.introLabel.ForeColor = value;
+                    offlineActivationPage.footerLabel.ForeColor = value;
+                    offlineActivationPage.hintLabel.ForeColor = value;
+                    offlineActivationPage.noteLabel.ForeColor = value;
 
-                    ColorWriter.SetForeColor(deactivationPage.messageLabel, value);
-                    ColorWriter.SetForeColor(deactivationPage.hintLabel, value);
+                    deactivationPage.messageLabel.ForeColor = value;
+                    deactivationPage.hintLabel.ForeColor = value;
 
-                    ColorWriter.SetForeColor(registerUserPage.HeaderLabel, value);
-                    ColorWriter.SetForeColor(registerUserPage.OrganizationLabel, value);
-                    ColorWriter.SetForeColor(registerUserPage.EmailLabel, value);
-                    ColorWriter.SetForeColor(registerUserPage.PhoneLabel, value);
-                    ColorWriter.SetForeColor(registerUserPage.CountryLabel, value);
-                    ColorWriter.SetForeColor(registerUserPage.NameLabel, value);
+                    registerUserPage.HeaderLabel.ForeColor = value;
+                    registerUserPage.OrganizationLabel.ForeColor = value;
+                    registerUserPage.EmailLabel.ForeColor = value;
+                    registerUserPage.PhoneLabel.ForeColor = value;
+                    registerUserPage.CountryLabel.ForeColor = value;
+                    registerUserPage.NameLabel.ForeColor = value;
 
-                    ColorWriter.SetForeColor(floatingLicensePage.DescriptionLabel, value);
-                    ColorWriter.SetForeColor(floatingLicensePage.IntroLabel, value);
-                    ColorWriter.SetForeColor(floatingLicensePage.DetailLabel, value);
-                    ColorWriter.SetForeColor(floatingLicensePage.ServerLabel, value);
+                    floatingLicensePage.DescriptionLabel.ForeColor = value;
+                    floatingLicensePage.IntroLabel.ForeColor = value;
+                    floatingLicensePage.DetailLabel.ForeColor = value;
+                    floatingLicensePage.ServerLabel.ForeColor = value;
 
                     // The links on the offline page use the same colour as plain text.
                     // QlmHoverForeColor later sets these same links again, so whichever property

@@ -62,10 +62,10 @@ namespace QlmControls.v10
 			get { return languageCode; }
 			set
 			{
-				// When FileChecker.Check(computerName) or img is true, only the stored code
+				// When computerName is null or empty, or img is true, only the stored code
 				// changes: no designer prompt and no resource lookup or apply, so the wizard text
 				// stays as it was.
-				if (FileChecker.Check(computerName) || img)
+				if (string.IsNullOrEmpty(computerName) || img)
 				{
 					languageCode = value;
 					return;

@@ -440,7 +440,7 @@ namespace QlmControls.v10
         internal virtual void ShowPage(QlmWizardPage currentPage, string buttonText, bool buttonState)
         {
             ShowPage(currentPage);
-            TextSetter.SetText(BackButton, buttonText);
+            BackButton.Text = buttonText;
             AdjustButtonWidth(BackButton, 1d);
             BackButton.Enabled = buttonState;
         }

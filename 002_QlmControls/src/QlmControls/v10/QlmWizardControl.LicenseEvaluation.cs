@@ -24,7 +24,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         // The floating page title label may be null, so it is checked before clearing.
         if (floatingLicensePage.TitleLabel != null)
         {
-            TextSetter.SetText(floatingLicensePage.TitleLabel, string.Empty);
+            floatingLicensePage.TitleLabel.Text = string.Empty;
         }
 
         welcomePage.progressBar.Visible = false;
@@ -36,7 +36,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         // partly cleared.
         try
         {
-            TextSetter.SetText(deactivationPage.titleLabel, string.Empty);
+            deactivationPage.titleLabel.Text = string.Empty;
             deactivationPage.statusIcon.Image = null;
             deactivationPage.footerIcon.Image = null;
         }
@@ -238,7 +238,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
                         // non-empty.
                         if (!string.IsNullOrEmpty(this.QlmMessageExpired))
                         {
-                            TextSetter.SetText(welcomePage.noUpdateLabel, this.QlmMessageExpired);
+                            welcomePage.noUpdateLabel.Text = this.QlmMessageExpired;
                         }
 
                         IsCompleted = false;
@@ -302,7 +302,7 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
 
                     // The offline activation code is only built for non-Generic license types.
                     if (LicenseTypeGetter.GetLicenseType(license) != ELicenseType.Generic)
-                        TextSetter.SetText(offlineActivationPage.codeTextBox, ActivationCodeBuilder.Build(this, aKey));
+                        offlineActivationPage.codeTextBox.Text = ActivationCodeBuilder.Build(this, aKey);
 
                     IsCompleted = true;
                     NextButtonEnabler.Enable(this, true);
@@ -533,11 +533,11 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         {
             if (string.IsNullOrEmpty(this.QlmMessageRemainingDays))
             {
-                TextSetter.SetText(welcomePage.noUpdateLabel, string.Format("{0} of {1} days left", aRemainingDays, aTotalDays));
+                welcomePage.noUpdateLabel.Text = string.Format("{0} of {1} days left", aRemainingDays, aTotalDays);
                 return;
             }
 
-            TextSetter.SetText(welcomePage.noUpdateLabel, string.Format(this.QlmMessageRemainingDays, aRemainingDays, aTotalDays));
+            welcomePage.noUpdateLabel.Text = string.Format(this.QlmMessageRemainingDays, aRemainingDays, aTotalDays);
         }
     }
 
@@ -551,13 +551,13 @@ public partial class QlmWizardControl : UserControl, ISupportInitialize
         {
             if (welcomePage != null)
             {
-                TextSetter.SetText(welcomePage.titleLabel, msg);
+                welcomePage.titleLabel.Text = msg;
             }
 
             if (updateStatusOfAllPages)
             {
-                TextSetter.SetText(onlineActivationPage.statusLabel, msg);
-                TextSetter.SetText(offlineActivationPage.titleLabel, msg);
+                onlineActivationPage.statusLabel.Text = msg;
+                offlineActivationPage.titleLabel.Text = msg;
             }
         }
     }

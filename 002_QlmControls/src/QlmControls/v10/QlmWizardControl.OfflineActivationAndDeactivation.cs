@@ -208,7 +208,7 @@ namespace QlmControls.v10
                     }
                     PageNavigator.ShowMessage(this, _resultMessage, true);
 
-                    TextSetter.SetText(welcomePage.titleLabel, string.Format(ValidKeyMessage.GetMessage(), Array.Empty<object>()));
+                    welcomePage.titleLabel.Text = string.Format(ValidKeyMessage.GetMessage(), Array.Empty<object>());
                     PageUpdater.Update(this);
                     FooterImageSetter.Set(this, this.SuccessBitmap24, true);
                     StatusImageSetter.Set(this, this.SuccessBitmap48, true);
@@ -221,7 +221,7 @@ namespace QlmControls.v10
                     {
                         // When no activation key is required, the computer key is pre-filled into
                         // the deactivation page so it can be used later without retyping.
-                        TextSetter.SetText(deactivationPage.inputTextBox, _computerKey);
+                        deactivationPage.inputTextBox.Text = _computerKey;
                     }
 
                     StateRefresher.Refresh(this);
@@ -387,7 +387,7 @@ namespace QlmControls.v10
                 if (FileChecker.IsEmpty(reg))
                 {
                     _message = "Please enter the activation key.";
-                    TextSetter.SetText(deactivationPage.titleLabel, _message);
+                    deactivationPage.titleLabel.Text = _message;
                     deactivationPage.statusIcon.Image = this.ErrorBitmap48;
                     deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                     // An empty key ends deactivation here, before any storage is touched and
@@ -458,7 +458,7 @@ namespace QlmControls.v10
                             // response parses successfully.
                             ReferenceCountRemover.Remove(referenceCount, reg);
                             _message = JoinMessage(_message, "The license was deactivated.");
-                            TextSetter.SetText(deactivationPage.titleLabel, _message);
+                            deactivationPage.titleLabel.Text = _message;
                             deactivationPage.statusIcon.Image = this.SuccessBitmap48;
                             deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                             IsUnlicensed = true;
@@ -467,7 +467,7 @@ namespace QlmControls.v10
                         else
                         {
                             _message = JoinMessage(_message, activationKeyMessage);
-                            TextSetter.SetText(deactivationPage.titleLabel, _message);
+                            deactivationPage.titleLabel.Text = _message;
                             deactivationPage.statusIcon.Image = this.ErrorBitmap48;
                             deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                         }
@@ -526,7 +526,7 @@ namespace QlmControls.v10
                         _message = "The license was deactivated.";
                     }
 
-                    TextSetter.SetText(deactivationPage.titleLabel, _message);
+                    deactivationPage.titleLabel.Text = _message;
                     deactivationPage.statusIcon.Image = this.SuccessBitmap48;
                     deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                 }
@@ -535,7 +535,7 @@ namespace QlmControls.v10
                     // The local storages were deactivated but no server was involved, so a
                     // local-only message is shown.
                     _message = JoinMessage(_message, "The license was removed from this computer.");
-                    TextSetter.SetText(deactivationPage.titleLabel, _message);
+                    deactivationPage.titleLabel.Text = _message;
                     deactivationPage.statusIcon.Image = this.SuccessBitmap48;
                     deactivationPage.footerIcon.Image = this.SuccessBitmap24;
                     IsUnlicensed = true;
@@ -546,7 +546,7 @@ namespace QlmControls.v10
                     // The failure text is followed by the message from TryDeactivateAllStores, if
                     // there is one.
                     _message = JoinMessage("The deactivation failed.", _serverMessage);
-                    TextSetter.SetText(deactivationPage.titleLabel, _message);
+                    deactivationPage.titleLabel.Text = _message;
                     deactivationPage.statusIcon.Image = this.ErrorBitmap48;
                     deactivationPage.footerIcon.Image = this.ErrorBitmap24;
                 }
@@ -555,7 +555,7 @@ namespace QlmControls.v10
             {
                 // Exceptions are shown on the page, and the completion notification below still
                 // fires.
-                TextSetter.SetText(deactivationPage.titleLabel, ExceptionFormatter.Format(_ex));
+                deactivationPage.titleLabel.Text = ExceptionFormatter.Format(_ex);
                 deactivationPage.statusIcon.Image = this.ErrorBitmap48;
                 deactivationPage.footerIcon.Image = this.ErrorBitmap24;
             }

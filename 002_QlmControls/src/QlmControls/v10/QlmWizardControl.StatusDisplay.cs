@@ -17,8 +17,8 @@ namespace QlmControls.v10
             {
                 if (updateActivationPages)
                 {
-                    TextSetter.SetText(this.onlineActivationPage.statusLabel, text);
-                    TextSetter.SetText(this.offlineActivationPage.titleLabel, text);
+                    this.onlineActivationPage.statusLabel.Text = text;
+                    this.offlineActivationPage.titleLabel.Text = text;
                     this.toolTip.SetToolTip(this.onlineActivationPage.iconPicture, text);
                     this.toolTip.SetToolTip(this.offlineActivationPage.logoPicture, text);
                 }
@@ -27,7 +27,7 @@ namespace QlmControls.v10
                 // a check.
                 if (this.welcomePage != null)
                 {
-                    TextSetter.SetText(this.welcomePage.titleLabel, text);
+                    this.welcomePage.titleLabel.Text = text;
                 }
             }
             catch
@@ -303,7 +303,7 @@ namespace QlmControls.v10
             licenseStatus = 1;
             // The offline code box is cleared before the pages are reset, so no previously entered
             // code survives the reset.
-            TextSetter.SetText(this.offlineActivationPage.codeTextBox, string.Empty);
+            this.offlineActivationPage.codeTextBox.Text = string.Empty;
             WelcomePageResetter.Reset(this.welcomePage);
             this.SetResultImages((Image)null, true);
             this.StatusText = string.Empty;
@@ -338,14 +338,14 @@ namespace QlmControls.v10
             // passed in.
             if (FileChecker.IsEmpty(this.activationKey) || FileChecker.IsEmpty(title))
             {
-                TextSetter.SetText(this.welcomePage.titleLabel, "License Wizard");
+                this.welcomePage.titleLabel.Text = "License Wizard";
             }
             else
             {
-                TextSetter.SetText(this.welcomePage.titleLabel, title);
+                this.welcomePage.titleLabel.Text = title;
             }
 
-            TextSetter.SetText(this.offlineActivationPage.codeTextBox, string.Empty);
+            this.offlineActivationPage.codeTextBox.Text = string.Empty;
             this.EnableWelcomeButtons(false);
             this.ShowLicenseResult(string.Empty, true);
         }

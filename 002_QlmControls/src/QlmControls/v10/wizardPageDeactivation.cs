@@ -386,7 +386,7 @@ namespace QlmControls.v10
 			this.Padding = new Padding(24, 20, 24, 56);
 			this.Size = new Size(598, 452);
 			this.VisibleChanged += new EventHandler(this.wizardPageDeactivation_Reset);
-			ClickBinder2.Bind(this, new EventHandler(this.wizardPageDeactivation_Click));
+			this.Click += new EventHandler(this.wizardPageDeactivation_Click);
 			((ISupportInitialize)(this.headerIcon)).EndInit();
 			((ISupportInitialize)(this.statusIcon)).EndInit();
 			((ISupportInitialize)(this.footerIcon)).EndInit();

@@ -15,18 +15,6 @@ namespace QlmControls
     internal static partial class FileChecker
     {
         public static bool IsEmpty(string text) { return string.IsNullOrEmpty(text); }
-
-        public static bool Check(string text) { return string.IsNullOrEmpty(text); }
-    }
-
-    internal static partial class TextSetter
-    {
-        public static void SetText(Control control, string text) { control.Text = text; }
-    }
-
-    internal static partial class ColorWriter
-    {
-        public static void SetForeColor(Control control, Color color) { control.ForeColor = color; }
     }
 
     internal static partial class ExceptionFormatter
@@ -101,11 +89,6 @@ namespace QlmControls
     internal static partial class ButtonFontWriter
     {
         public static void Apply(QlmButton button, Font font) { rkj(button, font); }
-    }
-
-    internal static partial class ClickBinder2
-    {
-        public static void Bind(Control control, EventHandler handler) { control.Click += handler; }
     }
 
     /// <summary>The colours of the theme under the names the pages use.</summary>
