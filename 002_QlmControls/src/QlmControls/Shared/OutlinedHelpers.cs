@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using QlmLicenseLib;
 
 // The project's small outlined helpers that the controls and dialogs call under short names: the
-// express control's messages, a grid's set-up, a folder from the settings, and the colours and
-// QlmButton values that the wizard's own helper members call. They are partial so that the
-// wizard's files can add the members they call.
+// express control's messages, a grid's set-up, a folder from the settings, and the colours that
+// the wizard's own helper members call. They are partial so that the wizard's files can add the
+// members they call.
 
 namespace QlmControls
 {
@@ -101,42 +101,5 @@ namespace QlmControls
             string value = ConfigurationManager.AppSettings[section + key];
             return string.IsNullOrEmpty(value) ? defaultValue : value;
         }
-    }
-
-    // ------------------------------------------------------------------ QlmButton values
-
-    internal static partial class ButtonBackColorSetter
-    {
-        public static void rco(QlmButton button, Color color) { button.ActiveColor = color; }
-    }
-
-    internal static partial class ButtonBackColorSyncer
-    {
-        public static void rcq(QlmButton button, Color color) { button.NormalColor = color; }
-    }
-
-    internal static partial class ButtonHoverBackColorSetter
-    {
-        public static void rcu(QlmButton button, Color color) { button.HoverBackColor = color; }
-    }
-
-    internal static partial class ButtonHoverForeColorSetter
-    {
-        public static void rcw(QlmButton button, Color color) { button.HoverForeColor = color; }
-    }
-
-    internal static partial class ButtonForeColorSetter
-    {
-        public static void rcs(QlmButton button, Color color) { button.TextColor = color; }
-    }
-
-    internal static partial class ButtonFontWriter
-    {
-        public static void rkj(QlmButton button, Font font) { button.TextFont = font; }
-    }
-
-    internal static partial class ButtonRadiusRenderer
-    {
-        public static void rbk(QlmButton button, int radius) { button.BorderRadius = radius; }
     }
 }

@@ -147,7 +147,7 @@ namespace QlmControls.v10
             int scaledRadius = (int)Math.Round(radius * scale);
             // A negative requested radius yields a negative scaled value, so it is clamped to zero
             // here.
-            ButtonRadiusRenderer.SetBorderRadius(button, Math.Max(0, scaledRadius));
+            button.BorderRadius = Math.Max(0, scaledRadius);
         }
 
         [Category("1. QLM License Wizard - GUI Properties")]
@@ -227,38 +227,38 @@ namespace QlmControls.v10
             {
                 try
                 {
-                    ButtonHoverBackColorSetter.SetHoverBackColor(FinishButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(CancelButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(NextButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(BackButton, value);
+                    FinishButton.HoverBackColor = value;
+                    CancelButton.HoverBackColor = value;
+                    NextButton.HoverBackColor = value;
+                    BackButton.HoverBackColor = value;
 
                     if (welcomePage != null)
                     {
-                        ButtonHoverBackColorSetter.SetHoverBackColor(welcomePage.nextButton, value);
-                        ButtonHoverBackColorSetter.SetHoverBackColor(welcomePage.finishButton, value);
+                        welcomePage.nextButton.HoverBackColor = value;
+                        welcomePage.finishButton.HoverBackColor = value;
                         // On the welcome page the hover colour also becomes the progress bar's
                         // background and the colour of the background picture, not just a hover
                         // state.
                         welcomePage.progressBar.BackColor = value;
                         welcomePage.backgroundPicture.ForeColor = value;
                     }
-                    ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOnline, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(activationMethodPage.buttonOffline, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(onlineActivationPage.activateButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(onlineActivationPage.requestButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(offlineActivationPage.nextButton, value);
+                    activationMethodPage.buttonOnline.HoverBackColor = value;
+                    activationMethodPage.buttonOffline.HoverBackColor = value;
+                    onlineActivationPage.activateButton.HoverBackColor = value;
+                    onlineActivationPage.requestButton.HoverBackColor = value;
+                    offlineActivationPage.nextButton.HoverBackColor = value;
                     // The offline action button gets the colour as its normal back colour, so it
                     // shows this colour permanently rather than only on hover.
-                    ButtonBackColorSetter.SetBackColor(offlineActivationPage.actionButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.ChooseDatabaseButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(floatingLicensePage.TestConnectionButton, value);
+                    offlineActivationPage.actionButton.BackColor = value;
+                    floatingLicensePage.ChooseDatabaseButton.HoverBackColor = value;
+                    floatingLicensePage.TestConnectionButton.HoverBackColor = value;
                     // The drop-downs take the hover colour as their OnHoverColor rather than
                     // through the text-field setter.
                     floatingLicensePage.DatabaseTypeDropDown.OnHoverColor = value;
-                    ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.secondaryButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(deactivationPage.primaryButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(registerUserPage.SupportButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(registerUserPage.TrialButton, value);
+                    deactivationPage.secondaryButton.HoverBackColor = value;
+                    deactivationPage.primaryButton.HoverBackColor = value;
+                    registerUserPage.SupportButton.HoverBackColor = value;
+                    registerUserPage.TrialButton.HoverBackColor = value;
 
                     TextFieldColorSetter.SetHoverColor(registerUserPage.PasswordBox, value);
                     TextFieldColorSetter.SetHoverColor(registerUserPage.ConfirmPasswordBox, value);
@@ -274,9 +274,9 @@ namespace QlmControls.v10
 
                     // The privacy-policy and EULA buttons are updated after the text fields. An
                     // exception in any earlier step leaves them with their previous hover colour.
-                    ButtonHoverBackColorSetter.SetHoverBackColor(privacyPolicyPage.acceptButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(privacyPolicyPage.policyButton, value);
-                    ButtonHoverBackColorSetter.SetHoverBackColor(eulaPage.ActionButton, value);
+                    privacyPolicyPage.acceptButton.HoverBackColor = value;
+                    privacyPolicyPage.policyButton.HoverBackColor = value;
+                    eulaPage.ActionButton.HoverBackColor = value;
 
                     this.Refresh();
                 }
@@ -307,25 +307,25 @@ namespace QlmControls.v10
             {
                 try
                 {
-                    ButtonHoverForeColorSetter.SetHoverForeColor(FinishButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(CancelButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(NextButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(BackButton, value);
+                    FinishButton.HoverForeColor = value;
+                    CancelButton.HoverForeColor = value;
+                    NextButton.HoverForeColor = value;
+                    BackButton.HoverForeColor = value;
 
                     if (welcomePage != null)
                     {
-                        ButtonHoverForeColorSetter.SetHoverForeColor(welcomePage.nextButton, value);
-                        ButtonHoverForeColorSetter.SetHoverForeColor(welcomePage.finishButton, value);
+                        welcomePage.nextButton.HoverForeColor = value;
+                        welcomePage.finishButton.HoverForeColor = value;
                     }
-                    ButtonHoverForeColorSetter.SetHoverForeColor(activationMethodPage.buttonOnline, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(activationMethodPage.buttonOffline, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(onlineActivationPage.activateButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(onlineActivationPage.requestButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(offlineActivationPage.nextButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(deactivationPage.secondaryButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(deactivationPage.primaryButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(floatingLicensePage.ChooseDatabaseButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(floatingLicensePage.TestConnectionButton, value);
+                    activationMethodPage.buttonOnline.HoverForeColor = value;
+                    activationMethodPage.buttonOffline.HoverForeColor = value;
+                    onlineActivationPage.activateButton.HoverForeColor = value;
+                    onlineActivationPage.requestButton.HoverForeColor = value;
+                    offlineActivationPage.nextButton.HoverForeColor = value;
+                    deactivationPage.secondaryButton.HoverForeColor = value;
+                    deactivationPage.primaryButton.HoverForeColor = value;
+                    floatingLicensePage.ChooseDatabaseButton.HoverForeColor = value;
+                    floatingLicensePage.TestConnectionButton.HoverForeColor = value;
 
                     // The help and purchase links and the EULA link take the hover foreground as
                     // their link colour. This overrides whatever QlmForeColorControls set on the
@@ -334,11 +334,11 @@ namespace QlmControls.v10
                     offlineActivationPage.purchaseLink.LinkColor = value;
                     linkEULA.LinkColor = value;
 
-                    ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.SupportButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(registerUserPage.TrialButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(privacyPolicyPage.acceptButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(privacyPolicyPage.policyButton, value);
-                    ButtonHoverForeColorSetter.SetHoverForeColor(eulaPage.ActionButton, value);
+                    registerUserPage.SupportButton.HoverForeColor = value;
+                    registerUserPage.TrialButton.HoverForeColor = value;
+                    privacyPolicyPage.acceptButton.HoverForeColor = value;
+                    privacyPolicyPage.policyButton.HoverForeColor = value;
+                    eulaPage.ActionButton.HoverForeColor = value;
 
                     // As in the other setters, this refresh runs only if no step above has thrown.
                     this.Refresh();

@@ -171,11 +171,11 @@ namespace QlmControls.v10
 			// primaryButton
 			// 
 			this.primaryButton.FlatStyle = FlatStyle.Standard;
-			ButtonBackColorSetter.Apply(this.primaryButton, Color.RoyalBlue);
+			this.primaryButton.ActiveColor = Color.RoyalBlue;
 			this.primaryButton.AutoSize = true;
 			this.primaryButton.BackColor = Color.RoyalBlue;
 			this.primaryButton.BackgroundImageLayout = ImageLayout.Stretch;
-			ButtonRadiusRenderer.Apply(this.primaryButton, 25);
+			this.primaryButton.BorderRadius = 25;
 			this.primaryButton.ButtonText = StringResolver.Resolve(64421);
 			this.tableLayoutPanel1.SetColumnSpan(this.primaryButton, 2);
 			this.primaryButton.Cursor = Cursors.Hand;
@@ -199,16 +199,16 @@ namespace QlmControls.v10
 			this.primaryButton.MaximumSize = new Size(0, 31);
 			this.primaryButton.MinimumSize = new Size(109, 31);
 			this.primaryButton.Name = StringResolver.Resolve(6077);
-			ButtonBackColorSyncer.Apply(this.primaryButton, Color.RoyalBlue);
-			ButtonHoverBackColorSetter.Apply(this.primaryButton, Color.DodgerBlue);
-			ButtonHoverForeColorSetter.Apply(this.primaryButton, ColorPalette.Light());
+			this.primaryButton.NormalColor = Color.RoyalBlue;
+			this.primaryButton.HoverBackColor = Color.DodgerBlue;
+			this.primaryButton.HoverForeColor = ColorPalette.Light();
 			this.primaryButton.ShowBorder = false;
 			this.primaryButton.Size = new Size(139, 31);
 			this.primaryButton.TabIndex = 4;
 			this.primaryButton.Text = StringResolver.Resolve(64421);
 			this.primaryButton.TextAlign = ContentAlignment.MiddleCenter;
-			ButtonForeColorSetter.Apply(this.primaryButton, ColorPalette.Light());
-			ButtonFontWriter.Apply(this.primaryButton, new Font(StringResolver.Resolve(63548), 12f));
+			this.primaryButton.TextColor = ColorPalette.Light();
+			this.primaryButton.TextFont = new Font(StringResolver.Resolve(63548), 12f);
 			this.primaryButton.Click += new EventHandler(this.primaryButton_Click);
 			// 
 			// inputTextBox
@@ -336,11 +336,11 @@ namespace QlmControls.v10
 			// secondaryButton
 			// 
 			this.secondaryButton.FlatStyle = FlatStyle.Standard;
-			ButtonBackColorSetter.Apply(this.secondaryButton, Color.RoyalBlue);
+			this.secondaryButton.ActiveColor = Color.RoyalBlue;
 			this.secondaryButton.AutoSize = true;
 			this.secondaryButton.BackColor = Color.RoyalBlue;
 			this.secondaryButton.BackgroundImageLayout = ImageLayout.Stretch;
-			ButtonRadiusRenderer.Apply(this.secondaryButton, 25);
+			this.secondaryButton.BorderRadius = 25;
 			this.secondaryButton.ButtonText = StringResolver.Resolve(64943);
 			this.tableLayoutPanel1.SetColumnSpan(this.secondaryButton, 2);
 			this.secondaryButton.Cursor = Cursors.Hand;
@@ -364,16 +364,16 @@ namespace QlmControls.v10
 			this.secondaryButton.MaximumSize = new Size(0, 31);
 			this.secondaryButton.MinimumSize = new Size(109, 31);
 			this.secondaryButton.Name = StringResolver.Resolve(63457);
-			ButtonBackColorSyncer.Apply(this.secondaryButton, Color.RoyalBlue);
-			ButtonHoverBackColorSetter.Apply(this.secondaryButton, Color.DodgerBlue);
-			ButtonHoverForeColorSetter.Apply(this.secondaryButton, ColorPalette.Light());
+			this.secondaryButton.NormalColor = Color.RoyalBlue;
+			this.secondaryButton.HoverBackColor = Color.DodgerBlue;
+			this.secondaryButton.HoverForeColor = ColorPalette.Light();
 			this.secondaryButton.ShowBorder = false;
 			this.secondaryButton.Size = new Size(139, 31);
 			this.secondaryButton.TabIndex = 54;
 			this.secondaryButton.Text = StringResolver.Resolve(64943);
 			this.secondaryButton.TextAlign = ContentAlignment.MiddleCenter;
-			ButtonForeColorSetter.Apply(this.secondaryButton, ColorPalette.Light());
-			ButtonFontWriter.Apply(this.secondaryButton, new Font(StringResolver.Resolve(63548), 12f));
+			this.secondaryButton.TextColor = ColorPalette.Light();
+			this.secondaryButton.TextFont = new Font(StringResolver.Resolve(63548), 12f);
 			this.secondaryButton.Click += new EventHandler(this.secondaryButton_Click);
 			// 
 			// wizardPageDeactivation

@@ -48,49 +48,6 @@ namespace QlmControls
         public static Color GetDefaultForeColor() { return kge(); }
     }
 
-    internal static partial class ButtonRadiusRenderer
-    {
-        public static void SetBorderRadius(QlmButton button, int radius) { rbk(button, radius); }
-
-        public static void Apply(QlmButton button, int radius) { rbk(button, radius); }
-    }
-
-    internal static partial class ButtonHoverBackColorSetter
-    {
-        public static void SetHoverBackColor(QlmButton button, Color color) { rcu(button, color); }
-
-        public static void Apply(QlmButton button, Color color) { rcu(button, color); }
-    }
-
-    internal static partial class ButtonHoverForeColorSetter
-    {
-        public static void SetHoverForeColor(QlmButton button, Color color) { rcw(button, color); }
-
-        public static void Apply(QlmButton button, Color color) { rcw(button, color); }
-    }
-
-    internal static partial class ButtonBackColorSetter
-    {
-        public static void SetBackColor(QlmButton button, Color color) { button.BackColor = color; }
-
-        public static void Apply(QlmButton button, Color color) { rco(button, color); }
-    }
-
-    internal static partial class ButtonBackColorSyncer
-    {
-        public static void Apply(QlmButton button, Color color) { rcq(button, color); }
-    }
-
-    internal static partial class ButtonForeColorSetter
-    {
-        public static void Apply(QlmButton button, Color color) { rcs(button, color); }
-    }
-
-    internal static partial class ButtonFontWriter
-    {
-        public static void Apply(QlmButton button, Font font) { rkj(button, font); }
-    }
-
     /// <summary>The colours of the theme under the names the pages use.</summary>
     internal static partial class ColorDefaults
     {
