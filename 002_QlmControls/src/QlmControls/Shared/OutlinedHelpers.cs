@@ -6,25 +6,11 @@ using System.Windows.Forms;
 using QlmLicenseLib;
 
 // The project's small outlined helpers that the controls and dialogs call under short names: the
-// express control's messages, a grid's set-up, a folder from the settings, and the colours that
-// the wizard's own helper members call. They are partial so that the wizard's files can add the
-// members they call.
+// express control's messages, a grid's set-up and a folder from the settings. They are partial so
+// that the wizard's files can add the members they call.
 
 namespace QlmControls
 {
-    // ------------------------------------------------------------------ theme colours and fonts
-
-    /// <summary>The accent (header and button) colour.</summary>
-    internal static partial class ColorDefaults
-    {
-        public static Color pxg() { return Color.FromArgb(0, 122, 204); }
-    }
-
-    internal static partial class DefaultColorProvider
-    {
-        public static Color kge() { return SystemColors.ControlText; }
-    }
-
     // ------------------------------------------------------------------ texts and values
 
     internal static partial class ExceptionFormatter

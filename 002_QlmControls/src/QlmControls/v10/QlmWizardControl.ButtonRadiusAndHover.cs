@@ -14,7 +14,7 @@ namespace QlmControls.v10
             // The value is read back from a single welcome-page label, so it reflects the setter
             // only while the welcome page exists. Without that page, the default colour is
             // returned instead of the last value set.
-            get => (welcomePage == null) ? DefaultColorProvider.GetDefaultForeColor() : welcomePage.noUpdateLabel.ForeColor;
+            get => (welcomePage == null) ? SystemColors.ControlText : welcomePage.noUpdateLabel.ForeColor;
             set
             {
                 try

@@ -161,7 +161,7 @@ namespace QlmControls.v10
 			this.hintLabel.AutoSize = true;
 			this.tableLayoutPanel1.SetColumnSpan(this.hintLabel, 3);
 			this.hintLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
-			this.hintLabel.ForeColor = ColorDefaults.Foreground();
+			this.hintLabel.ForeColor = SystemColors.ControlText;
 			this.hintLabel.Location = new Point(8, 133);
 			this.hintLabel.Name = StringResolver.Resolve(7490);
 			this.hintLabel.Size = new Size(101, 19);
@@ -179,9 +179,9 @@ namespace QlmControls.v10
 			this.primaryButton.ButtonText = StringResolver.Resolve(64421);
 			this.tableLayoutPanel1.SetColumnSpan(this.primaryButton, 2);
 			this.primaryButton.Cursor = Cursors.Hand;
-			this.primaryButton.BorderColor = ColorDefaults.Foreground();
+			this.primaryButton.BorderColor = SystemColors.ControlText;
 			this.primaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
-			this.primaryButton.TextAlign = LabelAlignmentProvider.Get();
+			this.primaryButton.TextAlign = ContentAlignment.MiddleCenter;
 			this.primaryButton.Image = null;
 			this.primaryButton.HoverImage = null;
 			this.primaryButton.PressedImage = null;
@@ -201,22 +201,22 @@ namespace QlmControls.v10
 			this.primaryButton.Name = StringResolver.Resolve(6077);
 			this.primaryButton.NormalColor = Color.RoyalBlue;
 			this.primaryButton.HoverBackColor = Color.DodgerBlue;
-			this.primaryButton.HoverForeColor = ColorPalette.Light();
+			this.primaryButton.HoverForeColor = Color.White;
 			this.primaryButton.ShowBorder = false;
 			this.primaryButton.Size = new Size(139, 31);
 			this.primaryButton.TabIndex = 4;
 			this.primaryButton.Text = StringResolver.Resolve(64421);
 			this.primaryButton.TextAlign = ContentAlignment.MiddleCenter;
-			this.primaryButton.TextColor = ColorPalette.Light();
+			this.primaryButton.TextColor = Color.White;
 			this.primaryButton.TextFont = new Font(StringResolver.Resolve(63548), 12f);
 			this.primaryButton.Click += new EventHandler(this.primaryButton_Click);
 			// 
 			// inputTextBox
 			// 
 			this.inputTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			this.inputTextBox.BackColor = ColorDefaults.Foreground();
+			this.inputTextBox.BackColor = SystemColors.ControlText;
 			this.inputTextBox.BorderFocusColor = Color.DodgerBlue;
-			this.inputTextBox.BorderColor = ColorDefaults.Foreground();
+			this.inputTextBox.BorderColor = SystemColors.ControlText;
 			this.inputTextBox.HoverColor = Color.DodgerBlue;
 			this.inputTextBox.BorderSize = 1;
 			this.tableLayoutPanel1.SetColumnSpan(this.inputTextBox, 4);
@@ -266,7 +266,7 @@ namespace QlmControls.v10
 			this.titleLabel.AutoSize = true;
 			this.tableLayoutPanel1.SetColumnSpan(this.titleLabel, 3);
 			this.titleLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
-			this.titleLabel.ForeColor = ColorDefaults.Foreground();
+			this.titleLabel.ForeColor = SystemColors.ControlText;
 			this.titleLabel.Location = new Point(60, 259);
 			this.titleLabel.Margin = new Padding(3, 25, 3, 0);
 			this.titleLabel.Name = StringResolver.Resolve(62541);
@@ -279,7 +279,7 @@ namespace QlmControls.v10
 			this.messageLabel.AutoSize = true;
 			this.tableLayoutPanel1.SetColumnSpan(this.messageLabel, 5);
 			this.messageLabel.Font = new Font(StringResolver.Resolve(63548), 12f);
-			this.messageLabel.ForeColor = ColorDefaults.Foreground();
+			this.messageLabel.ForeColor = SystemColors.ControlText;
 			this.messageLabel.Location = new Point(8, 60);
 			this.messageLabel.Margin = new Padding(3, 8, 3, 16);
 			this.messageLabel.Name = StringResolver.Resolve(64897);
@@ -292,7 +292,7 @@ namespace QlmControls.v10
 			this.detailLabel.AutoSize = true;
 			this.tableLayoutPanel1.SetColumnSpan(this.detailLabel, 2);
 			this.detailLabel.Font = new Font(StringResolver.Resolve(63548), 20f);
-			this.detailLabel.ForeColor = ColorDefaults.Foreground();
+			this.detailLabel.ForeColor = SystemColors.ControlText;
 			this.detailLabel.Location = new Point(65, 8);
 			this.detailLabel.Margin = new Padding(8);
 			this.detailLabel.Name = StringResolver.Resolve(6740);
@@ -344,9 +344,9 @@ namespace QlmControls.v10
 			this.secondaryButton.ButtonText = StringResolver.Resolve(64943);
 			this.tableLayoutPanel1.SetColumnSpan(this.secondaryButton, 2);
 			this.secondaryButton.Cursor = Cursors.Hand;
-			this.secondaryButton.BorderColor = ColorDefaults.Foreground();
+			this.secondaryButton.BorderColor = SystemColors.ControlText;
 			this.secondaryButton.Font = new Font(StringResolver.Resolve(63548), 12f);
-			this.secondaryButton.TextAlign = LabelAlignmentProvider.Get();
+			this.secondaryButton.TextAlign = ContentAlignment.MiddleCenter;
 			this.secondaryButton.Image = null;
 			this.secondaryButton.HoverImage = null;
 			this.secondaryButton.PressedImage = null;
@@ -366,13 +366,13 @@ namespace QlmControls.v10
 			this.secondaryButton.Name = StringResolver.Resolve(63457);
 			this.secondaryButton.NormalColor = Color.RoyalBlue;
 			this.secondaryButton.HoverBackColor = Color.DodgerBlue;
-			this.secondaryButton.HoverForeColor = ColorPalette.Light();
+			this.secondaryButton.HoverForeColor = Color.White;
 			this.secondaryButton.ShowBorder = false;
 			this.secondaryButton.Size = new Size(139, 31);
 			this.secondaryButton.TabIndex = 54;
 			this.secondaryButton.Text = StringResolver.Resolve(64943);
 			this.secondaryButton.TextAlign = ContentAlignment.MiddleCenter;
-			this.secondaryButton.TextColor = ColorPalette.Light();
+			this.secondaryButton.TextColor = Color.White;
 			this.secondaryButton.TextFont = new Font(StringResolver.Resolve(63548), 12f);
 			this.secondaryButton.Click += new EventHandler(this.secondaryButton_Click);
 			// 
@@ -380,7 +380,7 @@ namespace QlmControls.v10
 			// 
 			this.AutoScaleDimensions = new SizeF(96f, 96f);
 			this.AutoScaleMode = AutoScaleMode.Dpi;
-			this.BackColor = DefaultFontProvider.Get();
+			this.BackColor = SystemColors.Window;
 			this.Controls.Add(this.tableLayoutPanel1);
 			this.Name = StringResolver.Resolve(3131);
 			this.Padding = new Padding(24, 20, 24, 56);

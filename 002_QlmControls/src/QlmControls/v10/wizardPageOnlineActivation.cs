@@ -346,7 +346,7 @@ namespace QlmControls.v10
             this.instructionLabel.AutoSize = true;
             this.mainTableLayoutPanel.SetColumnSpan(this.instructionLabel, 3);
             this.instructionLabel.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
-            this.instructionLabel.ForeColor = ColorDefaults.Default;
+            this.instructionLabel.ForeColor = SystemColors.ControlText;
             this.instructionLabel.Location = new System.Drawing.Point(8, 133);
             this.instructionLabel.Name = StringResolver.GetString(8129);
             this.instructionLabel.Size = new System.Drawing.Size(214, 19);
@@ -356,12 +356,12 @@ namespace QlmControls.v10
             // activationKeyBox
             // 
             this.activationKeyBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
-            this.activationKeyBox.BackColor = ColorDefaults.Default;
+            this.activationKeyBox.BackColor = SystemColors.ControlText;
             this.activationKeyBox.FocusColor = Color.DodgerBlue;
-            this.activationKeyBox.BorderColor = ColorDefaults.Default;
+            this.activationKeyBox.BorderColor = SystemColors.ControlText;
             this.activationKeyBox.HoverColor = Color.DodgerBlue;
             this.activationKeyBox.BorderSize = 1;
-            this.activationKeyBox.ForeColor = BackgroundColorProvider.Color;
+            this.activationKeyBox.ForeColor = SystemColors.WindowText;
             this.mainTableLayoutPanel.SetColumnSpan(this.activationKeyBox, 4);
             this.activationKeyBox.Multiline = false;
             this.activationKeyBox.UsePasswordChar = false;
@@ -392,16 +392,16 @@ namespace QlmControls.v10
             this.requestButton.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
             this.requestButton.BackColor = Color.RoyalBlue;
             this.requestButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.requestButton.BorderColor = ColorDefaults.Default;
+            this.requestButton.BorderColor = SystemColors.ControlText;
             this.requestButton.BorderRadius = 25;
             this.requestButton.ButtonText = StringResolver.GetString(6089);
             this.mainTableLayoutPanel.SetColumnSpan(this.requestButton, 2);
             this.requestButton.DisabledBackColor = SystemColors.Window;
-            this.requestButton.DisabledBorderColor = ColorDefaults.Default;
+            this.requestButton.DisabledBorderColor = SystemColors.ControlText;
             this.requestButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.requestButton.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
-            this.requestButton.ForeColor = ColorPalette.ButtonText;
-            this.requestButton.IconAlignment = LabelAlignmentProvider.Alignment;
+            this.requestButton.ForeColor = Color.White;
+            this.requestButton.IconAlignment = System.Drawing.ContentAlignment.MiddleLeft;
             this.requestButton.Icon = null;
             this.requestButton.IconHover = null;
             this.requestButton.IconPressed = null;
@@ -423,13 +423,13 @@ namespace QlmControls.v10
             this.requestButton.Name = StringResolver.GetString(6128);
             this.requestButton.NormalBackColor = Color.RoyalBlue;
             this.requestButton.OnHoverBackColor = Color.DodgerBlue;
-            this.requestButton.OnHoverForeColor = ColorPalette.ButtonText;
+            this.requestButton.OnHoverForeColor = Color.White;
             this.requestButton.ShowShadow = false;
             this.requestButton.Size = new System.Drawing.Size(124, 31);
             this.requestButton.IconSizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.requestButton.TabIndex = 4;
             this.requestButton.Text = StringResolver.GetString(6089);
-            this.requestButton.TextColor = ColorPalette.ButtonText;
+            this.requestButton.TextColor = Color.White;
             this.requestButton.TextFont = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
             this.requestButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.requestButton.UseVisualStyleBackColor = false;
@@ -469,7 +469,7 @@ namespace QlmControls.v10
             this.statusLabel.AutoSize = true;
             this.mainTableLayoutPanel.SetColumnSpan(this.statusLabel, 3);
             this.statusLabel.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
-            this.statusLabel.ForeColor = ColorDefaults.Default;
+            this.statusLabel.ForeColor = SystemColors.ControlText;
             this.statusLabel.Location = new System.Drawing.Point(60, 255);
             this.statusLabel.Margin = new System.Windows.Forms.Padding(3, 25, 3, 0);
             this.statusLabel.Name = StringResolver.GetString(5999);
@@ -484,16 +484,16 @@ namespace QlmControls.v10
             this.activateButton.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
             this.activateButton.BackColor = Color.RoyalBlue;
             this.activateButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.activateButton.BorderColor = ColorDefaults.Default;
+            this.activateButton.BorderColor = SystemColors.ControlText;
             this.activateButton.BorderRadius = 25;
             this.activateButton.ButtonText = StringResolver.GetString(5964);
             this.mainTableLayoutPanel.SetColumnSpan(this.activateButton, 2);
             this.activateButton.DisabledBackColor = SystemColors.Window;
-            this.activateButton.DisabledBorderColor = ColorDefaults.Default;
+            this.activateButton.DisabledBorderColor = SystemColors.ControlText;
             this.activateButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.activateButton.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
-            this.activateButton.ForeColor = ColorPalette.ButtonText;
-            this.activateButton.IconAlignment = LabelAlignmentProvider.Alignment;
+            this.activateButton.ForeColor = Color.White;
+            this.activateButton.IconAlignment = System.Drawing.ContentAlignment.MiddleLeft;
             this.activateButton.Icon = null;
             this.activateButton.IconHover = null;
             this.activateButton.IconPressed = null;
@@ -515,13 +515,13 @@ namespace QlmControls.v10
             this.activateButton.Name = StringResolver.GetString(7720);
             this.activateButton.NormalBackColor = Color.RoyalBlue;
             this.activateButton.OnHoverBackColor = Color.DodgerBlue;
-            this.activateButton.OnHoverForeColor = ColorPalette.ButtonText;
+            this.activateButton.OnHoverForeColor = Color.White;
             this.activateButton.ShowShadow = false;
             this.activateButton.Size = new System.Drawing.Size(109, 31);
             this.activateButton.IconSizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.activateButton.TabIndex = 5;
             this.activateButton.Text = StringResolver.GetString(5964);
-            this.activateButton.TextColor = ColorPalette.ButtonText;
+            this.activateButton.TextColor = Color.White;
             this.activateButton.TextFont = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
             this.activateButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.activateButton.UseVisualStyleBackColor = false;
@@ -533,7 +533,7 @@ namespace QlmControls.v10
             this.introLabel.AutoSize = true;
             this.mainTableLayoutPanel.SetColumnSpan(this.introLabel, 5);
             this.introLabel.Font = new System.Drawing.Font(StringResolver.GetString(6448), 12F);
-            this.introLabel.ForeColor = ColorDefaults.Default;
+            this.introLabel.ForeColor = SystemColors.ControlText;
             this.introLabel.Location = new System.Drawing.Point(8, 60);
             this.introLabel.Margin = new System.Windows.Forms.Padding(3, 8, 3, 16);
             this.introLabel.Name = StringResolver.GetString(5209);
@@ -546,7 +546,7 @@ namespace QlmControls.v10
             this.headingLabel.AutoSize = true;
             this.mainTableLayoutPanel.SetColumnSpan(this.headingLabel, 2);
             this.headingLabel.Font = new System.Drawing.Font(StringResolver.GetString(6448), 20F);
-            this.headingLabel.ForeColor = ColorDefaults.Default;
+            this.headingLabel.ForeColor = SystemColors.ControlText;
             this.headingLabel.Location = new System.Drawing.Point(65, 8);
             this.headingLabel.Margin = new System.Windows.Forms.Padding(8, 8, 8, 8);
             this.headingLabel.Name = StringResolver.GetString(5905);
@@ -590,7 +590,7 @@ namespace QlmControls.v10
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.BackColor = DefaultFontProvider.BackColor;
+            this.BackColor = SystemColors.Window;
             this.Controls.Add(this.mainTableLayoutPanel);
             this.Name = StringResolver.GetString(10575);
             this.Padding = new System.Windows.Forms.Padding(24, 20, 24, 56);

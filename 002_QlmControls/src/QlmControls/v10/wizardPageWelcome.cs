@@ -561,22 +561,22 @@ namespace QlmControls.v10
             // finishButton
             //
             this.finishButton.AllowToggle = false;
-            this.finishButton.AlternateBackColor = ColorPalette.ButtonBack;
+            this.finishButton.AlternateBackColor = Color.FromArgb(0, 122, 204);
             this.finishButton.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.finishButton.AutoSize = false;
             this.finishButton.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.finishButton.AutoValidate = AutoValidate.Disable;
-            this.finishButton.BackColor = ColorPalette.ButtonBack;
+            this.finishButton.BackColor = Color.FromArgb(0, 122, 204);
             this.finishButton.BackgroundImageLayout = ImageLayout.Stretch;
-            this.finishButton.BorderColor = ColorDefaults.Accent;
+            this.finishButton.BorderColor = Color.FromArgb(0, 122, 204);
             this.finishButton.BorderRadius = 35;
             this.finishButton.ButtonText = StringResolver.GetString(852);
             this.finishButton.Cursor = Cursors.Hand;
-            this.finishButton.DisabledColor = ColorDefaults.Accent;
+            this.finishButton.DisabledColor = Color.FromArgb(0, 122, 204);
             this.finishButton.FlatStyle = FlatStyle.Flat;
             this.finishButton.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.finishButton.ForeColor = DefaultFontProvider.ButtonForeColor;
-            this.finishButton.GradientColor = LabelAlignmentProvider.Transparent;
+            this.finishButton.ForeColor = Color.White;
+            this.finishButton.GradientColor = Color.Transparent;
             this.finishButton.HoverImage = WizardImages.FinishButton;
             this.finishButton.IconDisabled = null;
             this.finishButton.IconHover = null;
@@ -595,16 +595,16 @@ namespace QlmControls.v10
             this.finishButton.Location = new Point(309, 284);
             this.finishButton.Margin = new Padding(4, 16, 4, 16);
             this.finishButton.Name = StringResolver.GetString(788);
-            this.finishButton.NormalBackColor = ColorPalette.ButtonBack;
-            this.finishButton.OnHoverBackColor = ColorPalette.Highlight;
-            this.finishButton.OnHoverForeColor = ColorPalette.White;
+            this.finishButton.NormalBackColor = Color.FromArgb(0, 122, 204);
+            this.finishButton.OnHoverBackColor = Color.DodgerBlue;
+            this.finishButton.OnHoverForeColor = Color.White;
             this.finishButton.Padding = new Padding(5);
             this.finishButton.ShowFocusRectangle = false;
             this.finishButton.Size = new Size(245, 63);
             this.finishButton.SizeMode = PictureBoxSizeMode.Normal;
             this.finishButton.TabIndex = 6;
             this.finishButton.Text = StringResolver.GetString(852);
-            this.finishButton.TextColor = DefaultFontProvider.ButtonForeColor;
+            this.finishButton.TextColor = Color.White;
             this.finishButton.TextFont = new Font(StringResolver.GetString(2713), 12f);
             this.finishButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.finishButton.UseVisualStyleBackColor = false;
@@ -614,22 +614,22 @@ namespace QlmControls.v10
             // nextButton
             //
             this.nextButton.AllowToggle = false;
-            this.nextButton.AlternateBackColor = ColorPalette.ButtonBack;
+            this.nextButton.AlternateBackColor = Color.FromArgb(0, 122, 204);
             this.nextButton.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.nextButton.AutoSize = false;
             this.nextButton.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.nextButton.AutoValidate = AutoValidate.Disable;
-            this.nextButton.BackColor = ColorPalette.ButtonBack;
+            this.nextButton.BackColor = Color.FromArgb(0, 122, 204);
             this.nextButton.BackgroundImageLayout = ImageLayout.Stretch;
-            this.nextButton.BorderColor = ColorDefaults.Accent;
+            this.nextButton.BorderColor = Color.FromArgb(0, 122, 204);
             this.nextButton.BorderRadius = 35;
             this.nextButton.ButtonText = StringResolver.GetString(3705);
             this.nextButton.Cursor = Cursors.Hand;
-            this.nextButton.DisabledColor = ColorDefaults.Accent;
+            this.nextButton.DisabledColor = Color.FromArgb(0, 122, 204);
             this.nextButton.FlatStyle = FlatStyle.Flat;
             this.nextButton.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.nextButton.ForeColor = DefaultFontProvider.ButtonForeColor;
-            this.nextButton.GradientColor = LabelAlignmentProvider.Transparent;
+            this.nextButton.ForeColor = Color.White;
+            this.nextButton.GradientColor = Color.Transparent;
             this.nextButton.HoverImage = WizardImages.NextButton;
             this.nextButton.IconDisabled = null;
             this.nextButton.IconHover = null;
@@ -648,16 +648,16 @@ namespace QlmControls.v10
             this.nextButton.Location = new Point(57, 284);
             this.nextButton.Margin = new Padding(4, 16, 4, 16);
             this.nextButton.Name = StringResolver.GetString(3536);
-            this.nextButton.NormalBackColor = ColorPalette.ButtonBack;
-            this.nextButton.OnHoverBackColor = ColorPalette.Highlight;
-            this.nextButton.OnHoverForeColor = ColorPalette.White;
+            this.nextButton.NormalBackColor = Color.FromArgb(0, 122, 204);
+            this.nextButton.OnHoverBackColor = Color.DodgerBlue;
+            this.nextButton.OnHoverForeColor = Color.White;
             this.nextButton.Padding = new Padding(5);
             this.nextButton.ShowFocusRectangle = false;
             this.nextButton.Size = new Size(244, 63);
             this.nextButton.SizeMode = PictureBoxSizeMode.Normal;
             this.nextButton.TabIndex = 5;
             this.nextButton.Text = StringResolver.GetString(3705);
-            this.nextButton.TextColor = DefaultFontProvider.ButtonForeColor;
+            this.nextButton.TextColor = Color.White;
             this.nextButton.TextFont = new Font(StringResolver.GetString(2713), 12f);
             this.nextButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.nextButton.UseVisualStyleBackColor = false;
@@ -668,7 +668,7 @@ namespace QlmControls.v10
             //
             this.updateLabel.AutoSize = true;
             this.updateLabel.Font = new Font(StringResolver.GetString(2713), 12f, FontStyle.Underline);
-            this.updateLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.updateLabel.ForeColor = SystemColors.ControlText;
             this.updateLabel.Location = new Point(56, 241);
             this.updateLabel.Margin = new Padding(3, 8, 3, 8);
             this.updateLabel.Name = StringResolver.GetString(2867);
@@ -681,7 +681,7 @@ namespace QlmControls.v10
             //
             this.statusLabel.AutoSize = true;
             this.statusLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.statusLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.statusLabel.ForeColor = SystemColors.ControlText;
             this.statusLabel.Location = new Point(56, 206);
             this.statusLabel.Margin = new Padding(3, 16, 3, 8);
             this.statusLabel.Name = StringResolver.GetString(3827);
@@ -693,7 +693,7 @@ namespace QlmControls.v10
             //
             this.noUpdateLabel.AutoSize = true;
             this.noUpdateLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.noUpdateLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.noUpdateLabel.ForeColor = SystemColors.ControlText;
             this.noUpdateLabel.Location = new Point(56, 159);
             this.noUpdateLabel.Margin = new Padding(3, 16, 3, 8);
             this.noUpdateLabel.Name = StringResolver.GetString(2346);
@@ -707,7 +707,7 @@ namespace QlmControls.v10
             this.titleLabel.AutoSize = true;
             this.tblMainContent.SetColumnSpan(this.titleLabel, 2);
             this.titleLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.titleLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.titleLabel.ForeColor = SystemColors.ControlText;
             this.titleLabel.Location = new Point(56, 103);
             this.titleLabel.Margin = new Padding(3, 16, 3, 0);
             this.titleLabel.MinimumSize = new Size(0, 69);
@@ -721,7 +721,7 @@ namespace QlmControls.v10
             this.introLabel.AutoSize = true;
             this.tblMainContent.SetColumnSpan(this.introLabel, 3);
             this.introLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.introLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.introLabel.ForeColor = SystemColors.ControlText;
             this.introLabel.Location = new Point(8, 60);
             this.introLabel.Margin = new Padding(3, 8, 3, 8);
             this.introLabel.Name = StringResolver.GetString(2248);
@@ -732,12 +732,12 @@ namespace QlmControls.v10
             // progressBar
             //
             this.progressBar.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.progressBar.BackColor = ColorPalette.ProgressBack;
+            this.progressBar.BackColor = Color.Gainsboro;
             this.progressBar.Location = new Point(309, 159);
             this.progressBar.Margin = new Padding(4, 16, 4, 8);
             this.progressBar.Maximum = 100;
             this.progressBar.Name = StringResolver.GetString(2765);
-            this.progressBar.ProgressColor = ColorPalette.Highlight;
+            this.progressBar.ProgressColor = Color.DodgerBlue;
             this.progressBar.Size = new Size(245, 15);
             this.progressBar.TabIndex = 4;
             this.progressBar.Value = 44;
@@ -748,7 +748,7 @@ namespace QlmControls.v10
             this.headingLabel.AutoSize = true;
             this.tblMainContent.SetColumnSpan(this.headingLabel, 2);
             this.headingLabel.Font = new Font(StringResolver.GetString(2713), 20f);
-            this.headingLabel.ForeColor = ColorDefaults.Accent;
+            this.headingLabel.ForeColor = Color.FromArgb(0, 122, 204);
             this.headingLabel.Location = new Point(61, 8);
             this.headingLabel.Margin = new Padding(8);
             this.headingLabel.Name = StringResolver.GetString(708);
@@ -758,7 +758,7 @@ namespace QlmControls.v10
             //
             // logoPicture
             //
-            this.logoPicture.BackColor = LabelAlignmentProvider.Transparent;
+            this.logoPicture.BackColor = Color.Transparent;
             this.logoPicture.Image = WizardImages.Logo;
             this.logoPicture.ImeMode = ImeMode.NoControl;
             this.logoPicture.Location = new Point(5, 95);
@@ -788,7 +788,7 @@ namespace QlmControls.v10
             //
             this.detailLabel.AutoSize = true;
             this.detailLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.detailLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.detailLabel.ForeColor = SystemColors.ControlText;
             this.detailLabel.Location = new Point(308, 206);
             this.detailLabel.Margin = new Padding(3, 16, 3, 8);
             this.detailLabel.Name = StringResolver.GetString(555);
@@ -800,7 +800,7 @@ namespace QlmControls.v10
             //
             this.hintLabel.AutoSize = true;
             this.hintLabel.Font = new Font(StringResolver.GetString(2713), 12f);
-            this.hintLabel.ForeColor = BackgroundColorProvider.LabelForeColor;
+            this.hintLabel.ForeColor = SystemColors.ControlText;
             this.hintLabel.Location = new Point(308, 241);
             this.hintLabel.Margin = new Padding(3, 8, 3, 8);
             this.hintLabel.Name = StringResolver.GetString(739);
@@ -828,7 +828,7 @@ namespace QlmControls.v10
             this.tblMainContent.Controls.Add(this.nextButton, 1, 6);
             this.tblMainContent.Controls.Add(this.finishButton, 2, 6);
             this.tblMainContent.Controls.Add(this.detailLabel, 2, 4);
-            this.tblMainContent.BackColor = ColorPalette.White;
+            this.tblMainContent.BackColor = Color.White;
             this.tblMainContent.Dock = DockStyle.Fill;
             this.tblMainContent.Location = new Point(0, 0);
             this.tblMainContent.Name = StringResolver.GetString(891);
@@ -852,13 +852,13 @@ namespace QlmControls.v10
             this.backgroundPicture.BackgroundImageLayout = ImageLayout.None;
             this.backgroundPicture.Cursor = Cursors.Hand;
             this.backgroundPicture.Dock = DockStyle.Fill;
-            this.backgroundPicture.ForeColor = ColorPalette.White;
+            this.backgroundPicture.ForeColor = Color.White;
             this.backgroundPicture.Location = new Point(63, 366);
             this.backgroundPicture.Margin = new Padding(10, 3, 3, 3);
             this.backgroundPicture.Name = StringResolver.GetString(803);
             this.backgroundPicture.Visible = false;
-            this.backgroundPicture.CheckedColor = ColorDefaults.Accent;
-            this.backgroundPicture.CheckMarkColor = ColorPalette.Highlight;
+            this.backgroundPicture.CheckedColor = Color.FromArgb(0, 122, 204);
+            this.backgroundPicture.CheckMarkColor = Color.DodgerBlue;
             this.backgroundPicture.Padding = new Padding(8);
             this.backgroundPicture.Size = new Size(239, 50);
             this.backgroundPicture.TabIndex = 55;

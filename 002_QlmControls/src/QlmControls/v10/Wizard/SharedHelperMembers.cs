@@ -43,61 +43,6 @@ namespace QlmControls
         public static Encoding kme() { return Encoding.UTF8; }
     }
 
-    internal static partial class DefaultColorProvider
-    {
-        public static Color GetDefaultForeColor() { return kge(); }
-    }
-
-    /// <summary>The colours of the theme under the names the pages use.</summary>
-    internal static partial class ColorDefaults
-    {
-        public static Color Foreground() { return SystemColors.ControlText; }
-
-        public static Color Default { get { return SystemColors.ControlText; } }
-
-        public static Color Accent { get { return pxg(); } }
-    }
-
-    internal static partial class ColorPalette
-    {
-        public static Color Light() { return Color.White; }
-
-        public static Color ButtonText { get { return Color.White; } }
-
-        public static Color ButtonBack { get { return Color.FromArgb(0, 122, 204); } }
-
-        public static Color Highlight { get { return Color.DodgerBlue; } }
-
-        public static Color White { get { return Color.White; } }
-
-        public static Color ProgressBack { get { return Color.Gainsboro; } }
-    }
-
-    internal static partial class BackgroundColorProvider
-    {
-        public static Color Color { get { return SystemColors.WindowText; } }
-
-        public static Color LabelForeColor { get { return SystemColors.ControlText; } }
-    }
-
-    internal static partial class LabelAlignmentProvider
-    {
-        public static ContentAlignment Get() { return ContentAlignment.MiddleCenter; }
-
-        public static ContentAlignment Alignment { get { return ContentAlignment.MiddleLeft; } }
-
-        public static Color Transparent { get { return System.Drawing.Color.Transparent; } }
-    }
-
-    internal static partial class DefaultFontProvider
-    {
-        public static Color Get() { return SystemColors.Window; }
-
-        public static Color BackColor { get { return SystemColors.Window; } }
-
-        public static Color ButtonForeColor { get { return System.Drawing.Color.White; } }
-    }
-
     /// <summary>The wizard's user-registration image, which the wizard can replace.</summary>
     internal partial class QlmControlResources
     {
