@@ -165,8 +165,8 @@ namespace QlmControls.v10
 					}
 					catch (Exception exp)
 					{
-						errorMessage = Utils.GetExceptionMessage(exp);
-						MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+						errorMessage = ExceptionFormatter.FlattenException(exp);
+						MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 				}
@@ -254,10 +254,10 @@ namespace QlmControls.v10
 			}
 			catch (Exception exp)
 			{
-				inc = Utils.GetExceptionMessage(exp);
+				inc = ExceptionFormatter.FlattenException(exp);
 				RefreshStatus(null, null);
-				MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-				errorMessage = Utils.GetExceptionMessage(exp);
+				MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				errorMessage = ExceptionFormatter.FlattenException(exp);
 			}
 
 			IsActivationPending = ret;
@@ -302,10 +302,10 @@ namespace QlmControls.v10
 			}
 			catch (Exception exp)
 			{
-				inc = Utils.GetExceptionMessage(exp);
+				inc = ExceptionFormatter.FlattenException(exp);
 				RefreshStatus(null, null);
-				MessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-				errorMessage = Utils.GetExceptionMessage(exp);
+				MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				errorMessage = ExceptionFormatter.FlattenException(exp);
 			}
 			return ret;
 		}
@@ -320,7 +320,7 @@ namespace QlmControls.v10
 		{
 			try
 			{
-				string val = Utils.ExtractExtension(path).ToLowerInvariant();
+				string val = (Path.GetExtension(path) ?? string.Empty).ToLowerInvariant();
 				if (string.Equals(val, ".sqlite") || string.Equals(val, StringResolver.jxd(100830)))
 				{
 					return true;
@@ -332,7 +332,7 @@ namespace QlmControls.v10
 
 		bool IsLocalLocation(string path)
 		{
-			if (string.Equals(Utils.ExtractExtension(path).ToLowerInvariant(), StringResolver.jxd(100808)))
+			if (string.Equals((Path.GetExtension(path) ?? string.Empty).ToLowerInvariant(), StringResolver.jxd(100808)))
 			{
 				return true;
 			}
@@ -343,7 +343,7 @@ namespace QlmControls.v10
 		{
 			try
 			{
-				string val = Utils.ExtractExtension(path).ToLowerInvariant();
+				string val = (Path.GetExtension(path) ?? string.Empty).ToLowerInvariant();
 				if (string.Equals(val, StringResolver.jxd(101937))
 					|| string.Equals(val, StringResolver.jxd(101928))
 					|| string.Equals(path.ToLowerInvariant(), StringResolver.jxd(101905)))
@@ -485,7 +485,7 @@ namespace QlmControls.v10
 						catch (Exception exp)
 						{
 							QlmLicenseLogger.Write(1, 170, StringResolver.jxd(98335),
-									string.Format("Exception while attempting to create a QLM00432 browser. Error: {0}", Utils.GetExceptionMessage(exp)));
+									string.Format("Exception while attempting to create a QLM00432 browser. Error: {0}", ExceptionFormatter.FlattenException(exp)));
 						}
 
 						if (UseSessionId)
