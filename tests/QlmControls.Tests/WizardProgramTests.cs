@@ -80,7 +80,15 @@ namespace QlmControls.Tests
             int code = Run(new[] { UnsupportedOption }, (x, process) =>
             {
                 Assert.NotEqual(IntPtr.Zero, x.WaitForWindow("QlmLicenseWizard2", process));
-                x.Click(x.WaitForWindow("OK", process));
+                // The wizard's delayed start can raise its window over the error box, so a click
+                // that misses the box is repeated while the box shows.
+                IntPtr ok = x.WaitForWindow("OK", process);
+                for (int i = 0; i < 5; i++)
+                {
+                    x.Click(ok);
+                    if (process.WaitForExit(2000) || !x.Shows("OK"))
+                        break;
+                }
             });
             Assert.Equal(3, code);
         }

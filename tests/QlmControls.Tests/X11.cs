@@ -51,6 +51,12 @@ namespace QlmControls.Tests
             throw new Exception("no window " + name + (process.HasExited ? ", the program ended with " + process.ExitCode : string.Empty));
         }
 
+        /// <summary>Whether a window of that name shows.</summary>
+        public bool Shows(string name)
+        {
+            return Find(XDefaultRootWindow(display), name, 0) != IntPtr.Zero;
+        }
+
         /// <summary>Waits until no window of that name shows (the wizard's loading overlay, say).</summary>
         public void WaitForWindowGone(string name, Process process)
         {
