@@ -247,14 +247,7 @@ namespace QlmCloudDrive
 
         // determine if the file exists (list files which have the specified filename
         // and which are not in the trash)
-        var listRequest = service.Files.List();
-        var files = new List<File>();
-        do
-        {
-          var currentItem = await listRequest.ExecuteAsync();
-          files.AddRange(currentItem.Files);
-          listRequest.PageToken = currentItem.NextPageToken;
-        } while (!string.IsNullOrEmpty(listRequest.PageToken));
+        var files = await ListAllFilesAsync(service);
         // Every page of Files.List is searched; trashed files are skipped, and a null
         // Trashed counts as not trashed.
         var existingItem = files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
@@ -314,14 +307,7 @@ namespace QlmCloudDrive
           var fileStream = new MemoryStream();
 
           // list files which have the specified filename and which are not in the trash
-          var listRequest = service.Files.List();
-          var files = new List<File>();
-          do
-          {
-            var currentItem = await listRequest.ExecuteAsync();
-            files.AddRange(currentItem.Files);
-            listRequest.PageToken = currentItem.NextPageToken;
-          } while (!string.IsNullOrEmpty(listRequest.PageToken));
+          var files = await ListAllFilesAsync(service);
           // Every page returned by Files.List is searched.
           var existingItem = files.Where(f => f.Name == filename && !(f.Trashed ?? false)).ToList();
           if (existingItem.Count <= 0)
@@ -583,6 +569,24 @@ namespace QlmCloudDrive
       {
         throw e;
       }
+    }
+
+    /// <summary>
+    /// Lists the files of the drive, from every page that Files.List returns.
+    /// </summary>
+    /// <param name="service">The drive service.</param>
+    /// <returns>The files.</returns>
+    private static async Task<List<File>> ListAllFilesAsync(DriveService service)
+    {
+      var listRequest = service.Files.List();
+      var files = new List<File>();
+      do
+      {
+        var currentItem = await listRequest.ExecuteAsync();
+        files.AddRange(currentItem.Files);
+        listRequest.PageToken = currentItem.NextPageToken;
+      } while (!string.IsNullOrEmpty(listRequest.PageToken));
+      return files;
     }
 
     /// <summary>
