@@ -582,13 +582,11 @@ namespace QlmControls.v10
                 activationMethodPage.performOnlineActivation = showOnlineActivationPage;
             }
 
-            // Both checks on the same host value must pass before StartPageIndex is used. That
-            // path returns early and skips every show* flag below.
+            // With a start page named by the host, StartPageIndex is used. That path returns early
+            // and skips every show* flag below.
             if (!string.IsNullOrEmpty(StartPageName)) {
-                if (!string.IsNullOrEmpty(StartPageName)) {
-                    GoToPage(StartPageIndex);
-                    return;
-                }
+                GoToPage(StartPageIndex);
+                return;
             }
 
             if (showWelcomePage) {
