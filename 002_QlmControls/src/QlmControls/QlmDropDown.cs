@@ -464,7 +464,7 @@ namespace QlmControls
 
         private void InternalOnValueChanged(object sender, EventArgs eArgs)
         {
-            Invalidate();
+            QlmDesign.updateHRBSettings(this);
         }
 
         /// <summary>

@@ -65,6 +65,12 @@ namespace QlmControls
         }
     }
 
+    internal static partial class QlmDesign
+    {
+        /// <summary>Repaints the drop-down after its value changed.</summary>
+        public static void updateHRBSettings(Control control) { control.Invalidate(); }
+    }
+
     internal static partial class ConfigureManager
     {
         /// <summary>A read-only grid: no adding, deleting or resizing of rows, whole rows selected.</summary>

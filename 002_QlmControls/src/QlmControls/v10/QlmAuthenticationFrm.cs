@@ -185,7 +185,7 @@ namespace QlmControls.v10
             this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
 
             // titlePanel
-            this.titlePanel.BackColor = Color.White;
+            this.titlePanel.BackColor = QlmControls.v10.QlmColors.BackgroundColor;
             this.titlePanel.Controls.Add(this.closeButton);
             this.titlePanel.Controls.Add(this.titleLabel);
             this.titlePanel.Dock = System.Windows.Forms.DockStyle.Top;
@@ -195,7 +195,7 @@ namespace QlmControls.v10
             this.titlePanel.TabIndex = 76;
 
             // buttonPanel
-            this.buttonPanel.BackColor = Color.White;
+            this.buttonPanel.BackColor = QlmControls.v10.QlmColors.BackgroundColor;
             this.buttonPanel.Controls.Add(this.signOutButton);
             this.buttonPanel.Controls.Add(this.cancelButton);
             this.buttonPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -740,13 +740,13 @@ namespace QlmControls.v10
             // buttons, 40 for the 50 px sign-in buttons.
             set
             {
-                this.signOutButton.SetBorderRadius(value, 20);
-                this.cancelButton.SetBorderRadius(value, 20);
-                this.googleButton.SetBorderRadius(value, 40);
-                this.customButton.SetBorderRadius(value, 40);
-                this.facebookButton.SetBorderRadius(value, 40);
-                this.azureButton.SetBorderRadius(value, 40);
-                this.emailButton.SetBorderRadius(value, 40);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.signOutButton, value, 20);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.cancelButton, value, 20);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.googleButton, value, 40);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.customButton, value, 40);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.facebookButton, value, 40);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.azureButton, value, 40);
+                QlmControls.v10.CtlRoundCorners.SetRoundedCorners(this.emailButton, value, 40);
             }
         }
 
@@ -755,14 +755,14 @@ namespace QlmControls.v10
         {
             set
             {
-                this.signOutButton.TextColor = value;
-                this.cancelButton.TextColor = value;
-                this.closeButton.TextColor = value;
-                this.googleButton.TextColor = value;
-                this.customButton.TextColor = value;
-                this.facebookButton.TextColor = value;
-                this.azureButton.TextColor = value;
-                this.emailButton.TextColor = value;
+                QlmControls.v10.QlmButtons.SetForeColor(this.signOutButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.cancelButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.closeButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.googleButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.customButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.facebookButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.azureButton, value);
+                QlmControls.v10.QlmButtons.SetForeColor(this.emailButton, value);
             }
         }
 
@@ -771,13 +771,13 @@ namespace QlmControls.v10
         {
             set
             {
-                this.signOutButton.HoverBackColor = value;
-                this.cancelButton.HoverBackColor = value;
-                this.googleButton.HoverBackColor = value;
-                this.customButton.HoverBackColor = value;
-                this.facebookButton.HoverBackColor = value;
-                this.azureButton.HoverBackColor = value;
-                this.emailButton.HoverBackColor = value;
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.signOutButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.cancelButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.googleButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.customButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.facebookButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.azureButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.emailButton, value);
             }
         }
 
@@ -786,13 +786,13 @@ namespace QlmControls.v10
         {
             set
             {
-                this.signOutButton.HoverForeColor = value;
-                this.cancelButton.HoverForeColor = value;
-                this.googleButton.HoverForeColor = value;
-                this.customButton.HoverForeColor = value;
-                this.facebookButton.HoverForeColor = value;
-                this.azureButton.HoverForeColor = value;
-                this.emailButton.HoverForeColor = value;
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.signOutButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.cancelButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.googleButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.customButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.facebookButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.azureButton, value);
+                QlmControls.v10.QlmButtons.SetHoverForeColor(this.emailButton, value);
             }
         }
 
@@ -805,13 +805,13 @@ namespace QlmControls.v10
         {
             set
             {
-                this.signOutButton.HoverBackColor = value;
-                this.cancelButton.HoverBackColor = value;
-                this.googleButton.HoverBackColor = value;
-                this.customButton.HoverBackColor = value;
-                this.facebookButton.HoverBackColor = value;
-                this.azureButton.HoverBackColor = value;
-                this.emailButton.HoverBackColor = value;
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.signOutButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.cancelButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.googleButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.customButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.facebookButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.azureButton, value);
+                QlmControls.v10.QlmButtons.SetHoverBackColor(this.emailButton, value);
             }
         }
 

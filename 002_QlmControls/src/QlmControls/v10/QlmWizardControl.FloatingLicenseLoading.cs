@@ -81,7 +81,7 @@ namespace QlmControls.v10
 
 			// Only file databases go through the stored-path and file-existence checks. Other
 			// paths are accepted as given.
-			if (fullPathToKey.IndexOf('=') < 0)
+			if (Misc.IsFileDatabase(this, fullPathToKey))
 			{
 				if (!string.Equals(fullPathToKey, StringResolver.jxd(28912)))
 				{
@@ -97,7 +97,7 @@ namespace QlmControls.v10
 					}
 					if (string.IsNullOrEmpty(oldPath))
 					{
-						if (MessageBox.Show(this, QlmResourceStrings.QlmWizardConnectDifferentDatabase, QlmResourceStrings.QlmLicenseWizardCaption,
+						if (QlmMessageBox.Show(this, QlmResourceStrings.QlmWizardConnectDifferentDatabase, QlmResourceStrings.QlmLicenseWizardCaption,
 							MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 						{
 							inc = QlmResourceStrings.QlmWizardConnectDifferentDatabase;
@@ -118,7 +118,7 @@ namespace QlmControls.v10
 					string message = string.Format(QlmResourceStrings.FloatingDatabaseNotFound, fullPathToKey);
 					inc = message;
 					RefreshStatus(null, null);
-					MessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+					QlmMessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 					return false;
 				}
 			}
@@ -147,7 +147,7 @@ namespace QlmControls.v10
 			}
 
 			//Use floating license model
-			if (DatabasePath.IsAccessDatabase(this, fullPathToKey))
+			if (Misc.IsAccessDatabase(this, fullPathToKey))
 			{
 				floatingLicense = QlmFloatingAccess.FloatingLicenseOpen(fullPathToKey, floatingDbPassword, QlmSecureSettings.GetStoredComputerID(this, fullPathToKey), license, computerID);
 			}
@@ -159,14 +159,14 @@ namespace QlmControls.v10
 				{
 					try
 					{
-						QlmSql.CreateFloatingLicenseDatabase(string.Empty, fullPathToKey);
+						QlmSql.CreateFloatingLicenseDatabase(Misc.GetDSNConnectionString(), fullPathToKey);
 						QlmLicenseLogger.Write(4, 185, "QlmWizardControl",
 							String.Format("Created floating license database \"{0}\"", fullPathToKey));
 					}
 					catch (Exception exp)
 					{
-						errorMessage = ExceptionFormatter.FlattenException(exp);
-						MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+						errorMessage = Utils.GetExceptionMessage(exp);
+						QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmFloatingSql.MsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 				}
@@ -254,10 +254,10 @@ namespace QlmControls.v10
 			}
 			catch (Exception exp)
 			{
-				inc = ExceptionFormatter.FlattenException(exp);
+				inc = Utils.GetExceptionMessage(exp);
 				RefreshStatus(null, null);
-				MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-				errorMessage = ExceptionFormatter.FlattenException(exp);
+				QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				errorMessage = Utils.GetExceptionMessage(exp);
 			}
 
 			IsActivationPending = ret;
@@ -283,7 +283,7 @@ namespace QlmControls.v10
 
 				fullPathToKey = QlmSecureSettings.ExpandEnvVars(fullPathToKey);
 
-				if (DatabasePath.IsAccessDatabase(this, fullPathToKey))
+				if (Misc.IsAccessDatabase(this, fullPathToKey))
 				{
 					//Use floating license model
 					floatingLicense = QlmFloatingAccess.FloatingLicenseOpen(fullPathToKey, floatingDbPassword,
@@ -302,10 +302,10 @@ namespace QlmControls.v10
 			}
 			catch (Exception exp)
 			{
-				inc = ExceptionFormatter.FlattenException(exp);
+				inc = Utils.GetExceptionMessage(exp);
 				RefreshStatus(null, null);
-				MessageBox.Show(this, ExceptionFormatter.FlattenException(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-				errorMessage = ExceptionFormatter.FlattenException(exp);
+				QlmMessageBox.Show(this, Utils.GetExceptionMessage(exp), QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				errorMessage = Utils.GetExceptionMessage(exp);
 			}
 			return ret;
 		}
@@ -320,7 +320,7 @@ namespace QlmControls.v10
 		{
 			try
 			{
-				string val = (Path.GetExtension(path) ?? string.Empty).ToLowerInvariant();
+				string val = Utils.ExtractExtension(path).ToLowerInvariant();
 				if (string.Equals(val, ".sqlite") || string.Equals(val, StringResolver.jxd(100830)))
 				{
 					return true;
@@ -332,7 +332,7 @@ namespace QlmControls.v10
 
 		bool IsLocalLocation(string path)
 		{
-			if (string.Equals((Path.GetExtension(path) ?? string.Empty).ToLowerInvariant(), StringResolver.jxd(100808)))
+			if (string.Equals(Utils.ExtractExtension(path).ToLowerInvariant(), StringResolver.jxd(100808)))
 			{
 				return true;
 			}
@@ -343,7 +343,7 @@ namespace QlmControls.v10
 		{
 			try
 			{
-				string val = (Path.GetExtension(path) ?? string.Empty).ToLowerInvariant();
+				string val = Utils.ExtractExtension(path).ToLowerInvariant();
 				if (string.Equals(val, StringResolver.jxd(101937))
 					|| string.Equals(val, StringResolver.jxd(101928))
 					|| string.Equals(path.ToLowerInvariant(), StringResolver.jxd(101905)))
@@ -361,7 +361,7 @@ namespace QlmControls.v10
 
 			// File databases choose a name by process bitness: IntPtr.Size is 8 in a 64-bit
 			// process, giving 64.
-			if (path.IndexOf('=') < 0)
+			if (Misc.IsFileDatabase(this, path))
 			{
 				if (IntPtr.Size * 8 == 64)
 				{
@@ -485,7 +485,7 @@ namespace QlmControls.v10
 						catch (Exception exp)
 						{
 							QlmLicenseLogger.Write(1, 170, StringResolver.jxd(98335),
-									string.Format("Exception while attempting to create a QLM00432 browser. Error: {0}", ExceptionFormatter.FlattenException(exp)));
+									string.Format("Exception while attempting to create a QLM00432 browser. Error: {0}", Utils.GetExceptionMessage(exp)));
 						}
 
 						if (UseSessionId)
@@ -563,7 +563,7 @@ namespace QlmControls.v10
 		{
 			if (DisplayMessages)
 			{
-				MessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				QlmMessageBox.Show(this, message, QlmResourceStrings.QlmLicenseWizardCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
 	}

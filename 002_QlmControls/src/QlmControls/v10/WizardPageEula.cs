@@ -40,8 +40,8 @@ namespace QlmControls.v10
             // This call is required by the Windows Form Designer.
             InitializeComponent();
             DoubleBuffered = true;
-            MessageLabel.Text = "Please read the license agreement.";
-            ActionButton.Text = "I accept the terms";
+            MessageLabel.Text = Msgs.EulaDescription;
+            ActionButton.Text = Msgs.AcceptEula;
         }
 
         #endregion
@@ -74,7 +74,7 @@ namespace QlmControls.v10
             // Without a parent the browser keeps its designer state and shows no agreement text.
             if (wizardParent is not null)
             {
-                MessageLabel.Text = wizardParent.QlmEULACaption;
+                MessageLabel.Text = Msgs.GetEulaDescription(wizardParent);
 
                 // Load EULA
                 EulaBrowser.DocumentText = wizardParent.EulaText;
@@ -114,7 +114,7 @@ namespace QlmControls.v10
             {
                 if (wizardParent.floatingLicenseCheckBoxVisible && wizardParent.welcomePage.backgroundPicture.Checked || !wizardParent.floatingLicenseCheckBoxVisible)
                 {
-                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.StatusError));
+                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.StatusError));
                     return;
                 }
             }
@@ -130,7 +130,7 @@ namespace QlmControls.v10
                     {
                         if (wizardParent.ActivationMethodChosen is false)
                         {
-                            PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.ActivationMethodPageIndex));
+                            wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.ActivationMethodPageIndex));
                             return;
                         }
                     }
@@ -142,13 +142,13 @@ namespace QlmControls.v10
             // user lands on when several settings are on.
             if (wizardParent.OnlineActivationRequired)
             {
-                PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.OnlineActivationPageIndex));
+                wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.OnlineActivationPageIndex));
                 return;
             }
 
             if (wizardParent.RegistrationRequired)
             {
-                PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.RegisterUserPageIndex));
+                wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.RegisterUserPageIndex));
                 return;
             }
 
@@ -156,7 +156,7 @@ namespace QlmControls.v10
             {
                 if (wizardParent.activationMethodPage.FloatingLicenseSelected)
                 {
-                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.FloatingLicensePageIndex));
+                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.FloatingLicensePageIndex));
                     return;
                 }
             }
@@ -167,13 +167,13 @@ namespace QlmControls.v10
             {
                 if (wizardParent.activationMethodPage.FloatingLicenseSelected is false)
                 {
-                    PageNavigation.ShowIfPresent(wizardParent.GetPage(wizardParent.DeactivationPageIndex));
+                    wgFunc.NextPage(wgFunc.GetPage(wizardParent, wizardParent.DeactivationPageIndex));
                     return;
                 }
             }
 
             // With no rule matched, this page itself is made the current one.
-            PageNavigation.ShowIfPresent(this);
+            wgFunc.NextPage(this);
         }
 
         [DebuggerNonUserCode()]
@@ -185,20 +185,20 @@ namespace QlmControls.v10
             {
                 // Acceptance alone does not finish the wizard: the button reads Finish only when
                 // this is the final page, otherwise Next.
-                if (wizardParent.IsLastPage(this))
+                if (wgFunc.IsFinalPage(wizardParent, this))
                 {
-                    wizardParent.SetNextButton(this, "Finish", true);
+                    wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonFinish, true);
                     SetFinishButtonAction(EFinishButtonAction.Finish);
                 }
                 else
                 {
-                    wizardParent.SetNextButton(this, "Next", true);
+                    wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonNext, true);
                     SetFinishButtonAction(EFinishButtonAction.Next);
                 }
             }
             else
             {
-                wizardParent.SetNextButton(this, "Cancel", true);
+                wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonCancel, true);
                 SetFinishButtonAction(EFinishButtonAction.Cancel);
             }
         }

@@ -20,9 +20,9 @@ namespace QlmControls.v10
         {
             this.InitializeComponent();
 
-            instructionLabel.Text = "Enter your license key and click Activate.";
-            requestButton.Text = "Request a key";
-            headingLabel.Text = "Online activation";
+            instructionLabel.Text = WizardTexts.InstructionText;
+            requestButton.Text = WizardTexts.RequestButtonText;
+            headingLabel.Text = WizardTexts.HeadingText;
         }
 
         /// <summary>

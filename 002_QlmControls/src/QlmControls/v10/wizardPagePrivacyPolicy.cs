@@ -29,9 +29,9 @@ namespace QlmControls.v10
         {
             this.InitializeComponent();
             base.SetCardStyle(true);
-            this.titleLabel.Text = "Privacy Policy";
-            this.acceptButton.Text = "Accept";
-            this.policyButton.Text = "Privacy Policy";
+            this.titleLabel.Text = QlmLicensePage.PRIVACY_POLICY_TITLE;
+            this.acceptButton.Text = QlmLicensePage.ACCEPT;
+            this.policyButton.Text = QlmLicensePage.PRIVACY_POLICY;
         }
 
         protected override void Dispose(bool disposing)
@@ -144,7 +144,7 @@ namespace QlmControls.v10
                 bool flag2 = this.wizardParent.IsLastPage(this);
                 if (flag2)
                 {
-                    this.wizardParent.SetNextButton(this, "Finish", true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.FINISH, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
                     // Clearing the extra button keeps a button left over from an earlier page off
                     // the final step.
@@ -152,7 +152,7 @@ namespace QlmControls.v10
                 }
                 else
                 {
-                    this.wizardParent.SetNextButton(this, "Next", true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.NEXT, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Next;
                 }
             }
@@ -161,12 +161,12 @@ namespace QlmControls.v10
                 bool isActivated = this.wizardParent.IsActivated;
                 if (isActivated)
                 {
-                    this.wizardParent.SetNextButton(this, "Finish", true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.FINISH, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Finish;
                 }
                 else
                 {
-                    this.wizardParent.SetNextButton(this, "Cancel", true);
+                    this.wizardParent.SetNextButton(this, QlmLicensePage.CANCEL, true);
                     base.FinishButtonAction = QlmWizardPage.EFinishButtonAction.Cancel;
                 }
             }

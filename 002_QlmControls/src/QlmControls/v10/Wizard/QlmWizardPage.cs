@@ -166,7 +166,7 @@ namespace QlmControls.v10
         /// <summary>Goes to the page: it becomes the wizard's current one.</summary>
         protected void NextPage(QlmWizardPage page)
         {
-            PageNavigation.ShowIfPresent(page);
+            wgFunc.NextPage(page);
         }
 
         /// <summary>Makes this the wizard's current page.</summary>

@@ -58,6 +58,11 @@ namespace QlmControls
     /// <summary>General helpers of the wizard.</summary>
     internal static partial class Utils
     {
+        public static string GetExceptionMessage(Exception ex) { return ExceptionFormatter.FlattenException(ex); }
+
+        /// <summary>The extension of a file path, with its dot.</summary>
+        public static string ExtractExtension(string path) { return Path.GetExtension(path) ?? string.Empty; }
+
         /// <summary>The key in groups, as the controls format it.</summary>
         public static string FormatKey(string key, int groupSize, int maxGroupSize)
         {

@@ -70,6 +70,19 @@ namespace QlmControls.v10
 
     // ------------------------------------------------------------------ message boxes and dialogs
 
+    internal static class QlmMessageBox
+    {
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton);
+        }
+    }
+
     internal static class CenterForms
     {
         /// <summary>Places the form over the middle of the control and shows it.</summary>
@@ -750,12 +763,20 @@ namespace QlmControls.v10
         }
     }
 
-    internal static class DatabasePath
+    internal static class Misc
     {
         public static bool IsAccessDatabase(QlmWizardControl w, string path)
         {
             string ext = Path.GetExtension(path).ToLowerInvariant();
             return ext == ".mdb" || ext == ".accdb";
         }
+
+        /// <summary>A file database (XML or Access) rather than a server connection string.</summary>
+        public static bool IsFileDatabase(QlmWizardControl w, string path)
+        {
+            return path.IndexOf('=') < 0;
+        }
+
+        public static string GetDSNConnectionString() { return string.Empty; }
     }
 }

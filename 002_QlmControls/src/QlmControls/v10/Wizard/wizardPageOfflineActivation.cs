@@ -52,7 +52,7 @@ namespace QlmControls.v10
         public override void SetFinishButton()
         {
             bool activated = wizardParent != null && wizardParent.IsActivated;
-            wizardParent.SetNextButton(this, activated ? "Finish" : "Cancel", true);
+            wgFunc.SetFinishButtonAppearance(wizardParent, this, activated ? Msgs.ButtonFinish : Msgs.ButtonCancel, true);
             SetFinishButtonAction(activated ? EFinishButtonAction.Finish : EFinishButtonAction.Cancel);
         }
 

@@ -83,7 +83,7 @@ namespace QlmControls.v10
         public override void SetFinishButton()
         {
             SetFinishButtonAction(EFinishButtonAction.Next);
-            wizardParent.SetNextButton(this, "Next", true);
+            wgFunc.SetFinishButtonAppearance(wizardParent, this, Msgs.ButtonNext, true);
         }
 
         private void TrialButton_Click(object sender, EventArgs e)
