@@ -69,8 +69,8 @@ namespace EGSummitNetComp
 
 
                 // Sized from Content-Length plus one spare byte, so a reply of 1000 bytes gets a
-                // 1001-byte buffer. A missing length (-1) gives an empty buffer, so nothing of such
-                // a reply is saved, and a reply longer than the buffer cannot be read in full.
+                // 1001-byte buffer. A missing length (-1) gives an empty buffer; the loop grows a
+                // full buffer, so such a reply, or one longer than declared, is read in full.
                 byte[] readbytes = new byte[checked((int)response.ContentLength + 1)];
                 int innercounter = 0;
 
@@ -82,6 +82,8 @@ namespace EGSummitNetComp
                     // Read may return fewer bytes than asked, so the loop keeps going until it
                     // returns zero. Each read starts at the running total and asks only for the
                     // space left.
+                    if (outercounter == readbytes.Length)
+                        Array.Resize(ref readbytes, readbytes.Length + 4096);
                     innercounter = responseStream.Read(readbytes, outercounter, readbytes.Length - outercounter);
                     outercounter = outercounter + innercounter;
                 } while (innercounter > 0);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Threading.Tasks;
 using CertificationService;
 using Microsoft.VisualBasic;
 using UglyToad.PdfPig;
@@ -46,6 +48,30 @@ namespace EGSummitNetComp.Tests
             Assert.EndsWith("%%EOF", Encoding.ASCII.GetString(File.ReadAllBytes(pdf)).TrimEnd('\r', '\n'), StringComparison.Ordinal);
             using (PdfDocument document = PdfDocument.Open(pdf))
                 Assert.Contains("ProjectID: 1000123456", document.GetPage(1).Text);
+        }
+
+        [Fact]
+        public void SubmitSavesTheWholeReplyOfAServerThatSendsNoLength()
+        {
+            string xml = Path.Combine(dir, "template.xml");
+            string pdf = Path.Combine(dir, "response.pdf");
+            File.WriteAllText(xml, "<LEEDTemplate/>");
+            byte[] reply = Encoding.ASCII.GetBytes(new string('%', 10000));
+
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:8732/");
+                listener.Start();
+                Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    context.Response.SendChunked = true;
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                });
+                Assert.Equal(1, summit.submitLeedData(xml, pdf));
+            }
+            Assert.Equal(reply, File.ReadAllBytes(pdf));
         }
 
         [Fact]
