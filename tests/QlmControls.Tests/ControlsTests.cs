@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -247,9 +248,16 @@ namespace QlmControls.Tests
             dropDown.Items.AddRange(new object[] { "Access", "XML" });
             dropDown.BeginInit();
             dropDown.EndInit();
+            // A list filled only after initialisation ends has nothing to select yet.
+            QlmDropDown empty = new QlmDropDown();
+            empty.BeginInit();
+            empty.EndInit();
             using (Form host = Host(dropDown))
             {
                 Assert.Equal("Access", dropDown.SelectedItem);
+                Assert.Equal(Color.Black, dropDown.ForeColor);
+                dropDown.selectedIndex = 1;
+                Assert.Equal("XML", dropDown.SelectedItem);
             }
         }
     }

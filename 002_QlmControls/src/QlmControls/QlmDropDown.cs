@@ -50,7 +50,7 @@ namespace QlmControls
         private Color onHoverTextColor;
         private Color borderColor = ColorTranslator.FromHtml("#48BB78");
         private Color activeColor = Color.Transparent;
-        private Color activeTextColor = Color.Transparent;
+        private Color activeTextColor = Color.Black;
         private Color activeBackColor = Color.Transparent;
         private Color disabledColor = Color.Transparent;
         private int borderRadius = 2;
@@ -120,9 +120,12 @@ namespace QlmControls
         }
         public void EndInit()
         {
-            // ComboBox throws ArgumentOutOfRangeException for index 0 when Items is empty, so
-            // entries must be added before initialisation ends.
-            SelectedIndex = 0;
+            // ComboBox throws ArgumentOutOfRangeException for index 0 when Items is empty, so an
+            // empty list (filled later at run time) keeps no selection.
+            if (Items.Count > 0)
+            {
+                SelectedIndex = 0;
+            }
         }
 
         // Este método registro todos los eventos (similar al inicializaComponentes)
@@ -305,8 +308,8 @@ namespace QlmControls
         {
             get
             {
-                // Returns the cached activeTextColor rather than base.ForeColor. The setter writes
-                // both so they stay equal when set through this property.
+                // Returns the cached activeTextColor rather than base.ForeColor. It starts as the
+                // black text colour that the constructor sets, and the setter writes both.
                 return activeTextColor;
             }
             set
@@ -362,7 +365,6 @@ namespace QlmControls
             {
                 base.SelectedIndex = value;
                 base.SelectionLength = 0;
-                SelectedIndex = 0;
             }
         }
 
