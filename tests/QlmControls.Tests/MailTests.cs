@@ -68,6 +68,14 @@ namespace QlmControls.Tests
         }
 
         [Fact]
+        public void SmtpSender_SendMail_WhenDisabled_SendsNothing()
+        {
+            SmtpSender sender = new SmtpSender("Tester", "wizard@test.example", "127.0.0.1", SmtpSinkFixture.Port, false, "", "", false);
+
+            Assert.False(sender.SendMail("wizard@test.example", "Wizard", "customer@test.example", null, null, "Disabled", "body", false, null, out string error, out string log));
+        }
+
+        [Fact]
         public void IsBasicEmail_SendSmtpMail_DeliversSubjectBodyAndAttachment()
         {
             string subject = "System.Net.Mail " + Guid.NewGuid();

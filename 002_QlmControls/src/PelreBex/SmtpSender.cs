@@ -96,6 +96,12 @@ namespace PelreBex
 
             bool rc = false;
 
+            // A disabled instance ignores the call and sends nothing.
+            if (!this.fEnabled)
+            {
+                return rc;
+            }
+
             try
             {
                 string s = $"Sending mail from {from} to {to} via {this.fSmtpServer}:{this.fSmtpPort} requires SSL {this.fSmtpRequiresSSL} user {this.fLogonUser}";
@@ -324,6 +330,12 @@ namespace PelreBex
 
             logMessage = string.Empty;
             errorMessage = string.Empty;
+
+            // A disabled instance ignores the call and sends nothing.
+            if (!fEnabled)
+            {
+                return rc;
+            }
 
             StringBuilder sbLog = new StringBuilder();
 
