@@ -89,6 +89,12 @@ namespace QlmCloudDrive
                         // unknown-size mode.
                         info.FileLength = 0;
                     }
+                    else
+                    {
+                        // Any other address has no name to fall back on: the error goes to the
+                        // caller, which would otherwise download the error reply as the file.
+                        throw;
+                    }
                 }
                 finally
                 {
@@ -162,9 +168,9 @@ namespace QlmCloudDrive
                     }
 
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, uri);
-                    // Range bounds are inclusive, so this requests bytes from downloaded to
-                    // downloaded + blockSize.
-                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded);
+                    // Range bounds are inclusive, so this requests the blockSize bytes from
+                    // downloaded to downloaded + blockSize - 1.
+                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded - 1);
                     HttpResponseMessage response = await new HttpClient().SendAsync(request);
                     using (System.IO.Stream stream = await response.Content.ReadAsStreamAsync())
                     {
@@ -190,8 +196,8 @@ namespace QlmCloudDrive
                     }
 
                     // The next request starts one byte past the inclusive end of this range.
-                    downloaded += blockSize + 1;
-                    int progress = Convert.ToInt32(downloaded - 1);
+                    downloaded += blockSize;
+                    int progress = Convert.ToInt32(downloaded);
                     // Reaching the known size raises CompleteProgress. With size 0, the first
                     // block already counts as complete.
                     if (progress >= info.FileLength)
@@ -274,7 +280,7 @@ namespace QlmCloudDrive
                         }
                     }
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, (string)downloadUrl);
-                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded);
+                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded - 1);
                     HttpResponseMessage response = await new HttpClient().SendAsync(request);
                     using (System.IO.Stream stream = await response.Content.ReadAsStreamAsync())
                     {
@@ -290,8 +296,8 @@ namespace QlmCloudDrive
                         }
                         while (read > 0);
                     }
-                    downloaded += blockSize + 1;
-                    var progress = Convert.ToInt32(downloaded - 1);
+                    downloaded += blockSize;
+                    var progress = Convert.ToInt32(downloaded);
                     if (progress >= size)
                     {
                         CloudDriveEventArgs args = new CloudDriveEventArgs();
@@ -370,7 +376,7 @@ namespace QlmCloudDrive
                         }
                     }
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, (string)downloadUrl);
-                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded);
+                    request.Headers.Range = new RangeHeaderValue(downloaded, blockSize + downloaded - 1);
                     HttpResponseMessage response = await new HttpClient().SendAsync(request);
                     using (System.IO.Stream stream = await response.Content.ReadAsStreamAsync())
                     {
@@ -386,8 +392,8 @@ namespace QlmCloudDrive
                         }
                         while (read > 0);
                     }
-                    downloaded += blockSize + 1;
-                    var percent = Convert.ToInt32(downloaded - 1);
+                    downloaded += blockSize;
+                    var percent = Convert.ToInt32(downloaded);
                     // Progress is a byte offset, not a percentage, despite the variable name.
                     if (percent >= size)
                     {

@@ -120,7 +120,7 @@ namespace QlmCloudDrive
         /// <param name="readOnly">read only mode</param>
         private async Task<AuthenticationResult> OneDriveAuthToken(string oneDriveClientID, bool readOnly)
         {
-            string tenantId = ""; // Microsoft 365 tenant name or tenant GUID
+            string tenantId = "common"; // Microsoft 365 tenant name or tenant GUID; "common" takes any account
             var clientId = oneDriveClientID;
             // Both cache callbacks are attached before any token call, so the first silent lookup
             // already sees the persisted accounts.
