@@ -103,9 +103,10 @@ namespace PelreBex
 
         public string Encrypt(string text, bool useOAEPPadding)
         {
+            // Without a key set, the provider's own key pair (generated at construction) is used.
             if (string.IsNullOrWhiteSpace(m_PublicKey))
             {
-                PublicKey = m_PublicKeyOriginal;
+                m_PublicKey = m_RSAProvider.ToXmlString(false);
             }
             byte[] result = Encoding.UTF8.GetBytes(text);
             byte[] plaintext = m_RSAProvider.Encrypt(result, useOAEPPadding);

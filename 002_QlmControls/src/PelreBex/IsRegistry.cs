@@ -295,15 +295,16 @@ namespace PelreBex
 
 			try 
 			{
-				// Get the data from the old value.
-				object theValue = key.GetValue(strOldName);
+				// Get the data from the old value, unexpanded, and its kind.
+				object theValue = key.GetValue(strOldName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+				RegistryValueKind theKind = key.GetValueKind(strOldName);
 
 				// Create an exact dublicate, but give it the new name.
 				RegistryKey theParent = GetWritableKey(key);
 				// The new value is written before the old one is deleted. If writing fails, the
 				// old value stays as it was. If only the delete fails, both names exist and the
 				// method returns false.
-				theParent.SetValue(strNewName, theValue);
+				theParent.SetValue(strNewName, theValue, theKind);
 
 				// Delete the old value.
 				theParent.DeleteValue(strOldName);
@@ -328,12 +329,12 @@ namespace PelreBex
 			if (oKey != null)
 			{
 				Type theType = oKey.GetType();
-				strType = theType.ToString();
+				strType = theType.Name;
 			}
 
-			if (string.Compare(strType, "MultiString", true) == 0)
+			if (string.Compare(strType, "Int32", true) == 0)
 			{
-				strType = "REG_MULTI_SZ";
+				strType = "REG_DWORD";
 
 				if (oKey != null)
 				{
@@ -349,7 +350,7 @@ namespace PelreBex
 					strValue = oKey.ToString();
 				}
 			}
-			else if (string.Compare(strType, "Binary", true) == 0)
+			else if (string.Compare(strType, "Byte[]", true) == 0)
 			{
 				strType = "REG_BINARY";
 
@@ -362,9 +363,9 @@ namespace PelreBex
 					}
 				}
 			}
-			else if (string.Compare(strType, "DWord", true) == 0)
+			else if (string.Compare(strType, "String[]", true) == 0)
 			{
-				strType = "REG_DWORD";
+				strType = "REG_MULTI_SZ";
 
 				if (oKey != null)
 				{
@@ -399,7 +400,7 @@ namespace PelreBex
 			for (int i = 0; i < theCountOfValues; i++)
 			{
 				string strName = theValueNames[i];
-				keyTgt.SetValue(strName, keySrc.GetValue(strName));
+				keyTgt.SetValue(strName, keySrc.GetValue(strName, null, RegistryValueOptions.DoNotExpandEnvironmentNames), keySrc.GetValueKind(strName));
 			}
 
 			return true;

@@ -151,22 +151,19 @@ namespace PelreBex
 						}
 					}
 
-					// The physical path is re-pointed only when the folder was missing and was
-					// created without error; an existing folder leaves the vdir setting untouched.
-					if (!Directory.Exists(physicalPath))
+					// The physical path is re-pointed to the folder, which is created first when it
+					// is missing; a folder that could not be created leaves the vdir untouched.
+					var error = Directory.Exists(physicalPath) ? string.Empty : DirectoryUtils.CreateDirectory(physicalPath);
+
+					if (string.IsNullOrWhiteSpace(error))
 					{
-						var error = DirectoryUtils.CreateDirectory(physicalPath);
+						var vdir = IsSetupUpgrade.RunAppCmd("set", "vdir", appFullPath + "/", "/physicalPath:" + physicalPath);
 
-						if (string.IsNullOrWhiteSpace(error))
+						if (vdir.ExitCode != 0)
 						{
-							var vdir = IsSetupUpgrade.RunAppCmd("set", "vdir", appFullPath + "/", "/physicalPath:" + physicalPath);
-
-							if (vdir.ExitCode != 0)
+							if (messages != null)
 							{
-								if (messages != null)
-								{
-									messages.Add($"    --- Error setting the physical path: {vdir.StdErr}");
-								}
+								messages.Add($"    --- Error setting the physical path: {vdir.StdErr}");
 							}
 						}
 					}

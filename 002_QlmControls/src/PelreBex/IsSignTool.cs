@@ -464,7 +464,7 @@ namespace PelreBex
         }
 
         /// <summary>
-        /// Fills the provider block with fixed flags and no provider or container names.
+        /// Fills the signature block with the SHA-256 hash id (CALG_SHA_256) and no attributes.
         /// </summary>
         private static IntPtr GetSignatureAlgorithm()
         {
@@ -473,7 +473,7 @@ namespace PelreBex
             signatureInfo = new SignerProviderInfo();
 
             signatureInfo.CbSize = (UInt32)Marshal.SizeOf(typeof(SignerProviderInfo));
-            signatureInfo.Flags = 32772;
+            signatureInfo.Flags = 32780;
             signatureInfo.KeySpec = 0;
             signatureInfo.ProviderName = IntPtr.Zero;
             signatureInfo.ContainerName = IntPtr.Zero;

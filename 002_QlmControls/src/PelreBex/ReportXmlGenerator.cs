@@ -109,11 +109,9 @@ namespace PelreBex
                 // image path.
                 string strStyleSheet = String.Format(StringResolver.jxd(36109), Path.Combine(strImageDir, strTitle));
                 m_xmlWriter.WriteProcessingInstruction(StringResolver.jxd(36124), strStyleSheet);
+                // The root stays open for the messages that AddMessage writes; closing the writer
+                // (on the next Initialize) closes it.
                 m_xmlWriter.WriteStartElement(StringResolver.jxd(36059));
-                m_xmlWriter.WriteEndElement();
-                // WriteEndDocument closes anything still open, so the file is a complete document
-                // with an empty root as soon as Initialize returns.
-                m_xmlWriter.WriteEndDocument();
                 m_xmlWriter.Flush();
             }
             catch (XmlException e)

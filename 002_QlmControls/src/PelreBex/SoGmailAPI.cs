@@ -87,13 +87,15 @@ namespace PelreBex
             m_senderEmail = keyval.ToString(senderAddress);
             m_imagesHandling = imageHandling;
 
-            // For a service account, the sender address doubles as the credential's client e-mail.
+            // For a service account, the sender address doubles as the credential's client e-mail
+            // and the client secret is the account's private key.
             if (useServiceAccount)
             {
                 // create new GmailCredentials
                 gmailCreds = new GmailCredentials();
                 gmailCreds.client_email = m_senderEmail;
                 gmailCreds.client_id = m_clientID;
+                gmailCreds.private_key = m_clientSecret;
             }
 
             // Client secrets are built in both modes, so switching UseServiceAccount later still
