@@ -220,7 +220,7 @@ namespace QlmCloudDrive
                             DownloadProgress(this, args);
                         }
                     }
-                    WaitTask(downloaded - 1);
+                    WaitTask(downloaded);
                 }
                 return memory.ToArray();
             }
@@ -320,7 +320,7 @@ namespace QlmCloudDrive
                             DownloadProgress(this, args);
                         }
                     }
-                    WaitTask(downloaded - 1);
+                    WaitTask(downloaded);
                 }
                 return memory.ToArray();
             }
@@ -417,7 +417,7 @@ namespace QlmCloudDrive
                             DownloadProgress(this, args);
                         }
                     }
-                    WaitTask(downloaded - 1);
+                    WaitTask(downloaded);
                 }
                 // Content is decoded as UTF-8 regardless of the file's actual encoding.
                 return Encoding.UTF8.GetString(content.ToArray());
